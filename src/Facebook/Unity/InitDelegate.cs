@@ -1,0 +1,7 @@
+namespace Facebook.Unity
+{
+    /// <summary>
+    /// It takes no arguments, so the callback receives no result object.
+    /// </summary>
+    public delegate void InitDelegate();
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty; the component has no behaviour yet.
+/// </summary>
+public class UserInfoTitleMenu : MonoBehaviour {
+	
+	void Start ()
+	{
+		
+	}
+	
+	void Update ()
+	{
+		
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty; the component has no behaviour yet.
+/// </summary>
+public class UserInfoprotraitMenu : MonoBehaviour 
+{
+	
+	void Start ()
+	{
+		
+	}
+	
+	void Update ()
+	{
+		
+	}
+}

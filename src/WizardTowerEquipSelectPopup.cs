@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Popup that closes by deactivating its own object.
+/// </summary>
+public class WizardTowerEquipSelectPopup : MonoBehaviour
+{
+    public void HidePopup()
+    {
+        gameObject.SetActive(false);
+    }
+}
