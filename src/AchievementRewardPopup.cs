@@ -47,7 +47,7 @@ public class AchievementRewardPopup : UIPopup {
 		int rewardIdx = 0;
 		// Weekly missions pick the reward entry for the current step (iRewardStep 3 reads
 		// rewardList[2]); every other type always reads entry 0.
-		if(mi.MissionType == MISSION_TYPE_E.MISSION_WEEK){
+		if(mi.MissionType == AchievementType_E.Mission){
 			rewardIdx = mi.iRewardStep - 1;
 		}
 		

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Locus.NetMessage;
+using Lidgren.Network;
 using ArenaSystem;
 
 /// <summary>

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 [System.Serializable] public class IntHeroElementDic : UnityDictionary<int, HeroElement> { }
 [System.Serializable] public class IntMonsterElementDic : UnityDictionary<int, MonsterElement> { }
+[System.Serializable] public class IntMonsterOptionElementDic : UnityDictionary<int, MonsterOptionElement> { }
 [System.Serializable] public class IntEquipElementDic : UnityDictionary<int, EquipElement> { }
 [System.Serializable] public class IntEquipOptionElementDic : UnityDictionary<int, EquipOptionElement> { }
 [System.Serializable] public class IntEquipOptionPackageElementDic : UnityDictionary<int, EquipOptionPackageElement> { }
@@ -55,6 +56,10 @@ using UnityEngine;
 /// A nested table: each short key maps to a whole SoulStoneElementDic.
 /// </summary>
 [System.Serializable] public class EquipedSoulStoneElementDic : UnityDictionary<short, SoulStoneElementDic> { }
+/// <summary>
+/// The soul-bound monster of each hero, keyed by the hero's short id like EquipedSoulStoneElementDic.
+/// </summary>
+[System.Serializable] public class EquipedMonsterElementDic : UnityDictionary<short, ProtoSoulBind> { }
 
 
 [System.Serializable] public class IntDialogueElementDic : UnityDictionary<int, DialogueElement> { }
@@ -95,6 +100,8 @@ using UnityEngine;
 [System.Serializable] public class IntFusionExtractionDataElementDic : UnityDictionary<int, FusionExtractionElement> { }
 [System.Serializable] public class IntFusionElementDic : UnityDictionary<int, FusionElement> { }
 [System.Serializable] public class IntFusionDropElementDic : UnityDictionary<int, SummonDropElement> { }
+[System.Serializable] public class IntSummonEvolutionMaterialElementDic : UnityDictionary<int, EvolutionMaterialElement> { }
+[System.Serializable] public class IntSummonEvolutionMaterialComposeElementDic : UnityDictionary<int, EvolutionMaterialComposeElement> { }
 [System.Serializable] public class IntGoldenIslandElementDic : UnityDictionary<int, GoldenIslandElement> { }
 
 

@@ -43,6 +43,14 @@ public class SyncInfo : BaseDBInfo
 public static class Const
 {
     /// <summary>
+    /// Lord portrait ids; 0 or less means no icon came from the server.
+    /// </summary>
+    public enum E_LordIcon
+    {
+        Lancer = 1,
+    }
+
+    /// <summary>
     /// 8000000 fits in int, with room for adding rewards before any cap check.
     /// </summary>
     public const int c_iMaxGold = 8000000;

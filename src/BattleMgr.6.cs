@@ -64,7 +64,7 @@ public partial class BattleMgr : MonoBehaviour
 			}
 			else
 			{
-				StageAdventure.StageElement stageElement =
+				StageElement stageElement =
                     EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
 					
 				stageElement.ChallengeCount += 1;
@@ -224,7 +224,7 @@ public partial class BattleMgr : MonoBehaviour
 					    heroMpList.Add (EpicTales.s_Instance.baseObjDic[EpicTales.s_Instance.m_heroVnum[i]].m_HeroStoryMp);
 					}
 				}
-				StageHeroStroy.StageElement se = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
+				StageElement se = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
 				monHpList = new List<short>(se.HeroStoryMonsterHpList);
 			}
 			else
@@ -356,7 +356,7 @@ public partial class BattleMgr : MonoBehaviour
 						EpicTales.s_Instance.baseObjDic[EpicTales.s_Instance.m_heroVnum[i]].m_HeroStoryHp = 0;
 					}
 
-					StageHeroStroy.StageElement se = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
+					StageElement se = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
 					for (int i = 0; i < se.HeroStoryMonsterHpList.Count; ++i)
 					{
 						// The monster HP just sent is stored so a retry starts from the same
@@ -391,7 +391,7 @@ public partial class BattleMgr : MonoBehaviour
 					}
 				}
 
-				StageHeroStroy.StageElement se = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
+				StageElement se = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].GetStageElement(EpicTales.s_Instance.stageInfo.iStageIdx);
 				for (int i = 0; i < se.HeroStoryMonsterHpList.Count; ++i)
 				{
 					// After a win the stage's monsters are stored as fully defeated.

@@ -1048,7 +1048,7 @@ public partial class BattleMgr : MonoBehaviour
     /// iAliveCount counts every filled slot, dead or not; 4 heroes with 2 dead gives 2 stars, 3
     /// dead gives 1; a game over always gives 0.
     /// </summary>
-    public byte GetClearStar(bool bGameOver)
+    public byte GetClearStar(bool bGameOver = false)
     {
         int iAliveCount = 0;
         int iDeadCount = 0;

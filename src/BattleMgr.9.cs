@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using Spine.Unity;
 using LitJson;
 using System.IO.Compression;
 
@@ -13,7 +12,8 @@ public partial class BattleMgr : MonoBehaviour
 	{
 		Stop,
 		Wait,
-		Move
+		Move,
+		None = Stop
 	};
 
 	/// <summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Epic.Unwinder;
-using GameStruct;
 
 
 public abstract class BulletBase : MonoBehaviour 

@@ -490,7 +490,7 @@ public partial class BulletShooter : MonoBehaviour
         }
 
         //스킬의 종류에 따라 이펙트의 범위를 결정(Attacker의 범위 or Skill Data의 범위 참조)
-        if (skillArg.m_eSkillType == ProtoTypes.eSkillType.NormalAttack)
+        if (skillArg.m_eSkillType == eSkillType.ATTACK)
         {
             // Normal attacks use the attacker's splash range and leave hitBoundSize as it was.
             // Skills set hitBoundSize to m_fBulletRange, or to half of m_fLineWidth when the range
@@ -549,7 +549,7 @@ public partial class BulletShooter : MonoBehaviour
         // 평타 사용시 원거리 캐릭터의 MP 증가 
         if (this.addManaActive)
         {
-            if (skillArg.m_eSkillType == ProtoTypes.eSkillType.NormalAttack)
+            if (skillArg.m_eSkillType == eSkillType.ATTACK)
             {
                 if (attacker.baseObj.m_eBattleType == eBattleType.Long)
                 {

@@ -57,12 +57,12 @@ public class BuyAutoBattleTicketPopup : MonoBehaviour
 			UIManager.s_Instance.m_NineUnitSelectPopup.RefreshAutoBattleTicketText();
 			UIManager.s_Instance.m_NineUnitSelectPopup.fiveEnemyTabManager.SetNotiObj();
 		}
-		else if (response.ReturnCode == (int)eReturnCode.NotEnoughGem)
+		else if (response.ReturnCode == (int)ErrorCode.NotEnoughGem)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup);
 			UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gem);
 		}
-		else if (response.ReturnCode == (int)eReturnCode.NotEnoughCount)
+		else if (response.ReturnCode == (int)ErrorCode.NotEnoughCount)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(4261));

@@ -436,7 +436,7 @@ public partial class CharObj
                     BattleMgr.s_Instance.SetBattleGold(false);
                 }
 
-                BattleMgr.s_Instance.SetRewardMoneyDrop(myTransform.position);
+                BattleMgr.s_Instance.SetRewardMoneyDrop(myTransform.position, BattleMgr.s_Instance.iMonGold);
             }
         }
 

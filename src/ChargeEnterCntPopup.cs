@@ -98,25 +98,25 @@ public class ChargeEnterCntPopup : MonoBehaviour
 			HidePopup();
 
 		}
-		else if (response.ReturnCode == (int)eReturnCode.NotHaveStageInfo)
+		else if (response.ReturnCode == (int)ErrorCode.NoStageInfo)
 		{
 			DBG.Log(ErrorCode.NoStageInfo);
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(10114));
 		}
-		else if (response.ReturnCode == (int)eReturnCode.NotEnoughRepeatCount)
+		else if (response.ReturnCode == (int)ErrorCode.NotEnoughRepeatCount)
 		{
 			DBG.Log(ErrorCode.NotEnoughRepeatCount);
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(10115));
 		}
-		else if (response.ReturnCode == (int)eReturnCode.NotEnoughCount)
+		else if (response.ReturnCode == (int)ErrorCode.NotEnoughCount)
 		{
 			DBG.Log(ErrorCode.NotEnoughCount);
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(10116));
 		}
-		else if (response.ReturnCode == (int)eReturnCode.NotEnoughGem)
+		else if (response.ReturnCode == (int)ErrorCode.NotEnoughGem)
 		{
 			DBG.Log(ErrorCode.NotEnoughGem);
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);

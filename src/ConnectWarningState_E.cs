@@ -27,4 +27,5 @@ public enum ConnectWarningState_E
     Blocked,
     CantCreate,
     VersionMismatch,
+    Normal,
 };

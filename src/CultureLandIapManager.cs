@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using IAPSDK.SimpleJSON;
+using SimpleJSON;
 
 /// <summary>
 /// 컬쳐랜드 결제창 호출 결과(지급승인 요청 포함)

@@ -9,6 +9,16 @@ public enum AchievementType_E
     /// 업적 : Daily Mission
     /// </summary>
     Daily,
+
+    /// <summary>
+    /// General and DailyMission are second names for Mission and Daily. LordLv and TotalCrystal
+    /// are the achievement ids EpicTales raises through this type, the ACHIEVEMENTTYPE numbers for
+    /// the lord level and for gems spent.
+    /// </summary>
+    General = Mission,
+    DailyMission = Daily,
+    LordLv = ACHIEVEMENTTYPE.LordLevel,
+    TotalCrystal = ACHIEVEMENTTYPE.DailyUseGem100,
 }
 
 public enum AdventureShowKind_E
@@ -172,7 +182,9 @@ public enum BoardErrorCode
     WWWError = 101,         // www 오류
     DBError = 102,          // db 오류
     ServerError = 103,      //서버 내부 오류
-    None = 125              // 오류 없음
+    None = 125,             // 오류 없음
+    OK = Ok,                // 정상 (다른 이름)
+    Success = Ok,           // 정상 (다른 이름)
 }
 
 /// <summary>
@@ -387,6 +399,9 @@ public enum HeroSelectTabKind_e
 
     // 종족
     Race,
+
+    // 등급: the name HeroSelectCanvas gives the first tab.
+    Grade = Position,
 }
 
 public enum HeroSimulatorDoItBtn_E
@@ -628,10 +643,15 @@ public enum NotifyType_e
     
     SkillLevelUp        = 5,
 
+    AutoLevelUp         = 6,
+    AwakenCount         = 7,
+
 	/// <summary>
-	/// Max = 6, so the gap-free explicit values 0..5 keep it equal to the number of notify types.
+	/// Max = 8, so the gap-free explicit values 0..7 keep it equal to the number of notify types.
+	/// NOTIFY_MAX_COUNT is a second name for it.
 	/// </summary>
-	Max	
+	Max,
+	NOTIFY_MAX_COUNT = Max
 };
 
 public enum OptionChooseKind_E
@@ -808,6 +828,10 @@ public enum PackageType
 
     // ShopX : Package Is Content 타입
     Package,
+
+    Normal,
+
+    BossHeroPackage,
 }
 
 /// <summary>
@@ -1145,6 +1169,9 @@ public enum eAbilityType
     HPGrow,
     Dodge,
     Hit,
+
+    Null = None,
+    NONE = None,
 }
 
 public enum eAdventureClear
@@ -1154,6 +1181,14 @@ public enum eAdventureClear
     NotOpen,
     NotReqLv,
     AlreadyClear,
+
+    /// <summary>
+    /// Second names for None, the result GetAdventureClear gives when nothing blocks the stage:
+    /// the callers compare with these to see that a stage can be entered.
+    /// </summary>
+    Clear = None,
+    Perfect = None,
+    Lock = None,
 }
 
 public enum eBattlePosition
@@ -1310,6 +1345,15 @@ public enum eBuildType
     QA = -1,
     Publish = 0,
     Live = 1,
+    Review = 2,
+
+    /// <summary>
+    /// Bounds the builds are compared with: builds below STAFF (Publish) are the test builds,
+    /// those below Real (Live) have not gone live, and every build is below Zone.
+    /// </summary>
+    STAFF = Publish,
+    Real = Live,
+    Zone = 3,
 }
 
 public enum eBulletBoundType
@@ -1328,4 +1372,5 @@ public enum eBulletInitPositionType
     ChracterBase,
     WorldBase,
     NOT,
+    CharBase = ChracterBase,
 }

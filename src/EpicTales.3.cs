@@ -5,10 +5,7 @@ using Locus.NetMessage;
 using SimpleJson;
 using Lidgren.Network;
 using ICSharpCode.SharpZipLib.GZip;
-using mw;
-using ixrerio.module.P2P;
 using UnityEngine;
-using EModule;
 
 public partial class EpicTales : MonoBehaviour
 {

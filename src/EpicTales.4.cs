@@ -69,7 +69,7 @@ public partial class EpicTales : MonoBehaviour
     /// </summary>
     public void SetNavigationStage()
     {
-        if (s_Instance.m_SaveMenuInfo.m_BeforeMenu != MENUNAME_E.None)
+        if (s_Instance.m_SaveMenuInfo.m_BeforeMenu != MENUNAME_E.NONE)
         {
             // Coming back from hero selection or hero placement clears the remembered material
             // item, so it is not carried into the restored menu.

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Foundation.Network;
-using Foundation.Tasks;
 using LitJson;
-using cs;
 
 public partial class EpicTales : MonoBehaviour
 {

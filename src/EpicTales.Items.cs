@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetMessage;
 
 public partial class EpicTales : MonoBehaviour
 {

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using LM = Localization;
-using PD = ProtoDefine;
 using ArenaSystem;
 using GuildSystem;
 
@@ -796,22 +794,6 @@ public partial class EpicTales : MonoBehaviour
             // icon loops find nothing or fail.
             LoadMgrData();           
 
-        }
-    }
-
-    /// <summary>
-    /// This is idempotent, so the caches load once per instance no matter how many times it is
-    /// called. This matters because GetFontSprite appends to its lists rather than replacing them.
-    /// </summary>
-    public void LoadMgrData()
-    {
-        if (!bLoadMgrDate)
-        {
-            GetFontSprite();
-            GetHeroIconSprite();
-            GetEquipIconSprite();
-
-            bLoadMgrDate = true;
         }
     }
 

@@ -1,9 +1,11 @@
 /// <summary>
 /// Each result code is stored in one signed byte, so every value must lie between -128 and 127, and
-/// the compiler rejects anything outside that range. Numbers are set explicitly and leave gaps (70
-/// to 88, 90 to 93, 106 to 108), so a code cannot be found by counting members or by looping over a
-/// range. Casting an unlisted byte still gives an ErrorCode, just one with no name. The purchase
-/// codes are grouped together at 94 to 99.
+/// the compiler rejects anything outside that range. Numbers are set explicitly and leave gaps (84
+/// to 88, 90 to 92, 106 to 108; eFAILED, eResultCode and e_Mine_Error use some of them), so a
+/// code cannot be found by counting members or by looping over a range. Casting an unlisted byte
+/// still gives an ErrorCode, just one with no name. The purchase codes are grouped together at 93
+/// to 99. NotEnoughStone and SoulStoneInvenFull are second names for NotEnoughBlackStone and
+/// SoulStoneInventoryIsFull.
 /// </summary>
 public enum ErrorCode : sbyte
 {
@@ -82,9 +84,26 @@ public enum ErrorCode : sbyte
     , NoEnoughItemCount = 67 // 개수가 0인 장비아이템임.
     , LockOpenFail = 68 // 아이템 잠금을 여는데 실패함.
     , OverCount = 69 // 아이템 로테이션 10개 초과
+    , SoulStoneInventoryIsFull = 70 // 소울스톤 인벤토리 가득 참.
+    , OverChallengeCount = 71 // 도전 횟수 초과.
+    , NotEnoughLevel = 72 // 레벨 부족.
+    , AddScheduledCondition = 73 // 시즌 입장 조건 불충분.
+    , HasMaxHero = 74 // 영웅 보유 한도.
+    , NotEnoughTreasureCnt = 75 // 보물 횟수 부족.
+    , NotEnoughChallengeCnt = 76 // 도전 기회 부족.
+    , GoldenIslandRefresh = 77 // 황금섬 일일 갱신.
+    , TutorialData = 78 // 튜토리얼 정보 오류.
+    , InvalidPlayState = 79 // 잘못된 플레이 상태.
+    , erroe_busyAchithemt = 80 // 업적 처리 중.
+    , erroe_lackachithemt = 81 // 업적 조건 부족.
+    , SRVE_NOT_ENOUGH_GOLD = 82 // 골드 부족 (우정 상점).
+    , PSO_NOT_ENOUGH_CASH = 83 // 우정 포인트 부족.
+    , NotEnoughStone = NotEnoughBlackStone
+    , SoulStoneInvenFull = SoulStoneInventoryIsFull
 
     , NoChanged = 89
 
+    , PurchaseFail = 93
     , PurchaseDuplicate = 94
     , PurchaseServerMismatch = 95
     , PurchasePayloadInvalid = 96

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Locus.NetMessage;
+using Lidgren.Network;
 using Core;
 using Common.Define;
 using FriendSystem;

@@ -206,7 +206,7 @@ public class GoodsCanvas : MonoBehaviour
             {
                 // With no popup state recorded, Escape closes the current menu; otherwise it
                 // closes the active popup if there is one, and the menu if there is none.
-                if (UIManager.s_Instance.getPopupState() == EPopupState.ePopup_empty)
+                if (UIManager.s_Instance.getPopupState() == POPUPNAME_E.NONE)
                 {
                     UIManager.s_Instance.NowMenuHide();
                 }

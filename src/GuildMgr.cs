@@ -1,4 +1,5 @@
 using Locus.NetMessage;
+using Lidgren.Network;
 using UnityEngine;
 using System.Collections;
 using GuildSystem;

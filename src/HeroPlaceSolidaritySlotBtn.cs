@@ -79,7 +79,7 @@ public class HeroPlaceSolidaritySlotBtn : MonoBehaviour
 					AdventureElement _AdventureEle = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[_AdventureVnum];
 					StageElement _StageEle = _AdventureEle.GetStageElement(_SSGSEle.ItemGetInfo[i].TargetStage);
 					// Any target stage not yet cleared raises the alert and stops the scan.
-					if (EpicTales.s_Instance.GetAdventureClear(_AdventureVnum, _StageEle.StageNum) == EPISODE_TYPE.NONE)
+					if (EpicTales.s_Instance.GetAdventureClear(_AdventureVnum, _StageEle.StageNum) == eAdventureClear.None)
 					{
 						mg_Alram.SetActive(true);
 						break;

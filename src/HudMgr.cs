@@ -181,7 +181,7 @@ public class HudMgr : MonoBehaviour
         }
     }
 
-    public void AddText(object numberOrText, Color color, float delayTime, float stayTime, float size)
+    public void AddText(object numberOrText, Color color, float delayTime = 0f, float stayTime = 0f, float size = 0f)
     {
         if (this.Alive)
         {
@@ -189,7 +189,7 @@ public class HudMgr : MonoBehaviour
         }
     }
 
-    public void AddSkillText(object numberOrText, Color color, float delayTime, float stayTime, float size)
+    public void AddSkillText(object numberOrText, Color color, float delayTime = 0f, float stayTime = 0f, float size = 0f)
     {
         if (this.Alive)
         {

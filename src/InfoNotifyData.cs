@@ -640,7 +640,7 @@ public class InfoNotifyData
                         break;
                     case eStageType.Adventure:
                         StageElement advStageElement = (EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[targetStage]).GetStageElement(element.itemGetInfoList[i].TargetStage);
-                        if (EpicTales.s_Instance.GetAdventureClear(targetStage, advStageElement.StageNum) == eStageClearType.NotClear)
+                        if (EpicTales.s_Instance.GetAdventureClear(targetStage, advStageElement.StageNum) == eAdventureClear.NotClear)
                         {
                             return true;
                         }

@@ -46,14 +46,14 @@ public class InventoryEquipItem : MonoBehaviour {
 		int tmpCount = 0;
 		for(int i = 0 ; i < m_EquipElement.equipMainOption.Length; i++)
 		{
-			if(m_EquipElement.equipMainOption[i].abilityType == eAbility.None)
+			if(m_EquipElement.equipMainOption[i].abilityType == eAbilityType.None)
 				continue;
 			
 			mt_MainStat[tmpCount].text = string.Format("{0}<color=red> + {1} </color>", EpicTales.s_Instance.getAbility(m_EquipElement.equipMainOption[i].abilityType),Mathf.RoundToInt(m_EquipElement.equipMainOption[i].abilityInitValue));
 			tmpCount ++;
 		}
 		
-		if(m_EquipElement.equipSubOption.abilityType != eAbility.None)
+		if(m_EquipElement.equipSubOption.abilityType != eAbilityType.None)
 		{
 			mt_SubStat.text = string.Format("{0} +{1}",EpicTales.s_Instance.getAbility( m_EquipElement.equipSubOption.abilityType),Mathf.RoundToInt(m_EquipElement.equipSubOption.abilityInitValue));
 		}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using Locus.NetMessage;
-using LanberexSDK;
 
 /// <summary>
 /// Singleton-style screen that draws the player's name, level, experience and leader portrait from
@@ -40,7 +39,7 @@ public class MainUserInfo : MonoBehaviour {
 
         // Build types below STAFF get the dialogue test popup, created once and parented under the
         // main menu button manager so it shares that canvas.
-        if (NetworkMgr.GetBuildType() < BuildType.STAFF)
+        if (NetworkMgr.GetBuildType() < eBuildType.STAFF)
         {
             if (dialogueTestPopup == null)
             {

@@ -83,7 +83,7 @@ public class MaterialGetStageCell : MonoBehaviour {
                 }
                 if (mg_Alram != null) {
                     // The alert shows when this adventure stage's clear state is NORMAL.
-                    if (m_StageElement != null && EpicTales.s_Instance.GetAdventureClear(mi_MapNum, m_StageElement.StageNum) == eAdvReward.NORMAL) {
+                    if (m_StageElement != null && EpicTales.s_Instance.GetAdventureClear(mi_MapNum, m_StageElement.StageNum) == eAdventureClear.None) {
                         mg_Alram.SetActive(true);
                     } else {
                         mg_Alram.SetActive(false);

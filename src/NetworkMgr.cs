@@ -4,6 +4,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Locus.NetMessage;
+using Lidgren.Network;
 
 public class NetworkMgr : MonoBehaviour, INetListener
 {    

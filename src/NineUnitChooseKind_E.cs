@@ -1,7 +1,8 @@
 public enum NineUnitChooseKind_E
 {
     /// <summary>
-    /// The only member, and also the default value since it is zero.
+    /// PartyGuide is zero and so also the default value.
     /// </summary>
     PartyGuide = 0,
+    BEFORE_BATTLE = 1,
 }

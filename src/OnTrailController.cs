@@ -41,7 +41,7 @@ public class OnTrailController : MonoBehaviour
 	}
 
 	// 이펙트 또는 오브젝트를 비활성화한다
-	public void OffTrailVFX(int index)
+	public void OffTrailVFX(int index = 0)
 	{
 		if(trailObject == null)
 		{

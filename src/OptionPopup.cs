@@ -68,7 +68,7 @@ public class OptionPopup : UIPopup
 		{
 			gmMenuButtom.gameObject.SetActive(false);
 
-			if (NetworkMgr.GetBuildType() < NetworkMgr.eBuildType.Real)
+			if (NetworkMgr.GetBuildType() < eBuildType.Real)
 			{
 				introBtn.SetActive(true);
 				guideBtn.SetActive(true);
@@ -171,7 +171,7 @@ public class OptionPopup : UIPopup
 	{
 		// Topics for the old language must be dropped before the type changes, since their names
 		// embed the language number.
-		if (NetworkMgr.GetBuildType() < NetworkMgr.eBuildType.Zone)
+		if (NetworkMgr.GetBuildType() < eBuildType.Zone)
 		{
 			if(RootSingleTone.s_Instance != null)
 			{

@@ -510,7 +510,7 @@ public class PackageCell : MonoBehaviour
 					{
                         // While a seed run is active, buying goes straight to the shop purchase
                         // confirmation instead of the banner popup.
-                        UIManager.s_Instance.m_ShopMenu.BuyConfirm(ShopType.Package, PackageType.BossHeroPackage, 99);
+                        UIManager.s_Instance.m_ShopMenu.BuyConfirm(ShopType.Package, (int)PackageType.BossHeroPackage, 99);
 					}
 				}
 				else

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Pathfinding;
 
 /// <summary>
 /// One skill slot of a character or monster. SetInitSkill fills it from the data tables,

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using Locus.NetMessage;
+using Lidgren.Network;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Game.Skill;
 using UnityEngine;
 
 public class AllTypePartyBuff : iBuffAttribute, iPartyBuffAttr

@@ -17,7 +17,7 @@ class ShieldAttr : VFXBuffAttribute, iProtectByShield
 		if (_skill.effectPlayer.BuffEffGroup0.Length > 0)
 		{
 			VfxResource = _skill.effectPlayer.BuffEffGroup0[0].preResource;
-			if (_skill.effectPlayer.BuffEffGroup0[0].posType == SkillEffPosType.SEPT_CASTER)
+			if (_skill.effectPlayer.BuffEffGroup0[0].posType == eEffectFirePos.center)
 				liveVfxBone = _effectTarget.centerBone;
 			else liveVfxBone = _skill.effectPlayer.transform;
 		}

@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class Translation : MonoBehaviour
 {
+    /// <summary>
+    /// Ids of the contents' device notifications; 1 to 4 and 6 up are used as plain numbers.
+    /// </summary>
+    public enum CONTENTS
+    {
+        SpreadMagic = 5,
+    }
+
     public TranslationData translationData;
     public eLocalizationType m_LocalizationType;
 

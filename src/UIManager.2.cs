@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Locus.NetMessage;
-using MonoBuff;
 
 public partial class UIManager : MonoBehaviour 
 {

@@ -11,9 +11,9 @@ public partial class UIManager : MonoBehaviour {
 	/// </summary>
 	public void ShowPopup(POPUPNAME_E PopupKind, bool BeforeMode = false)
 	{
-		// NULL means no popup. Returning here leaves the history, the dim background,
+		// NONE means no popup. Returning here leaves the history, the dim background,
 		// m_isShowPopup and currentShowingCanvas exactly as they were.
-		if(PopupKind == POPUPNAME_E.NULL)
+		if(PopupKind == POPUPNAME_E.NONE)
 		{
 			return;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Hero = FoodData.Hero;
 using UnityEngine.UI;
 
 public partial class UIManager : MonoBehaviour

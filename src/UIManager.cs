@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Locus.NetMessage;
-using DevicePrefix;
 
 public partial class UIManager : MonoBehaviour {
 
@@ -15,8 +14,8 @@ public partial class UIManager : MonoBehaviour {
     /////////////////////////////////////////////////////////////////////////////////////////
     // Menu
     /////////////////////////////////////////////////////////////////////////////////////////
-    private POPUPNAME_E m_isShowPopup = POPUPNAME_E.None;//팝업 하나만이 떠있을때 조건을 달아주기 위함.
-    private MENUNAME_E  m_isShowMenu = MENUNAME_E.None;
+    private POPUPNAME_E m_isShowPopup = POPUPNAME_E.NONE;//팝업 하나만이 떠있을때 조건을 달아주기 위함.
+    private MENUNAME_E  m_isShowMenu = MENUNAME_E.NONE;
 
     [HideInInspector]public SoulTowerMenu m_SoulTowerMenu;
     [HideInInspector]public HeroPlaceMenuManager m_HeroPlaceMenu;
@@ -146,7 +145,7 @@ public partial class UIManager : MonoBehaviour {
     List<PopupInfo> mlst_BeforePopupInfo = new List<PopupInfo>();
 
     [HideInInspector]public List<MENUNAME_E> mlst_BeforeMenu = new List<MENUNAME_E>();
-    List<UIPopup> mlst_Popup = new List<UIPopup>();
+    [HideInInspector] public List<UIPopup> mlst_Popup = new List<UIPopup>();
 
     GameObject mg_ComposeAndEquipReinforceEff;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tacticsoft;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

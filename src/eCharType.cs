@@ -8,4 +8,5 @@ public enum eCharType
     Summon,
     Avatar,
     Monster,
+    NPC,
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Byte-backed, so at most 256 kinds; the members run 0 to 8 in declaration order.
+/// Byte-backed, so at most 256 kinds; the members run 0 to 10 in declaration order.
 /// </summary>
 public enum eChatType : byte
 {
@@ -26,4 +26,8 @@ public enum eChatType : byte
     Notice,
 
     Maintenance,
+
+    Notify,
+
+    System,
 }

@@ -31,5 +31,10 @@ public enum eEquipSlot
     /// <summary>
     /// 착용되었으나 보유중인 전설 장비.
     /// </summary>
-    Equip_LegendKeep
+    Equip_LegendKeep,
+
+    /// <summary>
+    /// 가면 슬롯.
+    /// </summary>
+    Mask
 }

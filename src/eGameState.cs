@@ -12,4 +12,6 @@ public enum eGameState
     /// eROUNDCLEAR comes after eGIVEUP as 7, so it is not next to eSTAGECLEAR (5).
     /// </summary>
     eROUNDCLEAR,
+    eUNDEFINED,
+    eINIT,
 }

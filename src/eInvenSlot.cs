@@ -32,4 +32,10 @@ public enum eInvenSlot
     /// 장비 아이템.
     /// </summary>
     EquipItem,
+
+    /// <summary>
+    /// Number of a hero's regular equipment slots (equipSlot 0 to 2), the bound of the loops over
+    /// them; not an inventory kind.
+    /// </summary>
+    EquipMAX = 3,
 }

@@ -18,9 +18,13 @@ public enum eItemKind
     Coin3,    
     Coin4,
     Coin5,
+    Point,
+    HeroTeam,
+    Box,
+    Etc,
 
     /// <summary>
-    /// Cash is pinned at 255, which leaves the values between Coin5 (17) and 255 free for new
+    /// Cash is pinned at 255, which leaves the values between Etc (21) and 255 free for new
     /// kinds.
     /// </summary>
     Cash = 255,

@@ -1,7 +1,7 @@
 public enum eRewardEndType
 {
     /// <summary>
-    /// Home is 0 and the default; Unity is last at 11.
+    /// Home is 0 and the default; Unity is last at 11. MainScene is a second name for Home.
     /// </summary>
     Home,
 
@@ -25,5 +25,7 @@ public enum eRewardEndType
 
     Training,
 
-    Unity    
+    Unity,
+
+    MainScene = Home,
 }

@@ -44,7 +44,12 @@ public enum eSkillType
     PARTY2,
 
     /// <summary>
-    /// AUTO1 jumps to 11, leaving 8-10 free after PARTY2 (7); AUTO2 and AUTO3 follow as 12 and 13.
+    /// 마법(스펠) 스킬.
+    /// </summary>
+    SPELL,
+
+    /// <summary>
+    /// AUTO1 jumps to 11, leaving 9-10 free after SPELL (8); AUTO2 and AUTO3 follow as 12 and 13.
     /// </summary>
     AUTO1 = 11,
     AUTO2,

@@ -1,5 +1,5 @@
 /// <summary>
-/// The first three values match eSyncFlagData; Deleted is 3 and AllSync is 4.
+/// The first three values match eSyncFlagData; Deleted is 3, AllSync is 4 and Unknown is 5.
 /// </summary>
 public enum eSyncFlagGlobal : byte
 {
@@ -27,4 +27,8 @@ public enum eSyncFlagGlobal : byte
     /// 모든 변경사항을 무조건 넣어줌
     /// </summary>
     AllSync,
+    /// <summary>
+    /// 아직 동기화하지 않았을 때.
+    /// </summary>
+    Unknown,
 }

@@ -4,7 +4,7 @@
 public enum eTargetKind
 {
     /// <summary>
-    /// Values are explicit from 0 to 5, so reordering the members keeps their numbers.
+    /// Values are explicit from 0 to 6, so reordering the members keeps their numbers.
     /// </summary>
     NONE = 0, // 사용하지 않음
     
@@ -17,4 +17,5 @@ public enum eTargetKind
     ANGLE = 4, // 근접의 범위를 부채꼴로 표현 (각도 필요 =,, 색이 물을 적신듯한 범위로 표현)
     
     WIDTH = 5, // 근접의 범위를 원형으로 표현(폭 O)
+    POINT_AUTO = 6, // 조준 없이 시전자 주변 SplashRange 안의 대상
 }

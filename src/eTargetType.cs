@@ -70,4 +70,31 @@ public enum eTargetType
     RANDOMALLY,
 
     RANDOMDEVILONE,
+
+    /// <summary>
+    /// The names ProtoSkill's target branches use. Each is a second name for the member above
+    /// whose rule its branch carries out, so the numbers stored in the skill data stay the same.
+    /// </summary>
+    ENEMY = NEARENEMY,
+    ALL_ENEMY = ALLENEMY,
+    RANDOM_ONE = CENTER,
+    NEAR_MARK = NEARONERANDOM,
+    HP_percent10_BELOW = HPLOWALLY,
+    ManaMaxEnemy = MANAMAXENEMY,
+    LowHPEnemy = HPLOWENEMY,
+    LowHPAlly = HPMAXANDLOWALLY,
+    FarEnemy = FARENEMY,
+    RandomEnem8 = RANDOM8,
+    RandomEnemy3 = HPLOWENEMY3,
+    NearEnem3 = NEARRANDOM3,
+    FarAlly = FARRANDOMCOUNT,
+    BuffAlly = NEARGOODBUFF,
+    ShortEnemy = NEARLONGENEMY,
+    LongEnemy = LONGALLY,
+    FLY_Enemy = NOFLIGHTENEMY,
+    RandomEnem = RANDOMCOUNT,
+    RangeEnemy = ALLYCENTER,
+    EnemyRangeAll_P2 = RANGEENEMY,
+    EnemyRangeAll = RANGEALLY,
+    RandomAllyOne = RANDOMALLY,
 }

@@ -6,4 +6,5 @@ public enum eUIFadeFXType
     None,
     OnEnable,
     OnDisable,
+    Non = None,
 }

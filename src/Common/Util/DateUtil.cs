@@ -9,7 +9,7 @@ namespace Common.Util
         /// 잘못된 시간이면 UTC datetime 형태로 현재시간을 리턴한다.
         /// </summary>
         /// <returns></returns>
-        public static DateTime CheckDate(DateTime checkTime, bool setAsPast = false)
+        public static DateTime CheckDate(this DateTime checkTime, bool setAsPast = false)
         {
             bool bNeedFix = false;
             // Under one million ticks (0.1 s after 0001-01-01), such as default(DateTime), counts

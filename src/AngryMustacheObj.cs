@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// AngryMustache hero.
+/// </summary>
+public class AngryMustacheObj : CharObj
+{
+}

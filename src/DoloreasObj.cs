@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Doloreas hero.
+/// </summary>
+public class DoloreasObj : CharObj
+{
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Human 종족 관계.
+/// </summary>
+[System.Serializable]
+public class HumanRelation : RaceRelations
+{
+	HumanRelation() : base(eHeroRace.Human)
+	{
+	}
+
+	public static RaceRelations CastBuffTo(CharObj target)
+	{
+		return CastBuffTo(target, new HumanRelation());
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Mika hero.
+/// </summary>
+public class MikaObj : CharObj
+{
+}

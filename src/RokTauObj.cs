@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// RokTau hero.
+/// </summary>
+public class RokTauObj : CharObj
+{
+}

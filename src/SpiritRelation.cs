@@ -1,0 +1,15 @@
+/// <summary>
+/// Spirit 종족 관계.
+/// </summary>
+[System.Serializable]
+public class SpiritRelation : RaceRelations
+{
+	SpiritRelation() : base(eHeroRace.Spirit)
+	{
+	}
+
+	public static RaceRelations CastBuffTo(CharObj target)
+	{
+		return CastBuffTo(target, new SpiritRelation());
+	}
+}

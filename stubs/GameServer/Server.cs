@@ -1,0 +1,177 @@
+// Stand-in for the game server and the chat server. Each listens on this machine; it approves every client,
+// handing it the key that encrypts the messages after; it answers every request (OPR) with the success code and
+// a plain empty value of each result type the request names; a chat message published on the chat server goes to
+// every chat client, from the user that joined on that link. It pushes nothing else.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Threading;
+using Lidgren.Network;
+using Locus.NetMessage;
+
+namespace GameServer
+{
+	public class Server
+	{
+		readonly NetServer m_gamePeer;
+		readonly NetServer m_chatPeer;
+		readonly Dictionary<NetConnection, long> m_chatUsers = new Dictionary<NetConnection, long>();
+		volatile bool m_running;
+
+		public Server(int gamePort, int chatPort)
+		{
+			NetPeerConfiguration gameConfig = new NetPeerConfiguration("GameServer");
+			gameConfig.Port = gamePort;
+			m_gamePeer = new NetServer(gameConfig);
+			NetPeerConfiguration chatConfig = new NetPeerConfiguration("ChatServer");
+			chatConfig.Port = chatPort;
+			m_chatPeer = new NetServer(chatConfig);
+		}
+
+		public int GamePort
+		{
+			get { return m_gamePeer.Port; }
+		}
+
+		public int ChatPort
+		{
+			get { return m_chatPeer.Port; }
+		}
+
+		public void Start()
+		{
+			Serializers.ApplyCommonSerializers();
+			SerializersChat.ApplyCommonSerializers();
+			m_running = true;
+			foreach (NetServer peer in new NetServer[] { m_gamePeer, m_chatPeer })
+			{
+				peer.Start();
+				NetServer served = peer;
+				Thread thread = new Thread(() => Run(served));
+				thread.IsBackground = true;
+				thread.Start();
+			}
+		}
+
+		public void Stop()
+		{
+			m_running = false;
+			m_gamePeer.Shutdown("Server shut down");
+			m_chatPeer.Shutdown("Server shut down");
+		}
+
+		void Run(NetServer peer)
+		{
+			while (m_running)
+			{
+				NetIncomingMessage msg = peer.WaitMessage(100);
+				if (msg == null)
+					continue;
+				NetConnection connection = msg.SenderConnection;
+				switch (msg.MessageType)
+				{
+					case NetIncomingMessageType.ConnectionApproval:
+						byte[] key = RandomNumberGenerator.GetBytes(16);
+						connection.Tag = new NetAESEncryption(key);
+						NetOutgoingMessage hail = peer.CreateMessage();
+						hail.Write(key);
+						connection.Approve(hail);
+						break;
+					case NetIncomingMessageType.StatusChanged:
+						if (connection.Status == NetConnectionStatus.Disconnected)
+						{
+							lock (m_chatUsers)
+								m_chatUsers.Remove(connection);
+						}
+						break;
+					case NetIncomingMessageType.Data:
+						msg.Decrypt((NetAESEncryption)connection.Tag);
+						NetMessageKind kind = (NetMessageKind)msg.ReadByte();
+						if (kind == NetMessageKind.OPR)
+							Answer(peer, connection, msg);
+						else if (kind == NetMessageKind.RPC && peer == m_chatPeer)
+							Publish(connection, msg);
+						break;
+				}
+			}
+		}
+
+		void Answer(NetServer peer, NetConnection connection, NetIncomingMessage msg)
+		{
+			int requestId = msg.ReadInt32();
+			string methodName = msg.ReadString();
+			Type[] resultTypes = new Type[msg.ReadByte()];
+			for (int i = 0; i < resultTypes.Length; i++)
+				resultTypes[i] = Type.GetType(msg.ReadString(), true);
+			object[] args = ReadArgs(msg);
+
+			// the chat user of this link is the one that joins on it
+			if (peer == m_chatPeer)
+			{
+				foreach (object arg in args)
+				{
+					ChatUserInfo user = arg as ChatUserInfo;
+					if (user != null)
+					{
+						lock (m_chatUsers)
+							m_chatUsers[connection] = user.Id;
+					}
+				}
+			}
+
+			NetOutgoingMessage reply = peer.CreateMessage();
+			reply.Write((byte)NetMessageKind.Response);
+			reply.Write(requestId);
+			reply.Write((sbyte)0);
+			foreach (Type type in resultTypes)
+				NetSerializers.Write(type, PlainValue(type), reply);
+			reply.Encrypt((NetAESEncryption)connection.Tag);
+			connection.SendMessage(reply);
+		}
+
+		void Publish(NetConnection connection, NetIncomingMessage msg)
+		{
+			if (msg.ReadString() != "publishMessageRPC")
+				return;
+			object[] args = ReadArgs(msg);
+			long userId;
+			lock (m_chatUsers)
+			{
+				m_chatUsers.TryGetValue(connection, out userId);
+				foreach (NetConnection listener in m_chatUsers.Keys)
+				{
+					NetOutgoingMessage push = m_chatPeer.CreateMessage();
+					push.Write((byte)NetMessageKind.RPC);
+					push.Write("OnRoomMessage");
+					push.Write((byte)3);
+					NetSerializers.WriteObject(userId, push);
+					NetSerializers.WriteObject(args[0], push);
+					NetSerializers.WriteObject(args[1], push);
+					push.Encrypt((NetAESEncryption)listener.Tag);
+					listener.SendMessage(push);
+				}
+			}
+		}
+
+		static object[] ReadArgs(NetIncomingMessage msg)
+		{
+			object[] args = new object[msg.ReadByte()];
+			for (int i = 0; i < args.Length; i++)
+				args[i] = NetSerializers.ReadObject(msg);
+			return args;
+		}
+
+		// an empty string, list or dictionary, a zero value, or an object with nothing set
+		static object PlainValue(Type type)
+		{
+			if (type == typeof(string))
+				return string.Empty;
+			if (type.IsArray)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type == typeof(object))
+				return null;
+			return NetSerializers.CreateInstance(type);
+		}
+	}
+}

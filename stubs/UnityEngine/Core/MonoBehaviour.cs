@@ -1,0 +1,60 @@
+// Stand-in for the Unity engine: UnityEngine.MonoBehaviour, the base of scripts, with coroutines.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		[NonSerialized] internal bool m_Started;
+		[NonSerialized] internal bool m_OnEnableCalled;
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Coroutines.Start(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo method = PlayerLoop.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+			if (method == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			IEnumerator routine = (IEnumerator)method.Invoke(this, value != null ? new object[] { value } : null);
+			return Coroutines.Start(this, routine, methodName);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Coroutines.Stop(this, c => c.m_MethodName == methodName);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Coroutines.Stop(this, c => c.m_Routine == routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			Coroutines.Stop(this, c => c == routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Coroutines.Stop(this, c => true);
+		}
+	}
+}

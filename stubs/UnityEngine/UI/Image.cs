@@ -1,0 +1,32 @@
+// Stand-in for the Unity engine: UnityEngine.UI.Image. It holds its sprite and fill; nothing is drawn.
+namespace UnityEngine.UI
+{
+	public class Image : MaskableGraphic
+	{
+		Sprite m_Sprite;
+		float m_FillAmount = 1f;
+
+		public Sprite sprite
+		{
+			get { return m_Sprite; }
+			set { m_Sprite = value; }
+		}
+
+		public float fillAmount
+		{
+			get { return m_FillAmount; }
+			set { m_FillAmount = Mathf.Clamp01(value); }
+		}
+
+		public override Texture mainTexture
+		{
+			get { return m_Sprite == null ? null : m_Sprite.texture; }
+		}
+
+		public virtual void SetNativeSize()
+		{
+			if (m_Sprite != null && rectTransform != null)
+				rectTransform.sizeDelta = m_Sprite.rect.size;
+		}
+	}
+}
