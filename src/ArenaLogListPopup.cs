@@ -37,7 +37,7 @@ public class ArenaLogListPopup : UIPopup {
 	public override void Show() {
 		if(NetworkMgr.IsConnected()){
 			base.Show();
-			StartCoroutine(ArenaMgr.s_Instance.getArenaLogOPR((sbyte)1, GetMyArenaLog));
+			StartCoroutine(ArenaMgr.s_Instance.getArenaLogOPR((byte)1, GetMyArenaLog));
 		}
 	}
 	public void HidePopup(){

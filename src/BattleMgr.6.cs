@@ -86,17 +86,17 @@ public partial class BattleMgr : MonoBehaviour
 				EpicTales.s_Instance.SetRetention("Stage_Win");
 			}
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughBlackStone)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughBlackStone)
 		{
 			DBG.LogError(ErrorCode.NotEnoughBlackStone.ToString() + " : " + response.ReturnCode);
             rewardUIMgr.RewardInit(eRewardType.Lose, 0);
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughCount)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughCount)
 		{
 			DBG.LogError(ErrorCode.NotEnoughCount.ToString() + " : " + response.ReturnCode);
             rewardUIMgr.RewardInit(eRewardType.Lose, 0);
 		}
-		else if (response.ReturnCode == ErrorCode.NoStageInfo)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NoStageInfo)
 		{
 			DBG.LogError(ErrorCode.NoStageInfo.ToString() + " : " + response.ReturnCode);
             rewardUIMgr.RewardInit(eRewardType.Lose, 0);
@@ -413,7 +413,7 @@ public partial class BattleMgr : MonoBehaviour
 				}
 			}
 		}
-		else if (response.ReturnCode == ErrorCode.NoStageInfo)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NoStageInfo)
 		{
 			DBG.Log(ErrorCode.NoStageInfo.ToString() + " : " + response.ReturnCode);
             rewardUIMgr.RewardInit(eRewardType.Lose, 0);
@@ -490,12 +490,12 @@ public partial class BattleMgr : MonoBehaviour
 				EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[EpicTales.s_Instance.stageInfo.iMapIdx].ClearStep = response.Result3;
 			}
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughCount)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughCount)
 		{
             DBG.Log(ErrorCode.NotEnoughCount.ToString() + " : " + response.ReturnCode);
             rewardUIMgr.RewardInit(eRewardType.Lose, 0);
 		}
-		else if (response.ReturnCode == ErrorCode.NoStageInfo)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NoStageInfo)
 		{
 			DBG.Log(ErrorCode.NoStageInfo.ToString() + " : " + response.ReturnCode);
             rewardUIMgr.RewardInit(eRewardType.Lose, 0);
@@ -540,7 +540,7 @@ public partial class BattleMgr : MonoBehaviour
 				rewardUIMgr.GoldenIslandRewardInit(true);
 			}
 		}
-		else if (response.ReturnCode == ErrorCode.GoldenIslandRefresh)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.GoldenIslandRefresh)
 		{
 			// This logs a league error name for a gold event return code.
 			DBG.Log(LeagueSystem.LeagueErrorCode.dailyRefresh.ToString() + " : " + response.ReturnCode);

@@ -106,7 +106,7 @@ public partial class CharObj : MonoBehaviour
 	/// </summary>
 	public float GainManaValue(float rate)
 	{
-		return (baseObj.heroStatus.MPRecovery + fIncManaRecoverByParty) * rate + incManaGainVal;
+		return (baseObj.heroStatus.MPRecovery + fIncManaRecoverByParty) * rate;
 	}
 
 	/// <summary>
@@ -666,7 +666,7 @@ public partial class CharObj : MonoBehaviour
 				break;
 			}
 
-			if (IsOnCC || m_bStateStop)
+			if (hasCoolTimePausingCC || m_bStateStop)
 			{
 				StopPathFinding();
 				break;

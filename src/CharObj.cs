@@ -596,9 +596,11 @@ public partial class CharObj : UnityEngine.MonoBehaviour {
 	}
 	public void AddBuffAttr(iBuffAttribute _addBuff) {
 		buffAttrList.Add(_addBuff);
+		BuffDataList.Add(_addBuff.buffData);
 	}
 	public void DeleteBuffAttr(iBuffAttribute _removeBuff) {
 		buffAttrList.Remove(_removeBuff);
+		BuffDataList.Remove(_removeBuff.buffData);
 	}
 	/// <summary>
 	/// Shields only see damage. A positive value (a heal) returns at once and leaves both refs

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 public partial class EpicTales : MonoBehaviour
 {
@@ -104,11 +105,33 @@ public partial class EpicTales : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks a content tutorial as seen once the screen that started it has finished its frame.
+	/// Plays the dialogues of a content tutorial, the first time its screen opens, and marks it as
+	/// seen. They are the dialogues the lord memory lists for the tutorial's id (and replays once it
+	/// is seen); an id missing from the dialogue table is skipped, as there.
 	/// </summary>
 	public IEnumerator coEndTutorial(int flag)
 	{
-		yield return null;
+		foreach (MemoryElement element in m_protoLordMemoryMgr.lordMemoryElementDic.Values)
+		{
+			for (int i = 0; i < element.memoryDataList.Count; i++)
+			{
+				if (element.memoryDataList[i].tutoID != flag)
+					continue;
+
+				List<int> dialogueIDList = element.memoryDataList[i].dialogueID;
+				for (int j = 0; j < dialogueIDList.Count; j++)
+				{
+					if (!m_protoDialogueMgr.dialogueElementDic.ContainsKey(dialogueIDList[j]))
+						continue;
+
+					tutorialMgr.SetDialogueData(dialogueIDList[j], false);
+					while (tutorialMgr.gameObject.activeSelf)
+					{
+						yield return null;
+					}
+				}
+			}
+		}
 
 		SetTutorial(flag);
 	}
@@ -119,11 +142,16 @@ public partial class EpicTales : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Records the step tutorial of the abyss or hero story as seen up to step.
+	/// Plays the step dialogue of the abyss (800 + step) or the hero story (700 + step) and, once it
+	/// has closed, records the step as seen.
 	/// </summary>
 	public IEnumerator coStepTutorial(int step, eStageType stageType)
 	{
-		yield return null;
+		tutorialMgr.SetDialogueData((stageType == eStageType.Abyss ? 800 : 700) + step, false);
+		while (tutorialMgr.gameObject.activeSelf)
+		{
+			yield return null;
+		}
 
 		switch (stageType)
 		{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine.UI;
 using DeveloperConfig;
-using Norrorel.NetMessage;
+using Locus.NetMessage;
 
 public class FoodShopPopup : UnityEngine.MonoBehaviour 
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Locus.NetMessage;
 using Lidgren.Network;
 using Core;
-using Common.Define;
 using FriendSystem;
 
 /// <summary>

@@ -135,7 +135,7 @@ public class GCMManager : MonoBehaviour
     /// 전체 공지 받기
     /// </summary>
     /// <param name="delegateAction">토픽 검증이 끝났을때 불러지는 함수</param>
-    public void GCMRegistGlobalTopic(string topicName, Action delegateAction)
+    public void GCMRegistGlobalTopic(string topicName, Action delegateAction = null)
     {
         StartCoroutine(CoGCMRegistTopic(globalTopicErrorCode, topicName , delegateAction));
     }
@@ -144,7 +144,7 @@ public class GCMManager : MonoBehaviour
     /// 서버 공지 받기
     /// </summary>
     /// <param name="delegateAction">토픽 검증이 끝났을때 불러지는 함수</param>
-    public void GCMRegistServerTopic(string topicName, Action delegateAction)
+    public void GCMRegistServerTopic(string topicName, Action delegateAction = null)
     {
         StartCoroutine(CoGCMRegistTopic(serverTopicErrorCode, topicName, delegateAction));
     }
@@ -152,7 +152,7 @@ public class GCMManager : MonoBehaviour
     /// <summary>
     /// 전체 공지 받기 끄기
     /// </summary>
-    public void GCMUnregistGlobalTopic(string topicName , Action delegateAction)
+    public void GCMUnregistGlobalTopic(string topicName , Action delegateAction = null)
     {
         StartCoroutine(CoGCMUnRegistTopic(globalUntopicErrorCode, topicName, delegateAction));
     }

@@ -84,7 +84,7 @@ public class GuildDinnerPopup : UIPopup
 			UIManager.s_Instance.m_AllianceMenu.myGuildRecv.MeetingTime = endMeetingTime;
 			UIManager.s_Instance.m_AllianceMenu.myGuildRecv.GPoint = resultGPoint;
 
-			EpicTales.s_Instance.chatCanvas.SendTagMsg(eChatType.Guild, eNoticeType.GuildMeeting, eSummonType.Special);
+			EpicTales.s_Instance.chatCanvas.SendTagMsg(eChatType.Guild, eNoticeType.GuildMeeting, eSummonType.Special, true, 0, 0);
 			UIManager.s_Instance.m_AllianceMenu.adminMenu.SetGuildPointText();
 
 			// The popup closes only on success; on failure it stays open for another try.

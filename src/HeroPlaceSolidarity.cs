@@ -556,7 +556,7 @@ public class HeroPlaceSolidarity : MonoBehaviour {
 		int nGold = EpicTales.s_Instance.m_protoDataMgr.soulStoneClearGoldElementDic[m_SelectEquipSoulStone.soulStoneElement.Quality].GoldList[m_SelectEquipSoulStone.grade];
 		if (nGold > EpicTales.s_Instance.m_iGold)
 		{
-			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, bDestroyRequest: false);
+			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, BeforeMode: false);
 			UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gold);
 			return;
 		}
@@ -596,7 +596,7 @@ public class HeroPlaceSolidarity : MonoBehaviour {
 		}
 		else if (response.ReturnCode == 8 /* GOLD_IS_NOT_ENOUGH */)
 		{
-			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, bDestroyRequest: false);
+			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, BeforeMode: false);
 			UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gold);
 		}
 		else

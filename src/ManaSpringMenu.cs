@@ -194,7 +194,7 @@ public class ManaSpringMenu : MonoBehaviour
                 rewardItemList[i].CheckActiveImage();
 
             //길드 채팅
-            EpicTales.s_Instance.chatCanvas.SendTagMsg(eChatType.Guild, eNoticeType.GuildCheck, eSummonType.Special, true);
+            EpicTales.s_Instance.chatCanvas.SendTagMsg(eChatType.Guild, eNoticeType.GuildCheck, eSummonType.Special, true, 0, 0);
             // Reports one check-in toward achievement 62.
             EpicTales.s_Instance.AchievementUpdate(62, 1);
         }

@@ -573,8 +573,8 @@ public class SceneManager : MonoBehaviour
                 {
                     he = EpicTales.s_Instance.baseObjDic[HeroVnum].heroElement;
                 }
-                UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(s_instance: true, inst_Value: he);
-                UIManager.s_Instance.m_HeroPlaceMenu.RightSubMenu(_menuType: HeroPlaceRightMenu_E.HeroInfo);
+                UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(ishave: true, he: he);
+                UIManager.s_Instance.m_HeroPlaceMenu.RightSubMenu(kind: HeroPlaceRightMenu_E.HeroInfo);
             }
         }
 
@@ -600,8 +600,8 @@ public class SceneManager : MonoBehaviour
                 {
                     he = EpicTales.s_Instance.baseObjDic[HeroVnum].heroElement;
                 }
-                UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(s_instance: true, inst_Value: he);
-                UIManager.s_Instance.m_HeroPlaceMenu.RightSubMenu(_menuType: HeroPlaceRightMenu_E.Skill);
+                UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(ishave: true, he: he);
+                UIManager.s_Instance.m_HeroPlaceMenu.RightSubMenu(kind: HeroPlaceRightMenu_E.Skill);
             }
         }
     }
@@ -635,8 +635,8 @@ public class SceneManager : MonoBehaviour
             {
                 // Always starts from the first owned hero, and the list must not be empty.
                 HeroElement he = EpicTales.s_Instance.mlst_BaseObj[0].heroElement;
-                UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(s_instance: true, inst_Value: he);
-                UIManager.s_Instance.m_HeroPlaceMenu.RightSubMenu(_menuType: HeroPlaceRightMenu_E.Solidarity);
+                UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(ishave: true, he: he);
+                UIManager.s_Instance.m_HeroPlaceMenu.RightSubMenu(kind: HeroPlaceRightMenu_E.Solidarity);
             }
         }
     }

@@ -48,6 +48,8 @@ public class Translation : MonoBehaviour
     {
         if (s_Instance == null)
         {
+            s_Instance = (BundleResources.Load("PlanData/TranslationPrefab") as GameObject).GetComponent<Translation>();
+            s_Instance.translationData.ConvertListToDictionary();
         }
         return s_Instance;
     }

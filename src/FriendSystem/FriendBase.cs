@@ -1,7 +1,6 @@
 namespace FriendSystem
 {
 	using System;
-	using Common.Log;
 	using Common.Util;
 	using Locus.NetMessage;
 	using UnityEngine.Networking;

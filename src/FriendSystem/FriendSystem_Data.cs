@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Common.Define;
 using Common.Util;
-using Common.Protocol;
 
 
 using Locus.NetMessage;

@@ -1,6 +1,5 @@
 using System;
 using Common.Database.Vo;
-using Common.Log;
 using Locus.NetMessage;
 
 namespace FriendSystem

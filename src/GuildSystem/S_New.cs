@@ -1,4 +1,3 @@
-using Common.Structs;
 using Locus.NetMessage;
 using System;
 using System.Collections.Generic;

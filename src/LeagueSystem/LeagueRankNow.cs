@@ -2,7 +2,6 @@ namespace LeagueSystem
 {
 	using System;
 	using System.Collections.Generic;
-	using Common.Log;
 	using Common.Util;
 	using UnityEngine.Networking;
 	using Locus.NetMessage;

@@ -1,5 +1,6 @@
 // Stand-in for the game server and the chat server: the program. Ports: the first and second argument, else
-// GAME_SERVER_PORT and CHAT_SERVER_PORT, else 6000 and 6001 (the server list's GamePort and ChatPort).
+// GAME_SERVER_PORT and CHAT_SERVER_PORT, else 6000 and 6001 (the server list's GamePort and ChatPort). The board web
+// server: the third argument, else BOARD_SERVER_PORT, else 38080 (the port of the client's board address).
 using System;
 using System.Threading;
 
@@ -14,6 +15,9 @@ namespace GameServer
 			Server server = new Server(gamePort, chatPort);
 			server.Start();
 			Console.WriteLine("Game server on 127.0.0.1:" + server.GamePort + ", chat server on 127.0.0.1:" + server.ChatPort);
+			int boardPort = Port(args, 2, "BOARD_SERVER_PORT", 38080);
+			new BoardServer(boardPort).Start();
+			Console.WriteLine("Board server on 127.0.0.1:" + boardPort);
 			Thread.Sleep(Timeout.Infinite);
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for the game server and the chat server. Each listens on this machine; it approves every client,
 // handing it the key that encrypts the messages after; it answers every request (OPR) with the success code and
-// a plain empty value of each result type the request names; a chat message published on the chat server goes to
+// a plain empty value of each result type the request names (but the mail and guild requests, which Social answers
+// from its state); a chat message published on the chat server goes to
 // every chat client, from the user that joined on that link. It pushes nothing else.
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace GameServer
 		readonly NetServer m_gamePeer;
 		readonly NetServer m_chatPeer;
 		readonly Dictionary<NetConnection, long> m_chatUsers = new Dictionary<NetConnection, long>();
+		readonly Social m_social = new Social();
 		volatile bool m_running;
 
 		public Server(int gamePort, int chatPort)
@@ -37,6 +39,11 @@ namespace GameServer
 		public int ChatPort
 		{
 			get { return m_chatPeer.Port; }
+		}
+
+		public Social Social
+		{
+			get { return m_social; }
 		}
 
 		public void Start()
@@ -123,9 +130,12 @@ namespace GameServer
 			NetOutgoingMessage reply = peer.CreateMessage();
 			reply.Write((byte)NetMessageKind.Response);
 			reply.Write(requestId);
-			reply.Write((sbyte)0);
-			foreach (Type type in resultTypes)
-				NetSerializers.Write(type, PlainValue(type), reply);
+			// the mail and guild requests are answered from their state (Social), the others plainly
+			sbyte returnCode = 0;
+			object[] results = peer == m_gamePeer ? m_social.Answer(connection, methodName, args, out returnCode) : null;
+			reply.Write(returnCode);
+			for (int i = 0; i < resultTypes.Length; i++)
+				NetSerializers.Write(resultTypes[i], results != null ? results[i] : PlainValue(resultTypes[i]), reply);
 			reply.Encrypt((NetAESEncryption)connection.Tag);
 			connection.SendMessage(reply);
 		}

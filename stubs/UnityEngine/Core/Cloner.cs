@@ -183,7 +183,15 @@ namespace UnityEngine
 			ISerializationCallbackReceiver receiver = value as ISerializationCallbackReceiver;
 			if (receiver != null)
 				receiver.OnBeforeSerialize();
-			object obj = Activator.CreateInstance(type, true);
+			object obj;
+			try
+			{
+				obj = Activator.CreateInstance(type, true);
+			}
+			catch (MissingMethodException)
+			{
+				obj = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			}
 			CopyFields(value, obj, type, map, depth + 1);
 			receiver = obj as ISerializationCallbackReceiver;
 			if (receiver != null)

@@ -20,7 +20,7 @@ namespace UnityEngine
 			Console.Error.WriteLine("Error: " + message);
 		}
 
-		public static void LogException(Exception exception)
+		internal static void LogException(Exception exception)
 		{
 			Console.Error.WriteLine("Exception: " + exception);
 		}
@@ -30,7 +30,7 @@ namespace UnityEngine
 		{
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
+		public static void DrawLine(Vector3 start, Vector3 end)
 		{
 		}
 

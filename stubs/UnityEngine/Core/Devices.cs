@@ -4,22 +4,12 @@ namespace UnityEngine
 {
 	public enum FullScreenMovieControlMode
 	{
-		Full = 0,
-		Minimal = 1,
-		CancelOnInput = 2,
-		Hidden = 3
+		CancelOnInput = 2
 	}
 
 	public enum TouchScreenKeyboardType
 	{
-		Default = 0,
-		ASCIICapable = 1,
-		NumbersAndPunctuation = 2,
-		URL = 3,
-		NumberPad = 4,
-		PhonePad = 5,
-		NamePhonePad = 6,
-		EmailAddress = 7
+		NumberPad = 4
 	}
 
 	public class Handheld

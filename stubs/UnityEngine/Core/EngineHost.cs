@@ -8,6 +8,9 @@
 //       one frame of the player loop: a pending scene load, the clock (deltaTime in seconds, before timeScale),
 //       [RuntimeInitializeOnLoadMethod] methods (first frame), Start, Update, coroutines, LateUpdate, OnGUI,
 //       WaitForEndOfFrame coroutines, queued Destroys.
+//   EngineHost.PrefabBuilder = (path, prefab) => { ... };
+//       fills the prefab that Resources.Load(path) gives (a blank GameObject outside the scene) with its components
+//       and children; what it builds there is part of the prefab, outside the scene, too.
 //   EngineHost.QuitRequested
 //       true once Application.Quit was called.
 using System;
@@ -18,6 +21,8 @@ namespace UnityEngine
 	{
 		public static Action<string> SceneBuilder;
 
+		public static Action<string, GameObject> PrefabBuilder;
+
 		public static bool QuitRequested
 		{
 			get { return Application.s_QuitRequested; }
@@ -26,6 +31,23 @@ namespace UnityEngine
 		public static void RunFrame(float deltaTime)
 		{
 			PlayerLoop.RunFrame(deltaTime);
+		}
+
+		internal static GameObject BuildPrefab(string path, GameObject prefab)
+		{
+			if (PrefabBuilder == null)
+				return prefab;
+			bool creating = PlayerLoop.s_CreatingAsset;
+			PlayerLoop.s_CreatingAsset = true;
+			try
+			{
+				PrefabBuilder(path, prefab);
+			}
+			finally
+			{
+				PlayerLoop.s_CreatingAsset = creating;
+			}
+			return prefab;
 		}
 	}
 }

@@ -21,6 +21,7 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
+			m_IsAsset = PlayerLoop.s_CreatingAsset;
 			m_Transform = new Transform();
 			Attach(m_Transform);
 			PlayerLoop.Register(this);

@@ -21,7 +21,7 @@ namespace UnityEngine
 			}
 		}
 
-		public float this[int row, int column]
+		float this[int row, int column]
 		{
 			get
 			{
@@ -67,14 +67,9 @@ namespace UnityEngine
 			return w != 0f ? r / w : r;
 		}
 
-		public Vector3 MultiplyPoint3x4(Vector3 p)
+		Vector3 MultiplyPoint3x4(Vector3 p)
 		{
 			return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)

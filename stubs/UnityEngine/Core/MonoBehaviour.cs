@@ -22,34 +22,18 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo method = PlayerLoop.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+			MethodInfo method = PlayerLoop.FindMethod(GetType(), methodName, 0);
 			if (method == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			IEnumerator routine = (IEnumerator)method.Invoke(this, value != null ? new object[] { value } : null);
-			return Coroutines.Start(this, routine, methodName);
+			return Coroutines.Start(this, (IEnumerator)method.Invoke(this, null), methodName);
 		}
 
 		public void StopCoroutine(string methodName)
 		{
 			Coroutines.Stop(this, c => c.m_MethodName == methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Coroutines.Stop(this, c => c.m_Routine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Coroutines.Stop(this, c => c == routine);
 		}
 
 		public void StopAllCoroutines()

@@ -174,11 +174,8 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent rc in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-				{
-					if (t != null && c.m_GameObject.GetComponent(t) == null)
-						c.m_GameObject.AddComponent(t);
-				}
+				if (c.m_GameObject.GetComponent(rc.m_Type) == null)
+					c.m_GameObject.AddComponent(rc.m_Type);
 			}
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || c.m_GameObject.m_IsAsset)

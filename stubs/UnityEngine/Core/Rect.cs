@@ -19,14 +19,6 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
@@ -41,7 +33,6 @@ namespace UnityEngine
 		public Vector2 size
 		{
 			get { return new Vector2(m_Width, m_Height); }
-			set { m_Width = value.x; m_Height = value.y; }
 		}
 
 		public Vector2 center
@@ -49,10 +40,10 @@ namespace UnityEngine
 			get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
 		}
 
-		public float xMin { get { return Math.Min(m_XMin, m_XMin + m_Width); } }
-		public float xMax { get { return Math.Max(m_XMin, m_XMin + m_Width); } }
-		public float yMin { get { return Math.Min(m_YMin, m_YMin + m_Height); } }
-		public float yMax { get { return Math.Max(m_YMin, m_YMin + m_Height); } }
+		float xMin { get { return Math.Min(m_XMin, m_XMin + m_Width); } }
+		float xMax { get { return Math.Max(m_XMin, m_XMin + m_Width); } }
+		float yMin { get { return Math.Min(m_YMin, m_YMin + m_Height); } }
+		float yMax { get { return Math.Max(m_YMin, m_YMin + m_Height); } }
 
 		public bool Contains(Vector2 point)
 		{
@@ -62,11 +53,6 @@ namespace UnityEngine
 		public bool Contains(Vector3 point)
 		{
 			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)

@@ -5,20 +5,6 @@ namespace UnityEngine
 {
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis
-		{
-			Horizontal = 0,
-			Vertical = 1
-		}
-
-		public enum Edge
-		{
-			Left = 0,
-			Right = 1,
-			Top = 2,
-			Bottom = 3
-		}
-
 		internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
 		internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
 		internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
@@ -127,15 +113,6 @@ namespace UnityEngine
 				float h = pr.height * (m_AnchorMax.y - m_AnchorMin.y) + m_SizeDelta.y;
 				return new Rect(-m_Pivot.x * w, -m_Pivot.y * h, w, h);
 			}
-		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Rect pr = ParentRect;
-			if (axis == Axis.Horizontal)
-				m_SizeDelta.x = size - pr.width * (m_AnchorMax.x - m_AnchorMin.x);
-			else
-				m_SizeDelta.y = size - pr.height * (m_AnchorMax.y - m_AnchorMin.y);
 		}
 	}
 }

@@ -27,9 +27,12 @@ namespace UnityEngine
 				return asset;
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (systemTypeInstance == typeof(GameObject) || systemTypeInstance == typeof(Object))
-				asset = GameObject.CreateAsset(name);
+				asset = EngineHost.BuildPrefab(path, GameObject.CreateAsset(name));
 			else if (typeof(Component).IsAssignableFrom(systemTypeInstance))
-				asset = GameObject.CreateAsset(name).AddComponent(systemTypeInstance);
+			{
+				GameObject prefab = EngineHost.BuildPrefab(path, GameObject.CreateAsset(name));
+				asset = prefab.GetComponent(systemTypeInstance) ?? prefab.AddComponent(systemTypeInstance);
+			}
 			else
 			{
 				asset = Object.CreateBlank(systemTypeInstance);
@@ -46,10 +49,6 @@ namespace UnityEngine
 		}
 
 		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
-
-		public static void UnloadUnusedAssets()
 		{
 		}
 	}
@@ -95,7 +94,7 @@ namespace UnityEngine
 
 		public static long maximumAvailableDiskSpace { get; set; } = 4L * 1024 * 1024 * 1024;
 
-		public static long spaceOccupied { get; internal set; }
+		static long spaceOccupied;
 
 		public static long spaceFree
 		{

@@ -46,7 +46,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Routine;
 		internal string m_MethodName;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
@@ -143,7 +142,6 @@ namespace UnityEngine
 			}
 			Coroutine c = new Coroutine();
 			c.m_Owner = owner;
-			c.m_Routine = routine;
 			c.m_MethodName = methodName;
 			c.m_Stack.Push(routine);
 			s_Running.Add(c);
@@ -155,7 +153,7 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in s_Running)
 			{
-				if (c.m_Owner == (object)owner && match(c))
+				if (ReferenceEquals(c.m_Owner, owner) && match(c))
 					c.m_Done = true;
 			}
 		}

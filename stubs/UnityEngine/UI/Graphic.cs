@@ -27,11 +27,6 @@ namespace UnityEngine.UI
 			get { return material; }
 		}
 
-		public virtual Texture mainTexture
-		{
-			get { return null; }
-		}
-
 		public RectTransform rectTransform
 		{
 			get { return transform as RectTransform; }

@@ -18,15 +18,8 @@ namespace UnityEngine.UI
 			set { m_FillAmount = Mathf.Clamp01(value); }
 		}
 
-		public override Texture mainTexture
-		{
-			get { return m_Sprite == null ? null : m_Sprite.texture; }
-		}
-
 		public virtual void SetNativeSize()
 		{
-			if (m_Sprite != null && rectTransform != null)
-				rectTransform.sizeDelta = m_Sprite.rect.size;
 		}
 	}
 }

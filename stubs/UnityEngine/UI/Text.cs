@@ -17,6 +17,7 @@ namespace UnityEngine.UI
 
 		public TextAnchor alignment { get; set; }
 
+		// No font is measured: each character counts as half the font size wide.
 		public virtual float preferredWidth
 		{
 			get { return m_Text.Length * fontSize * 0.5f; }

@@ -1,0 +1,149 @@
+// The start, the engine's part: what a scene or prefab file would hold in the serialized fields of its scripts.
+// No scene or prefab file is here, so each serialized field (public or [SerializeField]; not static, readonly,
+// [NonSerialized] or [HideInInspector], which no one sets in the editor) that is still empty gets a blank value of
+// its type, as the file would give it with the art missing: a child object for a GameObject or a component (a
+// script of the scene itself where the scene holds one of that type), a blank asset for a sprite, texture, clip or
+// other asset, an empty string, array or list, a new object for a [Serializable] class. A placeholder of a menu or
+// a popup starts hidden, as the game shows those itself.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Run
+{
+	static class Placeholders
+	{
+		const int MaxDepth = 3;
+
+		// fills every script in the tree under root; sceneScripts: the scripts of the scene that references of
+		// their type point at (none for a prefab)
+		public static void Fill(GameObject root, List<Component> sceneScripts)
+		{
+			foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				if (IsScript(mb.GetType()))
+					FillFields(mb, mb.GetType(), mb.transform, sceneScripts, 0);
+			}
+		}
+
+		static bool IsScript(Type type)
+		{
+			return type.Assembly != typeof(GameObject).Assembly && !type.IsPrimitive && type.Assembly != typeof(object).Assembly;
+		}
+
+		static bool IsSerialized(FieldInfo f)
+		{
+			return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral
+				&& !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsDefined(typeof(HideInInspector), false)
+				&& (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+		}
+
+		static void FillFields(object target, Type type, Transform owner, List<Component> sceneScripts, int depth)
+		{
+			for (Type t = type; t != null && IsScript(t); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsSerialized(f))
+						continue;
+					object value = f.GetValue(target);
+					if (value == null || (value is UnityEngine.Object && (UnityEngine.Object)value == null))
+					{
+						value = Blank(f.FieldType, f.Name, owner, sceneScripts, depth);
+						if (value != null)
+							f.SetValue(target, value);
+					}
+					else if (value is Array)
+						FillElements((Array)value, f.Name, owner, sceneScripts, depth);
+				}
+			}
+		}
+
+		// the empty slots of an array the script gives a size, and the [Serializable] objects in it
+		static void FillElements(Array array, string name, Transform owner, List<Component> sceneScripts, int depth)
+		{
+			Type element = array.GetType().GetElementType();
+			for (int i = 0; i < array.Length; i++)
+			{
+				object item = array.GetValue(i);
+				if (item == null && !element.IsValueType && element != typeof(string))
+					array.SetValue(Blank(element, name + i, owner, sceneScripts, depth), i);
+				else if (item != null && !element.IsValueType && !(item is UnityEngine.Object) && IsScript(element) && depth < MaxDepth)
+					FillFields(item, item.GetType(), owner, sceneScripts, depth + 1);
+			}
+		}
+
+		static object Blank(Type type, string name, Transform owner, List<Component> sceneScripts, int depth)
+		{
+			if (type == typeof(string))
+				return string.Empty;
+			if (type == typeof(GameObject))
+				return NewChild(name, owner, true);
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+					return null;
+				if (sceneScripts != null)
+				{
+					foreach (Component c in sceneScripts)
+					{
+						if (type.IsInstanceOfType(c))
+							return c;
+					}
+				}
+				if (depth >= MaxDepth)
+					return null;
+				GameObject go = NewChild(name, owner, !IsShownByGame(type));
+				if (type == typeof(Transform))
+					return go.transform;
+				Component component = go.GetComponent(type) ?? go.AddComponent(type);
+				if (IsScript(type))
+					FillFields(component, type, go.transform, sceneScripts, depth + 1);
+				return component;
+			}
+			if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+			{
+				if (type.IsAbstract)
+					return null;
+				UnityEngine.Object asset = Resources.Load(name, type);
+				if (IsScript(type) && depth < MaxDepth)
+					FillFields(asset, type, owner, sceneScripts, depth + 1);
+				return asset;
+			}
+			if (type.IsArray)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				return Activator.CreateInstance(type);
+			if (type.IsClass && !type.IsAbstract && IsScript(type) && type.IsDefined(typeof(SerializableAttribute), false)
+				&& type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
+				object obj = Activator.CreateInstance(type, true);
+				if (depth < MaxDepth)
+					FillFields(obj, type, owner, sceneScripts, depth + 1);
+				return obj;
+			}
+			return null;
+		}
+
+		// menus and popups: the game shows them itself
+		static bool IsShownByGame(Type type)
+		{
+			for (Type t = type; t != null && IsScript(t); t = t.BaseType)
+			{
+				if (t.Name.EndsWith("Popup") || t.Name.EndsWith("Menu"))
+					return true;
+			}
+			return false;
+		}
+
+		static GameObject NewChild(string name, Transform owner, bool active)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(owner, false);
+			go.SetActive(active);
+			return go;
+		}
+	}
+}

@@ -1,0 +1,54 @@
+// The start of the game: plays the part the Unity engine plays in a player. It starts the server stand-ins of
+// stubs/GameServer on this machine (the version server with the server list; the game and chat servers), loads the
+// first scene (LogoScene) and runs the engine stand-in's player loop, one frame at the frame rate the game asks for
+// (Application.targetFrameRate), until the game quits or the frame limit passes. The game's log goes to the console.
+//   dotnet run --project run -- [frames] [--no-server]
+// frames: the frame limit (none: until the game quits); --no-server: the game and chat servers are not started.
+using System;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+namespace Run
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int frameLimit = 0;
+			bool startServer = true;
+			foreach (string arg in args)
+			{
+				if (arg == "--no-server")
+					startServer = false;
+				else
+					frameLimit = int.Parse(arg);
+			}
+
+			global::GameServer.WebServer web = Host.StartWebServer();
+			global::GameServer.Server server = null;
+			if (startServer)
+				server = Host.StartServer();
+
+			Host.Start();
+			Stopwatch clock = Stopwatch.StartNew();
+			double last = 0.0;
+			for (int frame = 0; !EngineHost.QuitRequested && (frameLimit <= 0 || frame < frameLimit); frame++)
+			{
+				int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
+				double next = last + 1.0 / rate;
+				double now = clock.Elapsed.TotalSeconds;
+				if (next > now)
+					Thread.Sleep(TimeSpan.FromSeconds(next - now));
+				now = clock.Elapsed.TotalSeconds;
+				EngineHost.RunFrame((float)(now - last));
+				last = now;
+			}
+
+			if (server != null)
+				server.Stop();
+			web.Stop();
+			return 0;
+		}
+	}
+}

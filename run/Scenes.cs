@@ -1,0 +1,139 @@
+// The start, the engine's part: the objects of each scene, built from the game's own classes when the game loads
+// the scene (no scene file is here). What each scene holds is worked out from the code: the managers its scripts
+// reach through s_Instance / Instance, the objects they look up by name, the arrays they index; every other
+// serialized reference gets a blank placeholder (Placeholders). Each scene holds TopSingleTone, which brings the
+// EpicTales prefab up once and keeps it over scene loads.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Run
+{
+	static class Scenes
+	{
+		// the scripts of the scene being built: references of their type in the scene point at them
+		static List<Component> s_Scripts;
+
+		public static void Build(string sceneName)
+		{
+			Console.WriteLine("Scene: " + sceneName);
+			s_Scripts = new List<Component>();
+			List<GameObject> roots = new List<GameObject>();
+			Root<TopSingleTone>(roots, "TopSingleTone");
+
+			switch (sceneName)
+			{
+				case SceneDefine.LOGOSCENE:
+					LogoScene(roots);
+					break;
+				case SceneDefine.MAINSCENE:
+					Root<UIManager>(roots, "UIManager");
+					break;
+				case SceneDefine.BATTLESCENE:
+					BattleScene(roots, "LiveMode");
+					break;
+				case SceneDefine.TUTORIALSCENE:
+					BattleScene(roots, null);
+					break;
+				case SceneDefine.NINEBATTLESCENE:
+					BattleScene(roots, "TestMode");
+					break;
+				case SceneDefine.STEELISLAND:
+					BattleScene(roots, "InfiniteMode");
+					break;
+				case SceneDefine.SIMULATIONSCENE:
+					BattleScene(roots, "SimulationMode");
+					break;
+				case SceneDefine.ABYSSSCENE:
+					BattleScene(roots, null);
+					Map(roots, "AbyssStageMap", "abyss", "Abyss_BG");
+					break;
+				case "TestFriendSystemScene":
+				case "TestPostSystemScene":
+				case "TestBoardSystemScene":
+				case "TestArenaSystemScene":
+				case "TestGuildSystemScene":
+					// the test scenes of the social systems: NetworkMgr adds the test GUI that the scene's name asks for
+					Root<RootSingleTone>(roots, "RootSingleTone");
+					Root<NetworkMgr>(roots, "NetworkMgr");
+					break;
+			}
+
+			foreach (GameObject root in roots)
+				Placeholders.Fill(root, s_Scripts);
+			s_Scripts = null;
+		}
+
+		static void LogoScene(List<GameObject> roots)
+		{
+			Root<RootSingleTone>(roots, "RootSingleTone");
+			Root<SceneManager>(roots, "SceneManager");
+			Root<NetworkMgr>(roots, "NetworkMgr");
+			Root<GCMManager>(roots, "GCMManager");
+
+			// the steps of the logo scene, one object a step in LogoSceneProcessStep_E order, shown by Process
+			LogoSceneManager logoScene = Root<LogoSceneManager>(roots, "LogoSceneManager");
+			LogoManager logo = Child<LogoManager>(logoScene, "Logo", false);
+			logo.m_Logos = new Logo[] { new Logo() };
+			ServerSelectManager serverSelect = Child<ServerSelectManager>(logoScene, "ServerSelect", false);
+			serverSelect.mg_CreateUserPopup = Child<RectTransform>(serverSelect, "CreateUserPopup", false).gameObject;
+			serverSelect.m_ServerList = Child<ServerList>(serverSelect, "ServerList", false);
+			serverSelect.mi_SelectBtnImage = Child<Image>(serverSelect, "SelectBtnImage", true);
+			serverSelect.mi_SelectBtnImage.gameObject.AddComponent<AlphaAnimation>();
+			logoScene.mg_ProcessObj = new GameObject[]
+			{
+				logo.gameObject,
+				Child<PatchManager>(logoScene, "Patch", false).gameObject,
+				Child<ClientDataLoadingManager>(logoScene, "ClientData", false).gameObject,
+				Child<LoginManager>(logoScene, "Login", false).gameObject,
+				serverSelect.gameObject,
+				Child<ServerDataLoadingManager>(logoScene, "ServerData", false).gameObject,
+			};
+			logoScene.mg_GameStoryPrefab = (GameObject)Resources.Load("Prefabs/GameStory");
+		}
+
+		// a battle scene: BattleMgr, the object whose name tells it the mode, and the stage maps it looks up
+		static void BattleScene(List<GameObject> roots, string mode)
+		{
+			if (mode != null)
+				roots.Add(new GameObject(mode));
+			Root<BattleMgr>(roots, "BattleMgr");
+			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane");
+			Map(roots, "StageMap", "BG_Plane");
+		}
+
+		// a map of blank planes, each with a renderer
+		static void Map(List<GameObject> roots, string name, params string[] planes)
+		{
+			GameObject map = new GameObject(name);
+			foreach (string plane in planes)
+			{
+				GameObject child = new GameObject(plane);
+				child.transform.SetParent(map.transform, false);
+				child.AddComponent<MeshRenderer>();
+			}
+			roots.Add(map);
+		}
+
+		static T Root<T>(List<GameObject> roots, string name) where T : Component
+		{
+			GameObject go = new GameObject(name);
+			roots.Add(go);
+			T script = go.AddComponent<T>();
+			s_Scripts.Add(script);
+			return script;
+		}
+
+		static T Child<T>(Component parent, string name, bool active) where T : Component
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent.transform, false);
+			go.SetActive(active);
+			T script = go.GetComponent<T>() ?? go.AddComponent<T>();
+			if (script.GetType().Assembly != typeof(GameObject).Assembly)
+				s_Scripts.Add(script);
+			return script;
+		}
+	}
+}

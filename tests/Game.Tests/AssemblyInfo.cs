@@ -1,0 +1,4 @@
+using Xunit;
+
+// The engine stand-in's player loop and the game's singletons are static: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
