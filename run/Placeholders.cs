@@ -4,7 +4,8 @@
 // its type, as the file would give it with the art missing: a child object for a GameObject or a component (a
 // script of the scene itself where the scene holds one of that type), a blank asset for a sprite, texture, clip or
 // other asset, an empty string, array or list, a new object for a [Serializable] class. A placeholder of a menu or
-// a popup starts hidden, as the game shows those itself.
+// a popup starts hidden, as the game shows those itself. The fields the game fills itself when they are empty
+// (loading a prefab) stay empty, and so do those of a character (CharObj), which the battle spawns itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +18,11 @@ namespace Run
 	{
 		const int MaxDepth = 3;
 
+		static readonly HashSet<string> s_FilledByGame = new HashSet<string>
+		{
+			"EpicTales.chatCanvas", "EpicTales.m_BannerPopupMgr", "UIManager.m_HeroPlaceRaceInfoPopup", "BattleMgr.repeatPopup",
+		};
+
 		// fills every script in the tree under root; sceneScripts: the scripts of the scene that references of
 		// their type point at (none for a prefab)
 		public static void Fill(GameObject root, List<Component> sceneScripts)
@@ -28,9 +34,10 @@ namespace Run
 			}
 		}
 
-		static bool IsScript(Type type)
+		// a class of the game or of a library it uses, not of the engine or of .NET
+		public static bool IsScript(Type type)
 		{
-			return type.Assembly != typeof(GameObject).Assembly && !type.IsPrimitive && type.Assembly != typeof(object).Assembly;
+			return !(type.Namespace != null && type.Namespace.StartsWith("UnityEngine")) && type.Assembly != typeof(object).Assembly;
 		}
 
 		static bool IsSerialized(FieldInfo f)
@@ -46,7 +53,7 @@ namespace Run
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!IsSerialized(f))
+					if (!IsSerialized(f) || s_FilledByGame.Contains(t.Name + "." + f.Name))
 						continue;
 					object value = f.GetValue(target);
 					if (value == null || (value is UnityEngine.Object && (UnityEngine.Object)value == null))
@@ -83,7 +90,8 @@ namespace Run
 				return NewChild(name, owner, true);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
-				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
+				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)
+					|| typeof(CharObj).IsAssignableFrom(type))
 					return null;
 				if (sceneScripts != null)
 				{
@@ -93,7 +101,7 @@ namespace Run
 							return c;
 					}
 				}
-				if (depth >= MaxDepth)
+				if (IsScript(type) && depth >= MaxDepth)
 					return null;
 				GameObject go = NewChild(name, owner, !IsShownByGame(type));
 				if (type == typeof(Transform))
@@ -138,10 +146,13 @@ namespace Run
 			return false;
 		}
 
-		static GameObject NewChild(string name, Transform owner, bool active)
+		// the game's objects are its screens': each has a RectTransform
+		public static GameObject NewChild(string name, Transform owner, bool active)
 		{
 			GameObject go = new GameObject(name);
-			go.transform.SetParent(owner, false);
+			go.AddComponent<RectTransform>();
+			if (owner != null)
+				go.transform.SetParent(owner, false);
 			go.SetActive(active);
 			return go;
 		}

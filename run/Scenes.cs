@@ -1,8 +1,9 @@
 // The start, the engine's part: the objects of each scene, built from the game's own classes when the game loads
 // the scene (no scene file is here). What each scene holds is worked out from the code: the managers its scripts
 // reach through s_Instance / Instance, the objects they look up by name, the arrays they index; every other
-// serialized reference gets a blank placeholder (Placeholders). Each scene holds TopSingleTone, which brings the
-// EpicTales prefab up once and keeps it over scene loads.
+// serialized reference gets a blank placeholder (Placeholders). Each scene holds its main camera (the one the
+// battle shakes with its animation) and TopSingleTone, which brings the EpicTales prefab up once and keeps it over
+// scene loads.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +21,9 @@ namespace Run
 			Console.WriteLine("Scene: " + sceneName);
 			s_Scripts = new List<Component>();
 			List<GameObject> roots = new List<GameObject>();
+			Camera camera = Root<Camera>(roots, "Main Camera");
+			camera.gameObject.tag = "MainCamera";
+			camera.gameObject.AddComponent<Animation>();
 			Root<TopSingleTone>(roots, "TopSingleTone");
 
 			switch (sceneName)
@@ -80,7 +84,7 @@ namespace Run
 			serverSelect.mg_CreateUserPopup = Child<RectTransform>(serverSelect, "CreateUserPopup", false).gameObject;
 			serverSelect.m_ServerList = Child<ServerList>(serverSelect, "ServerList", false);
 			serverSelect.mi_SelectBtnImage = Child<Image>(serverSelect, "SelectBtnImage", true);
-			serverSelect.mi_SelectBtnImage.gameObject.AddComponent<AlphaAnimation>();
+			serverSelect.mi_SelectBtnImage.gameObject.AddComponent<AlphaAnimation>().m_Target = serverSelect.mi_SelectBtnImage;
 			logoScene.mg_ProcessObj = new GameObject[]
 			{
 				logo.gameObject,
@@ -93,14 +97,41 @@ namespace Run
 			logoScene.mg_GameStoryPrefab = (GameObject)Resources.Load("Prefabs/GameStory");
 		}
 
-		// a battle scene: BattleMgr, the object whose name tells it the mode, and the stage maps it looks up
+		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up and the
+		// points it places the two lines of nine on (each group under a parent that it moves)
 		static void BattleScene(List<GameObject> roots, string mode)
 		{
 			if (mode != null)
 				roots.Add(new GameObject(mode));
-			Root<BattleMgr>(roots, "BattleMgr");
+			BattleMgr battle = Root<BattleMgr>(roots, "BattleMgr");
+			// the HUD and buff display that it copies for each character
+			battle.hudText = Resources.Load<HudMgr>("Prefabs/Battle/HudText");
+			battle.buffMgr = Resources.Load<BuffMgr>("Prefabs/Battle/BuffMgr");
+			battle.victoryPoints = Points(roots, "VictoryPoints");
+			battle.testAllyPoints = Points(roots, "AllyPoints");
+			battle.testEnemyPoints = Points(roots, "EnemyPoints");
+			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints");
+			battle.abyssEnemyPoints = Points(roots, "AbyssEnemyPoints");
+			battle.abyssHeroPoints = Points(roots, "AbyssHeroPoints");
 			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane");
 			Map(roots, "StageMap", "BG_Plane");
+		}
+
+		// nine points of a line, each with the collider and renderer that BattleMgr switches off
+		static List<GameObject> Points(List<GameObject> roots, string name)
+		{
+			GameObject group = new GameObject(name);
+			roots.Add(group);
+			List<GameObject> points = new List<GameObject>();
+			for (int i = 0; i < 9; i++)
+			{
+				GameObject point = new GameObject(name + i);
+				point.transform.SetParent(group.transform, false);
+				point.AddComponent<BoxCollider>();
+				point.AddComponent<MeshRenderer>();
+				points.Add(point);
+			}
+			return points;
 		}
 
 		// a map of blank planes, each with a renderer
@@ -118,20 +149,19 @@ namespace Run
 
 		static T Root<T>(List<GameObject> roots, string name) where T : Component
 		{
-			GameObject go = new GameObject(name);
+			GameObject go = Placeholders.NewChild(name, null, true);
 			roots.Add(go);
 			T script = go.AddComponent<T>();
-			s_Scripts.Add(script);
+			if (Placeholders.IsScript(typeof(T)))
+				s_Scripts.Add(script);
 			return script;
 		}
 
 		static T Child<T>(Component parent, string name, bool active) where T : Component
 		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform, false);
-			go.SetActive(active);
+			GameObject go = Placeholders.NewChild(name, parent.transform, active);
 			T script = go.GetComponent<T>() ?? go.AddComponent<T>();
-			if (script.GetType().Assembly != typeof(GameObject).Assembly)
+			if (Placeholders.IsScript(script.GetType()))
 				s_Scripts.Add(script);
 			return script;
 		}

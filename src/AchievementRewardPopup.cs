@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using Locus.NetMessage;
 using LitJson;
 
-using NetMessage_OPR_User;
-using OPR.Encrypted;
 
-using NetMessage_OPR_Hero;
 
 /// <summary>
 /// Shared reward popup for missions, mail and server reward lists; each SettingPopup overload fills

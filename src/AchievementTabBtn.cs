@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Constants;
 
 
 public class AchievementTabBtn : MonoBehaviour

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using LitJson;
 using Locus.NetMessage;
-using NetMessage_OPR_User;
 
 public class ActCrownRewardPopup : UIPopup {
 	public Text crownNumText;

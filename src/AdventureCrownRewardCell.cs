@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using NGUI = NGUITools;
 using LitJson;
 using Locus.NetMessage;
-using NetMessage_OPR_User;
 
 /* 
 --------------------------------------

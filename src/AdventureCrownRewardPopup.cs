@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Locus.NetMessage;
 using LitJson;
 
-using NetMessage_OPR_User;
 
 /* 
  * --------------------------------------

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using EpicTalesNetMessage;
 using GuildSystem;
-using DataManagerSystem;
 
 /// <summary>
 /// Leader-side management screen. Each time it becomes active it fetches the caller's guild again,

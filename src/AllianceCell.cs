@@ -1,8 +1,6 @@
 using UnityEngine;
 using GuildSystem;
-using EpicTalesNetMessage;
 using UnityEngine.UI;
-using DataManagerSystem;
 
 /// <summary>
 /// One row of the guild browse list. The scroller passes its AllianceCellInfo each time the row

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using EpicTalesNetMessage;
 using GuildSystem;
-using DataManagerSystem;
 
 /// <summary>
 /// Member-side view of the caller's own guild. The guild is fetched first, then its members, and

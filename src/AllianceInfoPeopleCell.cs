@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GuildSystem;
-using DataManagerSystem;
 /// <summary>
 /// Row for one member, or for a guild's roster opened from the join flow. bJoin and the caller's id
 /// decide what it shows.

@@ -2,8 +2,6 @@ using UnityEngine;
 using GuildSystem;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using EpicTalesNetMessage;
-using DataManagerSystem;
 
 /// <summary>
 /// Details of a guild picked from the browse list, with its member roster and a join button shown

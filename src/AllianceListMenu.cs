@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using GuildSystem;
 using Locus.NetMessage;
-using Locus.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 

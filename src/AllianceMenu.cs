@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using CustomerInquiry;
 using GuildSystem;
 using Locus.NetMessage;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DBDATA;
 using UnityEngine.UI;
 
 public class ArenaEntryCell : MonoBehaviour

@@ -5,7 +5,6 @@ using LitJson;
 using Locus.NetMessage;
 
 
-using NetMessage_OPR_Log;
 
 
 /* 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Locus.Cipher;
 using Locus.NetMessage;
 /// <summary>
 /// One opponent slot. It can show either a placeholder ArenaPartnerInfo or server ArenaSystem.Arena

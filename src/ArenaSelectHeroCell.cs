@@ -1,5 +1,4 @@
 using UnityEngine;
-using Locus.Cipher;
 using UnityEngine.UI;
 
 /// <summary>

@@ -630,7 +630,7 @@ public class AutoBattleRewardPopup : UIPopup
 			
 			StartCoroutine(CoAutoBattleEndAdventure());
 		}
-		else if (response.ReturnCode == ErrorCode.NoStageEnter)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NoStageEnter)
 		{
 			DBG.Log(ErrorCode.NoStageEnter + " : "+ response.ReturnCode);
 			
@@ -639,7 +639,7 @@ public class AutoBattleRewardPopup : UIPopup
 			
 			bRecvFlag = false;
 		}
-		else if (response.ReturnCode == ErrorCode.NoStageInfo)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NoStageInfo)
 		{
 			DBG.Log(ErrorCode.NoStageInfo + " : "+ response.ReturnCode);
 			
@@ -648,7 +648,7 @@ public class AutoBattleRewardPopup : UIPopup
 
 			bRecvFlag = false;
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughBlackStone)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughBlackStone)
 		{
 			DBG.Log("Not enough BlackStone");
 			
@@ -657,28 +657,28 @@ public class AutoBattleRewardPopup : UIPopup
 			
 			bRecvFlag = false;
 		}
-		else if (response.ReturnCode == ErrorCode.HasMaxHero )
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.HasMaxHero )
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
 			UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.SoulStoneInven);
 			
 			bRecvFlag = false;
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughTreasureCnt)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughTreasureCnt)
 		{
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(164));
 
 			bRecvFlag = false;
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughCount)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughCount)
 		{
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(421));
 
 			bRecvFlag = false;
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughLordLevel)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughLordLevel)
 		{
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(6003));
@@ -784,28 +784,28 @@ public class AutoBattleRewardPopup : UIPopup
 
 			DBG.Log ("Get RewardItem Succese!");
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughBlackStone)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughBlackStone)
 		{
 			DBG.Log(ErrorCode.NotEnoughBlackStone + " : "+ response.ReturnCode);
 			
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(368));
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughChallengeCnt)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughChallengeCnt)
 		{
 			DBG.Log(ErrorCode.NotEnoughBlackStone + " : "+ response.ReturnCode);
 			
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(369));
 		}
-		else if (response.ReturnCode == ErrorCode.NotEnoughCount)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NotEnoughCount)
 		{
 			DBG.Log(ErrorCode.NotEnoughCount + " : "+ response.ReturnCode);
 			
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(370));
 		}
-		else if (response.ReturnCode == ErrorCode.NoStageInfo)
+		else if ((ErrorCode)response.ReturnCode == ErrorCode.NoStageInfo)
 		{
 			DBG.Log(ErrorCode.NoStageInfo + " : "+ response.ReturnCode);
 			

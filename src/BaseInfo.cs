@@ -1,5 +1,4 @@
 using UnityEngine;
-using Log;
 
 /// <summary>
 /// Base for serialized DB records. New records start dirty, so they are written on the first save.

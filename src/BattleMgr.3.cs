@@ -2,10 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ProtoData;
 using System;
-using CharacterInfo;
-using MapTable;
 
 /// <summary>
 /// BattleMgr

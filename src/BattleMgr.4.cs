@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Locus.NetMessage;
-using MessageRelatedProtocol;
-using InfoDefine;
 
 public partial class BattleMgr : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using ActionNode;
 using ICSharpCode.SharpZipLib.Zip;
 using Lidgren.Network;
 using System;
@@ -6,8 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using EpicTalesData;
-using EpicTalesNetwork;
 
 public partial class BattleMgr : MonoBehaviour
 {

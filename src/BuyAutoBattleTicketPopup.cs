@@ -3,7 +3,6 @@ using System.Collections;
 
 
 using Locus.NetMessage;
-using ActiveCardSystem;
 
 public class BuyAutoBattleTicketPopup : MonoBehaviour
 {

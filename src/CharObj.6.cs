@@ -22,7 +22,7 @@ public partial class CharObj : MonoBehaviour
 	/// </summary>
 	enum STATE
 	{
-		SEARCH = eInputStateType.eATTACK_SEARCH,
+		SEARCH = (int)eInputStateType.eATTACK_SEARCH,
 	}
 
 	/// <summary>

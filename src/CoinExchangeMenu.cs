@@ -2,7 +2,6 @@ using UnityEngine;
 using Locus.NetMessage;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Locus.Cipher;
 using System.Collections;
 
 /// <summary>

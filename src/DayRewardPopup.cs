@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using UnityEngine.UI;
-using DeveloperConfig;
-using Norrorel.NetMessage;
 
 /// <summary>
 /// Monthly attendance calendar. It always shows 28 day cells, whatever the length of the month.

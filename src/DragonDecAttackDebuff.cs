@@ -1,4 +1,3 @@
-using Locus.Localization;
 using System;
 using UnityEngine;
 

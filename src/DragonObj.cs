@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Locus.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 

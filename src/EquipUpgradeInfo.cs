@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DeveloperConfig;
 using UnityEngine.UI;
-using Norrorel.NetMessage;
 
 /// <summary>
 /// One side of the before/after upgrade view. SettingEquip shows an owned item with its upgrade

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using 	UnityEngine.UI;
-using 	DeveloperConfig;
-using 	Norrorel.NetMessage;
 // UIPopup을 상속받기
 public class EquipUpgradePopup : UIPopup
 {

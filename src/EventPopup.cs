@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine.UI;
 
-using DeveloperConfig;
-using Norrorel.NetMessage;
 
 /// <summary>
 /// Shows the event page in a native UniWebView, inset to the rectangle between the LeftUp and

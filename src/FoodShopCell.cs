@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DeveloperConfig;
 
 public class FoodShopCell : UnityEngine.MonoBehaviour
 {

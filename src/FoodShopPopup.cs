@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine.UI;
-using DeveloperConfig;
 using Locus.NetMessage;
 
 public class FoodShopPopup : UnityEngine.MonoBehaviour 

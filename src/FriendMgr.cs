@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Locus.NetMessage;
 using Lidgren.Network;
-using Core;
 using FriendSystem;
 
 /// <summary>

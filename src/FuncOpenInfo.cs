@@ -1,5 +1,4 @@
 using UnityEngine;
-using EPPacket;
 
 /// <summary>
 /// Tab of the level-up popup that announces newly opened features and offers a shortcut to each

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using DeveloperConfig;
-using Norrorel.NetMessage;
 
 /// <summary>
 /// The selection lives in the popup's selectIdx, not in the cell, because the scroller reuses cells

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Network.Vo;
-using Network;
-using Network.NetPacket;
 
 public class HeroEquipMenuEquipBtn : MonoBehaviour {
 

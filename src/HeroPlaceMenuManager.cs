@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Locus.NetMessage;
-using ServerSend;
 
 public class HeroPlaceMenuManager : UIMenu {
 

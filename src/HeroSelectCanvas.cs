@@ -4,7 +4,6 @@ using System;
 using Locus.NetMessage;
 
 
-using UnityEngine.iOS;
 using UnityEngine.UI;
 
 /// <summary>

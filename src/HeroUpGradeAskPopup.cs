@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Network.Vo;
-using Network;
-using Network.NetPacket;
 
 public class HeroUpGradeAskPopup : UIPopup {
 

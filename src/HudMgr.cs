@@ -1,5 +1,4 @@
 using System;
-using UIControll;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Common.Structs;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;

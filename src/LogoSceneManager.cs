@@ -1,11 +1,7 @@
-using Locus.JsonClasses;
 using Locus.NetMessage;
-using RankingSystem;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using Epic;
-using Epic.Data;
 using UnityEngine;
 
 using UnityEngine.UI;

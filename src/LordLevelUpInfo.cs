@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using EPPacket;
 
 /// <summary>
 /// Tab of the level-up popup that shows the new lord level and the before and after values of one

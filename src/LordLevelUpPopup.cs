@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EPPacket;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using EPPacket;
 
 /// <summary>
 /// One reward cell, used either for the level stat change or for one unlocked feature's name and

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EPPacket;
 
 /// <summary>
 /// One row in the memory list, which replays its dialogue when clicked.

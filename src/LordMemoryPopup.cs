@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using EPPacket;
 
 /// <summary>
 /// Lists the unlocked story dialogues of one group and replays the chosen one.

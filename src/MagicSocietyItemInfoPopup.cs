@@ -1,7 +1,4 @@
 using System;
-using LocusMessage ;
-using LocusMessage.Receive ;
-using LocusMessage.Send ;
 using UnityEngine;
 using UnityEngine.UI;
 

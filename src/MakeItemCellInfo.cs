@@ -1,6 +1,3 @@
-using LocusMessage ;
-using LocusMessage.Receive ;
-using LocusMessage.Send ;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

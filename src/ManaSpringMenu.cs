@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
 using UnityEngine;
-using DBDATA;
-using Network;
 using GuildSystem;
 
 /// <summary>

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections;
 using GuildSystem;
 using System.Collections.Generic;
-using Network;
 
 /// <summary>
 /// One milestone cell. Its index sets the check-in count it needs, and it can be claimed once the

@@ -1,7 +1,6 @@
 using Locus.NetMessage;
 using UnityEngine;
 using UnityEngine.UI;
-using Constants;
 
 public class MissionCell : MonoBehaviour
 {

@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Locus.NetMessage;
-using Locus.NetMessage.ForGame;
 using UnityEngine.UI;
-using k_System;
 
 
 //NineUnitSelectPopup

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using Spine.Unity;
 using SimpleJson;
 
 public class RewardObject : MonoBehaviour

@@ -21,7 +21,7 @@ public class SceneDefine : MonoBehaviour
     {
         bool bResult = false;
 
-        string strActiveSceneName = SceneManager.GetActiveScene( ).name;
+        string strActiveSceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene( ).name;
 
         if( strActiveSceneName == sceneName )
         {
@@ -42,7 +42,7 @@ public class SceneDefine : MonoBehaviour
         }
 
         // Single-mode load unloads current scenes.
-        SceneManager.LoadScene( sceneName );
+        UnityEngine.SceneManagement.SceneManager.LoadScene( sceneName );
     }
 
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Locus.Resource;
 
 /// <summary>
 /// Skill viewer screen: builds one button per hero, spawns the chosen model and plays its

@@ -3,13 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Protocol;
 using Lidgren.Network;
-using NetInfo_Server;
-using NetInfo_Login;
-using NetDefine;
-using Locus.NetNetworkInfo;
-using Locus.NetMessageHandle;
 
 
 public class SortServerOrder:IComparer, IComparer<ProtoServerList>

@@ -42,7 +42,7 @@ public class SoulStoneInfo : MonoBehaviour
 		mi_Quality.sprite = EpicTales.s_Instance.getMonsterGradeIcon (m_ProtoSoulStone.soulStoneElement.Quality);
 
 		//부착부위 아이콘
-		mi_AmuletIcon.sprite = EpicTales.s_Instance.getAmuletIcon ((EQUIP_PART)m_ProtoSoulStone.soulStoneElement.SoulStoneSlot);
+		mi_AmuletIcon.sprite = EpicTales.s_Instance.getAmuletIcon (m_ProtoSoulStone.soulStoneElement.SoulStoneSlot);
 
 		//강화정보
 		mt_Reinforce.gameObject.SetActive (false);
@@ -169,7 +169,7 @@ public class SoulStoneInvenPopup : MonoBehaviour
 		mt_SellCount.text = m_ProtoSoulStone.soulStoneElement.Sell.ToString ("n0");
 
 		//부착부위 아이콘
-		mi_Amulet.sprite = EpicTales.s_Instance.getAmuletIcon ((EQUIP_PART)m_ProtoSoulStone.soulStoneElement.SoulStoneSlot);
+		mi_Amulet.sprite = EpicTales.s_Instance.getAmuletIcon (m_ProtoSoulStone.soulStoneElement.SoulStoneSlot);
 
 		//강화정보
 		mt_Reinforce.gameObject.SetActive (false);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using System.Collections.Generic;
 using System;
 using Locus.NetMessage;

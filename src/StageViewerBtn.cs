@@ -1,5 +1,4 @@
 using UnityEngine;
-using Locus.Resource;
 
 /// <summary>
 /// Numbered stage button; setting tagVal also updates its label, for example 3 shows "3".

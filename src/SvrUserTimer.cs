@@ -1,8 +1,6 @@
 using System;
 using Locus.NetMessage;
-using Common.Const;
 using Common.Util;
-using Common.Const.Dungeon;
 using Locus;
 
 /// <summary>

@@ -163,7 +163,7 @@ public class TrainingSlotCell : MonoBehaviour
                 BaseObj heroElement = EpicTales.s_Instance.baseObjDic [visibleInfo.HeroVnum];
                 heroIcon.sprite = EpicTales.s_Instance.getHeroIcon (heroElement.heroElement.heroIcon);
                 gradeFrame.sprite = EpicTales.s_Instance.getHeroUpgradeFrameBG ((int)heroElement.m_iUpgrade);
-                battleTypeIcon.sprite = EpicTales.s_Instance.getHeroClassIcon ((int)heroElement.heroElement.heroClass);
+                battleTypeIcon.sprite = EpicTales.s_Instance.getHeroClassIcon (heroElement.heroElement.heroClass);
                 lvFont.SetText (heroElement.m_iHeroLevel.ToString ());
                 starGradeIcon.sprite = EpicTales.s_Instance.getHeroGradeOneStarIcon (heroElement.m_iGrade);
                 gradeText.text = heroElement.m_iGrade.ToString ();

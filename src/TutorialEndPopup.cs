@@ -1,5 +1,4 @@
 using UnityEngine;
-using EpicTalesProtoData;
 using UnityEngine.UI;
 
 /// <summary>

@@ -32,13 +32,14 @@ public class UIPopup : MonoBehaviour
 
 	/// <summary>
 	/// With bToolTip the menu under the popup takes the shared tooltip back, since a popup with its
-	/// own tooltip replaced it in ToolTipWindowMgr.
+	/// own tooltip replaced it in ToolTipWindowMgr. The battle result popups have no UIManager
+	/// under them.
 	/// </summary>
 	public virtual void Hide(bool bToolTip = true)
 	{
 		gameObject.SetActive(false);
 
-		if (bToolTip)
+		if (bToolTip && UIManager.s_Instance != null)
 		{
 			UIManager.s_Instance.ShowMenuTooltip();
 		}

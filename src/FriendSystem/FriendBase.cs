@@ -3,7 +3,6 @@ namespace FriendSystem
 	using System;
 	using Common.Util;
 	using Locus.NetMessage;
-	using UnityEngine.Networking;
 
 	/// <summary>
 	/// 친구 - 목록이나 보낸/받은 요청 리스트등 여러 곳에서 사용될 수 있다

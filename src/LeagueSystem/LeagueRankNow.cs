@@ -3,7 +3,6 @@ namespace LeagueSystem
 	using System;
 	using System.Collections.Generic;
 	using Common.Util;
-	using UnityEngine.Networking;
 	using Locus.NetMessage;
 
 	/// <summary>

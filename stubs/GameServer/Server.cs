@@ -1,7 +1,7 @@
 // Stand-in for the game server and the chat server. Each listens on this machine; it approves every client,
 // handing it the key that encrypts the messages after; it answers every request (OPR) with the success code and
-// a plain empty value of each result type the request names (but the mail and guild requests, which Social answers
-// from its state); a chat message published on the chat server goes to
+// a plain empty value of each result type the request names (but the lord requests, which Lords answers, and the
+// mail and guild requests, which Social answers, from their state); a chat message published on the chat server goes to
 // every chat client, from the user that joined on that link. It pushes nothing else.
 using System;
 using System.Collections.Generic;
@@ -19,6 +19,7 @@ namespace GameServer
 		readonly NetServer m_chatPeer;
 		readonly Dictionary<NetConnection, long> m_chatUsers = new Dictionary<NetConnection, long>();
 		readonly Social m_social = new Social();
+		readonly Lords m_lords = new Lords();
 		volatile bool m_running;
 
 		public Server(int gamePort, int chatPort)
@@ -132,7 +133,9 @@ namespace GameServer
 			reply.Write(requestId);
 			// the mail and guild requests are answered from their state (Social), the others plainly
 			sbyte returnCode = 0;
-			object[] results = peer == m_gamePeer ? m_social.Answer(connection, methodName, args, out returnCode) : null;
+			object[] results = null;
+			if (peer == m_gamePeer && !m_lords.Answer(methodName, args, out results, out returnCode))
+				results = m_social.Answer(connection, methodName, args, out returnCode);
 			reply.Write(returnCode);
 			for (int i = 0; i < resultTypes.Length; i++)
 				NetSerializers.Write(resultTypes[i], results != null ? results[i] : PlainValue(resultTypes[i]), reply);
@@ -172,8 +175,8 @@ namespace GameServer
 			return args;
 		}
 
-		// an empty string, list or dictionary, a zero value, or an object with nothing set
-		static object PlainValue(Type type)
+		// an empty string, list or dictionary, a zero value, or an object with nothing set but empty strings and lists
+		internal static object PlainValue(Type type)
 		{
 			if (type == typeof(string))
 				return string.Empty;
@@ -181,7 +184,25 @@ namespace GameServer
 				return Array.CreateInstance(type.GetElementType(), 0);
 			if (type == typeof(object))
 				return null;
-			return NetSerializers.CreateInstance(type);
+			object value = NetSerializers.CreateInstance(type);
+			if (type.IsValueType || value is System.Collections.IEnumerable)
+				return value;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.GetValue(value) == null && IsPlainList(f.FieldType))
+					f.SetValue(value, PlainValue(f.FieldType));
+			}
+			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsPlainList(p.PropertyType) && p.GetValue(value) == null)
+					p.SetValue(value, PlainValue(p.PropertyType));
+			}
+			return value;
+		}
+
+		static bool IsPlainList(Type type)
+		{
+			return type == typeof(string) || typeof(System.Collections.IList).IsAssignableFrom(type);
 		}
 	}
 }

@@ -60,7 +60,14 @@ namespace Lidgren.Network
 		public void Approve(NetOutgoingMessage localHail)
 		{
 			m_peer.EnqueueStatus(this, NetConnectionStatus.Connected, "Connected");
-			SendFrame(c_Approve, localHail.Data);
+			try
+			{
+				SendFrame(c_Approve, localHail.Data);
+			}
+			catch (Exception)
+			{
+				Close("Connection lost");
+			}
 		}
 
 		public void Disconnect(string byeMessage)

@@ -8,9 +8,10 @@
 //       one frame of the player loop: a pending scene load, the clock (deltaTime in seconds, before timeScale),
 //       [RuntimeInitializeOnLoadMethod] methods (first frame), Start, Update, coroutines, LateUpdate, OnGUI,
 //       WaitForEndOfFrame coroutines, queued Destroys.
-//   EngineHost.PrefabBuilder = (path, prefab) => { ... };
-//       fills the prefab that Resources.Load(path) gives (a blank GameObject outside the scene) with its components
-//       and children; what it builds there is part of the prefab, outside the scene, too.
+//   EngineHost.PrefabBuilder = (path, type, prefab) => { ... };
+//       fills the prefab that Resources.Load(path, type) gives (a blank GameObject outside the scene) with its
+//       components and children; what it builds there is part of the prefab, outside the scene, too. A component
+//       of the asked type that it does not add is added after it.
 //   EngineHost.QuitRequested
 //       true once Application.Quit was called.
 using System;
@@ -21,7 +22,7 @@ namespace UnityEngine
 	{
 		public static Action<string> SceneBuilder;
 
-		public static Action<string, GameObject> PrefabBuilder;
+		public static Action<string, Type, GameObject> PrefabBuilder;
 
 		public static bool QuitRequested
 		{
@@ -33,7 +34,7 @@ namespace UnityEngine
 			PlayerLoop.RunFrame(deltaTime);
 		}
 
-		internal static GameObject BuildPrefab(string path, GameObject prefab)
+		internal static GameObject BuildPrefab(string path, Type type, GameObject prefab)
 		{
 			if (PrefabBuilder == null)
 				return prefab;
@@ -41,7 +42,7 @@ namespace UnityEngine
 			PlayerLoop.s_CreatingAsset = true;
 			try
 			{
-				PrefabBuilder(path, prefab);
+				PrefabBuilder(path, type, prefab);
 			}
 			finally
 			{

@@ -110,6 +110,11 @@ namespace UnityEngine
 			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
 		}
 
+		public void Rotate(float xAngle, float yAngle, float zAngle)
+		{
+			Rotate(new Vector3(xAngle, yAngle, zAngle));
+		}
+
 		public void LookAt(Transform target)
 		{
 			LookAt(target.position);

@@ -1,13 +1,8 @@
-// Stand-in for the Unity engine: UnityEngine.EventSystems.BaseEventData and PointerEventData.
+// Stand-in for the Unity engine: UnityEngine.EventSystems.PointerEventData.
 namespace UnityEngine.EventSystems
 {
-	public class BaseEventData
+	public class PointerEventData
 	{
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 	}
 }

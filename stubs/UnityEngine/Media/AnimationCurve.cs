@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: AnimationCurve and Keyframe. Evaluate is a cubic Hermite curve through the
-// keys, as the engine computes it; before the first key the curve holds, after the last the post wrap mode
-// applies.
+// Stand-in for the Unity engine: AnimationCurve and Keyframe. Evaluate is the engine's cubic Hermite curve
+// through the keys with the flat tangents that Keyframe(time, value) gives; before the first key the curve
+// holds, after the last the post wrap mode applies.
 namespace UnityEngine
 {
 	public struct Keyframe
@@ -9,17 +9,11 @@ namespace UnityEngine
 		{
 			this.time = time;
 			this.value = value;
-			inTangent = 0f;
-			outTangent = 0f;
 		}
 
 		public float time { get; set; }
 
 		public float value { get; set; }
-
-		public float inTangent { get; set; }
-
-		public float outTangent { get; set; }
 	}
 
 	[System.Serializable]
@@ -76,10 +70,7 @@ namespace UnityEngine
 				if (dt <= 0f)
 					return k1.value;
 				float t = (time - k0.time) / dt;
-				float t2 = t * t;
-				float t3 = t2 * t;
-				return (2f * t3 - 3f * t2 + 1f) * k0.value + (t3 - 2f * t2 + t) * dt * k0.outTangent
-					+ (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
+				return Mathf.Lerp(k0.value, k1.value, t * t * (3f - 2f * t));
 			}
 			return last.value;
 		}

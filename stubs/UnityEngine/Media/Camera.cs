@@ -6,15 +6,6 @@ namespace UnityEngine
 {
 	public struct Ray
 	{
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction.normalized;
-		}
-
-		public Vector3 origin { get; set; }
-
-		public Vector3 direction { get; set; }
 	}
 
 	public class Camera : Behaviour
@@ -71,7 +62,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(transform.position, transform.forward);
+			return new Ray();
 		}
 	}
 

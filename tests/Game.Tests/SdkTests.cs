@@ -1,0 +1,102 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class SdkTests
+	{
+		// The store takes no payment here. A purchase asked for before the store has answered a
+		// refresh is refused; one the store refuses ends failed and makes the next wait for a new
+		// refresh. The test answers for the store as the native plugin would.
+		[Fact]
+		public void PurchaseTheStoreRefusesEndsFailed()
+		{
+			IAPService.PurchaseRequest early = new IAPService.PurchaseRequest("gem_1", "payload");
+			early.Purchase();
+			Assert.True(early.isDone);
+			Assert.False(early.isSucceeded);
+			Assert.Equal(IAPErrorCode.NotRefresh, early.errorCode);
+
+			IAPService.AddProduct("gem_1");
+			IAPService.RefreshRequest refresh = new IAPService.RefreshRequest();
+			refresh.Refresh();
+			IAPService store = GameObject.Find("BILLINGRECEIVER").GetComponent<IAPService>();
+			store.OnBillingSetupFinishedCallback("0|ok");
+			EngineHost.RunFrame(0.02f);
+			store.OnProducttDetailsRecive("gem_1|$0.99|Gem|Gems|990000|USD");
+			store.OnQueryInventoryFinishedCallBack("0|ok");
+			EngineHost.RunFrame(0.02f);
+			Assert.True(refresh.isSucceeded);
+
+			IAPService.PurchaseRequest unpaid = new IAPService.PurchaseRequest("gem_1", "payload");
+			unpaid.Purchase();
+			Assert.False(unpaid.isDone);
+			store.OnPurchaseFinishedCallback("7|Payment declined");
+			EngineHost.RunFrame(0.02f);
+			Assert.True(unpaid.isDone);
+			Assert.False(unpaid.isSucceeded);
+			Assert.Equal(IAPErrorCode.PurchaseFail, unpaid.errorCode);
+			Assert.Null(unpaid.original);
+
+			IAPService.PurchaseRequest next = new IAPService.PurchaseRequest("gem_1", "payload");
+			next.Purchase();
+			Assert.Equal(IAPErrorCode.NotRefresh, next.errorCode);
+		}
+
+		// The login screen and the objects of the scene that LoginManager reaches (built inactive,
+		// so that only LoginManager runs), shown to a player who is signed out.
+		static LoginManager ShowLoginScreen()
+		{
+			LanberexService.SignOut();
+
+			GameObject scene = new GameObject("LogoScene");
+			scene.SetActive(false);
+			EpicTales.s_Instance = scene.AddComponent<EpicTales>();
+			EpicTales.s_Instance.mg_NetWorkCircleLoading = new GameObject("NetWorkCircleLoading");
+			LogoSceneManager.s_Instance = scene.AddComponent<LogoSceneManager>();
+			LogoSceneManager.s_Instance.mg_CheckUI = new GameObject("CheckUI");
+			Translation.s_Instance = scene.AddComponent<Translation>();
+
+			GameObject screen = new GameObject("LoginManager");
+			screen.SetActive(false);
+			LoginManager login = screen.AddComponent<LoginManager>();
+			login.mg_FaceBookLoginBtn = new GameObject("FaceBookLoginBtn");
+			login.mg_GoogleLoginBtn = new GameObject("GoogleLoginBtn");
+			login.mg_GuestLoginBtn = new GameObject("GuestLoginBtn");
+			login.mg_KakaoLoginBtn = new GameObject("KakaoLoginBtn");
+			login.mg_TermsManager = new GameObject("TermsManager");
+			login.mt_LoginInfoText = new GameObject("LoginInfoText").AddComponent<LocalizedText>();
+			screen.SetActive(true);
+			return login;
+		}
+
+		[Fact]
+		public void GuestSignInGoesOnToTheServerList()
+		{
+			LoginManager login = ShowLoginScreen();
+			Assert.True(login.mg_GuestLoginBtn.activeSelf);
+			LogoSceneManager.s_Instance.mg_CheckUI.SetActive(true);
+
+			login.GuestLogin();
+
+			Assert.Equal(LanberexService.AuthType.Guest, LanberexService.CurrentAuthType);
+			Assert.False(string.IsNullOrEmpty(LanberexService.CurrentPlayerUniqueId));
+			Assert.False(LogoSceneManager.s_Instance.mg_CheckUI.activeSelf);
+			Assert.True(EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf);
+		}
+
+		[Fact]
+		public void GoogleSignInFailsAndOffersTheButtonsAgain()
+		{
+			LoginManager login = ShowLoginScreen();
+
+			login.GoogleLogin();
+
+			Assert.Equal(LanberexService.AuthType.None, LanberexService.CurrentAuthType);
+			Assert.True(string.IsNullOrEmpty(LanberexService.CurrentPlayerUniqueId));
+			Assert.True(login.mg_GuestLoginBtn.activeSelf);
+			Assert.True(login.mg_GoogleLoginBtn.activeSelf);
+			Assert.False(EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf);
+		}
+	}
+}

@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// A cell of the test list: it keeps the info the scroller hands it and how often it was handed one.
+	public class UiTestCell : MonoBehaviour
+	{
+		public string info;
+		public int bindCount;
+
+		void OnVisible(string cellInfo)
+		{
+			info = cellInfo;
+			bindCount++;
+		}
+	}
+
+	public class UiTests
+	{
+		static T MakePopup<T>(Transform grid) where T : UIPopup
+		{
+			GameObject go = new GameObject(typeof(T).Name);
+			go.transform.SetParent(grid);
+			go.SetActive(false);
+			return go.AddComponent<T>();
+		}
+
+		static UIManager MakeUIManager()
+		{
+			UIManager uim = new GameObject("UIManager").AddComponent<UIManager>();
+			uim.mg_PopupBackGround = new GameObject("PopupBackGround");
+			uim.mg_PopupBackGround.SetActive(false);
+			uim.mt_PopupGrid = new GameObject("PopupGrid").transform;
+			uim.m_NotificationPopup = MakePopup<NotificationPopup>(uim.mt_PopupGrid);
+			uim.m_GameTermsPopup = MakePopup<GameTermsPopup>(uim.mt_PopupGrid);
+			return uim;
+		}
+
+		[Fact]
+		public void PopupIsShownAndHiddenThroughUIManager()
+		{
+			UIManager uim = MakeUIManager();
+
+			uim.ShowPopup(POPUPNAME_E.NotificationPopup);
+
+			Assert.True(uim.m_NotificationPopup.gameObject.activeSelf);
+			Assert.True(uim.mg_PopupBackGround.activeSelf);
+			Assert.Equal(POPUPNAME_E.NotificationPopup, uim.getPopupState());
+			Assert.True(uim.GetIsShowMenuORPopup());
+			Assert.True(uim.GetActivePopup());
+
+			// A tap on the dim background closes the popup on top.
+			uim.IsShowPopupHide();
+
+			Assert.False(uim.m_NotificationPopup.gameObject.activeSelf);
+			Assert.False(uim.mg_PopupBackGround.activeSelf);
+			Assert.Equal(POPUPNAME_E.NONE, uim.getPopupState());
+			Assert.False(uim.GetIsShowMenuORPopup());
+		}
+
+		[Fact]
+		public void StackedPopupsCloseOneAtATimeFromTheTop()
+		{
+			UIManager uim = MakeUIManager();
+
+			uim.ShowPopup(POPUPNAME_E.NotificationPopup);
+			uim.ShowPopup(POPUPNAME_E.GameTermsPopup);
+
+			uim.IsShowPopupHide();
+			Assert.False(uim.m_GameTermsPopup.gameObject.activeSelf);
+			Assert.True(uim.m_NotificationPopup.gameObject.activeSelf);
+			Assert.True(uim.mg_PopupBackGround.activeSelf);
+			Assert.Equal(POPUPNAME_E.NotificationPopup, uim.getPopupState());
+
+			uim.IsShowPopupHide();
+			Assert.False(uim.m_NotificationPopup.gameObject.activeSelf);
+			Assert.Equal(POPUPNAME_E.NONE, uim.getPopupState());
+		}
+
+		[Fact]
+		public void AllPopupHideClosesEveryPopupInitRegistered()
+		{
+			UIManager uim = MakeUIManager();
+			uim.m_NotificationPopup.Init();
+			uim.m_GameTermsPopup.Init();
+			uim.ShowPopup(POPUPNAME_E.NotificationPopup);
+			uim.ShowPopup(POPUPNAME_E.GameTermsPopup);
+
+			uim.AllPopupHide();
+
+			Assert.False(uim.m_NotificationPopup.gameObject.activeSelf);
+			Assert.False(uim.m_GameTermsPopup.gameObject.activeSelf);
+			Assert.Equal(POPUPNAME_E.NONE, uim.getPopupState());
+		}
+
+		static ReuseableScroller MakeScroller(List<string> infos)
+		{
+			GameObject view = new GameObject("View");
+			view.AddComponent<RectTransform>().sizeDelta = new Vector2(100f, 250f);
+			GameObject content = new GameObject("Content");
+			content.AddComponent<RectTransform>();
+			content.transform.SetParent(view.transform, false);
+
+			GameObject cellPrefab = new GameObject("Cell");
+			cellPrefab.AddComponent<RectTransform>();
+			cellPrefab.AddComponent<UiTestCell>();
+			cellPrefab.SetActive(false);
+
+			ReuseableScroller scroller = view.AddComponent<ReuseableScroller>();
+			scroller.mg_CellPrefab = cellPrefab;
+			scroller.mt_Content = (RectTransform)content.transform;
+			scroller.mv2_CellSize = new Vector2(100f, 50f);
+
+			for (int i = 0; i < infos.Count; i++)
+				scroller.Add(infos[i]);
+			return scroller;
+		}
+
+		static UiTestCell CellShowing(ReuseableScroller scroller, string info)
+		{
+			foreach (UiTestCell cell in scroller.mt_Content.GetComponentsInChildren<UiTestCell>())
+			{
+				if (cell.gameObject.activeSelf && cell.info == info)
+					return cell;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void ScrollerIsFilledRefreshedAndFocusedOnAnIndex()
+		{
+			List<string> infos = new List<string>();
+			for (int i = 0; i < 20; i++)
+				infos.Add("row" + i);
+			ReuseableScroller scroller = MakeScroller(infos);
+
+			Assert.Equal(20, scroller.Count);
+			Assert.Equal("row7", scroller[7]);
+
+			scroller.FocusIndex(10);
+
+			// The view holds five rows of 50; one more cell covers a row cut in half.
+			Assert.Equal(6, scroller.mt_Content.GetComponentsInChildren<UiTestCell>(true).Length);
+			Assert.Equal(500f, scroller.mt_Content.anchoredPosition.y, 3);
+			Assert.NotNull(CellShowing(scroller, "row10"));
+			Assert.NotNull(CellShowing(scroller, "row15"));
+			Assert.Null(CellShowing(scroller, "row9"));
+			Assert.Equal(-500f, CellShowing(scroller, "row10").GetComponent<RectTransform>().anchoredPosition.y, 3);
+
+			UiTestCell row12 = CellShowing(scroller, "row12");
+			int before = row12.bindCount;
+			scroller.RefreshIndex(12);
+			Assert.Equal(before + 1, row12.bindCount);
+
+			scroller.RefreshAll();
+			Assert.Equal(before + 2, row12.bindCount);
+
+			// Near the end the list stops where its last row meets the bottom of the view.
+			scroller.FocusIndex(19);
+			Assert.Equal(750f, scroller.mt_Content.anchoredPosition.y, 3);
+			Assert.NotNull(CellShowing(scroller, "row19"));
+		}
+
+		[Fact]
+		public void ClearedScrollerHidesItsCellsOnForceUpdate()
+		{
+			ReuseableScroller scroller = MakeScroller(new List<string> { "a", "b", "c" });
+			scroller.ForceUpdate();
+			Assert.NotNull(CellShowing(scroller, "b"));
+
+			scroller.Clear();
+			scroller.ForceUpdate();
+
+			Assert.Equal(0, scroller.Count);
+			Assert.Null(CellShowing(scroller, "a"));
+			Assert.Null(CellShowing(scroller, "b"));
+			Assert.Equal(0f, scroller.mt_Content.sizeDelta.y, 3);
+		}
+	}
+}
