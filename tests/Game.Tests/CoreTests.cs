@@ -95,8 +95,9 @@ namespace Game.Tests
 			Assert.Equal("0", version["result"].ToString());
 			Assert.False(version.ContainsKey("build_rv"));
 
+			// CBC with PKCS7 can by chance unpad a wrong key's output, but never into the text itself.
 			string text;
-			Assert.False(AES.TryDecrypt(file, "PLACEHOLDER_KEY!", out text));
+			Assert.False(AES.TryDecrypt(file, "PLACEHOLDER_KEY!", out text) && text.Contains("1.2.6"));
 			object obj;
 			Assert.False(SimpleJson.SimpleJson.TryDeserializeObject("not json", out obj));
 		}
