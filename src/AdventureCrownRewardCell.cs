@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-using NGUI = NGUITools;
 using LitJson;
 using Locus.NetMessage;
 

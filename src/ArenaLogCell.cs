@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using NGUI = NGUITools;
 using LitJson;
 
 public class ArenaLogCell : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NGUI = NGUITools;
 using LitJson;
 using Locus.NetMessage;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System;
 
-using NetClientProxy = XClientProxy;
 
 /// <summary>
 /// Shows one hero preview at a time and caches each built hero object by vnum, so reselecting a
