@@ -105,7 +105,7 @@ namespace Run
 				roots.Add(new GameObject(mode));
 			BattleMgr battle = Root<BattleMgr>(roots, "BattleMgr");
 			// the HUD and buff display that it copies for each character
-			battle.hudText = Resources.Load<HudMgr>("Prefabs/Battle/HudText");
+			battle.hudText = Resources.Load<HudMgr>("Prefabs/Battle/HudMgr");
 			battle.buffMgr = Resources.Load<BuffMgr>("Prefabs/Battle/BuffMgr");
 			battle.victoryPoints = Points(roots, "VictoryPoints");
 			battle.testAllyPoints = Points(roots, "AllyPoints");

@@ -24,11 +24,6 @@ namespace UnityEngine
 				s_GameObjects.Add(go);
 		}
 
-		internal static IEnumerable<GameObject> AllGameObjects()
-		{
-			return s_GameObjects.ToArray();
-		}
-
 		internal static IEnumerable<GameObject> Subtree(GameObject root, bool activeOnly)
 		{
 			List<GameObject> list = new List<GameObject>();

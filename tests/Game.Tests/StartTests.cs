@@ -1,0 +1,144 @@
+using System;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The start path of the program (run/): the scenes the host builds, the player loop, the server stand-ins.
+	// The test is the player: it taps what the game shows.
+	public class StartTests
+	{
+		// the objects of a run (or of other tests) gone, no scene or prefab built by the start and the log on. No
+		// store answers here: the test answers the store's setup as unavailable, which ends the game's waiting refresh.
+		static void EndGame()
+		{
+			GameObject store = GameObject.Find("BILLINGRECEIVER");
+			if (store != null)
+			{
+				store.SendMessage("OnBillingSetupFinishedCallback", "3|Billing unavailable");
+				EngineHost.RunFrame(0.1f);
+			}
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+			}
+			EngineHost.SceneBuilder = null;
+			EngineHost.PrefabBuilder = null;
+			// PatchManager turns the game's log off for the release build it is
+			DBG.bDebugEnable = true;
+		}
+
+		// a fresh start at the first scene
+		static void StartGame()
+		{
+			EndGame();
+			Run.Host.Start();
+		}
+
+		// frames of 0.1 s, about ten times faster than the clock, until done (at most 60 s)
+		static bool RunUntil(Func<bool> done)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.Elapsed.TotalSeconds > 60)
+					return false;
+				EngineHost.RunFrame(0.1f);
+				Thread.Sleep(10);
+			}
+			return true;
+		}
+
+		// the script of the logo scene's current step, if it is of type T
+		static T Step<T>() where T : Component
+		{
+			LogoSceneManager logo = LogoSceneManager.s_Instance;
+			if (logo == null || logo.mg_ProcessObj == null)
+				return null;
+			foreach (GameObject step in logo.mg_ProcessObj)
+			{
+				T script = step.GetComponent<T>();
+				if (script != null && step.activeSelf)
+					return script;
+			}
+			return null;
+		}
+
+		// through the sign-in screen (tapping Guest where it is shown) to the server list
+		static ServerSelectManager SignInToServerList()
+		{
+			Assert.True(RunUntil(() => Step<LoginManager>() != null || Step<ServerSelectManager>() != null));
+			LoginManager login = Step<LoginManager>();
+			if (login != null)
+			{
+				Assert.True(RunUntil(() => login.mg_GuestLoginBtn.activeSelf || Step<ServerSelectManager>() != null));
+				if (login.mg_GuestLoginBtn.activeSelf)
+					login.GuestLogin();
+			}
+			Assert.True(RunUntil(() => Step<ServerSelectManager>() != null));
+			return Step<ServerSelectManager>();
+		}
+
+		[Fact]
+		public void ANewPlayerMakesALordAndTheNextStartReachesTheMainScene()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				// logo, version check, patch, client data, sign-in, server list; the server knows no lord of this user
+				StartGame();
+				ServerSelectManager serverSelect = SignInToServerList();
+				Assert.Equal(server.GamePort, RootSingleTone.s_Instance.m_NowConnectServer.GamePort);
+				serverSelect.ClickGameStart();
+				Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				serverSelect.CreateUser("tester");
+				Assert.True(RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+
+				// the next start finds the lord, loads the player's data and goes on to the main scene
+				StartGame();
+				SignInToServerList().ClickGameStart();
+				Assert.True(RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
+			}
+			finally
+			{
+				EndGame();
+				web.Stop();
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void WithNoGameServerTheStartEndsInTheConnectionWarning()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			GameServer.WebServer web = new GameServer.WebServer(port, port);
+			web.Start();
+			try
+			{
+				StartGame();
+				SignInToServerList().ClickGameStart();
+				// the connection is given up after 20 seconds and the server select's warning is shown
+				ConnectWarningPopup warning = EpicTales.s_Instance.warningPopup;
+				Assert.True(RunUntil(() => warning.gameObject.activeSelf && warning.m_ConnectWarningState == ConnectWarningState_E.ServerSelectConnectFail));
+				Assert.Equal(SceneDefine.LOGOSCENE, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			}
+			finally
+			{
+				EndGame();
+				web.Stop();
+			}
+		}
+	}
+}
