@@ -92,7 +92,7 @@ public class GCMManager : MonoBehaviour
         if(PlayerPrefs.HasKey(gTopicKey))
         {
             // A saved value "3" gives "L3_" followed by the build type name.
-            string topicName = string.Format("L{0}_{1}",PlayerPrefs.GetString(gTopicKey),NetworkMgr.buildType.ToString());
+            string topicName = string.Format("L{0}_{1}",PlayerPrefs.GetInt(gTopicKey),NetworkMgr.buildType.ToString());
             this.globalTopicName = topicName;
         }
     }

@@ -98,5 +98,19 @@ namespace Game.Tests
 			Assert.True(login.mg_GoogleLoginBtn.activeSelf);
 			Assert.False(EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf);
 		}
+
+		// The push topic the device starts with carries the language number OptionPopup saves, as
+		// the topics it registers on a change do ("L3_" and the build type for language 3).
+		[Fact]
+		public void PushTopicCarriesTheSavedLanguage()
+		{
+			PlayerPrefs.SetInt("LanguageType", 3);
+			GameObject go = new GameObject("GCMManager");
+			GCMManager gcm = go.AddComponent<GCMManager>();
+			PlayerPrefs.DeleteKey("LanguageType");
+			Object.DestroyImmediate(go);
+
+			Assert.Equal(string.Format("L{0}_{1}", 3, NetworkMgr.buildType.ToString()), gcm.globalTopicName);
+		}
 	}
 }
