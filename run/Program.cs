@@ -2,8 +2,8 @@
 // stubs/GameServer on this machine (the version server with the server list; the game and chat servers), loads the
 // first scene (LogoScene) and runs the engine stand-in's player loop, one frame at the frame rate the game asks for
 // (Application.targetFrameRate), until the game quits or the frame limit passes. The game's log goes to the console.
-//   dotnet run --project run -- [frames] [--no-server]
-// frames: the frame limit (none: until the game quits); --no-server: the game and chat servers are not started.
+//   dotnet run --project run -- [frames]
+// frames: the frame limit (none: until the game quits).
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -15,20 +15,10 @@ namespace Run
 	{
 		public static int Main(string[] args)
 		{
-			int frameLimit = 0;
-			bool startServer = true;
-			foreach (string arg in args)
-			{
-				if (arg == "--no-server")
-					startServer = false;
-				else
-					frameLimit = int.Parse(arg);
-			}
+			int frameLimit = args.Length > 0 ? int.Parse(args[0]) : 0;
 
 			global::GameServer.WebServer web = Host.StartWebServer();
-			global::GameServer.Server server = null;
-			if (startServer)
-				server = Host.StartServer();
+			global::GameServer.Server server = Host.StartServer();
 
 			Host.Start();
 			Stopwatch clock = Stopwatch.StartNew();
@@ -45,8 +35,7 @@ namespace Run
 				last = now;
 			}
 
-			if (server != null)
-				server.Stop();
+			server.Stop();
 			web.Stop();
 			return 0;
 		}

@@ -53,15 +53,6 @@ namespace Run
 					BattleScene(roots, null);
 					Map(roots, "AbyssStageMap", "abyss", "Abyss_BG");
 					break;
-				case "TestFriendSystemScene":
-				case "TestPostSystemScene":
-				case "TestBoardSystemScene":
-				case "TestArenaSystemScene":
-				case "TestGuildSystemScene":
-					// the test scenes of the social systems: NetworkMgr adds the test GUI that the scene's name asks for
-					Root<RootSingleTone>(roots, "RootSingleTone");
-					Root<NetworkMgr>(roots, "NetworkMgr");
-					break;
 			}
 
 			foreach (GameObject root in roots)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Lists achievement or daily entries from the proto data for the current tab and claims their

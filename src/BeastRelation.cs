@@ -4,10 +4,6 @@
 [System.Serializable]
 public class BeastRelation : RaceRelations
 {
-	BeastRelation() : base(eHeroRace.Beast)
-	{
-	}
-
 	public static RaceRelations CastBuffTo(CharObj target)
 	{
 		return CastBuffTo(target, new BeastRelation());

@@ -4,10 +4,6 @@
 [System.Serializable]
 public class DevilRelation : RaceRelations
 {
-	DevilRelation() : base(eHeroRace.Devil)
-	{
-	}
-
 	public static RaceRelations CastBuffTo(CharObj target)
 	{
 		return CastBuffTo(target, new DevilRelation());

@@ -136,11 +136,6 @@ public partial class EpicTales : MonoBehaviour
 		SetTutorial(flag);
 	}
 
-	public IEnumerator coEndTutorial(Enum flag)
-	{
-		return coEndTutorial(Convert.ToInt32(flag));
-	}
-
 	/// <summary>
 	/// Plays the step dialogue of the abyss (800 + step) or the hero story (700 + step) and, once it
 	/// has closed, records the step as seen.

@@ -4,10 +4,6 @@
 [System.Serializable]
 public class HumanRelation : RaceRelations
 {
-	HumanRelation() : base(eHeroRace.Human)
-	{
-	}
-
 	public static RaceRelations CastBuffTo(CharObj target)
 	{
 		return CastBuffTo(target, new HumanRelation());

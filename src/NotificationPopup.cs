@@ -8,11 +8,6 @@ public class NotificationPopup : UIPopup
 {
 	public Text mt_Notification;
 
-	public void HidePopup()
-	{
-		UIManager.s_Instance.HidePopup(POPUPNAME_E.NotificationPopup);
-	}
-
 	public void SettingPopup()
 	{
 		mt_Notification.text = string.Join("\n", EpicTales.s_Instance.notificationList.ToArray());

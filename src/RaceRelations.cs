@@ -4,13 +4,6 @@
 [System.Serializable]
 public class RaceRelations
 {
-	public eHeroRace race;
-
-	protected RaceRelations(eHeroRace _race)
-	{
-		race = _race;
-	}
-
 	protected static RaceRelations CastBuffTo(CharObj target, RaceRelations relation)
 	{
 		target.raceRelation = relation;

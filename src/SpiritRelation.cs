@@ -4,10 +4,6 @@
 [System.Serializable]
 public class SpiritRelation : RaceRelations
 {
-	SpiritRelation() : base(eHeroRace.Spirit)
-	{
-	}
-
 	public static RaceRelations CastBuffTo(CharObj target)
 	{
 		return CastBuffTo(target, new SpiritRelation());

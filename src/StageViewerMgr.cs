@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The stage viewer screen: its numbered buttons pick a stage, and its back button returns to the
-/// main scene.
+/// The stage viewer screen: its numbered buttons report their stage, which no caller reads, and its
+/// back button returns to the main scene.
 /// </summary>
 public class StageViewerMgr : MonoBehaviour
 {
 	public static StageViewerMgr Instance = null;
-
-	[HideInInspector] public int mi_SelectStage;
 
 	void Awake()
 	{
@@ -22,7 +20,6 @@ public class StageViewerMgr : MonoBehaviour
 
 	public void clickStageBtn(int stage)
 	{
-		mi_SelectStage = stage;
 	}
 
 	public void ClickBack()

@@ -44,7 +44,7 @@ public class VFXBuffAttribute : iBuffAttribute
 		{
 			if (forceDestroy)
 				return true;
-			return !isPermanent && lifeTime >= 0f && lifeTime <= 0f;
+			return !isPermanent && lifeTime == 0f;
 		}
 	}
 

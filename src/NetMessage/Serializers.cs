@@ -1,11 +1,10 @@
-using System;
 using Lidgren.Network;
 
 namespace Locus.NetMessage
 {
     /// <summary>
-    /// Registers how the plain values of the game's requests and answers go on the wire. A null string goes as
-    /// empty, and a DateTime as its Ticks, as in SerializersChat.
+    /// Registers how the plain values of the game's requests and answers go on the wire: those of SerializersChat,
+    /// and short and ObjectArrayParam.
     /// </summary>
     public static class Serializers
     {
@@ -20,15 +19,8 @@ namespace Locus.NetMessage
 
             applied = true;
 
-            NetSerializers.AddSerializer(msg => msg.ReadBoolean(), (bool val, NetOutgoingMessage msg) => msg.Write(val));
-            NetSerializers.AddSerializer(msg => msg.ReadByte(), (byte val, NetOutgoingMessage msg) => msg.Write(val));
-            NetSerializers.AddSerializer(msg => msg.ReadSByte(), (sbyte val, NetOutgoingMessage msg) => msg.Write(val));
+            SerializersChat.ApplyCommonSerializers();
             NetSerializers.AddSerializer(msg => msg.ReadInt16(), (short val, NetOutgoingMessage msg) => msg.Write(val));
-            NetSerializers.AddSerializer(msg => msg.ReadInt32(), (int val, NetOutgoingMessage msg) => msg.Write(val));
-            NetSerializers.AddSerializer(msg => msg.ReadInt64(), (long val, NetOutgoingMessage msg) => msg.Write(val));
-            NetSerializers.AddSerializer(msg => msg.ReadFloat(), (float val, NetOutgoingMessage msg) => msg.Write(val));
-            NetSerializers.AddSerializer(msg => msg.ReadString(), (string val, NetOutgoingMessage msg) => msg.Write(val == null ? string.Empty : val));
-            NetSerializers.AddSerializer(msg => new DateTime(msg.ReadInt64()), (DateTime val, NetOutgoingMessage msg) => msg.Write(val.Ticks));
 
             // ObjectArrayParam carries values of any type: each goes with the name of its type
             NetSerializers.AddSerializer(msg => new ObjectArrayParam((object[])NetSerializers.Read(typeof(object[]), msg)),

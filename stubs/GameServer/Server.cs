@@ -1,8 +1,9 @@
 // Stand-in for the game server and the chat server. Each listens on this machine; it approves every client,
 // handing it the key that encrypts the messages after; it answers every request (OPR) with the success code and
 // a plain empty value of each result type the request names (but the lord requests, which Lords answers, and the
-// mail and guild requests, which Social answers, from their state); a chat message published on the chat server goes to
-// every chat client, from the user that joined on that link. It pushes nothing else.
+// mail and guild requests, which Social answers, from their state, and the store purchases, which it refuses as
+// invalid); a chat message published on the chat server goes to every chat client, from the user that joined on
+// that link. It pushes nothing else.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -50,7 +51,6 @@ namespace GameServer
 		public void Start()
 		{
 			Serializers.ApplyCommonSerializers();
-			SerializersChat.ApplyCommonSerializers();
 			m_running = true;
 			foreach (NetServer peer in new NetServer[] { m_gamePeer, m_chatPeer })
 			{
@@ -134,7 +134,10 @@ namespace GameServer
 			// the mail and guild requests are answered from their state (Social), the others plainly
 			sbyte returnCode = 0;
 			object[] results = null;
-			if (peer == m_gamePeer && !m_lords.Answer(methodName, args, out results, out returnCode))
+			// no store receipt is valid here: a purchase the client asks to validate is refused
+			if (methodName == "sendShopBuyGem" || methodName == "sendBuyPackage")
+				returnCode = (sbyte)ErrorCode.PurchaseValidationFail;
+			else if (peer == m_gamePeer && !m_lords.Answer(methodName, args, out results, out returnCode))
 				results = m_social.Answer(connection, methodName, args, out returnCode);
 			reply.Write(returnCode);
 			for (int i = 0; i < resultTypes.Length; i++)

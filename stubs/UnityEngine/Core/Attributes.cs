@@ -42,14 +42,3 @@ namespace UnityEngine
 	{
 	}
 }
-
-namespace UnityEngine.Serialization
-{
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public sealed class FormerlySerializedAsAttribute : Attribute
-	{
-		public FormerlySerializedAsAttribute(string oldName)
-		{
-		}
-	}
-}

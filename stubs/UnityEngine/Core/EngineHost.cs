@@ -34,21 +34,22 @@ namespace UnityEngine
 			PlayerLoop.RunFrame(deltaTime);
 		}
 
-		internal static GameObject BuildPrefab(string path, Type type, GameObject prefab)
+		// a blank prefab of that name, outside the scene, filled by the host
+		internal static GameObject BuildPrefab(string path, Type type, string name)
 		{
-			if (PrefabBuilder == null)
-				return prefab;
 			bool creating = PlayerLoop.s_CreatingAsset;
 			PlayerLoop.s_CreatingAsset = true;
 			try
 			{
-				PrefabBuilder(path, type, prefab);
+				GameObject prefab = new GameObject(name);
+				if (PrefabBuilder != null)
+					PrefabBuilder(path, type, prefab);
+				return prefab;
 			}
 			finally
 			{
 				PlayerLoop.s_CreatingAsset = creating;
 			}
-			return prefab;
 		}
 	}
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_DontDestroyOnLoad;
 		[NonSerialized] internal string m_Tag = "Untagged";
 		[NonSerialized] internal int m_Layer;
+		// a prefab, outside the scene: no lifecycle message reaches it
 		[NonSerialized] internal bool m_IsAsset;
 
 		public GameObject() : this("New Game Object")
@@ -34,22 +35,6 @@ namespace UnityEngine
 			m_Transform = transform;
 			Attach(m_Transform);
 			PlayerLoop.Register(this);
-		}
-
-		// a GameObject that is an asset (a prefab), outside the scene: no lifecycle message reaches it
-		internal static GameObject CreateAsset(string name)
-		{
-			PlayerLoop.s_CreatingAsset = true;
-			try
-			{
-				GameObject go = new GameObject(name);
-				go.m_IsAsset = true;
-				return go;
-			}
-			finally
-			{
-				PlayerLoop.s_CreatingAsset = false;
-			}
 		}
 
 		internal void Attach(Component c)

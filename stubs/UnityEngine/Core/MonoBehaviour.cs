@@ -10,11 +10,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_Started;
 		[NonSerialized] internal bool m_OnEnableCalled;
 
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Coroutines.Start(this, routine, null);

@@ -24,7 +24,7 @@ namespace UnityEngine
 				s_GameObjects.Add(go);
 		}
 
-		internal static IEnumerable<GameObject> Subtree(GameObject root, bool activeOnly)
+		internal static List<GameObject> Subtree(GameObject root, bool activeOnly)
 		{
 			List<GameObject> list = new List<GameObject>();
 			CollectSubtree(root.m_Transform, activeOnly, list);
@@ -236,21 +236,14 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
-				List<GameObject> tree = new List<GameObject>(Subtree(go, false));
+				List<GameObject> tree = Subtree(go, false);
 				foreach (GameObject g in tree)
 				{
 					foreach (Component c in g.m_Components.ToArray())
 					{
 						MonoBehaviour mb = c as MonoBehaviour;
 						if (mb != null)
-						{
-							if (mb.m_OnEnableCalled)
-							{
-								mb.m_OnEnableCalled = false;
-								Call(mb, "OnDisable");
-							}
-							mb.StopAllCoroutines();
-						}
+							Disable(mb);
 					}
 				}
 				foreach (GameObject g in tree)
@@ -276,19 +269,23 @@ namespace UnityEngine
 				}
 				MonoBehaviour mb = comp as MonoBehaviour;
 				if (mb != null)
-				{
-					if (mb.m_OnEnableCalled)
-					{
-						mb.m_OnEnableCalled = false;
-						Call(mb, "OnDisable");
-					}
-					mb.StopAllCoroutines();
-				}
+					Disable(mb);
 				DestroyComponent(comp);
 				comp.m_GameObject.m_Components.Remove(comp);
 				return;
 			}
 			obj.m_Destroyed = true;
+		}
+
+		// OnDisable of a behaviour being destroyed, and its coroutines stopped
+		static void Disable(MonoBehaviour mb)
+		{
+			if (mb.m_OnEnableCalled)
+			{
+				mb.m_OnEnableCalled = false;
+				Call(mb, "OnDisable");
+			}
+			mb.StopAllCoroutines();
 		}
 
 		static void DestroyComponent(Component c)

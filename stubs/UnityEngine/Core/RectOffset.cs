@@ -22,15 +22,5 @@ namespace UnityEngine
 			this.top = top;
 			this.bottom = bottom;
 		}
-
-		public int horizontal
-		{
-			get { return left + right; }
-		}
-
-		public int vertical
-		{
-			get { return top + bottom; }
-		}
 	}
 }

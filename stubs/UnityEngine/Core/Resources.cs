@@ -27,10 +27,10 @@ namespace UnityEngine
 				return asset;
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (systemTypeInstance == typeof(GameObject) || systemTypeInstance == typeof(Object))
-				asset = EngineHost.BuildPrefab(path, systemTypeInstance, GameObject.CreateAsset(name));
+				asset = EngineHost.BuildPrefab(path, systemTypeInstance, name);
 			else if (typeof(Component).IsAssignableFrom(systemTypeInstance))
 			{
-				GameObject prefab = EngineHost.BuildPrefab(path, systemTypeInstance, GameObject.CreateAsset(name));
+				GameObject prefab = EngineHost.BuildPrefab(path, systemTypeInstance, name);
 				asset = prefab.GetComponent(systemTypeInstance) ?? prefab.AddComponent(systemTypeInstance);
 			}
 			else

@@ -8,7 +8,6 @@ namespace UnityEngine
 		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
 
 		internal static float s_Time;
-		internal static float s_UnscaledTime;
 		internal static float s_DeltaTime;
 		internal static float s_UnscaledDeltaTime;
 		internal static float s_SmoothDeltaTime;
@@ -19,11 +18,6 @@ namespace UnityEngine
 		public static float time
 		{
 			get { return s_Time; }
-		}
-
-		public static float unscaledTime
-		{
-			get { return s_UnscaledTime; }
 		}
 
 		public static float deltaTime
@@ -55,7 +49,6 @@ namespace UnityEngine
 		internal static void Advance(float unscaledDelta)
 		{
 			s_UnscaledDeltaTime = unscaledDelta;
-			s_UnscaledTime += unscaledDelta;
 			s_DeltaTime = unscaledDelta * timeScale;
 			s_Time += s_DeltaTime;
 			s_SmoothDeltaTime = s_FrameCount == 0 ? s_DeltaTime : s_SmoothDeltaTime + (s_DeltaTime - s_SmoothDeltaTime) * 0.2f;

@@ -23,23 +23,9 @@ namespace UnityEngine
 	{
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-
-		public object Current
-		{
-			get { return null; }
-		}
-
-		public bool MoveNext()
-		{
-			return keepWaiting;
-		}
-
-		public void Reset()
-		{
-		}
 	}
 
 	// a running coroutine: a stack of IEnumerators (nested ones pushed on top) and what the top one waits for
@@ -52,7 +38,6 @@ namespace UnityEngine
 		internal int m_ResumeFrame;
 		internal float m_ResumeTime;
 		internal bool m_Done;
-		internal bool m_Running;
 
 		internal Coroutine()
 		{
@@ -81,48 +66,40 @@ namespace UnityEngine
 		// runs the coroutine until it yields something to wait for, or ends
 		internal void Resume()
 		{
-			m_Running = true;
-			try
+			while (!m_Done)
 			{
-				while (!m_Done)
+				IEnumerator top = m_Stack.Peek();
+				bool more;
+				try
 				{
-					IEnumerator top = m_Stack.Peek();
-					bool more;
-					try
-					{
-						more = top.MoveNext();
-					}
-					catch (Exception e)
-					{
-						Debug.LogException(e);
-						m_Done = true;
-						break;
-					}
-					if (!more)
-					{
-						m_Stack.Pop();
-						if (m_Stack.Count == 0)
-							m_Done = true;
-						continue;
-					}
-					object y = top.Current;
-					IEnumerator nested = y as IEnumerator;
-					if (nested != null && !(y is CustomYieldInstruction))
-					{
-						m_Stack.Push(nested);
-						continue;
-					}
-					m_Wait = y;
-					m_ResumeFrame = Time.frameCount + 1;
-					WaitForSeconds seconds = y as WaitForSeconds;
-					if (seconds != null)
-						m_ResumeTime = Time.time + seconds.m_Seconds;
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					m_Done = true;
 					break;
 				}
-			}
-			finally
-			{
-				m_Running = false;
+				if (!more)
+				{
+					m_Stack.Pop();
+					if (m_Stack.Count == 0)
+						m_Done = true;
+					continue;
+				}
+				object y = top.Current;
+				IEnumerator nested = y as IEnumerator;
+				if (nested != null)
+				{
+					m_Stack.Push(nested);
+					continue;
+				}
+				m_Wait = y;
+				m_ResumeFrame = Time.frameCount + 1;
+				WaitForSeconds seconds = y as WaitForSeconds;
+				if (seconds != null)
+					m_ResumeTime = Time.time + seconds.m_Seconds;
+				break;
 			}
 		}
 	}
@@ -163,7 +140,7 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in s_Running.ToArray())
 			{
-				if (c.m_Done || c.m_Running)
+				if (c.m_Done)
 					continue;
 				if (c.m_Owner.m_Destroyed)
 				{

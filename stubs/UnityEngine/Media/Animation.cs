@@ -96,11 +96,6 @@ namespace UnityEngine
 		{
 		}
 
-		public bool IsPlaying(string name)
-		{
-			return false;
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return m_States.Values.GetEnumerator();
