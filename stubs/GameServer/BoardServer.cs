@@ -11,12 +11,11 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.Json;
-using System.Threading;
 using System.Web;
 
 namespace GameServer
 {
-	public class BoardServer
+	public class BoardServer : HttpServer
 	{
 		class Entry
 		{
@@ -27,56 +26,29 @@ namespace GameServer
 			public readonly HashSet<string> Recommenders = new HashSet<string>();
 		}
 
-		readonly HttpListener m_listener = new HttpListener();
 		readonly List<Entry> m_entries = new List<Entry>();
 		long m_lastSerNo;
 
-		public BoardServer(int port)
+		public BoardServer(int port) : base(port)
 		{
-			m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		}
 
-		public void Start()
+		protected override void Answer(HttpListenerContext context)
 		{
-			m_listener.Start();
-			Thread thread = new Thread(Run);
-			thread.IsBackground = true;
-			thread.Start();
-		}
+			NameValueCollection form;
+			using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+				form = HttpUtility.ParseQueryString(reader.ReadToEnd());
 
-		public void Stop()
-		{
-			m_listener.Close();
-		}
-
-		void Run()
-		{
-			while (m_listener.IsListening)
+			Dictionary<string, object> answer = Answer(context.Request.Url.AbsolutePath, form);
+			if (answer == null)
+				context.Response.StatusCode = 404;
+			else
 			{
-				HttpListenerContext context;
-				try
-				{
-					context = m_listener.GetContext();
-				}
-				catch (Exception)
-				{
-					return;
-				}
-				NameValueCollection form;
-				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-					form = HttpUtility.ParseQueryString(reader.ReadToEnd());
-
-				Dictionary<string, object> answer = Answer(context.Request.Url.AbsolutePath, form);
-				if (answer == null)
-					context.Response.StatusCode = 404;
-				else
-				{
-					byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
-					context.Response.ContentLength64 = bytes.Length;
-					context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				}
-				context.Response.Close();
+				byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
+				context.Response.ContentLength64 = bytes.Length;
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			}
+			context.Response.Close();
 		}
 
 		Dictionary<string, object> Answer(string path, NameValueCollection form)

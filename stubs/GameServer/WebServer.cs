@@ -8,59 +8,26 @@ using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Text.Json;
-using System.Threading;
 
 namespace GameServer
 {
-	public class WebServer
+	public class WebServer : HttpServer
 	{
 		public const int Port = 27777;
 
 		// the key the client reads the version file with (PatchManager)
 		const string c_VersionKey = "YOUR_AES_KEY";
 
-		readonly HttpListener m_listener = new HttpListener();
 		readonly int m_gamePort;
 		readonly int m_chatPort;
 
-		public WebServer(int gamePort, int chatPort)
+		public WebServer(int gamePort, int chatPort) : base(Port)
 		{
 			m_gamePort = gamePort;
 			m_chatPort = chatPort;
-			m_listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 		}
 
-		public void Start()
-		{
-			m_listener.Start();
-			Thread thread = new Thread(Run);
-			thread.IsBackground = true;
-			thread.Start();
-		}
-
-		public void Stop()
-		{
-			m_listener.Close();
-		}
-
-		void Run()
-		{
-			while (m_listener.IsListening)
-			{
-				HttpListenerContext context;
-				try
-				{
-					context = m_listener.GetContext();
-				}
-				catch (Exception)
-				{
-					return;
-				}
-				Answer(context);
-			}
-		}
-
-		void Answer(HttpListenerContext context)
+		protected override void Answer(HttpListenerContext context)
 		{
 			string path = context.Request.Url.AbsolutePath;
 			string body = null;
