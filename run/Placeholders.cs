@@ -1,11 +1,12 @@
 // The start, the engine's part: what a scene or prefab file would hold in the serialized fields of its scripts.
 // No scene or prefab file is here, so each serialized field (public or [SerializeField]; not static, readonly,
-// [NonSerialized] or [HideInInspector], which no one sets in the editor) that is still empty gets a blank value of
-// its type, as the file would give it with the art missing: a child object for a GameObject or a component (a
-// script of the scene itself where the scene holds one of that type), a blank asset for a sprite, texture, clip or
-// other asset, an empty string, array or list, a new object for a [Serializable] class. A placeholder of a menu or
-// a popup starts hidden, as the game shows those itself. The fields the game fills itself when they are empty
-// (loading a prefab) stay empty, and so do those of a character (CharObj), which the battle spawns itself.
+// [NonSerialized] or [HideInInspector], which no one sets in the editor) that is still empty gets what the table of
+// views (Views) gives it, else a blank value of its type, as the file would give it with the art missing: a child
+// object for a GameObject or a component (a script of the scene itself where the scene holds one of that type), a
+// blank asset for a sprite, texture, clip or other asset, an empty string, array or list, a new object for a
+// [Serializable] class. A placeholder of a menu or a popup starts hidden, as the game shows those itself. The fields
+// the game fills itself when they are empty (loading a prefab) stay empty, and so do those of a character
+// (CharObj), which the battle spawns itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,11 +19,6 @@ namespace Run
 	{
 		const int MaxDepth = 3;
 
-		static readonly HashSet<string> s_FilledByGame = new HashSet<string>
-		{
-			"EpicTales.chatCanvas", "EpicTales.m_BannerPopupMgr", "UIManager.m_HeroPlaceRaceInfoPopup", "BattleMgr.repeatPopup",
-		};
-
 		// fills every script in the tree under root; sceneScripts: the scripts of the scene that references of
 		// their type point at (none for a prefab)
 		public static void Fill(GameObject root, List<Component> sceneScripts)
@@ -30,7 +26,46 @@ namespace Run
 			foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
 			{
 				if (IsScript(mb.GetType()))
-					FillFields(mb, mb.GetType(), mb.transform, sceneScripts, 0);
+					FillFields(mb, mb.GetType(), mb.transform, sceneScripts, 0, null);
+			}
+		}
+
+		// what a view puts on the object: its scripts, its named children, its scripts' values and fields
+		public static void Apply(GameObject go, View view, List<Component> sceneScripts, int depth)
+		{
+			if (view.Scripts != null)
+			{
+				foreach (Type type in view.Scripts)
+				{
+					if (go.GetComponent(type) == null)
+						go.AddComponent(type);
+				}
+			}
+			if (view.Children != null)
+			{
+				foreach (KeyValuePair<string, View> child in view.Children)
+				{
+					Transform t = go.transform;
+					foreach (string part in child.Key.Split('/'))
+						t = t.Find(part) ?? NewChild(part, t, true).transform;
+					if (child.Value != null)
+						Apply(t.gameObject, child.Value, sceneScripts, depth);
+				}
+			}
+			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				if (mb.gameObject != go || !IsScript(mb.GetType()))
+					continue;
+				if (view.Values != null)
+				{
+					foreach (KeyValuePair<string, object> value in view.Values)
+					{
+						FieldInfo f = mb.GetType().GetField(value.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+						if (f != null)
+							f.SetValue(mb, value.Value);
+					}
+				}
+				FillFields(mb, mb.GetType(), go.transform, sceneScripts, depth, view);
 			}
 		}
 
@@ -47,18 +82,25 @@ namespace Run
 				&& (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
 		}
 
-		static void FillFields(object target, Type type, Transform owner, List<Component> sceneScripts, int depth)
+		// view: the view of the object the fields are on, whose Fields come before the table's "Class.field"
+		static void FillFields(object target, Type type, Transform owner, List<Component> sceneScripts, int depth, View view)
 		{
 			for (Type t = type; t != null && IsScript(t); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!IsSerialized(f) || s_FilledByGame.Contains(t.Name + "." + f.Name))
+					View fieldView = null;
+					if (view != null && view.Fields != null)
+						view.Fields.TryGetValue(f.Name, out fieldView);
+					fieldView = fieldView ?? Views.Get(t.Name + "." + f.Name);
+					if (!IsSerialized(f) || (fieldView != null && fieldView.Empty))
 						continue;
 					object value = f.GetValue(target);
-					if (value == null || (value is UnityEngine.Object && (UnityEngine.Object)value == null))
+					if (value == null || (value is UnityEngine.Object && (UnityEngine.Object)value == null)
+						|| (fieldView != null && fieldView.Items != null && value is ICollection && ((ICollection)value).Count == 0))
 					{
-						value = Blank(f.FieldType, f.Name, owner, sceneScripts, depth);
+						value = fieldView != null ? FromView(f.FieldType, f.Name, fieldView, owner, sceneScripts, depth)
+							: Blank(f.FieldType, f.Name, owner, sceneScripts, depth);
 						if (value != null)
 							f.SetValue(target, value);
 					}
@@ -66,6 +108,37 @@ namespace Run
 						FillElements((Array)value, f.Name, owner, sceneScripts, depth);
 				}
 			}
+		}
+
+		// the value a view gives a field (or an element) of that type: the prefab it names, its slots, or an object
+		// of its own
+		static object FromView(Type type, string name, View view, Transform owner, List<Component> sceneScripts, int depth)
+		{
+			if (view.PrefabName != null)
+				return Resources.Load(view.PrefabName, type);
+			if (view.Items != null)
+			{
+				bool isArray = type.IsArray;
+				Type element = isArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				IList items = isArray ? (IList)Array.CreateInstance(element, view.Items.Length) : (IList)Activator.CreateInstance(type);
+				for (int i = 0; i < view.Items.Length; i++)
+				{
+					object item = view.Items[i] != null ? FromView(element, name + i, view.Items[i], owner, sceneScripts, depth)
+						: Blank(element, name + i, owner, sceneScripts, depth);
+					if (isArray)
+						items[i] = item;
+					else
+						items.Add(item);
+				}
+				return items;
+			}
+			GameObject go = NewChild(name, owner, !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
+			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && go.GetComponent(type) == null)
+				go.AddComponent(type);
+			Apply(go, view, sceneScripts, depth + 1);
+			if (type == typeof(GameObject))
+				return go;
+			return go.GetComponent(type);
 		}
 
 		// the empty slots of an array the script gives a size, and the [Serializable] objects in it
@@ -78,7 +151,7 @@ namespace Run
 				if (item == null && !element.IsValueType && element != typeof(string))
 					array.SetValue(Blank(element, name + i, owner, sceneScripts, depth), i);
 				else if (item != null && !element.IsValueType && !(item is UnityEngine.Object) && IsScript(element) && depth < MaxDepth)
-					FillFields(item, item.GetType(), owner, sceneScripts, depth + 1);
+					FillFields(item, item.GetType(), owner, sceneScripts, depth + 1, null);
 			}
 		}
 
@@ -108,7 +181,7 @@ namespace Run
 					return go.transform;
 				Component component = go.GetComponent(type) ?? go.AddComponent(type);
 				if (IsScript(type))
-					FillFields(component, type, go.transform, sceneScripts, depth + 1);
+					FillFields(component, type, go.transform, sceneScripts, depth + 1, null);
 				return component;
 			}
 			if (typeof(UnityEngine.Object).IsAssignableFrom(type))
@@ -117,7 +190,7 @@ namespace Run
 					return null;
 				UnityEngine.Object asset = Resources.Load(name, type);
 				if (IsScript(type) && depth < MaxDepth)
-					FillFields(asset, type, owner, sceneScripts, depth + 1);
+					FillFields(asset, type, owner, sceneScripts, depth + 1, null);
 				return asset;
 			}
 			if (type.IsArray)
@@ -129,7 +202,7 @@ namespace Run
 			{
 				object obj = Activator.CreateInstance(type, true);
 				if (depth < MaxDepth)
-					FillFields(obj, type, owner, sceneScripts, depth + 1);
+					FillFields(obj, type, owner, sceneScripts, depth + 1, null);
 				return obj;
 			}
 			return null;
