@@ -33,6 +33,8 @@ namespace Run
 		// what a view puts on the object: its scripts, its named children, its scripts' values and fields
 		public static void Apply(GameObject go, View view, List<Component> sceneScripts, int depth)
 		{
+			if (view.Size != null)
+				((RectTransform)go.transform).sizeDelta = view.Size.Value;
 			if (view.Scripts != null)
 			{
 				foreach (Type type in view.Scripts)
@@ -45,11 +47,9 @@ namespace Run
 			{
 				foreach (KeyValuePair<string, View> child in view.Children)
 				{
-					Transform t = go.transform;
-					foreach (string part in child.Key.Split('/'))
-						t = t.Find(part) ?? NewChild(part, t, true).transform;
+					GameObject named = Named(go.transform, child.Key, true);
 					if (child.Value != null)
-						Apply(t.gameObject, child.Value, sceneScripts, depth);
+						Apply(named, child.Value, sceneScripts, depth);
 				}
 			}
 			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
@@ -63,6 +63,8 @@ namespace Run
 						FieldInfo f = mb.GetType().GetField(value.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 						if (f != null)
 							f.SetValue(mb, value.Value);
+						else if (mb.GetType().GetProperty(value.Key) != null)
+							mb.GetType().GetProperty(value.Key).SetValue(mb, value.Value);
 					}
 				}
 				FillFields(mb, mb.GetType(), go.transform, sceneScripts, depth, view);
@@ -114,6 +116,8 @@ namespace Run
 		// of its own
 		static object FromView(Type type, string name, View view, Transform owner, List<Component> sceneScripts, int depth)
 		{
+			if (view.Empty)
+				return null;
 			if (view.PrefabName != null)
 				return Resources.Load(view.PrefabName, type);
 			if (view.Items != null)
@@ -125,6 +129,8 @@ namespace Run
 				{
 					object item = view.Items[i] != null ? FromView(element, name + i, view.Items[i], owner, sceneScripts, depth)
 						: Blank(element, name + i, owner, sceneScripts, depth);
+					if (item == null && element.IsValueType)
+						item = Activator.CreateInstance(element);
 					if (isArray)
 						items[i] = item;
 					else
@@ -132,7 +138,11 @@ namespace Run
 				}
 				return items;
 			}
-			GameObject go = NewChild(name, owner, !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
+			GameObject go;
+			if (view.Path != null)
+				go = Named(owner, view.Path, !IsShownByGame(type));
+			else
+				go = NewChild(name, owner, !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
 			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && go.GetComponent(type) == null)
 				go.AddComponent(type);
 			Apply(go, view, sceneScripts, depth + 1);
@@ -217,6 +227,16 @@ namespace Run
 					return true;
 			}
 			return false;
+		}
+
+		// the named child at that path ("A/B"), made where missing (the last one shown or not)
+		static GameObject Named(Transform owner, string path, bool active)
+		{
+			Transform t = owner;
+			string[] parts = path.Split('/');
+			for (int i = 0; i < parts.Length; i++)
+				t = t.Find(parts[i]) ?? NewChild(parts[i], t, active || i < parts.Length - 1).transform;
+			return t.gameObject;
 		}
 
 		// the game's objects are its screens': each has a RectTransform

@@ -6,13 +6,20 @@
 // and holding a View, written with the helpers below or as new View { ... }:
 //   Of(typeof(A), ...)   the scripts on the object (a prefab: in place of the script of its own name)
 //   Prefab("Name")       a field that points at a prefab: the prefab of that name, built once as if loaded
-//   Slots(n)             an array or list field of n elements, each a blank placeholder (Items: a view for each)
+//   At("A/B")            a field that points at the named child at that path under the script's object
+//   Slots(n)             an array or list field of n elements, each a blank placeholder
+//   Slots(v0, v1, ...)   an array or list field whose elements are these views (null: a blank placeholder)
+//   List("Cell")         a ReuseableScroller: its cells are copies of the prefab Cell (whose script takes the rows),
+//                        under its child "Grid", in a view the size of the screen
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
-//   Values               plain values of the object's scripts' fields (numbers, flags, enums), by field name
+//   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
+//   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
+//   Size                 the size of the object's rectangle (its RectTransform's sizeDelta)
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Run
 {
@@ -20,11 +27,13 @@ namespace Run
 	{
 		public Type[] Scripts;
 		public string PrefabName;
+		public string Path;
 		public View[] Items;
 		public bool Empty;
 		public Dictionary<string, View> Children;
 		public Dictionary<string, View> Fields;
 		public Dictionary<string, object> Values;
+		public Vector2? Size;
 
 		public static View Of(params Type[] scripts)
 		{
@@ -36,9 +45,34 @@ namespace Run
 			return new View { PrefabName = name };
 		}
 
+		public static View At(string path)
+		{
+			return new View { Path = path };
+		}
+
 		public static View Slots(int count)
 		{
 			return new View { Items = new View[count] };
+		}
+
+		public static View Slots(params View[] items)
+		{
+			return new View { Items = items };
+		}
+
+		public static View List(string cell)
+		{
+			return new View
+			{
+				Scripts = new Type[] { typeof(ReuseableScroller) },
+				Fields = new Dictionary<string, View> { { "mg_CellPrefab", Prefab(cell) }, { "mt_Content", At("Grid") } },
+				Size = new Vector2(Screen.width, Screen.height),
+			};
+		}
+
+		public static View Value(string name, object value)
+		{
+			return new View { Values = new Dictionary<string, object> { { name, value } } };
 		}
 
 		public static readonly View FilledByGame = new View { Empty = true };
@@ -50,6 +84,42 @@ namespace Run
 		{
 			View view;
 			return key != null && s_Table.TryGetValue(key, out view) ? view : null;
+		}
+
+		static View StoryBlack()
+		{
+			return new View
+			{
+				Scripts = new Type[] { typeof(UIFadeFX) },
+				Values = new Dictionary<string, object>
+				{
+					{ "m_FXType", eUIFadeFXType.OnEnable }, { "m_FXActType", eUIFadeFXActType.FadeOut }, { "m_Time", 1f }, { "enabled", false },
+				},
+			};
+		}
+
+		// a shop tab: its scroll view (child 0) holds the grid (its child 0) of the tab's offers, one ShopCell each
+		static View ShopTab(ShopType type, int first, int count)
+		{
+			Dictionary<string, View> children = new Dictionary<string, View>
+			{
+				{ "Scroll", View.Of(typeof(UnityEngine.UI.ScrollRect)) },
+				{ "Scroll/Grid", View.Of(typeof(UnityEngine.UI.GridLayoutGroup)) },
+			};
+			for (int i = first; i < first + count; i++)
+			{
+				children.Add("Scroll/Grid/ShopCell" + i, new View
+				{
+					Scripts = new Type[] { typeof(ShopCell) },
+					Values = new Dictionary<string, object> { { "shopType", type }, { "iIdx", i } },
+				});
+			}
+			return new View { Children = children };
+		}
+
+		static View WorldMapCell(eStageType type)
+		{
+			return View.Value("stageType", type);
 		}
 
 		static readonly Dictionary<string, View> s_Table = new Dictionary<string, View>
@@ -104,8 +174,143 @@ namespace Run
 			{ "UIManager.mg_EquipComposeEffPrefab", View.Prefab("EquipComposeEff") },
 			{ "MinePopup.mg_SubPopupCanvasPrefab", View.Prefab("MineSubPopupCanvas") },
 
+			// lists: the cell prefab of each ReuseableScroller
+			{ "AbyssMenu.cellScroller", View.List("AbyssMonsterInfoCell") },
+			{ "AbyssRewardListPopup.cellScroller", View.List("AbyssRewardCell") },
+			{ "AchievementMenu.m_ReuseableScroller", View.List("MissionCell") },
+			{ "AdventureCrownRewardPopup.rewardCellScroller", View.List("AdventureCrownRewardCell") },
+			{ "AllianceAdministrationMenu.requestPeopleScroll", View.List("RequestAlliancePeopleCell") },
+			{ "AllianceInfoMenu.alliancePeopleScroll", View.List("AllianceInfoPeopleCell") },
+			{ "AllianceInfoPopup.alliancePeopleScoll", View.List("AllianceInfoPeopleCell") },
+			{ "AllianceListMenu.recomAllianceScroller", View.List("AllianceCell") },
+			{ "AllianceListMenu.requestAllianceScoller", View.List("RequestAllianceCell") },
+			{ "ArenaLogListPopup.scroller", View.List("ArenaLogCell") },
+			{ "AutoBattleRewardPopup.rewardScroller", View.List("AutoBattleRewardCell") },
+			{ "ChangePortraitPopup.iconScroller", View.List("UserPortraitCell") },
+			{ "CharacterGetStagePopup.m_ReuseableScroller", View.List("HeroGetStageCell") },
+			{ "ChatCanvas.textScroller", View.List("ChatTextCell") },
+			{ "CooperativeMemberMenu.friendListScroller", View.List("CooperativeMemberCell") },
+			{ "DialogueTestPopup.dialogueScroller", View.List("DialogueTestCell") },
+			{ "DinnerMenu.joinScroller", View.List("GuildEventJoinerCell") },
+			{ "FoodShopPopup.m_ReuseableScroller", View.List("FoodShopCell") },
+			{ "FusionSoulStoneInvenPopup.m_ReuseableScroller", View.List("FusionSoulStoneCell") },
+			{ "GiveGuildReaderPopup.alliancePeopleScroll", View.List("GiveGuildReaderCell") },
+			{ "GoldenIslandBeforeRankingPopup.scroller", View.List("GoldenIslandRankCell") },
+			{ "GoldenIslandLeagueLayout.scroller", View.List("GoldenIslandRankCell") },
+			{ "GuildBoardMenu.boardScroller", View.List("GuildBoardWrittenCell") },
+			{ "HeroBoardPopup.boardScroller", View.List("BoardWrittenCell") },
+			{ "HeroPlaceOptionAbilityInfo.m_ReuseableScroller", View.List("MonsterOptionAbilityCell") },
+			{ "HeroPlaceSolidarity.m_ReuseableScroller", View.List("SoulStoneCell") },
+			{ "HeroPortraitManager.cellScroller", View.List("ChangePortraitCell") },
+			{ "HeroSummonPopup.m_ReuseableScroller", View.List("HeroGetStageCell") },
+			{ "InventoryMenu.m_ReuseableScroller", View.List("ItemCell") },
+			{ "InventoryUseFoodHeroPopup.m_HeroReuseableScroller", View.List("InventoryHeroCell") },
+			{ "InventoryUseFoodHeroPopup.m_ItemReuseableScroller", View.List("InventoryFoodItemCell") },
+			{ "KakaoFriendInviteMenu.inviteScoller", View.List("KakaoFriendInviteCell") },
+			{ "KakaoFriendMenu.scroller", View.List("KakaoFriendCell") },
+			{ "LegendEquipInvenPopup.m_ReuseableScroller", View.List("LegendEquipInvenCell") },
+			{ "LegendEquipKeepMenu.m_ReuseableScroller", View.List("LegendEquipKeepCell") },
+			{ "LegendEquipMakeMenu.m_ReuseableScroller", View.List("LegendEquipcCell") },
+			{ "LegendEquipReinforcePopup.m_ReuseableScroller", View.List("LegendEquipReinforceCell") },
+			{ "LordMemoryPopup.dialogueScroller", View.List("LordMemoryCell") },
+			{ "MagicsocietyPopup.m_ReuseableScroller", View.List("MakeItemCell") },
+			{ "MailMenu.m_ReuseableScroller", View.List("MailCell") },
+			{ "ManaSpringMenu.userScoller", View.List("GuildEventJoinerCell") },
+			{ "MaterialInfo.m_ReuseableScroller", View.List("MaterialGetStageCell") },
+			{ "NineUnitHeroSelectPanel.heroPanelScoller", View.List("NineUnitPanelCell") },
+			{ "NineUnitSupporterSelectPopup.supporterScroller", View.List("ProductionHeroCell") },
+			{ "NormalPortraitManager.cellScroller", View.List("ChangePortraitCell") },
+			{ "PartySkillInfoInPopup.scroller", View.List("PartySkillInfoCell") },
+			{ "PortExchangePopup.m_ReuseableScroller", View.List("PortExchangeItemCell") },
+			{ "RankingListPopup.scroller", View.List("ArenaRankerCell") },
+			{ "RecruitmentMenu.receiveScroll", View.List("CooperativeRecruitmentCell") },
+			{ "RecruitmentMenu.recommendScroll", View.List("CooperativeRecruitmentCell") },
+			{ "RewardBattleLog.scroller", View.List("RewardBattleLogCell") },
+			{ "SelectGuildMarkPopup.markScoller", View.List("GuildMarkCell") },
+			{ "SelectHeroSummonPopup.scroller", View.List("SelectHeroSummonCell") },
+			{ "ServerList.serverScroller", View.List("ServerCell") },
+			{ "SoulStoneSellPopup.m_ReuseableScroller", View.List("SoulStoneCell") },
+			{ "TownSelectHero.m_ReuseableScroller", View.List("ProductionHeroCell") },
+			{ "TrainingDetailPopup.heroSelectScroll", View.List("TrainingHeroCell") },
+			{ "TrainingSchoolPopup.scroller", View.List("TrainingSlotCell") },
+			// the list on the parent of the cell grid (its content)
+			{ "HeroSelectCanvas", new View { Scripts = new Type[] { typeof(HeroSelectCanvas) }, Children = new Dictionary<string, View> { { "Scroll", View.List("SoulTowerHeroCell") } } } },
+			{ "HeroSelectCanvas.mt_CreateSoulTowerCellGrid", View.At("Scroll/Grid") },
+			{ "SoulTowerMenu", new View { Scripts = new Type[] { typeof(SoulTowerMenu) }, Children = new Dictionary<string, View> { { "Scroll", View.List("SoulTowerHeroCell") } } } },
+			{ "SoulTowerMenu.mt_CreateSoulTowerCellGrid", new View { Path = "Scroll/Grid", Scripts = new Type[] { typeof(UnityEngine.UI.GridLayoutGroup) } } },
+
+			// named children, and what the code takes from them
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null } } } },
+			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
+			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
+			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
+			{ "ChatInline.textObj", View.Prefab("ChatTextCell") },
+			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
+			// the dialogue letterbox: the top bar reports the end of its slide
+			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
+			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
+			// the popup effect camera and the size it was made for
+			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
+			// the opening story: a stage object for each GameStoryStep, the black screens of the steps after the first
+			// (faded out by UIFadeFX once the game enables it), one line of story and one after it
+			{ "GameStory.mg_GameStap", View.Slots(4) },
+			{ "GameStory.mi_GameStapBlackBG", View.Slots(StoryBlack(), StoryBlack(), StoryBlack()) },
+			{ "GameStory.ms_StoryMsg", View.Slots(1) },
+			{ "GameStory.ms_StoryMsgID", View.Slots(1) },
+			{ "GameStory.m_NarrationClip", View.Slots(1) },
+			{ "GameStory.ms_AfterStoryMsg", View.Slots(1) },
+			{ "GameStory.ms_AfterStoryMsgID", View.Slots(1) },
+
+			// the shop's tabs and their offers (ShopCell.OnEnable and Click tell them by shopType and iIdx)
+			{ "SummonMenu", ShopTab(ShopType.Summon, 0, 7) },
+			{ "GoldMenu", ShopTab(ShopType.Gold, 0, 6) },
+			{ "GemMenu", ShopTab(ShopType.Gem, 0, 7) },
+			{ "TrophyMenu", ShopTab(ShopType.Trophy, 0, 5) },
+			{ "FriendShopMenu", ShopTab(ShopType.Friend, 6, 2) },
+			// the world map: a cell for each act of a page (15), one for each side mode, the focus points of the map
+			{ "WorldMapBtnManager.actCellList", View.Slots(15) },
+			{ "WorldMapBtnManager.mainCellList", View.Slots(WorldMapCell(eStageType.HeroStory), WorldMapCell(eStageType.Abyss),
+				WorldMapCell(eStageType.Dungeon), WorldMapCell(eStageType.Arena), WorldMapCell(eStageType.GoldenIslands)) },
+			{ "WorldMapMenu.focusXList", View.Slots(6) },
+
 			// slots the code indexes by number
+			{ "ShopCell.HeroIcon", View.Slots(3) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
+			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
+			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
+			{ "MainMenuScrollManager.midImageTrans", View.Slots(1) },
+			{ "MainMenuScrollManager.botImageTrans", View.Slots(1) },
+			{ "AchievementMenu.tabBtn", View.Slots(2) },
+			{ "MailDetailPopup.btnObj", View.Slots(2) },
+			{ "MailDetailPopup.itemList", View.Slots(3) },
+			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
+			{ "TutorialRewardPopup.rewardItem", View.Slots(5) },
+			{ "CoinExchangeMenu.btnImageList", View.Slots(5) },
+			{ "CoinExchangeMenu.btnCoinImageList", View.Slots(5) },
+			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity))) },
+			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
+			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
+			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
+			{ "HeroPlaceHeroAbilityInfo.mt_Ability", View.Slots(13) },
+			{ "HeroPlaceHeroAbilityInfo.mt_AbilityName", View.Slots(13) },
+			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
+			{ "HeroPlaceSolidarity.mi_SlotTabBtn", View.Slots(2) },
+			{ "HeroPlaceSolidarity.msp_SlotTabBtn", View.Slots(2) },
+			{ "HeroPlaceSkillCell.msp_SkillUpImage", View.Slots(2) },
+			{ "HeroSelectSortBtn.msp_BGsprite", View.Slots(2) },
+			{ "MaterialInfo.msp_MaterialSelect", View.Slots(2) },
+			{ "SlidingMenuBtn.msp_SubMenuBtn", View.Slots(2) },
+			{ "SoulTowerHeroCell.msp_CellBG", View.Slots(2) },
+			{ "TermsManager.mi_BtnSprite", View.Slots(2) },
+			{ "EquipSoulStonePopup.mi_SetIcon", View.Slots(2) },
+			{ "EquipSoulStonePopup.mt_SetName", View.Slots(2) },
+			{ "SoulStoneInfo.mt_SetName", View.Slots(2) },
+			{ "SoulStoneInvenPopup.mi_SetIcon", View.Slots(2) },
+			{ "SoulStoneInvenPopup.mt_SetName", View.Slots(2) },
+			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
+			{ "HeroViewPopup.mg_Views", View.Slots(2) },
+			{ "HeroViewPopup.mt_Name", View.Slots(2) },
 
 			// fields that the game fills itself (loading a prefab) when they are empty
 			{ "EpicTales.chatCanvas", View.FilledByGame },
