@@ -28,11 +28,11 @@ namespace Run
 		}
 
 		// the player's start: the first scene is loaded at the first frame
-		public static void Start()
+		public static void Start(string sceneName = SceneDefine.LOGOSCENE)
 		{
 			EngineHost.SceneBuilder = Scenes.Build;
 			EngineHost.PrefabBuilder = Prefabs.Build;
-			UnityEngine.SceneManagement.SceneManager.LoadScene(SceneDefine.LOGOSCENE);
+			UnityEngine.SceneManagement.SceneManager.LoadScene(sceneName);
 		}
 	}
 }
