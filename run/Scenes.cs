@@ -53,6 +53,14 @@ namespace Run
 					BattleScene(roots, null);
 					Map(roots, "AbyssStageMap", "abyss", "Abyss_BG");
 					break;
+				// the test scenes of the social systems: NetworkMgr adds the scene's GUI beside its managers
+				case "TestFriendSystemScene":
+				case "TestPostSystemScene":
+				case "TestBoardSystemScene":
+				case "TestArenaSystemScene":
+				case "TestGuildSystemScene":
+					Root<NetworkMgr>(roots, "NetworkMgr");
+					break;
 			}
 
 			foreach (GameObject root in roots)

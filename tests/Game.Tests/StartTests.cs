@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// The start path of the program (run/): the scenes the host builds, the player loop, the server stand-ins.
-	// The test is the player: it taps what the game shows.
+	// The test is the player: it taps what the game shows, with the lines the program reads on its input.
 	public class StartTests
 	{
 		// the objects of a run (or of other tests) gone, no scene or prefab built by the start and the log on. No
@@ -78,7 +78,7 @@ namespace Game.Tests
 			{
 				Assert.True(RunUntil(() => login.mg_GuestLoginBtn.activeSelf || Step<ServerSelectManager>() != null));
 				if (login.mg_GuestLoginBtn.activeSelf)
-					login.GuestLogin();
+					Run.Taps.Do("LoginManager.GuestLogin");
 			}
 			Assert.True(RunUntil(() => Step<ServerSelectManager>() != null));
 			return Step<ServerSelectManager>();
@@ -97,14 +97,15 @@ namespace Game.Tests
 				StartGame();
 				ServerSelectManager serverSelect = SignInToServerList();
 				Assert.Equal(server.GamePort, RootSingleTone.s_Instance.m_NowConnectServer.GamePort);
-				serverSelect.ClickGameStart();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
 				Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				serverSelect.CreateUser("tester");
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
 				Assert.True(RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
 
 				// the next start finds the lord, loads the player's data and goes on to the main scene
 				StartGame();
-				SignInToServerList().ClickGameStart();
+				SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
 				Assert.True(RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
 			}
@@ -113,6 +114,28 @@ namespace Game.Tests
 				EndGame();
 				web.Stop();
 				server.Stop();
+			}
+		}
+
+		// the social systems' test scenes, started as the editor plays the scene that is open
+		[Fact]
+		public void EachTestSceneStartsWithItsGui()
+		{
+			string[] scenes = { "TestFriendSystemScene", "TestPostSystemScene", "TestBoardSystemScene", "TestArenaSystemScene", "TestGuildSystemScene" };
+			Type[] guis = { typeof(FriendGUI), typeof(PostGUI), typeof(BoardGUI), typeof(ArenaGUI), typeof(GuildGUI) };
+			try
+			{
+				for (int i = 0; i < scenes.Length; i++)
+				{
+					EndGame();
+					Run.Host.Start(scenes[i]);
+					EngineHost.RunFrame(0.1f);
+					Assert.NotNull(NetworkMgr.Instance.GetComponent(guis[i]));
+				}
+			}
+			finally
+			{
+				EndGame();
 			}
 		}
 
@@ -128,7 +151,8 @@ namespace Game.Tests
 			try
 			{
 				StartGame();
-				SignInToServerList().ClickGameStart();
+				SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
 				// the connection is given up after 20 seconds and the server select's warning is shown
 				ConnectWarningPopup warning = EpicTales.s_Instance.warningPopup;
 				Assert.True(RunUntil(() => warning.gameObject.activeSelf && warning.m_ConnectWarningState == ConnectWarningState_E.ServerSelectConnectFail));
