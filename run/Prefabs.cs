@@ -50,6 +50,7 @@ namespace Run
 				epicTales.warningPopup.mg_Btns = new GameObject[3];
 			}
 
+			DataFiles.Read(path, prefab);
 			Placeholders.Fill(prefab, null);
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -167,6 +168,40 @@ namespace Game.Tests
 			items.Sort(new SortGradeItemElement());
 
 			Assert.Equal(new[] { 10, 20, 40, 30 }, items.ConvertAll(e => e.ItemId).ToArray());
+		}
+
+		// The game's start reads its tables from the shipped data files: the prefab built from
+		// PlanData/ProtoDataMgr and the others, copied by LoadMgrData, holds the first start's rows.
+		[Fact]
+		public void TheStartLoadsTheShippedTables()
+		{
+			GameServer.WebServer web = new GameServer.WebServer(1, 1);
+			web.Start();
+			try
+			{
+				Run.Host.Start();
+				Stopwatch watch = Stopwatch.StartNew();
+				while ((EpicTales.s_Instance == null || EpicTales.s_Instance.baseObjDic.Count == 0) && watch.Elapsed.TotalSeconds < 60)
+					EngineHost.RunFrame(0.1f);
+
+				EpicTales et = EpicTales.s_Instance;
+				DialogueData first = et.m_protoDialogueMgr.dialogueElementDic[10].dialogueDataList[0];
+				Assert.NotEqual("", Translation.GetStr(first.dialogueDescID));
+				Assert.EndsWith("/DasonObj", et.m_protoDataMgr.heroElementDic[1].prefabPath);
+				Assert.Equal(et.m_protoDataMgr.heroElementDic[1].equipSlot1, et.baseObjDic[1].equipSlot[0].Vnum);
+			}
+			finally
+			{
+				foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				{
+					if (t != null && t.parent == null)
+						UnityEngine.Object.DestroyImmediate(t.gameObject);
+				}
+				EngineHost.SceneBuilder = null;
+				EngineHost.PrefabBuilder = null;
+				DBG.bDebugEnable = true;
+				web.Stop();
+			}
 		}
 	}
 }
