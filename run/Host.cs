@@ -17,13 +17,16 @@ namespace Run
 			return server;
 		}
 
-		// the version server and the server list, naming the game server on those ports
+		// the version server and the server list, naming the game server on those ports, and the board server the
+		// version file names
 		public static global::GameServer.WebServer StartWebServer()
 		{
 			ProtoServerList ports = new ProtoServerList();
 			global::GameServer.WebServer web = new global::GameServer.WebServer(ports.GamePort, ports.ChatPort);
 			web.Start();
 			Console.WriteLine("Version server on 127.0.0.1:" + global::GameServer.WebServer.Port);
+			new global::GameServer.BoardServer(global::GameServer.BoardServer.Port).Start();
+			Console.WriteLine("Board server on 127.0.0.1:" + global::GameServer.BoardServer.Port);
 			return web;
 		}
 

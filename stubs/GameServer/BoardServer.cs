@@ -26,6 +26,9 @@ namespace GameServer
 			public readonly HashSet<string> Recommenders = new HashSet<string>();
 		}
 
+		// the port of the client's own board address (RootSingleTone.BoardURL)
+		public const int Port = 38080;
+
 		readonly List<Entry> m_entries = new List<Entry>();
 		long m_lastSerNo;
 

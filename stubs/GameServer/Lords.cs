@@ -1,59 +1,603 @@
-// Stand-in for the game server's lord (account) service: the lords it makes, kept while it runs, one for each user
-// (the sign-in service's id that the client sends as UserInfo.UserName). A user with no lord gets NotExist, which
-// sends the client to make one; a lord is made with the name the player gives (a name in use gets
-// AlreadyExistName), at level 1 and with nothing else set; the lord info request gives the user's lord.
+// Stand-in for the game server's lord (account) service and the requests that act on a lord: the lords it makes,
+// kept while it runs, one for each user (the sign-in service's id that the client sends as UserInfo.UserName), and
+// what the client reads back of each (the lord with its items, equipment and parties, heroes, soul stones,
+// adventure clears, coin-exchange entries, production). A user with no lord gets NotExist, which sends the client to
+// make one; a lord is made with the name the player gives (a name in use gets AlreadyExistName) and the entries of
+// Grant.txt. The link a lord signs in on is that lord's. A value that the client sets from an answer is the kept
+// one, changed only by what the request names; no price, chance, reward or timer is the stand-in's own, so a gold
+// or gem count stays as it is where the real server would charge or pay. Where the real server draws something, the
+// first entry of that kind in Grant.txt is given (and kept). Times are this machine's clock.
 using System;
 using System.Collections.Generic;
+using Lidgren.Network;
 
 namespace GameServer
 {
 	public class Lords
 	{
-		readonly Dictionary<string, LordInfo> m_lords = new Dictionary<string, LordInfo>();
+		public class Lord
+		{
+			public LordInfo Info;
+			public byte Push = 1;
+			public readonly List<HeroInfo> Heroes = new List<HeroInfo>();
+			public readonly List<SvrSoulStone> SoulStones = new List<SvrSoulStone>();
+			// adventure clears by map
+			public readonly Dictionary<int, DicAdventure> Adventure = new Dictionary<int, DicAdventure>();
+			public readonly List<SvrCoinExchange> CoinExchange = new List<SvrCoinExchange>();
+			public SvrAbyss Abyss = new SvrAbyss();
+			public SvrProductionTown Town = new SvrProductionTown();
+			public SvrProductionMine Mine = (SvrProductionMine)Server.PlainValue(typeof(SvrProductionMine));
+			public SvrProductionMagicSociety MagicSociety = new SvrProductionMagicSociety();
+			public SvrProductionPort Port = (SvrProductionPort)Server.PlainValue(typeof(SvrProductionPort));
+			public readonly List<SvrProductionTraining> Training = new List<SvrProductionTraining>();
+			public SvrProductionFusion Fusion = new SvrProductionFusion();
+
+			public HeroInfo Hero(int vnum)
+			{
+				return Heroes.Find(x => x.HeroId == vnum);
+			}
+		}
+
+		// the coin kinds of the exchange lists (the client reads types 1 to 5), each with ten entries
+		const int c_CoinExchangeTypes = 5;
+		const int c_CoinExchangeEntries = 10;
+		// the fusion points: the token, then one for each of the five attribute crystals
+		const int c_FusionPoints = 6;
+		// the shop's featured heroes; the last is the seed package's
+		const int c_ShopMainHeroes = 6;
+
+		readonly Dictionary<string, Lord> m_lords = new Dictionary<string, Lord>();
+		readonly Dictionary<NetConnection, Lord> m_links = new Dictionary<NetConnection, Lord>();
 		long m_lastId;
+		long m_lastSerial;
 
 		/// <summary>
-		/// False for any request but the lord info and lord making ones; the results (the lord, then the plain
-		/// values the answer carries) are null on an error.
+		/// The lord signed in on the link, null before one is.
 		/// </summary>
-		public bool Answer(string methodName, object[] args, out object[] results, out sbyte returnCode)
+		public Lord Of(NetConnection connection)
+		{
+			Lord lord;
+			m_links.TryGetValue(connection, out lord);
+			return lord;
+		}
+
+		public IEnumerable<Lord> All
+		{
+			get { return m_lords.Values; }
+		}
+
+		/// <summary>
+		/// False for a request that is not a lord's; the results are null on an error.
+		/// </summary>
+		public bool Answer(NetConnection connection, string methodName, object[] args, out object[] results, out sbyte returnCode)
 		{
 			results = null;
 			returnCode = 0;
-			if (methodName != "sendLordInfoOPR" && methodName != "createLordInfoOPR")
-				return false;
-
-			string user = ((UserInfo)args[0]).UserName;
-			lock (m_lords)
+			if (methodName == "sendLordInfoOPR" || methodName == "createLordInfoOPR")
 			{
-				LordInfo lord;
-				if (methodName == "createLordInfoOPR")
-				{
-					string name = (string)args[1];
-					foreach (LordInfo other in m_lords.Values)
-					{
-						if (other.PlayerName == name)
-						{
-							returnCode = (sbyte)ErrorCode.AlreadyExistName;
-							return true;
-						}
-					}
-					lord = (LordInfo)Server.PlainValue(typeof(LordInfo));
-					lord.Id = ++m_lastId;
-					lord.PlayerName = name;
-					lord.LordLevel = 1;
-					lord.CreateDate = DateTime.Now;
-					m_lords[user] = lord;
-				}
-				else if (!m_lords.TryGetValue(user, out lord))
-				{
-					returnCode = (sbyte)ErrorCode.NotExist;
-					return true;
-				}
-				lord.ConTime = DateTime.Now;
-				results = new object[] { lord, string.Empty, 0f, (byte)0, (byte)0 };
+				results = SignIn(connection, methodName, args, out returnCode);
+				return true;
 			}
-			return true;
+			Lord lord = Of(connection);
+			if (lord == null)
+				return false;
+			results = Answer(lord, methodName, args, out returnCode);
+			return results != null || returnCode != 0;
+		}
+
+		object[] SignIn(NetConnection connection, string methodName, object[] args, out sbyte returnCode)
+		{
+			returnCode = 0;
+			string user = ((UserInfo)args[0]).UserName;
+			Lord lord;
+			if (methodName == "createLordInfoOPR")
+			{
+				string name = (string)args[1];
+				if (NameInUse(name))
+				{
+					returnCode = (sbyte)ErrorCode.AlreadyExistName;
+					return null;
+				}
+				lord = NewLord(name);
+				m_lords[user] = lord;
+			}
+			else if (!m_lords.TryGetValue(user, out lord))
+			{
+				returnCode = (sbyte)ErrorCode.NotExist;
+				return null;
+			}
+			m_links[connection] = lord;
+			lord.Info.ConTime = DateTime.Now;
+			return new object[] { lord.Info, string.Empty, SecondsToDailyReset(), (byte)0, lord.Push };
+		}
+
+		bool NameInUse(string name)
+		{
+			foreach (Lord other in m_lords.Values)
+			{
+				if (other.Info.PlayerName == name)
+					return true;
+			}
+			return false;
+		}
+
+		// a lord at level 1 with the entries of Grant.txt, its heroes as its main and adventure party
+		Lord NewLord(string name)
+		{
+			Lord lord = new Lord();
+			lord.Info = new LordInfo();
+			lord.Info.Id = ++m_lastId;
+			lord.Info.PlayerName = name;
+			lord.Info.LordLevel = 1;
+			lord.Info.LordIcon = 1;
+			lord.Info.CreateDate = DateTime.Now;
+			List<short> party = new List<short>();
+			foreach (SvrRewardItem entry in Grant.Entries)
+			{
+				Give(lord, entry);
+				if (TYPE_COMMON.FindType(entry.Vnum) == eItemKind.Hero)
+					party.Add((short)entry.Vnum);
+			}
+			SetParty(lord, (byte)eStageType.None, 0, party);
+			SetParty(lord, (byte)eStageType.Adventure, 0, new List<short>(party));
+
+			SvrRewardItem featured = Grant.First(eItemKind.Hero);
+			for (int i = 0; i < c_ShopMainHeroes; i++)
+				lord.Info.ShopMainHero.Add(featured != null ? featured.Vnum : 0);
+			for (int type = 1; type <= c_CoinExchangeTypes; type++)
+				lord.CoinExchange.Add(NewCoinExchange(type));
+			lord.Abyss.Map = 6001;
+			lord.Fusion.Point = new List<int>(new int[c_FusionPoints]);
+			return lord;
+		}
+
+		static SvrCoinExchange NewCoinExchange(int type)
+		{
+			SvrCoinExchange exchange = (SvrCoinExchange)Server.PlainValue(typeof(SvrCoinExchange));
+			exchange.ExchangeType = type;
+			SvrRewardItem entry = Grant.First(eItemKind.Item);
+			for (int i = 0; i < c_CoinExchangeEntries; i++)
+			{
+				exchange.Vnum.Add(entry.Vnum);
+				exchange.Cnt.Add(entry.Cnt);
+				exchange.Coin.Add(0);
+				exchange.Reward.Add(false);
+			}
+			return exchange;
+		}
+
+		static void SetParty(Lord lord, byte stageType, byte slot, List<short> heroes)
+		{
+			SvrParty party = new SvrParty();
+			party.StageType = stageType;
+			party.Slot = slot;
+			party.HeroId = heroes;
+			DicParty parties;
+			if (!lord.Info.partyInven.TryGetValue(stageType, out parties))
+			{
+				parties = new DicParty();
+				lord.Info.partyInven[stageType] = parties;
+			}
+			parties.partyInfo[slot] = party;
+		}
+
+		// seconds from now to the next midnight of this machine's clock, the daily reset
+		static float SecondsToDailyReset()
+		{
+			return (float)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+		}
+
+		/// <summary>
+		/// Adds what an entry gives to the lord, as the client adds it (a hero not yet owned at grade 1, a soul stone
+		/// as a new stone), and returns the entry as the client reads it.
+		/// </summary>
+		public SvrRewardItem Give(Lord lord, SvrRewardItem entry)
+		{
+			switch (TYPE_COMMON.FindType(entry.Vnum))
+			{
+				case eItemKind.Gold:
+					lord.Info.Gold += entry.Cnt;
+					break;
+				case eItemKind.Gem:
+					lord.Info.Gem += entry.Cnt;
+					break;
+				case eItemKind.Hero:
+					if (lord.Hero(entry.Vnum) == null)
+						lord.Heroes.Add(NewHero(entry.Vnum, 1, 0));
+					break;
+				case eItemKind.Avatar:
+					AddAvatar(lord, entry.Vnum - 2000, entry.Cnt);
+					break;
+				case eItemKind.SoulStone:
+					for (int i = 0; i < entry.Cnt; i++)
+						entry.soulStoneInfo = NewSoulStone(lord, entry.Vnum, 1);
+					break;
+				case eItemKind.Equip:
+					// the client keeps equipment only on heroes: the first hero's first slot
+					if (lord.Heroes.Count > 0)
+						Equip(lord, lord.Heroes[0].HeroId, 0, entry.Vnum);
+					break;
+				case eItemKind.Item:
+					AddItem(lord, entry.Vnum, entry.Cnt);
+					break;
+			}
+			return entry;
+		}
+
+		void Equip(Lord lord, short heroId, byte slot, int vnum)
+		{
+			DicEquiped equiped;
+			if (!lord.Info.equipedInven.TryGetValue(heroId, out equiped))
+			{
+				equiped = new DicEquiped();
+				lord.Info.equipedInven[heroId] = equiped;
+			}
+			SvrEquipInven equip = (SvrEquipInven)Server.PlainValue(typeof(SvrEquipInven));
+			equip.EqSer = ++m_lastSerial;
+			equip.Vnum = vnum;
+			equiped.equipInfo[slot] = equip;
+		}
+
+		HeroInfo NewHero(int vnum, byte grade, int soulStone)
+		{
+			return new HeroInfo(++m_lastSerial, (short)vnum, grade, 1, 1, 0, 0, 0, soulStone, 0);
+		}
+
+		// an owned hero (or one with soul stones) gains the stones; another comes as an avatar, at grade 0
+		void AddAvatar(Lord lord, int heroVnum, int count)
+		{
+			HeroInfo hero = lord.Hero(heroVnum);
+			if (hero == null)
+				lord.Heroes.Add(NewHero(heroVnum, 0, count));
+			else
+				hero.SoulStone += count;
+		}
+
+		SvrSoulStone NewSoulStone(Lord lord, int vnum, int grade)
+		{
+			SvrSoulStone stone = (SvrSoulStone)Server.PlainValue(typeof(SvrSoulStone));
+			stone.Vnum = vnum;
+			stone.SerNum = ++m_lastSerial;
+			stone.Grade = grade;
+			lord.SoulStones.Add(stone);
+			return stone;
+		}
+
+		// a count of the item added (taken, for a negative count; none left, it goes), returning what is left
+		static int AddItem(Lord lord, int vnum, int count)
+		{
+			SvrItemInven item;
+			if (!lord.Info.itemInven.TryGetValue(vnum, out item))
+			{
+				item = new SvrItemInven();
+				lord.Info.itemInven[vnum] = item;
+			}
+			item.Cnt += count;
+			if (item.Cnt <= 0)
+				lord.Info.itemInven.Remove(vnum);
+			return Math.Max(item.Cnt, 0);
+		}
+
+		static List<T> ListOf<T>(params T[] items)
+		{
+			return new List<T>(items);
+		}
+
+		object[] Answer(Lord lord, string methodName, object[] args, out sbyte returnCode)
+		{
+			returnCode = 0;
+			LordInfo info = lord.Info;
+			HeroInfo hero;
+			switch (methodName)
+			{
+				// the lord's data, read at the start
+				case "sendHeroInfoOPR":
+					return new object[] { new List<HeroInfo>(lord.Heroes) };
+				case "sendSoulStoneInfoOPR":
+					return new object[] { new List<SvrSoulStone>(lord.SoulStones) };
+				case "sendAdventureInfoOPR":
+					return new object[] { new List<DicAdventure>(lord.Adventure.Values) };
+				case "sendCoinExchangeInfoOPR":
+					return new object[] { new List<SvrCoinExchange>(lord.CoinExchange) };
+				case "sendAbyssInfoOPR":
+					return new object[] { ListOf(lord.Abyss) };
+				case "sendProductionInfoOPR":
+					return new object[] { lord.Town, lord.Mine, lord.MagicSociety, lord.Port, new List<SvrProductionTraining>(lord.Training) };
+				case "sendProductionFusionInfoOPR":
+					return new object[] { lord.Fusion };
+				case "sendGetCurrentMyInfo":
+					// the week's race: the first of the four
+					return new object[] { null, 0, 1 };
+
+				// the lord's own values
+				case "sendChangePlayerNameOPR":
+					if (NameInUse((string)args[0]))
+					{
+						returnCode = (sbyte)ErrorCode.AlreadyExistName;
+						return null;
+					}
+					info.PlayerName = (string)args[0];
+					return new object[] { info.PlayerName, info.Gem };
+				case "sendLordIconVNum":
+					info.LordIcon = (int)args[0];
+					return new object[] { info.LordIcon };
+				case "updatePushOPR":
+					lord.Push = (byte)args[0];
+					return new object[] { true };
+				case "sendPartyOPR":
+				{
+					SvrParty party = (SvrParty)args[0];
+					SetParty(lord, party.StageType, party.Slot, party.HeroId);
+					return new object[] { true };
+				}
+				case "sendChangeMainHeroVNumOPR":
+					SetParty(lord, (byte)eStageType.None, 0, (List<short>)args[0]);
+					return new object[] { true };
+
+				// items and gold
+				case "SendItemSell":
+					AddItem(lord, (int)args[0], -(int)args[1]);
+					return new object[] { info.Gold };
+				case "SendGoldItemAllSell":
+					return new object[] { info.Gold };
+				case "SendMaterialCompose":
+					return new object[] { AddItem(lord, (int)args[0], 1), info.Gold };
+				case "SendSoulStoneSell":
+					foreach (long serial in (List<long>)args[0])
+						lord.SoulStones.RemoveAll(x => x.SerNum == serial);
+					return new object[] { info.Gold };
+				case "SendEquipSoulStone":
+					lord.SoulStones.Find(x => x.SerNum == (long)args[1]).HeroId = (short)(int)args[0];
+					return new object[] { true };
+				case "SendEquipOutSoulStone":
+					return new object[] { info.Gold };
+
+				// heroes
+				case "SendHeroGradeUp":
+					hero = lord.Hero((int)args[0]);
+					hero.HeroGrade++;
+					return new object[] { hero.HeroGrade, info.Gold, hero.SoulStone };
+				case "SendAvatarReincarnation":
+					hero = lord.Hero((int)args[0]);
+					return new object[] { hero.SoulStone, info.Gold, hero.HeroGrade };
+				case "sendHeroUpgrade":
+					hero = lord.Hero((int)args[0]);
+					hero.HeroUpGrade++;
+					return new object[] { (short)hero.HeroUpGrade, info.Gold };
+				case "SendHeroExpUp":
+					hero = lord.Hero((int)args[2]);
+					return new object[] { hero.HeroLevel, hero.HeroExp, AddItem(lord, (int)args[0], -(int)args[1]) };
+				case "SendLevelUpSkill":
+				{
+					hero = lord.Hero((int)args[0]);
+					int slot = (int)args[1];
+					short level = (short)(new short[] { hero.HeroSkill0, hero.HeroSkill1, hero.HeroSkill2, hero.HeroSkill3, hero.HeroSkill4 }[slot] + 1);
+					switch (slot)
+					{
+						case 0: hero.HeroSkill0 = level; break;
+						case 1: hero.HeroSkill1 = level; break;
+						case 2: hero.HeroSkill2 = level; break;
+						case 3: hero.HeroSkill3 = level; break;
+						case 4: hero.HeroSkill4 = level; break;
+					}
+					return new object[] { level, info.Gold, info.SkillGem, info.SkillGemTimePassed };
+				}
+
+				// adventure and dungeon
+				case "sendStartAdventureOPR":
+				{
+					SvrParty party = (SvrParty)args[2];
+					if (party.HeroId != null)
+						SetParty(lord, party.StageType, party.Slot, party.HeroId);
+					return new object[] { 0, info.BlackStone, info.BlackStoneTimePassed, new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>() };
+				}
+				case "sendEndAdventureOPR":
+					if (!(bool)args[1])
+						Clear(lord, (int)args[2], (int)args[3], (byte)args[4]);
+					return new object[] { new List<SvrRewardItem>(), ListOf(info.BlackStone, 0, 0, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
+				case "sendStartDungeonOPR":
+				{
+					SvrParty party = (SvrParty)args[1];
+					SetParty(lord, party.StageType, party.Slot, party.HeroId);
+					return new object[] { ListOf(0, info.BlackStone), info.BlackStoneTimePassed, new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>() };
+				}
+				case "sendEndDungeonOPR":
+					return new object[] { new List<SvrRewardItem>(), info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)0 };
+				case "sendEndAbyssOPR":
+					return new object[] { new List<SvrRewardItem>(), SecondsToDailyReset(), lord.Abyss.ClearStep, info.AbyssTicket };
+
+				// shop
+				case "sendShopBuySummon":
+				{
+					SvrRewardItem drawn = Give(lord, Grant.First(eItemKind.Hero));
+					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, info.Gold), 0f, (byte)0 };
+				}
+				case "sendShopBuyGold":
+					return new object[] { info.Gem, info.Gold, info.GoldBuyCount5, info.ShopMainHero };
+				case "sendShopBuyShoes":
+					return new object[] { info.Gem, info.BlackStone, info.ShoesBuyCount5, info.ShopMainHero };
+
+				// coin exchange
+				case "sendBuyCoinExchange":
+				{
+					SvrCoinExchange exchange = lord.CoinExchange[(int)args[0] - 1];
+					int idx = (int)args[1];
+					exchange.Reward[idx] = true;
+					SvrRewardItem entry = new SvrRewardItem();
+					entry.Vnum = exchange.Vnum[idx];
+					entry.Cnt = exchange.Cnt[idx];
+					exchange.ExchangeCoin -= exchange.Coin[idx];
+					return new object[] { Give(lord, entry), exchange.ExchangeCoin };
+				}
+
+				// production
+				case "SendMakeNormal":
+					lord.MagicSociety.ItemVnum = (int)args[0];
+					return new object[] { lord.MagicSociety, info.Gold };
+				case "SendGetRockinItem":
+				{
+					int idx = (int)args[0];
+					SvrRewardItem drawn = Give(lord, Grant.First(eItemKind.Item));
+					while (lord.Mine.ItemVnum.Count <= idx)
+					{
+						lord.Mine.ItemVnum.Add(0);
+						lord.Mine.ItemCount.Add(0);
+						lord.Mine.SlotOpen.Add(0);
+					}
+					lord.Mine.ItemVnum[idx] = drawn.Vnum;
+					lord.Mine.ItemCount[idx] = drawn.Cnt;
+					lord.Mine.SlotOpen[idx] = 1;
+					lord.Mine.OpenCount++;
+					return new object[] { drawn, 0, lord.Mine };
+				}
+				case "SendPortBuyItem":
+				{
+					int idx = (int)args[0];
+					SvrRewardItem entry = new SvrRewardItem();
+					entry.Vnum = lord.Port.ItemVnum[idx];
+					entry.Cnt = lord.Port.ItemCount[idx];
+					lord.Port.SoldOut[idx] = true;
+					return new object[] { lord.Port, Give(lord, entry) };
+				}
+				case "sendProductionFusionExtraction":
+					return new object[] { lord.Fusion, info.Gold, new List<SvrRewardItem>() };
+				case "sendProductionFusionUpgrade":
+					return new object[] { lord.Fusion, info.Gold };
+				case "sendProductionFusionExchangePoint":
+					return new object[] { lord.Fusion };
+
+				// the GM menu
+				case "sendGMChangeLordLevelOPR":
+					info.LordLevel += (int)args[0];
+					info.LordExp = 0;
+					return new object[] { info.LordLevel };
+				case "sendGMAddInvenItemOPR":
+					AddItem(lord, (int)args[0], 1);
+					return new object[] { 1 };
+				case "sendGMResetItemInvenDataOPR":
+					info.itemInven.Clear();
+					return new object[] { true };
+				case "sendGMAddHeroOPR":
+					hero = lord.Hero((int)args[0]);
+					if (hero == null)
+						lord.Heroes.Add(NewHero((int)args[0], 1, 0));
+					else if (hero.HeroGrade > 0)
+					{
+						returnCode = (sbyte)ErrorCode.HaveHeroInfo;
+						return null;
+					}
+					else
+					{
+						hero.HeroGrade = 1;
+						hero.HeroUpGrade = 1;
+					}
+					return new object[] { (int)args[0] };
+				case "sendGMAddAvatarOPR":
+					AddAvatar(lord, (int)args[0] - 2000, 1);
+					return new object[] { (int)args[0] - 2000 };
+				case "sendGMAddSoulStoneOPR":
+					return new object[] { NewSoulStone(lord, (int)args[0], (int)args[1]) };
+				case "sendGMResetAllHeroLevelOPR":
+					foreach (HeroInfo owned in lord.Heroes)
+					{
+						if (owned.HeroGrade < 1)
+							continue;
+						owned.HeroLevel = 1;
+						owned.HeroExp = 0;
+						owned.HeroSkill = null;
+					}
+					return new object[] { true };
+				case "sendGMResetHeroGradeOPR":
+					foreach (HeroInfo owned in lord.Heroes)
+					{
+						if (owned.HeroGrade < 1)
+							continue;
+						owned.HeroGrade = 1;
+						owned.Transcendence = 0;
+						owned.HeroLevel = Math.Min(owned.HeroLevel, (short)80);
+					}
+					return new object[] { true };
+				case "sendGMResetHeroUpgradeOPR":
+					foreach (HeroInfo owned in lord.Heroes)
+					{
+						if (owned.HeroGrade > 0)
+							owned.HeroUpGrade = 1;
+					}
+					return new object[] { true };
+				case "sendGMHaveHeroChangeGrade4OPR":
+					foreach (HeroInfo owned in lord.Heroes)
+						owned.HeroGrade = Math.Max(owned.HeroGrade, (byte)5);
+					return new object[] { true };
+				case "sendGMResetAdventrueOPR":
+					lord.Adventure.Clear();
+					return new object[] { (int)info.AdventureHeroStep };
+				case "sendGMResetAdventrueChargeCountOPR":
+					foreach (DicAdventure map in lord.Adventure.Values)
+					{
+						foreach (SvrAdventure stage in map.stageInfo.Values)
+							stage.ChargeCount = 0;
+					}
+					return new object[] { true };
+				case "sendGMOpenAdventrueStageOPR":
+					Clear(lord, (int)args[0], (int)args[1], (byte)args[2]);
+					return new object[] { (int)info.AdventureHeroStep };
+				case "sendGMAddAutoBattleTicketOPR":
+					AddItem(lord, 60700, (int)args[0]);
+					return new object[] { true };
+				case "sendGMAddCoinExchangeCoins":
+					foreach (SvrCoinExchange exchange in lord.CoinExchange)
+						exchange.ExchangeCoin += 10000;
+					return new object[] { true };
+				case "sendGMHeroStoryTicketAsOne":
+					info.HeroStoryTicket = 1;
+					return new object[] { info.HeroStoryTicket };
+				case "sendGMAddFriendShip":
+					info.FriendShip += (int)args[0];
+					return new object[] { info.FriendShip };
+				case "sendGMResetAbyssTicket":
+					info.AbyssTicket = 0;
+					return new object[] { (int)info.AbyssTicket };
+				case "sendGMChangeAbyssClearStep":
+					lord.Abyss.ClearStep = (short)args[0];
+					return new object[] { lord.Abyss.ClearStep };
+				case "sendGMResetArenaChallCntReset":
+					info.ArenaResetCnt = 0;
+					return new object[] { (int)info.ArenaResetCnt };
+				case "sendGMPackageCntReset":
+					info.PackageShop = new SvrPackageShop();
+					return new object[] { info.PackageShop };
+				case "sendGMAdventureCrownRewardReset":
+					info.AdventureCrownRewardRecv1 = info.AdventureCrownRewardRecv2 = info.AdventureCrownRewardRecv3 = 0;
+					return new object[] { true };
+				case "sendGMAdventureActCrownRewardReset":
+					info.AdventureActCrownRewardRecv1 = info.AdventureActCrownRewardRecv2 = info.AdventureActCrownRewardRecv3 = 0;
+					return new object[] { true };
+			}
+			return null;
+		}
+
+		// a won stage (or one the GM menu opens) is kept as cleared, with the best stars
+		static void Clear(Lord lord, int map, int stageNum, byte star)
+		{
+			DicAdventure stages;
+			if (!lord.Adventure.TryGetValue(map, out stages))
+			{
+				stages = new DicAdventure();
+				lord.Adventure[map] = stages;
+			}
+			SvrAdventure stage;
+			if (!stages.stageInfo.TryGetValue(stageNum, out stage))
+			{
+				stage = new SvrAdventure();
+				stage.Map = map;
+				stage.Stage = stageNum;
+				stages.stageInfo[stageNum] = stage;
+			}
+			stage.Count++;
+			stage.ClearCount++;
+			// an automatic battle's 255 names no stars
+			if (star <= 3)
+				stage.Star = Math.Max(stage.Star, star);
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace GameServer
 			Server server = new Server(gamePort, chatPort);
 			server.Start();
 			Console.WriteLine("Game server on 127.0.0.1:" + server.GamePort + ", chat server on 127.0.0.1:" + server.ChatPort);
-			int boardPort = Port(args, 2, "BOARD_SERVER_PORT", 38080);
+			int boardPort = Port(args, 2, "BOARD_SERVER_PORT", BoardServer.Port);
 			new BoardServer(boardPort).Start();
 			Console.WriteLine("Board server on 127.0.0.1:" + boardPort);
 			Thread.Sleep(Timeout.Infinite);

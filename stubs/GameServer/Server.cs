@@ -1,9 +1,11 @@
 // Stand-in for the game server and the chat server. Each listens on this machine; it approves every client,
-// handing it the key that encrypts the messages after; it answers every request (OPR) with the success code and
-// a plain empty value of each result type the request names (but the lord requests, which Lords answers, and the
-// mail and guild requests, which Social answers, from their state, and the store purchases, which it refuses as
-// invalid); a chat message published on the chat server goes to every chat client, from the user that joined on
-// that link. It pushes nothing else.
+// handing it the key that encrypts the messages after. The game server answers the lord requests from the lords it
+// keeps (Lords), the mail, guild, friend and arena requests from their state (Social), refuses the store purchases
+// as invalid, and answers every other request with the success code and a plain value of each result type the
+// request names (empty, zero, or this machine's clock for a time). The chat server puts a user in the channel and
+// the guild room that it joins or changes to, and sends a chat message published there, from the user that joined
+// on that link, to the users of the guild room for a guild line, of the channel for a normal one, to every user for
+// any other. It pushes nothing else.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -18,13 +20,22 @@ namespace GameServer
 	{
 		readonly NetServer m_gamePeer;
 		readonly NetServer m_chatPeer;
-		readonly Dictionary<NetConnection, long> m_chatUsers = new Dictionary<NetConnection, long>();
-		readonly Social m_social = new Social();
+		// a chat link's user and its rooms
+		class ChatUser
+		{
+			public long Id;
+			public int Channel;
+			public int Guild;
+		}
+
+		readonly Dictionary<NetConnection, ChatUser> m_chatUsers = new Dictionary<NetConnection, ChatUser>();
 		readonly Lords m_lords = new Lords();
+		readonly Social m_social;
 		volatile bool m_running;
 
 		public Server(int gamePort, int chatPort)
 		{
+			m_social = new Social(m_lords);
 			NetPeerConfiguration gameConfig = new NetPeerConfiguration("GameServer");
 			gameConfig.Port = gamePort;
 			m_gamePeer = new NetServer(gameConfig);
@@ -114,31 +125,24 @@ namespace GameServer
 				resultTypes[i] = Type.GetType(msg.ReadString(), true);
 			object[] args = ReadArgs(msg);
 
-			// the chat user of this link is the one that joins on it
-			if (peer == m_chatPeer)
-			{
-				foreach (object arg in args)
-				{
-					ChatUserInfo user = arg as ChatUserInfo;
-					if (user != null)
-					{
-						lock (m_chatUsers)
-							m_chatUsers[connection] = user.Id;
-					}
-				}
-			}
-
 			NetOutgoingMessage reply = peer.CreateMessage();
 			reply.Write((byte)NetMessageKind.Response);
 			reply.Write(requestId);
-			// the mail and guild requests are answered from their state (Social), the others plainly
 			sbyte returnCode = 0;
 			object[] results = null;
 			// no store receipt is valid here: a purchase the client asks to validate is refused
 			if (methodName == "sendShopBuyGem" || methodName == "sendBuyPackage")
 				returnCode = (sbyte)ErrorCode.PurchaseValidationFail;
-			else if (peer == m_gamePeer && !m_lords.Answer(methodName, args, out results, out returnCode))
-				results = m_social.Answer(connection, methodName, args, out returnCode);
+			else if (peer == m_chatPeer)
+				results = JoinRoom(connection, methodName, args);
+			else
+			{
+				lock (m_lords)
+				{
+					if (!m_lords.Answer(connection, methodName, args, out results, out returnCode) && m_lords.Of(connection) != null)
+						results = m_social.Answer(m_lords.Of(connection), methodName, args, out returnCode);
+				}
+			}
 			reply.Write(returnCode);
 			for (int i = 0; i < resultTypes.Length; i++)
 				NetSerializers.Write(resultTypes[i], results != null ? results[i] : PlainValue(resultTypes[i]), reply);
@@ -146,22 +150,49 @@ namespace GameServer
 			connection.SendMessage(reply);
 		}
 
+		// joinRoomOPR (worldCode, channel, guildCode, the user) and changeRoomOPR (worldCode, channel, guildCode): the
+		// user is in that channel and guild room
+		object[] JoinRoom(NetConnection connection, string methodName, object[] args)
+		{
+			if (methodName != "joinRoomOPR" && methodName != "changeRoomOPR")
+				return null;
+			lock (m_chatUsers)
+			{
+				ChatUser user;
+				if (!m_chatUsers.TryGetValue(connection, out user))
+				{
+					user = new ChatUser();
+					m_chatUsers[connection] = user;
+				}
+				if (methodName == "joinRoomOPR")
+					user.Id = ((ChatUserInfo)args[3]).Id;
+				user.Channel = (int)args[1];
+				user.Guild = (int)args[2];
+				return new object[] { new JoinRoomData(JoinRoomResult.Success, user.Channel, 0, 0), new JoinRoomData(JoinRoomResult.Success, user.Guild, 0, 0) };
+			}
+		}
+
 		void Publish(NetConnection connection, NetIncomingMessage msg)
 		{
 			if (msg.ReadString() != "publishMessageRPC")
 				return;
 			object[] args = ReadArgs(msg);
-			long userId;
+			eChatType chatType = (eChatType)(sbyte)args[0];
 			lock (m_chatUsers)
 			{
-				m_chatUsers.TryGetValue(connection, out userId);
-				foreach (NetConnection listener in m_chatUsers.Keys)
+				ChatUser sender;
+				if (!m_chatUsers.TryGetValue(connection, out sender))
+					return;
+				foreach (KeyValuePair<NetConnection, ChatUser> pair in m_chatUsers)
 				{
+					NetConnection listener = pair.Key;
+					if ((chatType == eChatType.Guild && pair.Value.Guild != sender.Guild) || (chatType == eChatType.Normal && pair.Value.Channel != sender.Channel))
+						continue;
 					NetOutgoingMessage push = m_chatPeer.CreateMessage();
 					push.Write((byte)NetMessageKind.RPC);
 					push.Write("OnRoomMessage");
 					push.Write((byte)3);
-					NetSerializers.WriteObject(userId, push);
+					NetSerializers.WriteObject(sender.Id, push);
 					NetSerializers.WriteObject(args[0], push);
 					NetSerializers.WriteObject(args[1], push);
 					push.Encrypt((NetAESEncryption)listener.Tag);
@@ -178,9 +209,12 @@ namespace GameServer
 			return args;
 		}
 
-		// an empty string, list or dictionary, a zero value, or an object with nothing set but empty strings and lists
+		// an empty string, list or dictionary, this machine's clock for a time, a zero value, or an object with nothing
+		// set but empty strings and lists
 		internal static object PlainValue(Type type)
 		{
+			if (type == typeof(DateTime))
+				return DateTime.UtcNow;
 			if (type == typeof(string))
 				return string.Empty;
 			if (type.IsArray)

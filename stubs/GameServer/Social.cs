@@ -1,13 +1,17 @@
-// Stand-in for the game server's mail and guild services: the plain state the client's PostMgr and GuildMgr work
-// against. Each link is one player (ids from 1 in the order the links first ask). A mail reaches the mailboxes by
-// SendPost (the server's own mail, such as a reward); the player syncs, takes (once) and deletes it. A player
-// creates a guild, joins one (at once where it joins automatically, else as a request) and leaves it; the last one
-// out deletes it. A request whose target is missing or in the wrong state gets the error code the client reads;
-// every other request is left to the plain answer.
+// Stand-in for the game server's mail, guild, friend and arena services: the plain state the client's PostMgr,
+// GuildMgr, FriendMgr and ArenaMgr work against, kept for each lord (the lord signed in on the link; its id is the
+// player's id everywhere). A mail reaches the mailboxes by SendPost (the server's own mail, such as a reward); the
+// player syncs, takes (once) and deletes it. A player creates a guild (and is its master), joins one (at once where
+// it joins automatically, else as a request the master accepts or rejects), changes its notice and settings, hands
+// it over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
+// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes; they are the arena's
+// opponents, ranked in the order they were made. A request whose target is missing or in the wrong state gets the
+// error code the client reads; every other request is left to the plain answer. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
+using ArenaSystem;
+using FriendSystem;
 using GuildSystem;
-using Lidgren.Network;
 using PostSystem;
 
 namespace GameServer
@@ -16,25 +20,55 @@ namespace GameServer
 	{
 		class Player
 		{
-			public long Id;
 			public readonly List<Post> Posts = new List<Post>();
 			public Guild Guild;
+			public readonly Dictionary<long, MyFriend> Friends = new Dictionary<long, MyFriend>();
+			// the requests to this player, by the asking lord's id
+			public readonly Dictionary<long, ReqFriend> Requests = new Dictionary<long, ReqFriend>();
+			// the gifts to this player, by the giving lord's id
+			public readonly Dictionary<long, FriendGift> Gifts = new Dictionary<long, FriendGift>();
 		}
 
-		readonly Dictionary<NetConnection, Player> m_players = new Dictionary<NetConnection, Player>();
+		readonly Lords m_lords;
+		readonly Dictionary<long, Player> m_players = new Dictionary<long, Player>();
 		readonly Dictionary<int, Guild> m_guilds = new Dictionary<int, Guild>();
-		long m_lastPlayerId;
 		long m_lastPostNo;
 		int m_lastGuildId;
 
+		public Social(Lords lords)
+		{
+			m_lords = lords;
+		}
+
+		Player Of(LordInfo lord)
+		{
+			Player player;
+			if (!m_players.TryGetValue(lord.Id, out player))
+			{
+				player = new Player();
+				m_players[lord.Id] = player;
+			}
+			return player;
+		}
+
+		LordInfo LordOf(long id)
+		{
+			foreach (Lords.Lord lord in m_lords.All)
+			{
+				if (lord.Info.Id == id)
+					return lord.Info;
+			}
+			return null;
+		}
+
 		/// <summary>
-		/// Puts a copy of the mail, with a new number, in the mailbox of every player that has asked so far.
+		/// Puts a copy of the mail, with a new number, in the mailbox of every lord.
 		/// </summary>
 		public void SendPost(Post post)
 		{
-			lock (m_players)
+			lock (m_lords)
 			{
-				foreach (Player player in m_players.Values)
+				foreach (Lords.Lord lord in m_lords.All)
 				{
 					Post copy = new Post();
 					copy.postNo = ++m_lastPostNo;
@@ -45,55 +79,147 @@ namespace GameServer
 					copy.body = post.body;
 					copy.endTime = post.endTime;
 					copy.postAttachList = new List<PostAttach>(post.postAttachList);
-					player.Posts.Add(copy);
+					Of(lord.Info).Posts.Add(copy);
 				}
 			}
 		}
 
 		/// <summary>
-		/// The results of a mail or guild request, null for any other request (and then returnCode is 0); on an
-		/// error the results are null too.
+		/// The results of a mail, guild, friend or arena request, null for any other request (and then returnCode is
+		/// 0); on an error the results are null too.
 		/// </summary>
-		public object[] Answer(NetConnection connection, string methodName, object[] args, out sbyte returnCode)
+		public object[] Answer(Lords.Lord signedIn, string methodName, object[] args, out sbyte returnCode)
 		{
 			returnCode = 0;
-			lock (m_players)
+			LordInfo lord = signedIn.Info;
+			Player player = Of(lord);
+			DateTime now = DateTime.UtcNow;
+			switch (methodName)
 			{
-				Player player;
-				if (!m_players.TryGetValue(connection, out player))
+				case "getSyncInfoPostOPR":
+					return new object[] { player.Posts.Count > 0 ? eSyncFlagGlobal.Added : eSyncFlagGlobal.None, player.Posts.Count, now };
+				case "postSyncOPR":
+					return PostSync(player);
+				case "takePostOPR":
+					return TakePost(signedIn, player, (long)args[0], out returnCode);
+				case "deletePostOPR":
+					return DeletePost(player, (long)args[0], out returnCode);
+
+				case "createGuildOPR":
+					return CreateGuild(lord, player, (string)args[0], (short)args[1], (bool)args[2], (int)args[3], out returnCode);
+				case "requestJoinGuildOPR":
+					return RequestJoinGuild(lord, player, (int)args[0], out returnCode);
+				case "getMyGuildOPR":
+					if (player.Guild == null)
+					{
+						returnCode = (sbyte)GuildErrorCode.NOT_EXIST_GUILD;
+						return null;
+					}
+					return new object[] { player.Guild, now };
+				case "getMyGuildBasicInfoOPR":
+					return new object[] { player.Guild != null ? player.Guild.GId : 0, player.Guild != null ? player.Guild.GName : string.Empty };
+				case "getGuildOPR":
+				case "getGuildMemberOPR":
+				case "getReqGuildMemberOPR":
+				case "updateGuildNoticeOPR":
+				case "updateGuildInfoOPR":
+				case "cancelJoinGuildOPR":
+				case "acceptJoinGuildOPR":
+				case "rejectJoinGuildOPR":
+				case "kickGuildMemberOPR":
+				case "handOverGuildMasterOPR":
+				case "deleteGuildOPR":
+				case "leaveGuildOPR":
+					return GuildRequest(lord, player, methodName, args, out returnCode);
+				case "getRecommandGuildListOPR":
+					return new object[] { new List<Guild>(m_guilds.Values).FindAll(x => x != player.Guild), now };
+				case "getRequestGuildOPR":
+					return new object[] { new List<Guild>(m_guilds.Values).FindAll(x => x.IsReqJoin(lord.Id)), now };
+				case "sendSearchGuildInfoOPR":
 				{
-					player = new Player();
-					player.Id = ++m_lastPlayerId;
-					m_players[connection] = player;
+					Guild found = new List<Guild>(m_guilds.Values).Find(x => x.GName == (string)args[0]);
+					if (found == null)
+						returnCode = (sbyte)GuildErrorCode.NOT_EXIST_GUILD;
+					return found == null ? null : new object[] { found };
 				}
 
-				switch (methodName)
+				case "getSyncInfoOPR":
+					return new object[] { Flag(player.Friends.Count), Flag(player.Requests.Count), Flag(player.Gifts.Count), now };
+				case "myFriendSyncOPR":
+					return new object[] { new List<MyFriend>(player.Friends.Values), (short)0, now, now, eSyncReqType.AllSync };
+				case "reqFriendSyncOPR":
+					return new object[] { new List<ReqFriend>(player.Requests.Values), now, eSyncReqType.AllSync };
+				case "friendGiftSyncOPR":
+					return new object[] { new List<FriendGift>(player.Gifts.Values), now, eSyncReqType.AllSync };
+				case "getRecommandListOPR":
 				{
-					case "getSyncInfoPostOPR":
-						return new object[] { player.Posts.Count > 0 ? eSyncFlagGlobal.Added : eSyncFlagGlobal.None, player.Posts.Count, DateTime.UtcNow };
-					case "postSyncOPR":
-						return PostSync(player);
-					case "takePostOPR":
-						return TakePost(player, (long)args[0], out returnCode);
-					case "deletePostOPR":
-						return DeletePost(player, (long)args[0], out returnCode);
-					case "createGuildOPR":
-						return CreateGuild(player, (string)args[0], (short)args[1], (bool)args[2], (int)args[3], out returnCode);
-					case "requestJoinGuildOPR":
-						return RequestJoinGuild(player, (int)args[0], out returnCode);
-					case "getMyGuildOPR":
-						if (player.Guild == null)
-						{
-							returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_MEMBER;
-							return null;
-						}
-						return new object[] { player.Guild, DateTime.UtcNow };
-					case "leaveGuildOPR":
-						return LeaveGuild(player, (int)args[0], out returnCode);
+					List<ReqFriend> others = new List<ReqFriend>();
+					foreach (Lords.Lord other in m_lords.All)
+					{
+						if (other.Info.Id != lord.Id && !player.Friends.ContainsKey(other.Info.Id))
+							others.Add(Friend<ReqFriend>(lord.Id, other.Info));
+					}
+					return new object[] { others, now };
 				}
-				returnCode = 0;
-				return null;
+				case "sendSearchFriendInfoOPR":
+					foreach (Lords.Lord other in m_lords.All)
+					{
+						if (other.Info.PlayerName == (string)args[0])
+							return new object[] { Friend<ReqFriend>(lord.Id, other.Info) };
+					}
+					returnCode = (sbyte)FriendErrorCode.NotExist;
+					return null;
+				case "requestFriendOPR":
+				case "acceptFriendOPR":
+				case "rejectFriendOPR":
+				case "deleteFriendOPR":
+				case "sendGiftOPR":
+				case "takeGiftOPR":
+					return FriendRequest(signedIn, player, methodName, args, out returnCode);
+
+				case "sendMyArenaInfo":
+				{
+					Arena arena = new Arena();
+					lord.SyncMyInfoToArena(arena);
+					arena.Rank = Rank(lord.Id);
+					return new object[] { true, arena };
+				}
+				case "getArenaTargetOPR":
+				{
+					List<ArenaDTO> targets = new List<ArenaDTO>();
+					foreach (Lords.Lord other in m_lords.All)
+					{
+						if (other.Info.Id == lord.Id)
+							continue;
+						ArenaDTO target = new ArenaDTO();
+						target.Id = other.Info.Id;
+						target.PlayerName = other.Info.PlayerName;
+						target.LordLevel = other.Info.LordLevel;
+						target.LordIcon = other.Info.LordIcon;
+						target.Rank = Rank(other.Info.Id);
+						targets.Add(target);
+					}
+					return new object[] { targets };
+				}
 			}
+			return null;
+		}
+
+		static eSyncFlagGlobal Flag(int count)
+		{
+			return count > 0 ? eSyncFlagGlobal.Added : eSyncFlagGlobal.None;
+		}
+
+		// the arena rank: the order the lords were made in
+		int Rank(long id)
+		{
+			int rank = 1;
+			foreach (Lords.Lord other in m_lords.All)
+			{
+				if (other.Info.Id < id)
+					rank++;
+			}
+			return rank;
 		}
 
 		// no change is kept for each client, so every sync is the whole list; mails past their time go, as deleted
@@ -111,7 +237,7 @@ namespace GameServer
 			return new object[] { new List<Post>(player.Posts), deleted, DateTime.UtcNow, eSyncReqType.AllSync };
 		}
 
-		object[] TakePost(Player player, long postNo, out sbyte returnCode)
+		object[] TakePost(Lords.Lord lord, Player player, long postNo, out sbyte returnCode)
 		{
 			Post post = player.Posts.Find(x => x.postNo == postNo);
 			returnCode = (sbyte)(post == null ? PostErrorCode.NotExist : post.bTakeAttach ? PostErrorCode.AlreadyTaken : PostErrorCode.Ok);
@@ -125,7 +251,7 @@ namespace GameServer
 				SvrRewardItem item = new SvrRewardItem();
 				item.Vnum = attach.vnum;
 				item.Cnt = attach.data0;
-				items.Add(item);
+				items.Add(m_lords.Give(lord, item));
 			}
 			return new object[] { post, items, DateTime.UtcNow };
 		}
@@ -141,7 +267,7 @@ namespace GameServer
 			return new object[] { post, DateTime.UtcNow };
 		}
 
-		object[] CreateGuild(Player player, string name, short mark, bool autoJoin, int joinLevel, out sbyte returnCode)
+		object[] CreateGuild(LordInfo lord, Player player, string name, short mark, bool autoJoin, int joinLevel, out sbyte returnCode)
 		{
 			returnCode = 0;
 			if (player.Guild != null)
@@ -154,14 +280,14 @@ namespace GameServer
 			if (returnCode != 0)
 				return null;
 
-			Guild guild = new Guild(name, mark, autoJoin, joinLevel, player.Id);
+			Guild guild = new Guild(name, mark, autoJoin, joinLevel, lord.Id);
 			guild.GId = ++m_lastGuildId;
 			m_guilds[guild.GId] = guild;
-			Join(player, guild);
-			return new object[] { guild, DateTime.UtcNow, 0 };
+			Join(lord, player, guild);
+			return new object[] { guild, DateTime.UtcNow, lord.Gold };
 		}
 
-		object[] RequestJoinGuild(Player player, int gId, out sbyte returnCode)
+		object[] RequestJoinGuild(LordInfo lord, Player player, int gId, out sbyte returnCode)
 		{
 			Guild guild;
 			m_guilds.TryGetValue(gId, out guild);
@@ -170,48 +296,230 @@ namespace GameServer
 				returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_EXISTED;
 			else if (player.Guild != null)
 				returnCode = (sbyte)GUILD_ERROR_CODE_E.ALREADY_JOINED;
-			else if (guild.IsReqJoin(player.Id))
+			else if (guild.IsReqJoin(lord.Id))
 				returnCode = (sbyte)GUILD_ERROR_CODE_E.ALREADY_REQUESTER;
 			if (returnCode != 0)
 				return null;
 
 			if (guild.AutoJoin)
 			{
-				Join(player, guild);
+				Join(lord, player, guild);
 			}
 			else
 			{
 				GuildUserInfo requester = new GuildUserInfo();
-				requester.Id = player.Id;
+				lord.SyncMyInfoToGuild(requester);
 				requester.GId = gId;
-				guild.ReqMemberDic[player.Id] = requester;
+				guild.ReqMemberDic[lord.Id] = requester;
 			}
 			return new object[] { guild.AutoJoin, DateTime.UtcNow };
 		}
 
-		object[] LeaveGuild(Player player, int gId, out sbyte returnCode)
+		// the requests on one guild (args[0]): the guild must be there; changing it is its master's, a target
+		// (args[1]) a member or requester of it
+		object[] GuildRequest(LordInfo lord, Player player, string methodName, object[] args, out sbyte returnCode)
 		{
 			returnCode = 0;
-			if (player.Guild == null || player.Guild.GId != gId)
+			Guild guild;
+			m_guilds.TryGetValue(Convert.ToInt32(args[0]), out guild);
+			if (guild == null)
 			{
-				returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_MEMBER;
+				returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_EXISTED;
 				return null;
 			}
+			bool master = guild.MasterId == lord.Id;
+			long targetId = args.Length > 1 && args[1] is long ? (long)args[1] : 0;
+			DateTime now = DateTime.UtcNow;
+			switch (methodName)
+			{
+				case "getGuildOPR":
+					return new object[] { guild, now };
+				case "getGuildMemberOPR":
+					foreach (GuildUserInfo member in guild.MemberDic.Values)
+						LordOf(member.Id).SyncMyInfoToGuild(member);
+					return new object[] { new List<GuildUserInfo>(guild.MemberDic.Values), now, guild.serialUpdateGuildMember };
+				case "getReqGuildMemberOPR":
+					return new object[] { new List<GuildUserInfo>(guild.ReqMemberDic.Values), now, guild.serialUpdateReqGuildMember };
+				case "cancelJoinGuildOPR":
+					if (!guild.ReqMemberDic.Remove(lord.Id))
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_REQUESTER;
+					return returnCode != 0 ? null : new object[] { now };
+				case "leaveGuildOPR":
+					if (player.Guild != guild)
+					{
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_MEMBER;
+						return null;
+					}
+					Leave(lord.Id, guild);
+					return new object[] { true };
+			}
 
-			player.Guild.MemberDic.Remove(player.Id);
-			if (player.Guild.MemberDic.Count == 0)
-				m_guilds.Remove(gId);
-			player.Guild = null;
-			return new object[] { true };
+			if (!master)
+			{
+				returnCode = (sbyte)GUILD_ERROR_CODE_E.NO_AUTHORIZED;
+				return null;
+			}
+			switch (methodName)
+			{
+				case "updateGuildNoticeOPR":
+					guild.Notice = (string)args[1];
+					return new object[] { now };
+				case "updateGuildInfoOPR":
+					guild.GMark = (short)args[1];
+					guild.AutoJoin = (bool)args[2];
+					guild.JoinLevel = (int)args[3];
+					return new object[] { now };
+				case "acceptJoinGuildOPR":
+				case "rejectJoinGuildOPR":
+				{
+					LordInfo target = LordOf(targetId);
+					if (!guild.ReqMemberDic.Remove(targetId) || target == null)
+					{
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.REQUESTER_NOT_EXIST;
+						return null;
+					}
+					if (methodName == "acceptJoinGuildOPR")
+					{
+						if (Of(target).Guild != null)
+						{
+							returnCode = (sbyte)GUILD_ERROR_CODE_E.ALREADY_JOINED_DIFFERENT_GUILD;
+							return null;
+						}
+						Join(target, Of(target), guild);
+					}
+					return new object[] { true };
+				}
+				case "kickGuildMemberOPR":
+				case "handOverGuildMasterOPR":
+					if (targetId == lord.Id || !guild.IsGuildMember(targetId))
+					{
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_MATCHED_MEMBER;
+						return null;
+					}
+					if (methodName == "kickGuildMemberOPR")
+						Leave(targetId, guild);
+					else
+						guild.MasterId = targetId;
+					return new object[] { true };
+				case "deleteGuildOPR":
+					foreach (long member in new List<long>(guild.MemberDic.Keys))
+						Leave(member, guild);
+					return new object[] { true };
+			}
+			return null;
 		}
 
-		static void Join(Player player, Guild guild)
+		void Join(LordInfo lord, Player player, Guild guild)
 		{
 			GuildUserInfo member = new GuildUserInfo();
-			member.Id = player.Id;
+			lord.SyncMyInfoToGuild(member);
 			member.GId = guild.GId;
-			guild.MemberDic[player.Id] = member;
+			guild.MemberDic[lord.Id] = member;
+			guild.serialUpdateGuildMember++;
 			player.Guild = guild;
+			lord.GName = guild.GName;
+		}
+
+		void Leave(long id, Guild guild)
+		{
+			guild.MemberDic.Remove(id);
+			guild.serialUpdateGuildMember++;
+			LordInfo lord = LordOf(id);
+			Of(lord).Guild = null;
+			lord.GName = string.Empty;
+			if (guild.MemberDic.Count == 0)
+				m_guilds.Remove(guild.GId);
+		}
+
+		// the other lord as one of this lord's friend entries
+		static T Friend<T>(long id, LordInfo other) where T : FriendBase, new()
+		{
+			T friend = new T();
+			other.SyncMyInfoToFriend(friend);
+			friend.Id = id;
+			return friend;
+		}
+
+		// the requests on another lord (args[0])
+		object[] FriendRequest(Lords.Lord signedIn, Player player, string methodName, object[] args, out sbyte returnCode)
+		{
+			returnCode = 0;
+			LordInfo lord = signedIn.Info;
+			LordInfo other = LordOf((long)args[0]);
+			if (other == null || other.Id == lord.Id)
+			{
+				returnCode = (sbyte)(other == null ? FriendErrorCode.NotExist : FriendErrorCode.CantDoItForMe);
+				return null;
+			}
+			Player otherPlayer = Of(other);
+			DateTime now = DateTime.UtcNow;
+			switch (methodName)
+			{
+				case "requestFriendOPR":
+					if (player.Friends.ContainsKey(other.Id))
+					{
+						returnCode = (sbyte)FriendErrorCode.AlreadyFriend;
+						return null;
+					}
+					otherPlayer.Requests[lord.Id] = Friend<ReqFriend>(other.Id, lord);
+					return new object[] { now };
+				case "acceptFriendOPR":
+				case "rejectFriendOPR":
+					if (!player.Requests.Remove(other.Id))
+					{
+						returnCode = (sbyte)FriendErrorCode.NotReqFriend;
+						return null;
+					}
+					if (methodName == "rejectFriendOPR")
+						return new object[] { Friend<ReqFriend>(lord.Id, other) };
+					otherPlayer.Requests.Remove(lord.Id);
+					otherPlayer.Friends[lord.Id] = Friend<MyFriend>(other.Id, lord);
+					player.Friends[other.Id] = Friend<MyFriend>(lord.Id, other);
+					return new object[] { player.Friends[other.Id] };
+				case "deleteFriendOPR":
+				{
+					MyFriend friend;
+					if (!player.Friends.TryGetValue(other.Id, out friend))
+					{
+						returnCode = (sbyte)FriendErrorCode.NotFriend;
+						return null;
+					}
+					player.Friends.Remove(other.Id);
+					otherPlayer.Friends.Remove(lord.Id);
+					return new object[] { friend, (short)0, now, now };
+				}
+				case "sendGiftOPR":
+				{
+					MyFriend friend;
+					if (!player.Friends.TryGetValue(other.Id, out friend))
+					{
+						returnCode = (sbyte)FriendErrorCode.NotFriend;
+						return null;
+					}
+					FriendGift gift = new FriendGift(other.Id, lord.Id, (int)args[1]);
+					lord.SyncMyInfoToFriendGift(gift);
+					gift.Id = other.Id;
+					otherPlayer.Gifts[lord.Id] = gift;
+					friend.sendTime = now;
+					return new object[] { friend, now };
+				}
+				case "takeGiftOPR":
+				{
+					FriendGift gift;
+					if (!player.Gifts.TryGetValue(other.Id, out gift))
+					{
+						returnCode = (sbyte)FriendErrorCode.NotExistGift;
+						return null;
+					}
+					player.Gifts.Remove(other.Id);
+					SvrRewardItem item = new SvrRewardItem();
+					item.Vnum = gift.giftVnum;
+					item.Cnt = 1;
+					m_lords.Give(signedIn, item);
+					return new object[] { gift };
+				}
+			}
+			return null;
 		}
 	}
 }

@@ -1,8 +1,8 @@
 // Stand-in for the game's web servers: the version server (the version file PatchManager reads at the start), the
 // files it names (patch list, ads, packages, intro movie) and the server list. It listens on this machine at the
 // port of the version file's address (the engine stand-in's WWW sends every address to this machine, keeping the
-// port). It names the client's own build as the current one and this machine's game server (the ports it is given)
-// as the one server; no patch, ad, package or movie is shipped here, so the lists are empty and the movie is blank.
+// port). It names the client's own build as the current one, this machine's game server (the ports it is given) as
+// the one server and this machine's board server (BoardServer.Port) as the board; no patch, ad, package or movie is shipped here, so the lists are empty and the movie is blank.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -65,6 +65,7 @@ namespace GameServer
 			version["ads"] = Url("/ads/");
 			version["pkg"] = Url("/package/");
 			version["movie"] = Url("/movie/full.mp4");
+			version["boardUrl"] = "http://127.0.0.1:" + BoardServer.Port;
 			return JsonSerializer.Serialize(version);
 		}
 

@@ -73,6 +73,96 @@ namespace Game.Tests
 			}
 		}
 
+		// the link signed in as the user's lord (made as the client makes one, where a name is given)
+		static NetConnection SignIn(GameServer.Server server, string name, out LordInfo lord)
+		{
+			NetConnection connection = Connect(server, new Listener());
+			UserInfo user = new UserInfo(0, "device", "kr", "poo123", 3, "device");
+			Response<LordInfo, string, float, byte, byte> response = name != null
+				? connection.SendOPREncrypted<LordInfo, string, float, byte, byte>("createLordInfoOPR", user, name, 0L)
+				: connection.SendOPREncrypted<LordInfo, string, float, byte, byte>("sendLordInfoOPR", user, false, 0L);
+			Wait(response, 10f);
+			Assert.Equal(0, response.ReturnCode);
+			lord = response.Result1;
+			return connection;
+		}
+
+		static T Ask<T>(NetConnection connection, string methodName, params object[] args)
+		{
+			Response<T> response = connection.SendOPREncrypted<T>(methodName, args);
+			Wait(response, 10f);
+			Assert.Equal(0, response.ReturnCode);
+			return response.Result;
+		}
+
+		[Fact]
+		public void ALordsValuesStayOrChangeAsTheRequestsSayAcrossARestart()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			try
+			{
+				LordInfo lord;
+				NetConnection connection = SignIn(server, "tester", out lord);
+				// a sale names no price here: the gold stays; the items sold go
+				Assert.Equal(100000, Ask<int>(connection, "SendItemSell", 60001, 3, 0L));
+				Response<string, int> renamed = connection.SendOPREncrypted<string, int>("sendChangePlayerNameOPR", "renamed");
+				Wait(renamed, 10f);
+				Assert.Equal(1000, renamed.Result2);
+				Assert.Equal(2, Ask<int>(connection, "sendLordIconVNum", 2));
+				Assert.Equal(2, Ask<int>(connection, "sendGMChangeLordLevelOPR", 1));
+				Assert.Equal(5, Ask<int>(connection, "sendGMAddHeroOPR", 5));
+				Assert.Equal(1, Ask<int>(connection, "sendGMAddInvenItemOPR", 60004));
+
+				// the next start finds all of it
+				connection = SignIn(server, null, out lord);
+				Assert.Equal("renamed", lord.PlayerName);
+				Assert.Equal(100000, lord.Gold);
+				Assert.Equal(1000, lord.Gem);
+				Assert.Equal(2, lord.LordLevel);
+				Assert.Equal(2, lord.LordIcon);
+				Assert.Equal(7, lord.itemInven[60001].Cnt);
+				Assert.Equal(1, lord.itemInven[60004].Cnt);
+				Assert.Equal(new short[] { 1, 2, 3 }, lord.partyInven[0].partyInfo[0].HeroId);
+				List<HeroInfo> heroes = Ask<List<HeroInfo>>(connection, "sendHeroInfoOPR");
+				Assert.Equal(new short[] { 1, 2, 3, 5 }, heroes.ConvertAll(x => x.HeroId));
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AWonStageIsKeptAsClearedAndALostOneIsNot()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			try
+			{
+				LordInfo lord;
+				NetConnection connection = SignIn(server, "tester", out lord);
+				foreach (bool gameOver in new bool[] { false, true })
+				{
+					Response<List<SvrRewardItem>, List<int>, float, float, List<SvrRewardItem>> end = connection.SendOPREncrypted<List<SvrRewardItem>, List<int>, float, float, List<SvrRewardItem>>("sendEndAdventureOPR", eStageType.Adventure, gameOver, 1001, gameOver ? 100102 : 100101, (byte)3, (byte)0);
+					Wait(end, 10f);
+					Assert.Equal(0, end.ReturnCode);
+					// a win reads four values, a loss one
+					Assert.Equal(4, end.Result2.Count);
+				}
+
+				List<DicAdventure> clears = Ask<List<DicAdventure>>(connection, "sendAdventureInfoOPR");
+				SvrAdventure cleared = Assert.Single(Assert.Single(clears).stageInfo.Values);
+				Assert.Equal(100101, cleared.Stage);
+				Assert.Equal(1, cleared.ClearCount);
+				Assert.Equal(3, cleared.Star);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
 		[Fact]
 		public void ARequestAfterTheConnectionIsLostReachesTheFailurePath()
 		{

@@ -43,6 +43,23 @@ namespace Game.Tests
 			return connection;
 		}
 
+		static void Wait(ResponseBase response)
+		{
+			System.Collections.IEnumerator wait = response.WaitUntilDone(10f);
+			RunFramesUntil(() => !wait.MoveNext());
+		}
+
+		// a link signed in as a new lord of that name, made as the client makes one
+		static NetConnection SignIn(GameServer.Server server, string name, out long id)
+		{
+			NetConnection connection = Connect(server);
+			UserInfo user = new UserInfo(0, name + "-device", "kr", "poo123", 3, name + "-device");
+			Response<LordInfo, string, float, byte, byte> made = connection.SendOPREncrypted<LordInfo, string, float, byte, byte>("createLordInfoOPR", user, name, 0L);
+			Wait(made);
+			id = made.Result1.Id;
+			return connection;
+		}
+
 		// the manager's Awake keeps the first one as its s_Instance
 		static void Manager<T>() where T : MonoBehaviour
 		{
@@ -57,7 +74,8 @@ namespace Game.Tests
 			try
 			{
 				Manager<PostMgr>();
-				PostMgr.SetNetConnection(Connect(server));
+				long id;
+				PostMgr.SetNetConnection(SignIn(server, "player", out id));
 				int postCnt = -1;
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.getSyncInfoPostOPR((code, postSync, cnt) => postCnt = cnt));
 				RunFramesUntil(() => postCnt != -1);
@@ -146,20 +164,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AGuildIsJoinedAndLeftAndThenNoGuildIsMine()
+		public void AGuildsMakerIsItsMasterAndAMemberThatLeavesHasNoGuild()
 		{
 			GameServer.Server server = new GameServer.Server(0, 0);
 			server.Start();
 			try
 			{
 				Manager<GuildMgr>();
-				NetConnection master = Connect(server);
-				NetConnection player = Connect(server);
+				long masterId, playerId;
+				NetConnection master = SignIn(server, "master", out masterId);
+				NetConnection player = SignIn(server, "player", out playerId);
 
 				Guild created = null;
 				GuildMgr.SetNetConnection(master);
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.createGuildOPR("guild1", 2, true, 1, (code, guild, gold) => created = guild));
 				RunFramesUntil(() => created != null);
+				Assert.Equal(masterId, created.MasterId);
 
 				sbyte joinCode = -1;
 				bool autoJoined = false;
@@ -169,23 +189,74 @@ namespace Game.Tests
 				Assert.Equal(0, joinCode);
 				Assert.True(autoJoined);
 
+				// the member sees the maker as the master, the members by their lords' ids and names, and the clock
 				Guild mine = null;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.getMyGuildOPR((code, guild) => mine = guild));
 				RunFramesUntil(() => mine != null);
-				Assert.Equal(created.GId, mine.GId);
-				Assert.Equal(2, mine.MemberCnt);
+				Assert.Equal(masterId, mine.MasterId);
+				Assert.True(Math.Abs((GuildMgr.s_Instance.ServerTime - DateTime.UtcNow).TotalMinutes) < 1);
+				List<GuildUserInfo> members = null;
+				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.getGuildMemberOPR(mine.GId, (code, list) => members = list));
+				RunFramesUntil(() => members != null);
+				Assert.Equal("master", members.Find(x => x.Id == masterId).PlayerName);
+				Assert.Equal("player", members.Find(x => x.Id == playerId).PlayerName);
 
 				sbyte leaveCode = -1;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.leaveGuildOPR(created.GId, code => leaveCode = code));
 				RunFramesUntil(() => leaveCode != -1);
 				Assert.Equal(0, leaveCode);
 
-				// after leaving, my guild is refused as not a member, and the cached guild goes
+				// after leaving, my guild is answered as no guild, and the cached guild goes
 				sbyte mineCode = -1;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.getMyGuildOPR((code, guild) => { mineCode = code; mine = guild; }));
 				RunFramesUntil(() => mineCode != -1);
-				Assert.Equal((sbyte)GuildErrorCode.NotBelongGuild, mineCode);
+				Assert.Equal((sbyte)GuildErrorCode.NOT_EXIST_GUILD, mineCode);
 				Assert.Null(mine);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AFriendRequestIsSeenByTheOtherLordAndAnUnknownNameIsNotFound()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			try
+			{
+				Manager<FriendMgr>();
+				long askerId, otherId;
+				NetConnection asker = SignIn(server, "asker", out askerId);
+				NetConnection other = SignIn(server, "other", out otherId);
+
+				Response<FriendSystem.ReqFriend> unknown = asker.SendOPREncrypted<FriendSystem.ReqFriend>("sendSearchFriendInfoOPR", "nobody");
+				Wait(unknown);
+				Assert.Equal((sbyte)FriendSystem.FriendErrorCode.NotExist, unknown.ReturnCode);
+				Response<FriendSystem.ReqFriend> found = asker.SendOPREncrypted<FriendSystem.ReqFriend>("sendSearchFriendInfoOPR", "other");
+				Wait(found);
+				Assert.Equal(otherId, found.Result.fId);
+
+				sbyte requestCode = -1;
+				FriendMgr.SetNetConnection(asker);
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.requestFriendOPR(found.Result.fId, code => requestCode = code));
+				RunFramesUntil(() => requestCode != -1);
+				Assert.Equal(0, requestCode);
+
+				List<FriendSystem.ReqFriend> requests = null;
+				FriendMgr.SetNetConnection(other);
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.reqFriendSyncOPR(eSyncReqType.AllSync, (code, list, count) => requests = list));
+				RunFramesUntil(() => requests != null);
+				Assert.Single(requests);
+				Assert.Equal(askerId, requests[0].fId);
+				Assert.Equal("asker", requests[0].fName);
+
+				FriendSystem.MyFriend accepted = null;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.acceptFriendOPR(askerId, (code, friend, reqList, friendList) => accepted = friend));
+				RunFramesUntil(() => accepted != null);
+				Assert.Equal(askerId, accepted.fId);
+				Assert.Empty(requests);
 			}
 			finally
 			{

@@ -1,0 +1,49 @@
+// Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
+// this program), which a new lord gets, and of which a draw gives the first of the kind drawn.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace GameServer
+{
+	public static class Grant
+	{
+		public static readonly List<SvrRewardItem> Entries = Read();
+
+		/// <summary>
+		/// The first entry of the kind (a copy), null where the file has none.
+		/// </summary>
+		public static SvrRewardItem First(eItemKind kind)
+		{
+			SvrRewardItem entry = Entries.Find(x => TYPE_COMMON.FindType(x.Vnum) == kind);
+			if (entry == null)
+				return null;
+			SvrRewardItem copy = new SvrRewardItem();
+			copy.Vnum = entry.Vnum;
+			copy.Cnt = entry.Cnt;
+			return copy;
+		}
+
+		static List<SvrRewardItem> Read()
+		{
+			List<SvrRewardItem> entries = new List<SvrRewardItem>();
+			using (Stream stream = typeof(Grant).Assembly.GetManifestResourceStream("Grant.txt"))
+			using (StreamReader reader = new StreamReader(stream))
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					line = line.Trim();
+					if (line.Length == 0 || line.StartsWith("#"))
+						continue;
+					string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					SvrRewardItem entry = new SvrRewardItem();
+					entry.Vnum = int.Parse(parts[0]);
+					entry.Cnt = int.Parse(parts[1]);
+					entries.Add(entry);
+				}
+			}
+			return entries;
+		}
+	}
+}
