@@ -352,6 +352,32 @@ namespace GameServer
 				case "SendEquipOutSoulStone":
 					return new object[] { info.Gold };
 
+				case "SendBuySkillGem":
+					return new object[] { info.SkillGem, info.Gem, info.SkillGemExchangeCnt };
+				case "sendBuyAutoBattleTicketOPR":
+					// the client adds 100 tickets (item 60700) of its own
+					AddItem(lord, 60700, 100);
+					return new object[] { info.Gem };
+				case "sendFoodShopBuy":
+					AddItem(lord, (int)args[0], 1);
+					return new object[] { 1, info.Gem };
+				case "sendResetChallengeCntOPR":
+				case "sendLegendEquipCashBuy":
+					return new object[] { info.Gem, new List<SvrRewardItem>() };
+				case "sendResetArenaChallCnt":
+					return new object[] { 0, (int)info.ArenaResetCnt, info.Gem };
+				case "sendResetHeroStoryTicket":
+					return new object[] { info.HeroStoryTicket, (int)info.HeroStoryResetCnt, info.Gem };
+				case "sendAttendReward":
+					info.AttendReward = true;
+					return new object[] { Give(lord, Grant.First(eItemKind.Item)), info.AttendReward };
+				case "SendSoulStoneReinforce":
+				{
+					SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == (long)args[1]);
+					stone.Reinforce++;
+					return new object[] { stone, info.Gold, true };
+				}
+
 				// heroes
 				case "SendHeroGradeUp":
 					hero = lord.Hero((int)args[0]);
@@ -434,6 +460,43 @@ namespace GameServer
 				case "SendMakeNormal":
 					lord.MagicSociety.ItemVnum = (int)args[0];
 					return new object[] { lord.MagicSociety, info.Gold };
+				case "SendMakeNow":
+				{
+					SvrRewardItem made = new SvrRewardItem();
+					made.Vnum = (int)args[0];
+					made.Cnt = 1;
+					return new object[] { lord.MagicSociety, Give(lord, made), info.Gem };
+				}
+				case "SendMagicSocietyGetItem":
+				{
+					SvrRewardItem made = new SvrRewardItem();
+					made.Vnum = lord.MagicSociety.ItemVnum;
+					made.Cnt = 1;
+					lord.MagicSociety.ItemVnum = 0;
+					return new object[] { Give(lord, made), lord.MagicSociety };
+				}
+				case "SendMakeCancel":
+					lord.MagicSociety.ItemVnum = 0;
+					return new object[] { lord.MagicSociety };
+				case "sendTownDispatchOPR":
+				case "sendTownProductionOPR":
+				case "sendTownDispatchCancelOPR":
+				case "sendTownDispatchRewardOPR":
+				{
+					// a slot's hero: the one dispatched, none once called back or rewarded
+					int heroId = methodName == "sendTownDispatchOPR" || methodName == "sendTownProductionOPR" ? (int)args[1] : 0;
+					switch ((int)args[0])
+					{
+						case 0: lord.Town.HeroId1 = heroId; break;
+						case 1: lord.Town.HeroId2 = heroId; break;
+						case 2: lord.Town.HeroId3 = heroId; break;
+					}
+					if (methodName == "sendTownDispatchRewardOPR")
+						return new object[] { Give(lord, Grant.First(eItemKind.Item)), lord.Town };
+					return new object[] { lord.Town };
+				}
+				case "SendPortExchangePoint":
+					return new object[] { lord.Port };
 				case "SendGetRockinItem":
 				{
 					int idx = (int)args[0];
