@@ -621,7 +621,8 @@ namespace GameServer
 					info.AbyssTicket = 0;
 					return new object[] { (int)info.AbyssTicket };
 				case "sendGMChangeAbyssClearStep":
-					lord.Abyss.ClearStep = (short)args[0];
+					// the GM menu names a short, the abyss menu the stage count as an int
+					lord.Abyss.ClearStep = Convert.ToInt16(args[0]);
 					return new object[] { lord.Abyss.ClearStep };
 				case "sendGMResetArenaChallCntReset":
 					info.ArenaResetCnt = 0;
