@@ -161,6 +161,8 @@ namespace Run
 			{ "FusionMenuEff", View.Of(typeof(FusionMenuEff)) },
 			{ "EquipComposeEff", View.Of(typeof(EquipComposeEff)) },
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
+			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
+			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
 
 			// prefabs that a field points at
 			{ "EpicTales.WorldMapMenu", View.Prefab("WorldMapMenu") },
@@ -173,6 +175,9 @@ namespace Run
 			{ "FusionMenuManager.mg_FusionMenuEffPrefab", View.Prefab("FusionMenuEff") },
 			{ "UIManager.mg_EquipComposeEffPrefab", View.Prefab("EquipComposeEff") },
 			{ "MinePopup.mg_SubPopupCanvasPrefab", View.Prefab("MineSubPopupCanvas") },
+			{ "SoulStoneReinforcePopup.mg_SoulStoneReinforceEffPrefab", View.Prefab("SoulStoneReinforceEff") },
+			{ "SoulStoneReinforcePopup.mg_SoulStoneSucessEffPrefab", View.Prefab("SoulStoneSucessEff") },
+			{ "AchievementDirectPopupManager.tempPopupObj", View.Prefab("AchievementDirectPopup") },
 
 			// lists: the cell prefab of each ReuseableScroller
 			{ "AbyssMenu.cellScroller", View.List("AbyssMonsterInfoCell") },
@@ -292,6 +297,9 @@ namespace Run
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
+			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
+			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },
+			{ "HeroSelectCanvas.m_RaceSortBtn", View.Slots(5) },
 			{ "HeroPlaceHeroAbilityInfo.mt_Ability", View.Slots(13) },
 			{ "HeroPlaceHeroAbilityInfo.mt_AbilityName", View.Slots(13) },
 			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
