@@ -278,6 +278,12 @@ namespace Run
 				WorldMapCell(eStageType.Dungeon), WorldMapCell(eStageType.Arena), WorldMapCell(eStageType.GoldenIslands)) },
 			{ "WorldMapMenu.focusXList", View.Slots(6) },
 
+			// the sound tables, one blank clip a sound the code plays by number
+			{ "AudioBoxMgr.m_PathBgmClip", View.Slots(9) },
+			{ "AudioBoxMgr.m_PathUISoundClip", View.Slots(36) },
+			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
+			{ "AudioBoxMgr.m_PathUILoopSoundClip", View.Slots(1) },
+
 			// slots the code indexes by number
 			{ "ShopCell.HeroIcon", View.Slots(3) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
@@ -297,6 +303,9 @@ namespace Run
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
+			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
+			{ "MinePopup.m_RockCells", View.Slots(20) },
+			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },
 			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
 			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },
 			{ "HeroSelectCanvas.m_RaceSortBtn", View.Slots(5) },
