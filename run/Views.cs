@@ -117,6 +117,12 @@ namespace Run
 			return new View { Children = children };
 		}
 
+		// a slot whose script takes its ButtonSound from its own object
+		static View SoundButton()
+		{
+			return View.Of(typeof(ButtonSound));
+		}
+
 		static View WorldMapCell(eStageType type)
 		{
 			return View.Value("stageType", type);
@@ -151,6 +157,12 @@ namespace Run
 			{ "RepeatPopup", View.Of(typeof(RepeatSetPopup)) },
 			{ "ItemKindSet", View.Of(typeof(ItemKindSetting)) },
 			{ "TutoTargeting", View.Of(typeof(TutorialTarget)) },
+			// cells and popups that take a button or a canvas group from their own object
+			{ "ServerCell", View.Of(typeof(ServerCell), typeof(UnityEngine.UI.Button)) },
+			{ "InventoryHeroCell", View.Of(typeof(InventoryHeroCell), typeof(UnityEngine.UI.Button)) },
+			{ "InventoryFoodItemCell", View.Of(typeof(InventoryFoodItemCell), typeof(ButtonSound)) },
+			{ "HeroGradeUpPopup", View.Of(typeof(HeroGradeUpPopup), typeof(CanvasGroup)) },
+			{ "AbilityTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 			// effects: the script the game takes from the copy
 			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect)) },
 			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect)) },
@@ -286,6 +298,11 @@ namespace Run
 
 			// slots the code indexes by number
 			{ "ShopCell.HeroIcon", View.Slots(3) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodHero", View.Of(typeof(UnityEngine.UI.Button)) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
