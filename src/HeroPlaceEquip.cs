@@ -103,10 +103,11 @@ public class HeroPlaceEquip : MonoBehaviour {
     }
 
     public void ClickSell() {
-        // The last two arguments name the object and the method to call once the sale completes.
+        // The last two arguments name the object and the method to call once the sale completes:
+        // the hero menu, which empties the slot.
         UIManager.s_Instance.SellItem(m_ProtoEquip.Vnum, 1,
         mi_SelectSlotKey,
-        UIManager.s_Instance.m_InventoryMenu.gameObject,
+        UIManager.s_Instance.m_HeroPlaceMenu.gameObject,
         "DeleteNowSelectEquip");
     }
 

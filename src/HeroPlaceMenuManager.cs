@@ -986,9 +986,15 @@ public class HeroPlaceMenuManager : UIMenu {
             }
         }
     }
+    /// <summary>
+    /// Shows the equipment of the selected hero in that slot; its key is what a sale names.
+    /// </summary>
     public void SetEquipInfo(eInvenSlot kind)
     {
         m_SelectHeroEquip = kind;
+        m_SelectEquip = mlst_BaseObj[mi_SelectBaseObjIndex].equipSlot[(int)kind];
+        m_SelectEquipKey = m_SelectEquip.EquipSlotKey;
+        getHeroPlaceEquip().Setting(m_SelectEquip);
         for (int i = 0; i < mg_RightEquipMenu.Length; i++)
         {
             if (i == 0)
@@ -1000,6 +1006,16 @@ public class HeroPlaceMenuManager : UIMenu {
                 mg_RightEquipMenu[i].SetActive(false);
             }
         }
+    }
+
+    /// <summary>
+    /// The sale of the selected equipment is done (HeroPlaceEquip.ClickSell): its slot is left empty.
+    /// </summary>
+    public void DeleteNowSelectEquip()
+    {
+        mlst_BaseObj[mi_SelectBaseObjIndex].equipSlot[(int)m_SelectHeroEquip] = new ProtoEquip();
+        SetEquipInfo(m_SelectHeroEquip);
+        ReSetting();
     }
 
     public void ClickAddOption()

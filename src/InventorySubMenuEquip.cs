@@ -36,6 +36,7 @@ public class InventorySubMenuEquip : MonoBehaviour
     public void Setting(ProtoEquip pe)
     {
         m_ProtoEquip = pe;
+        mi_SelectSlotKey = pe.EquipSlotKey;
 
         // The "+N" suffix is shown only when the item has been upgraded at least once; at zero the
         // plain name is used.
@@ -89,8 +90,6 @@ public class InventorySubMenuEquip : MonoBehaviour
 
     public void ClickSell()
     {
-        // mi_SelectSlotKey is never assigned here, so it stays at its default of 0 when the sale
-        // is sent.
         UIManager.s_Instance.SellItem(m_ProtoEquip.Vnum, 1, mi_SelectSlotKey, UIManager.s_Instance.m_InventoryMenu.gameObject, "DeleteNowSelectEquip");
     }
 

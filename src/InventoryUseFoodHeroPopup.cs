@@ -5,8 +5,7 @@ using Locus.NetMessage;
 using UnityEngine.UI;
 
 /// <summary>
-/// Per-row state for the hero list; mi_Index is the hero's position in the full sorted hero list,
-/// not its row in the scroller.
+/// Per-row state for the hero list; mi_Index is the row in the scroller.
 /// </summary>
 public class InventoryHeroCellInfo
 {
@@ -78,13 +77,12 @@ public class InventoryUseFoodHeroPopup : UIPopup
     {
         m_HeroReuseableScroller.Clear();
 
-        // Sort first so that indices stored in the cells match the order of mlst_BaseObj.
+        // Sort first so that the rows follow the grade order.
         EpicTales.s_Instance.setGradeSortBaseObjList();
         mlst_BaseObj = EpicTales.s_Instance.mlst_BaseObj;
         for (int i = 0; i < mlst_BaseObj.Count; i++)
         {
-            // Heroes with neither a grade nor soul stones are skipped; because the stored index is
-            // i, cell indices can have gaps.
+            // Heroes with neither a grade nor soul stones are skipped.
             if (mlst_BaseObj[i].m_iGrade <= 0 && mlst_BaseObj[i].m_iSoulStone <= 0)
             {
                 continue;
@@ -92,7 +90,7 @@ public class InventoryUseFoodHeroPopup : UIPopup
 
             InventoryHeroCellInfo lo_CellInfo = new InventoryHeroCellInfo();
             lo_CellInfo.m_BaseObj = mlst_BaseObj[i];
-            lo_CellInfo.mi_Index = i;
+            lo_CellInfo.mi_Index = m_HeroReuseableScroller.Count;
             lo_CellInfo.mb_Select = false;
             lo_CellInfo.m_InventoryUseFoodHeroPopup = this;
             m_HeroReuseableScroller.Add(lo_CellInfo);
@@ -182,8 +180,6 @@ public class InventoryUseFoodHeroPopup : UIPopup
             return;
         }
 
-        // mi_SelectHeroIndex is used as a scroller position, while setSelectHero stores the cell's
-        // mi_Index; the two match only when no hero was skipped.
         InventoryHeroCellInfo lo_CellInfo = (InventoryHeroCellInfo)m_HeroReuseableScroller[mi_SelectHeroIndex];
         // Preview experience is used count times experience per item, e.g. 5 owned, 2 left gives 3
         // × 100 = 300.

@@ -28,9 +28,8 @@ public class TownSelectHero : MonoBehaviour
 			
 			ProductionHeroCellInfo info = new ProductionHeroCellInfo();
 			
-			// mi_Index is the position in mlst_BaseObj, not in the scroller, so it keeps gaps
-			// where heroes were skipped.
-			info.mi_Index = i;
+			// mi_Index is the row in the scroller, which SendDisPatchHero and the town popup read back.
+			info.mi_Index = m_ReuseableScroller.Count;
 			
 			info.m_BaseObj = lstObj[i];
 			

@@ -12,16 +12,9 @@ namespace Game.Tests
 	// The test is the player: it taps what the game shows.
 	public class StartTests
 	{
-		// the objects of a run (or of other tests) gone, no scene or prefab built by the start and the log on. No
-		// store answers here: the test answers the store's setup as unavailable, which ends the game's waiting refresh.
+		// the objects of a run (or of other tests) gone, no scene or prefab built by the start and the log on
 		static void EndGame()
 		{
-			GameObject store = GameObject.Find("BILLINGRECEIVER");
-			if (store != null)
-			{
-				store.SendMessage("OnBillingSetupFinishedCallback", "3|Billing unavailable");
-				EngineHost.RunFrame(0.1f);
-			}
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
 				if (t != null && t.parent == null)

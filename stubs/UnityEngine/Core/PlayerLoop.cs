@@ -14,6 +14,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<float, Object>> s_DelayedDestroy = new List<KeyValuePair<float, Object>>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static readonly List<GameObject> s_Deferred = new List<GameObject>();
+		static readonly List<string[]> s_Messages = new List<string[]>();
 		internal static int s_Loading;
 		internal static bool s_CreatingAsset;
 		static bool s_Initialized;
@@ -345,9 +346,22 @@ namespace UnityEngine
 
 		// --- the frame ---
 
+		// a message that Java code sends to a scene object (UnityPlayer.UnitySendMessage), delivered at the next frame
+		internal static void QueueMessage(string gameObjectName, string methodName, string message)
+		{
+			s_Messages.Add(new string[] { gameObjectName, methodName, message });
+		}
+
 		internal static void RunFrame(float deltaTime)
 		{
 			UnityEngine.SceneManagement.SceneManager.LoadPending();
+			foreach (string[] m in s_Messages.ToArray())
+			{
+				s_Messages.Remove(m);
+				GameObject go = FindGameObject(m[0]);
+				if (go != null)
+					SendMessageTo(go, m[1], m[2]);
+			}
 			if (!s_Initialized)
 			{
 				s_Initialized = true;
