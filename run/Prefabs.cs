@@ -30,6 +30,7 @@ namespace Run
 
 			if (view != null)
 				Placeholders.Apply(prefab, view, null, 0);
+			DataFiles.Read(path, prefab);
 			Placeholders.Fill(prefab, null);
 		}
 	}
