@@ -5,7 +5,8 @@
 // script of the scene itself where the scene holds one of that type), a blank asset for a sprite, texture, clip or
 // other asset, an empty string, array or list, a new object for a [Serializable] class. A placeholder of a menu or
 // a popup starts hidden, as the game shows those itself. The fields the game fills itself when they are empty
-// (loading a prefab) stay empty, and so do those of a character (CharObj), which the battle spawns itself.
+// (loading a prefab) stay empty, and so do those of a character (CharObj), which the battle spawns itself, and a
+// character's own HUD and buff display, which the battle makes and links to it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,7 +92,8 @@ namespace Run
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)
-					|| typeof(CharObj).IsAssignableFrom(type))
+					|| typeof(CharObj).IsAssignableFrom(type)
+					|| ((type == typeof(HudMgr) || type == typeof(BuffMgr)) && owner != null && owner.GetComponent<CharObj>() != null))
 					return null;
 				if (sceneScripts != null)
 				{

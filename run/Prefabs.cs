@@ -21,6 +21,12 @@ namespace Run
 			{ "MainMenuBtnCanvas", new Type[] { typeof(MainMenuBtnManager), typeof(MainUserInfo) } },
 			{ "MainMenuLowBtnCanvas", new Type[] { typeof(MainMenuLowBtnManager) } },
 			{ "GoodsCanvas", new Type[] { typeof(GoodsCanvas), typeof(GoodsBtnControlManager) } },
+			// the battle's: a monster's ring drawn under it, the gold and treasure a monster drops, the final skill's cut
+			{ "Char_Ring", new Type[] { typeof(MeshRenderer) } },
+			{ "Boss_Ring", new Type[] { typeof(MeshRenderer) } },
+			{ "Fx_Gold", new Type[] { typeof(RewardObject) } },
+			{ "Fx_Box", new Type[] { typeof(RewardObject) } },
+			{ "MaxFinal", new Type[] { typeof(MaxFinalSkillMgr) } },
 		};
 
 		public static void Build(string path, Type asked, GameObject prefab)

@@ -38,7 +38,7 @@ namespace Run
 					BattleScene(roots, "LiveMode");
 					break;
 				case SceneDefine.TUTORIALSCENE:
-					BattleScene(roots, null);
+					BattleScene(roots, "TestMode");
 					break;
 				case SceneDefine.NINEBATTLESCENE:
 					BattleScene(roots, "TestMode");
@@ -50,8 +50,10 @@ namespace Run
 					BattleScene(roots, "SimulationMode");
 					break;
 				case SceneDefine.ABYSSSCENE:
-					BattleScene(roots, null);
+					BattleScene(roots, "TestMode");
 					Map(roots, "AbyssStageMap", "abyss", "Abyss_BG");
+					// the abyss boss's touch gauge
+					Root<TouchGageMgr>(roots, "TouchGageMgr");
 					break;
 			}
 
@@ -88,36 +90,49 @@ namespace Run
 			logoScene.mg_GameStoryPrefab = (GameObject)Resources.Load("Prefabs/GameStory");
 		}
 
-		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up and the
-		// points it places the two lines of nine on (each group under a parent that it moves)
+		// a battle scene: BattleMgr with its two lines of nine character slots, the object whose name tells it the
+		// mode, the stage maps it looks up (the test map's ground, which the camera move scrolls) and the points it
+		// places the characters on, each group under a parent that it moves: the heroes' three columns (slot i in
+		// column i % 3, the first nearest the enemies) face the enemies' across the field, the dungeon's group 12
+		// ahead as the next round places it; the victory points are the 17 places of the victory line-up
 		static void BattleScene(List<GameObject> roots, string mode)
 		{
 			if (mode != null)
 				roots.Add(new GameObject(mode));
 			BattleMgr battle = Root<BattleMgr>(roots, "BattleMgr");
-			// the HUD and buff display that it copies for each character
+			battle.m_HeroCharList = new CharObj[9];
+			battle.m_EnemyCharList = new CharObj[9];
+			// the HUD and buff display that it copies for each character, under the canvases of the HUD's camera
 			battle.hudText = Resources.Load<HudMgr>("Prefabs/Battle/HudMgr");
 			battle.buffMgr = Resources.Load<BuffMgr>("Prefabs/Battle/BuffMgr");
-			battle.victoryPoints = Points(roots, "VictoryPoints");
-			battle.testAllyPoints = Points(roots, "AllyPoints");
-			battle.testEnemyPoints = Points(roots, "EnemyPoints");
-			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints");
-			battle.abyssEnemyPoints = Points(roots, "AbyssEnemyPoints");
-			battle.abyssHeroPoints = Points(roots, "AbyssHeroPoints");
-			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane");
+			GameObject hud = Placeholders.NewChild("HudCanvas", null, true);
+			roots.Add(hud);
+			Placeholders.NewChild("HudCamera", hud.transform, true).AddComponent<Camera>();
+			battle.hudHpCanvas = Placeholders.NewChild("HudHpCanvas", hud.transform, true);
+			battle.hudBuffCanvas = Placeholders.NewChild("HudBuffCanvas", hud.transform, true);
+			battle.victoryPoints = Points(roots, "VictoryPoints", 17, 0f, -1.5f);
+			battle.testAllyPoints = Points(roots, "AllyPoints", 9, 0f, -2f);
+			battle.testEnemyPoints = Points(roots, "EnemyPoints", 9, 4f, 2f);
+			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints", 9, 12f, 2f);
+			battle.abyssEnemyPoints = Points(roots, "AbyssEnemyPoints", 9, 6f, 2f);
+			battle.abyssHeroPoints = Points(roots, "AbyssHeroPoints", 9, 0f, -2f);
+			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane", "Ground");
 			Map(roots, "StageMap", "BG_Plane");
 		}
 
-		// nine points of a line, each with the collider and renderer that BattleMgr switches off
-		static List<GameObject> Points(List<GameObject> roots, string name)
+		// the points of a group at x, each with the collider and renderer that BattleMgr switches off: point i in
+		// column i % 3 (the first at step from x, the next a step further) and row i / 3, two apart
+		static List<GameObject> Points(List<GameObject> roots, string name, int count, float x, float step)
 		{
 			GameObject group = new GameObject(name);
+			group.transform.position = new Vector3(x, 0f, 0f);
 			roots.Add(group);
 			List<GameObject> points = new List<GameObject>();
-			for (int i = 0; i < 9; i++)
+			for (int i = 0; i < count; i++)
 			{
 				GameObject point = new GameObject(name + i);
 				point.transform.SetParent(group.transform, false);
+				point.transform.localPosition = new Vector3(step * (1 + i % 3), 0f, 2f - 2f * (i / 3));
 				point.AddComponent<BoxCollider>();
 				point.AddComponent<MeshRenderer>();
 				points.Add(point);

@@ -78,6 +78,13 @@ public class BaseObj
 	public ProtoSkill[] skillSlot = new ProtoSkill[5];
 	public ProtoEquip[] equipSlot = new ProtoEquip[5];
 
+	/// <summary>
+	/// The blank one that a character prefab holds until the battle gives the character its own.
+	/// </summary>
+	public BaseObj()
+	{
+	}
+
 	public BaseObj(int vnum)
 	{
 		m_iVnum = vnum;

@@ -80,7 +80,7 @@ public partial class CharObj : MonoBehaviour
 	/// </summary>
 	public bool NonSearchTarget()
 	{
-		return !IsActiveChar(this) || invincible || !isSpawn;
+		return !IsActiveChar(this) || invincible;
 	}
 
 	public bool IsAllyCharacter(CharObj other)
@@ -585,19 +585,17 @@ public partial class CharObj : MonoBehaviour
 
 	/// <summary>
 	/// 애니메이션 시간 감소. When the clip of an attack, skill or hit has played out, the
-	/// character is free for its next order.
+	/// character is free for its next order. An order chosen this frame has not played yet (its
+	/// clip starts in AnimUpdate), so it is kept.
 	/// </summary>
 	void AniReduction()
 	{
-		if (IsDead())
+		if (IsDead() || m_fPlayAniTime <= 0f)
 			return;
 
+		m_fPlayAniTime -= Time.deltaTime;
 		if (m_fPlayAniTime > 0f)
-		{
-			m_fPlayAniTime -= Time.deltaTime;
-			if (m_fPlayAniTime > 0f)
-				return;
-		}
+			return;
 
 		if (tempAnimState != AnimState.none && tempAnimState != AnimState.summon)
 		{

@@ -63,7 +63,7 @@ public class RewardUIMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Entry point for the result screen. Normal means a loss; any other reward type is treated as
+	/// Entry point for the result screen. Lose means a loss; any other reward type is treated as
 	/// a win. Star values other than 1, 2 or 3 leave the reward animation on its default clip.
 	/// </summary>
 	public void RewardInit( eRewardType rewardType, int star ) {
@@ -77,7 +77,7 @@ public class RewardUIMgr : MonoBehaviour {
 		GameObject obj;
 		Animation ani;
 
-		if( rewardType == eRewardType.Normal )
+		if( rewardType == eRewardType.Lose )
 		{
 			obj = Instantiate( battleLost )as GameObject;
 			ani = obj.GetComponent<Animation>();
@@ -334,7 +334,7 @@ public class RewardUIMgr : MonoBehaviour {
 		secondUI.SetActive(true);
 		btnGrid.SetActive(true);
 		
-		if ( rewardType == eRewardType.Normal )
+		if ( rewardType == eRewardType.Lose )
 		{
 			winUI.SetActive(false);
 			loseUI.SetActive(true);

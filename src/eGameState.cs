@@ -12,6 +12,12 @@ public enum eGameState
     /// eROUNDCLEAR comes after eGIVEUP as 7, so it is not next to eSTAGECLEAR (5).
     /// </summary>
     eROUNDCLEAR,
-    eUNDEFINED,
-    eINIT,
+
+    /// <summary>
+    /// The start state, before the fade-in makes the battle ready: what m_GameState holds when
+    /// BattleMgr is made (eLOADING, 0), under the names that FadeOutComplete, CheckGameState and
+    /// IsGameReadyState read it by. Nothing sets either name.
+    /// </summary>
+    eUNDEFINED = eLOADING,
+    eINIT = eLOADING,
 }

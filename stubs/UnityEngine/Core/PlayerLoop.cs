@@ -376,6 +376,7 @@ namespace UnityEngine
 					Call(mb, "Update");
 			}
 			Coroutines.Step(false);
+			Animation.AdvanceAll(Time.deltaTime);
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
 				if (mb.m_Started && mb.m_OnEnableCalled && !mb.m_Destroyed)

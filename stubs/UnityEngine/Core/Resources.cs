@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: UnityEngine.Resources. No asset is shipped here: Load gives a blank placeholder of
-// the asked type (a prefab GameObject, kept outside the scene, when no type is asked), the same one for the same path.
+// Stand-in for the Unity engine: UnityEngine.Resources. Load gives a blank placeholder of the asked type (a prefab
+// GameObject, kept outside the scene, when no type is asked), the same one for the same path; LoadAll gives the
+// clips of a model from its data file (AnimationClip).
 using System;
 using System.Collections.Generic;
 
@@ -42,9 +43,12 @@ namespace UnityEngine
 			return asset;
 		}
 
-		// the assets in a folder: none is shipped here
+		// the assets in a folder or file: the clips of a model, from its data file (AnimationClip); no other asset is
+		// shipped here
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
+			if (typeof(T) == typeof(AnimationClip))
+				return (T[])(object)AnimationClip.LoadModel(path);
 			return new T[0];
 		}
 
