@@ -6,6 +6,10 @@ using UnityEngine;
 /// </summary>
 public class DungeonLobbyMenu : UIMenu
 {
+	/// <summary>
+	/// The entries are the menu's own, one a dungeon type; there is nothing of the lord's to show
+	/// on them, so nothing is set here.
+	/// </summary>
 	public void SettingMenu()
 	{
 	}
