@@ -90,8 +90,7 @@ namespace Run
 			logoScene.mg_GameStoryPrefab = (GameObject)Resources.Load("Prefabs/GameStory");
 		}
 
-		// a battle scene: BattleMgr with its two lines of nine character slots, the object whose name tells it the
-		// mode, the stage maps it looks up (the test map's ground, which the camera move scrolls) and the points it
+		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up (the test map's ground, which the camera move scrolls) and the points it
 		// places the characters on, each group under a parent that it moves: the heroes' three columns (slot i in
 		// column i % 3, the first nearest the enemies) face the enemies' across the field, the dungeon's group 12
 		// ahead as the next round places it; the victory points are the 17 places of the victory line-up
@@ -100,8 +99,6 @@ namespace Run
 			if (mode != null)
 				roots.Add(new GameObject(mode));
 			BattleMgr battle = Root<BattleMgr>(roots, "BattleMgr");
-			battle.m_HeroCharList = new CharObj[9];
-			battle.m_EnemyCharList = new CharObj[9];
 			// the HUD and buff display that it copies for each character, under the canvases of the HUD's camera
 			battle.hudText = Resources.Load<HudMgr>("Prefabs/Battle/HudMgr");
 			battle.buffMgr = Resources.Load<BuffMgr>("Prefabs/Battle/BuffMgr");
