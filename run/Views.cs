@@ -104,6 +104,10 @@ namespace Run
 			{ "Fx_Gold", View.Of(typeof(RewardObject)) },
 			{ "Fx_Box", View.Of(typeof(RewardObject)) },
 			{ "MaxFinal", View.Of(typeof(MaxFinalSkillMgr)) },
+			// a buff's mark over a character: its particles and the icon texture of each kind (BuffFx.TextureIndex)
+			{ "Fx_Debuff_Buff", new View { Scripts = new Type[] { typeof(BuffFx) },
+				Children = new Dictionary<string, View> { { "Particle", View.Of(typeof(ParticleSystem), typeof(ParticleSystemRenderer)) } },
+				Fields = new Dictionary<string, View> { { "textureKey", View.Slots(12) } } } },
 
 			// prefabs that a field points at
 			{ "EpicTales.WorldMapMenu", View.Prefab("WorldMapMenu") },
