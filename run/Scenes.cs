@@ -55,6 +55,14 @@ namespace Run
 					// the abyss boss's touch gauge
 					Root<TouchGageMgr>(roots, "TouchGageMgr");
 					break;
+				// the test scenes of the social systems: NetworkMgr adds the scene's GUI beside its managers
+				case "TestFriendSystemScene":
+				case "TestPostSystemScene":
+				case "TestBoardSystemScene":
+				case "TestArenaSystemScene":
+				case "TestGuildSystemScene":
+					Root<NetworkMgr>(roots, "NetworkMgr");
+					break;
 			}
 
 			foreach (GameObject root in roots)
