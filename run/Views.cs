@@ -47,6 +47,17 @@ namespace Run
 
 	static class Views
 	{
+		static View DragonCut(eDespawnKind kind)
+		{
+			return new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
+				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
+		}
+
+		static View EndButton(eRewardEndType type)
+		{
+			return new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Values = new Dictionary<string, object> { { "rewardEndType", type } } };
+		}
+
 		public static View Get(string key)
 		{
 			View view;
@@ -99,6 +110,13 @@ namespace Run
 			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
 			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
 			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
+			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
+			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
+			{ "DragonObj", new View { Scripts = new Type[] { typeof(DragonObj), typeof(OnAttackController) },
+				Values = new Dictionary<string, object> { { "m_iVnum", 4001 }, { "bAbyssBoss", true } } } },
+			{ "4001_EarthDragon_start", DragonCut(eDespawnKind.eStart) },
+			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
+			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
 			{ "Char_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
 			{ "Boss_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
 			{ "Fx_Gold", View.Of(typeof(RewardObject)) },
@@ -130,6 +148,13 @@ namespace Run
 			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
 			{ "RewardUIMgr.battleAdventureWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
 			{ "RewardUIMgr.battleAdventureHeroWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
+			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
+			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },
+			{ "RewardUIMgr.replayBtn", EndButton(eRewardEndType.Replay) },
+			{ "RewardUIMgr.backBtn", EndButton(eRewardEndType.Replay) },
+			{ "RewardUIMgr.nextStageBtn", EndButton(eRewardEndType.NextStage) },
+			{ "RewardUIMgr.trainingBtn", EndButton(eRewardEndType.Training) },
 
 			// fields that the game fills itself (loading a prefab) when they are empty
 			{ "EpicTales.chatCanvas", View.FilledByGame },
