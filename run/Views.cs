@@ -114,6 +114,8 @@ namespace Run
 			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
 			{ "DragonObj", new View { Scripts = new Type[] { typeof(DragonObj), typeof(OnAttackController) },
 				Values = new Dictionary<string, object> { { "m_iVnum", 4001 }, { "bAbyssBoss", true } } } },
+			// the abyss's stand-ins for its boss in the heroes' lines: what hits them hits the boss
+			{ "DummyMon", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3004 }, { "bDummyMon", true } } } },
 			{ "4001_EarthDragon_start", DragonCut(eDespawnKind.eStart) },
 			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
 			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
@@ -141,8 +143,12 @@ namespace Run
 
 			// slots the code indexes by number
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
+			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(9) },
+
+			// the abyss boss's rage bar starts empty
+			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },
 
 			// the battle's result: the win and loss cuts it plays (the adventure's on its reward child)
 			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
