@@ -100,8 +100,9 @@ namespace Run
 
 		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up (the test map's ground, which the camera move scrolls) and the points it
 		// places the characters on, each group under a parent that it moves: the heroes' three columns (slot i in
-		// column i % 3, the first nearest the enemies) face the enemies' across the field, the dungeon's group 12
-		// ahead as the next round places it; the victory points are the 17 places of the victory line-up
+		// column i % 3, the first nearest the enemies) face the enemies' across the field, the dungeon's group of 15
+		// (a wave's block of slots) 12 ahead as the next round places it; the victory points are the 17 places of the
+		// victory line-up
 		static void BattleScene(List<GameObject> roots, string mode)
 		{
 			if (mode != null)
@@ -118,7 +119,7 @@ namespace Run
 			battle.victoryPoints = Points(roots, "VictoryPoints", 17, 0f, -1.5f);
 			battle.testAllyPoints = Points(roots, "AllyPoints", 9, 0f, -2f);
 			battle.testEnemyPoints = Points(roots, "EnemyPoints", 9, 4f, 2f);
-			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints", 9, 12f, 2f);
+			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints", 15, 12f, 2f);
 			battle.abyssEnemyPoints = Points(roots, "AbyssEnemyPoints", 9, 6f, 2f);
 			battle.abyssHeroPoints = Points(roots, "AbyssHeroPoints", 9, 0f, -2f);
 			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane", "Ground");

@@ -145,7 +145,7 @@ namespace Run
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
-			{ "BattleMgr.m_EnemyCharList", View.Slots(9) },
+			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
 			// the abyss boss's rage bar starts empty
 			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },
