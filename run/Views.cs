@@ -80,6 +80,17 @@ namespace Run
 
 	static class Views
 	{
+		static View DragonCut(eDespawnKind kind)
+		{
+			return new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
+				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
+		}
+
+		static View EndButton(eRewardEndType type)
+		{
+			return new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Values = new Dictionary<string, object> { { "rewardEndType", type } } };
+		}
+
 		public static View Get(string key)
 		{
 			View view;
@@ -175,6 +186,31 @@ namespace Run
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
 			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
 			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
+
+			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
+			// gold and treasure a monster drops, the final skill's cut
+			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } } } },
+			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
+			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
+			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
+			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
+			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
+			{ "DragonObj", new View { Scripts = new Type[] { typeof(DragonObj), typeof(OnAttackController) },
+				Values = new Dictionary<string, object> { { "m_iVnum", 4001 }, { "bAbyssBoss", true } } } },
+			// the abyss's stand-ins for its boss in the heroes' lines: what hits them hits the boss
+			{ "DummyMon", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3004 }, { "bDummyMon", true } } } },
+			{ "4001_EarthDragon_start", DragonCut(eDespawnKind.eStart) },
+			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
+			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
+			{ "Char_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
+			{ "Boss_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
+			{ "Fx_Gold", View.Of(typeof(RewardObject)) },
+			{ "Fx_Box", View.Of(typeof(RewardObject)) },
+			{ "MaxFinal", View.Of(typeof(MaxFinalSkillMgr)) },
+			// a buff's mark over a character: its particles and the icon texture of each kind (BuffFx.TextureIndex)
+			{ "Fx_Debuff_Buff", new View { Scripts = new Type[] { typeof(BuffFx) },
+				Children = new Dictionary<string, View> { { "Particle", View.Of(typeof(ParticleSystem), typeof(ParticleSystemRenderer)) } },
+				Fields = new Dictionary<string, View> { { "textureKey", View.Slots(12) } } } },
 
 			// prefabs that a field points at
 			{ "EpicTales.WorldMapMenu", View.Prefab("WorldMapMenu") },
@@ -345,12 +381,32 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
+			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
+			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
+			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
+
+			// the abyss boss's rage bar starts empty
+			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },
+
+			// the battle's result: the win and loss cuts it plays (the adventure's on its reward child)
+			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
+			{ "RewardUIMgr.battleAdventureWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			{ "RewardUIMgr.battleAdventureHeroWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
+			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
+			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },
+			{ "RewardUIMgr.replayBtn", EndButton(eRewardEndType.Replay) },
+			{ "RewardUIMgr.backBtn", EndButton(eRewardEndType.Replay) },
+			{ "RewardUIMgr.nextStageBtn", EndButton(eRewardEndType.NextStage) },
+			{ "RewardUIMgr.trainingBtn", EndButton(eRewardEndType.Training) },
 
 			// fields that the game fills itself (loading a prefab) when they are empty
 			{ "EpicTales.chatCanvas", View.FilledByGame },
 			{ "EpicTales.m_BannerPopupMgr", View.FilledByGame },
 			{ "UIManager.m_HeroPlaceRaceInfoPopup", View.FilledByGame },
 			{ "BattleMgr.repeatPopup", View.FilledByGame },
+			{ "CharObj.myHud", View.FilledByGame },
+			{ "CharObj.myBuff", View.FilledByGame },
 			{ "OptionPopup.gmMenuPopup", View.FilledByGame },
 			{ "OptionPopup.optionChoosePopup", View.FilledByGame },
 			{ "OptionPopup.withdrawalPopup", View.FilledByGame },
