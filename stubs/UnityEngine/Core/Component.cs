@@ -70,6 +70,11 @@ namespace UnityEngine
 			m_GameObject.SendMessage(methodName, value);
 		}
 
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			m_GameObject.SendMessage(methodName, options);
+		}
+
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			m_GameObject.SendMessage(methodName, value, options);

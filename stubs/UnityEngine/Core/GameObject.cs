@@ -208,6 +208,11 @@ namespace UnityEngine
 			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			SendMessage(methodName, null, options);
+		}
+
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!PlayerLoop.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
