@@ -166,7 +166,7 @@ public class ServerSelectManager : MonoBehaviour
 			{	
 				string encrypted = www.text;
 				DBG.Log("str : " + encrypted);
-				string decrypted = AES.Decrypt(www.text, "PLACEHOLDER_KEY!");
+				string decrypted = AES.Decrypt(www.text, "YOUR_AES_KEY");
 				versionJsonObj = SimpleJson.SimpleJson.DeserializeObject(decrypted) as JsonObject;
 			}
 			catch
