@@ -1,11 +1,11 @@
 // Stands in for the Lanberex sign-in SDK: Google, Facebook, Kakao and guest sign-in, Google Play
 // achievements and leaderboards, local notifications and sharing. No Google, Facebook or Kakao
 // account and no Google Play services are here, so those sign-ins fail and their calls do
-// nothing. The guest account is kept on this device: its id is made here once and kept in
-// PlayerPrefs, and a guest who has not signed out is signed in again by AutoSignIn.
+// nothing. The guest account is kept on this device: its id is made here once and kept in the
+// service's own store (for the run; not the game's PlayerPrefs, which the game clears itself),
+// and a guest who has not signed out is signed in again by AutoSignIn.
 using System;
 using System.Collections;
-using UnityEngine;
 
 public static class LanberexService
 {
@@ -19,8 +19,9 @@ public static class LanberexService
 		Kakao,
 	}
 
-	private const string AUTH_TYPE_KEY = "LanberexAuthType";
-	private const string GUEST_ID_KEY = "LanberexGuestId";
+	// the service's own store on the device
+	private static AuthType s_SavedAuthType = AuthType.None;
+	private static string s_GuestId = string.Empty;
 
 	private static AuthType s_CurrentAuthType = AuthType.None;
 	private static string s_CurrentPlayerUniqueId = string.Empty;
@@ -50,7 +51,7 @@ public static class LanberexService
 
 	public static IEnumerator AutoSignIn(Action<AuthType> callback)
 	{
-		if (PlayerPrefs.GetInt(AUTH_TYPE_KEY, (int)AuthType.None) == (int)AuthType.Guest)
+		if (s_SavedAuthType == AuthType.Guest)
 		{
 			SignInGuest();
 		}
@@ -64,8 +65,7 @@ public static class LanberexService
 	{
 		s_CurrentAuthType = AuthType.None;
 		s_CurrentPlayerUniqueId = string.Empty;
-		PlayerPrefs.DeleteKey(AUTH_TYPE_KEY);
-		PlayerPrefs.Save();
+		s_SavedAuthType = AuthType.None;
 	}
 
 	// The server names a new user; a guest keeps that id for the next sign-in.
@@ -74,25 +74,17 @@ public static class LanberexService
 		s_CurrentPlayerUniqueId = uniqueId;
 
 		if (s_CurrentAuthType == AuthType.Guest)
-		{
-			PlayerPrefs.SetString(GUEST_ID_KEY, uniqueId);
-			PlayerPrefs.Save();
-		}
+			s_GuestId = uniqueId;
 	}
 
 	static void SignInGuest()
 	{
-		string guestId = PlayerPrefs.GetString(GUEST_ID_KEY, string.Empty);
-		if (string.IsNullOrEmpty(guestId))
-		{
-			guestId = Guid.NewGuid().ToString("N");
-			PlayerPrefs.SetString(GUEST_ID_KEY, guestId);
-		}
+		if (string.IsNullOrEmpty(s_GuestId))
+			s_GuestId = Guid.NewGuid().ToString("N");
 
 		s_CurrentAuthType = AuthType.Guest;
-		s_CurrentPlayerUniqueId = guestId;
-		PlayerPrefs.SetInt(AUTH_TYPE_KEY, (int)AuthType.Guest);
-		PlayerPrefs.Save();
+		s_CurrentPlayerUniqueId = s_GuestId;
+		s_SavedAuthType = AuthType.Guest;
 	}
 
 	// No Kakao account is linked here, so there is nothing to unlink.
