@@ -15,6 +15,7 @@ namespace Run
 		static readonly Dictionary<string, Type[]> s_Scripts = new Dictionary<string, Type[]>
 		{
 			{ "TranslationPrefab", new Type[] { typeof(Translation) } },
+			{ "EpicTales", new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) } },
 			{ "BannerPopup", new Type[] { typeof(BannerPopupMgr) } },
 			{ "ChattingCanvas", new Type[] { typeof(ChatCanvas) } },
 			{ "MainMenuCanvas", new Type[] { typeof(MainMenuManager), typeof(MainMenuCharManager), typeof(MainMenuScrollManager), typeof(NpcInfoManager) } },

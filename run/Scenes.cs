@@ -64,8 +64,6 @@ namespace Run
 		{
 			Root<RootSingleTone>(roots, "RootSingleTone");
 			Root<SceneManager>(roots, "SceneManager");
-			Root<NetworkMgr>(roots, "NetworkMgr");
-			Root<GCMManager>(roots, "GCMManager");
 
 			// the steps of the logo scene, one object a step in LogoSceneProcessStep_E order, shown by Process
 			LogoSceneManager logoScene = Root<LogoSceneManager>(roots, "LogoSceneManager");
