@@ -3,7 +3,8 @@
 // reach through s_Instance / Instance, the objects they look up by name, the arrays they index; every other
 // serialized reference gets a blank placeholder (Placeholders). Each scene holds its main camera (the one the
 // battle shakes with its animation) and TopSingleTone, which brings the EpicTales prefab up once and keeps it over
-// scene loads.
+// scene loads; the prefab holds the network and push managers (in the social systems' test scenes, NetworkMgr adds
+// the scene's GUI beside its managers).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
