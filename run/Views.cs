@@ -126,10 +126,6 @@ namespace Run
 		{
 			// prefabs whose script has another name
 			{ "TranslationPrefab", View.Of(typeof(Translation)) },
-			// made once by the first TopSingleTone and kept: the game's network and push managers are on it, and a
-			// new lord's first battle is the tutorial
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) },
-				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "BannerPopup", View.Of(typeof(BannerPopupMgr)) },
 			{ "ChattingCanvas", View.Of(typeof(ChatCanvas)) },
 			{ "MainMenuCanvas", View.Of(typeof(MainMenuManager), typeof(MainMenuCharManager), typeof(MainMenuScrollManager), typeof(NpcInfoManager)) },
@@ -244,7 +240,10 @@ namespace Run
 			{ "SoulTowerMenu.mt_CreateSoulTowerCellGrid", new View { Path = "Scroll/Grid", Scripts = new Type[] { typeof(UnityEngine.UI.GridLayoutGroup) } } },
 
 			// named children, and what the code takes from them
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null } } } },
+			// EpicTales, made once by the first TopSingleTone and kept, holds the game's network and push managers; a new
+			// lord's first battle is the tutorial
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) }, Children = new Dictionary<string, View> { { "Canvas", null } },
+				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
