@@ -251,6 +251,8 @@ namespace Run
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide
 			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
+			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
+			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
@@ -320,6 +322,8 @@ namespace Run
 			{ "EpicTales.m_BannerPopupMgr", View.FilledByGame },
 			{ "UIManager.m_HeroPlaceRaceInfoPopup", View.FilledByGame },
 			{ "BattleMgr.repeatPopup", View.FilledByGame },
+			{ "CharObj.myHud", View.FilledByGame },
+			{ "CharObj.myBuff", View.FilledByGame },
 			{ "OptionPopup.gmMenuPopup", View.FilledByGame },
 			{ "OptionPopup.optionChoosePopup", View.FilledByGame },
 			{ "OptionPopup.withdrawalPopup", View.FilledByGame },
