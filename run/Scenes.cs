@@ -3,7 +3,8 @@
 // reach through s_Instance / Instance, the objects they look up by name, the arrays they index; every other
 // serialized reference gets a blank placeholder (Placeholders). Each scene holds its main camera (the one the
 // battle shakes with its animation) and TopSingleTone, which brings the EpicTales prefab up once and keeps it over
-// scene loads.
+// scene loads; the prefab holds the network and push managers (in the social systems' test scenes, NetworkMgr adds
+// the scene's GUI beside its managers).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -55,14 +56,6 @@ namespace Run
 					// the abyss boss's touch gauge
 					Root<TouchGageMgr>(roots, "TouchGageMgr");
 					break;
-				// the test scenes of the social systems: NetworkMgr adds the scene's GUI beside its managers
-				case "TestFriendSystemScene":
-				case "TestPostSystemScene":
-				case "TestBoardSystemScene":
-				case "TestArenaSystemScene":
-				case "TestGuildSystemScene":
-					Root<NetworkMgr>(roots, "NetworkMgr");
-					break;
 			}
 
 			foreach (GameObject root in roots)
@@ -74,8 +67,6 @@ namespace Run
 		{
 			Root<RootSingleTone>(roots, "RootSingleTone");
 			Root<SceneManager>(roots, "SceneManager");
-			Root<NetworkMgr>(roots, "NetworkMgr");
-			Root<GCMManager>(roots, "GCMManager");
 
 			// the steps of the logo scene, one object a step in LogoSceneProcessStep_E order, shown by Process
 			LogoSceneManager logoScene = Root<LogoSceneManager>(roots, "LogoSceneManager");

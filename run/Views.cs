@@ -293,7 +293,10 @@ namespace Run
 			{ "SoulTowerMenu.mt_CreateSoulTowerCellGrid", new View { Path = "Scroll/Grid", Scripts = new Type[] { typeof(UnityEngine.UI.GridLayoutGroup) } } },
 
 			// named children, and what the code takes from them
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null } } } },
+			// EpicTales, made once by the first TopSingleTone and kept, holds the game's network and push managers; a new
+			// lord's first battle is the tutorial
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) }, Children = new Dictionary<string, View> { { "Canvas", null } },
+				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
@@ -301,6 +304,8 @@ namespace Run
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide
 			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
+			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
+			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
