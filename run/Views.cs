@@ -386,7 +386,6 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
-			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
