@@ -3,7 +3,8 @@
 // reach through s_Instance / Instance, the objects they look up by name, the arrays they index; every other
 // serialized reference gets a blank placeholder (Placeholders). Each scene holds its main camera (the one the
 // battle shakes with its animation) and TopSingleTone, which brings the EpicTales prefab up once and keeps it over
-// scene loads.
+// scene loads; the prefab holds the network and push managers (in the social systems' test scenes, NetworkMgr adds
+// the scene's GUI beside its managers).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,7 +39,7 @@ namespace Run
 					BattleScene(roots, "LiveMode");
 					break;
 				case SceneDefine.TUTORIALSCENE:
-					BattleScene(roots, null);
+					BattleScene(roots, "TestMode");
 					break;
 				case SceneDefine.NINEBATTLESCENE:
 					BattleScene(roots, "TestMode");
@@ -50,16 +51,10 @@ namespace Run
 					BattleScene(roots, "SimulationMode");
 					break;
 				case SceneDefine.ABYSSSCENE:
-					BattleScene(roots, null);
+					BattleScene(roots, "TestMode");
 					Map(roots, "AbyssStageMap", "abyss", "Abyss_BG");
-					break;
-				// the test scenes of the social systems: NetworkMgr adds the scene's GUI beside its managers
-				case "TestFriendSystemScene":
-				case "TestPostSystemScene":
-				case "TestBoardSystemScene":
-				case "TestArenaSystemScene":
-				case "TestGuildSystemScene":
-					Root<NetworkMgr>(roots, "NetworkMgr");
+					// the abyss boss's touch gauge
+					Root<TouchGageMgr>(roots, "TouchGageMgr");
 					break;
 			}
 
@@ -72,8 +67,6 @@ namespace Run
 		{
 			Root<RootSingleTone>(roots, "RootSingleTone");
 			Root<SceneManager>(roots, "SceneManager");
-			Root<NetworkMgr>(roots, "NetworkMgr");
-			Root<GCMManager>(roots, "GCMManager");
 
 			// the steps of the logo scene, one object a step in LogoSceneProcessStep_E order, shown by Process
 			LogoSceneManager logoScene = Root<LogoSceneManager>(roots, "LogoSceneManager");
@@ -96,36 +89,47 @@ namespace Run
 			logoScene.mg_GameStoryPrefab = (GameObject)Resources.Load("Prefabs/GameStory");
 		}
 
-		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up and the
-		// points it places the two lines of nine on (each group under a parent that it moves)
+		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up (the test map's ground, which the camera move scrolls) and the points it
+		// places the characters on, each group under a parent that it moves: the heroes' three columns (slot i in
+		// column i % 3, the first nearest the enemies) face the enemies' across the field, the dungeon's group of 15
+		// (a wave's block of slots) 12 ahead as the next round places it; the victory points are the 17 places of the
+		// victory line-up
 		static void BattleScene(List<GameObject> roots, string mode)
 		{
 			if (mode != null)
 				roots.Add(new GameObject(mode));
 			BattleMgr battle = Root<BattleMgr>(roots, "BattleMgr");
-			// the HUD and buff display that it copies for each character
+			// the HUD and buff display that it copies for each character, under the canvases of the HUD's camera
 			battle.hudText = Resources.Load<HudMgr>("Prefabs/Battle/HudMgr");
 			battle.buffMgr = Resources.Load<BuffMgr>("Prefabs/Battle/BuffMgr");
-			battle.victoryPoints = Points(roots, "VictoryPoints");
-			battle.testAllyPoints = Points(roots, "AllyPoints");
-			battle.testEnemyPoints = Points(roots, "EnemyPoints");
-			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints");
-			battle.abyssEnemyPoints = Points(roots, "AbyssEnemyPoints");
-			battle.abyssHeroPoints = Points(roots, "AbyssHeroPoints");
-			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane");
+			GameObject hud = Placeholders.NewChild("HudCanvas", null, true);
+			roots.Add(hud);
+			Placeholders.NewChild("HudCamera", hud.transform, true).AddComponent<Camera>();
+			battle.hudHpCanvas = Placeholders.NewChild("HudHpCanvas", hud.transform, true);
+			battle.hudBuffCanvas = Placeholders.NewChild("HudBuffCanvas", hud.transform, true);
+			battle.victoryPoints = Points(roots, "VictoryPoints", 17, 0f, -1.5f);
+			battle.testAllyPoints = Points(roots, "AllyPoints", 9, 0f, -2f);
+			battle.testEnemyPoints = Points(roots, "EnemyPoints", 9, 4f, 2f);
+			battle.dungeonEnemyPoints = Points(roots, "DungeonEnemyPoints", 15, 12f, 2f);
+			battle.abyssEnemyPoints = Points(roots, "AbyssEnemyPoints", 9, 6f, 2f);
+			battle.abyssHeroPoints = Points(roots, "AbyssHeroPoints", 9, 0f, -2f);
+			Map(roots, "TestStageMap", "BG_Plane", "dungeon_Plane", "arena_Plane", "shadow_Plane", "Ground");
 			Map(roots, "StageMap", "BG_Plane");
 		}
 
-		// nine points of a line, each with the collider and renderer that BattleMgr switches off
-		static List<GameObject> Points(List<GameObject> roots, string name)
+		// the points of a group at x, each with the collider and renderer that BattleMgr switches off: point i in
+		// column i % 3 (the first at step from x, the next a step further) and row i / 3, two apart
+		static List<GameObject> Points(List<GameObject> roots, string name, int count, float x, float step)
 		{
 			GameObject group = new GameObject(name);
+			group.transform.position = new Vector3(x, 0f, 0f);
 			roots.Add(group);
 			List<GameObject> points = new List<GameObject>();
-			for (int i = 0; i < 9; i++)
+			for (int i = 0; i < count; i++)
 			{
 				GameObject point = new GameObject(name + i);
 				point.transform.SetParent(group.transform, false);
+				point.transform.localPosition = new Vector3(step * (1 + i % 3), 0f, 2f - 2f * (i / 3));
 				point.AddComponent<BoxCollider>();
 				point.AddComponent<MeshRenderer>();
 				points.Add(point);

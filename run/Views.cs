@@ -80,6 +80,17 @@ namespace Run
 
 	static class Views
 	{
+		static View DragonCut(eDespawnKind kind)
+		{
+			return new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
+				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
+		}
+
+		static View EndButton(eRewardEndType type)
+		{
+			return new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Values = new Dictionary<string, object> { { "rewardEndType", type } } };
+		}
+
 		public static View Get(string key)
 		{
 			View view;
@@ -117,6 +128,12 @@ namespace Run
 			return new View { Children = children };
 		}
 
+		// a slot whose script takes its ButtonSound from its own object
+		static View SoundButton()
+		{
+			return View.Of(typeof(ButtonSound));
+		}
+
 		static View WorldMapCell(eStageType type)
 		{
 			return View.Value("stageType", type);
@@ -151,6 +168,12 @@ namespace Run
 			{ "RepeatPopup", View.Of(typeof(RepeatSetPopup)) },
 			{ "ItemKindSet", View.Of(typeof(ItemKindSetting)) },
 			{ "TutoTargeting", View.Of(typeof(TutorialTarget)) },
+			// cells and popups that take a button or a canvas group from their own object
+			{ "ServerCell", View.Of(typeof(ServerCell), typeof(UnityEngine.UI.Button)) },
+			{ "InventoryHeroCell", View.Of(typeof(InventoryHeroCell), typeof(UnityEngine.UI.Button)) },
+			{ "InventoryFoodItemCell", View.Of(typeof(InventoryFoodItemCell), typeof(ButtonSound)) },
+			{ "HeroGradeUpPopup", View.Of(typeof(HeroGradeUpPopup), typeof(CanvasGroup)) },
+			{ "AbilityTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 			// effects: the script the game takes from the copy
 			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect)) },
 			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect)) },
@@ -161,6 +184,33 @@ namespace Run
 			{ "FusionMenuEff", View.Of(typeof(FusionMenuEff)) },
 			{ "EquipComposeEff", View.Of(typeof(EquipComposeEff)) },
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
+			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
+			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
+
+			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
+			// gold and treasure a monster drops, the final skill's cut
+			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } } } },
+			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
+			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
+			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
+			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
+			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
+			{ "DragonObj", new View { Scripts = new Type[] { typeof(DragonObj), typeof(OnAttackController) },
+				Values = new Dictionary<string, object> { { "m_iVnum", 4001 }, { "bAbyssBoss", true } } } },
+			// the abyss's stand-ins for its boss in the heroes' lines: what hits them hits the boss
+			{ "DummyMon", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3004 }, { "bDummyMon", true } } } },
+			{ "4001_EarthDragon_start", DragonCut(eDespawnKind.eStart) },
+			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
+			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
+			{ "Char_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
+			{ "Boss_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
+			{ "Fx_Gold", View.Of(typeof(RewardObject)) },
+			{ "Fx_Box", View.Of(typeof(RewardObject)) },
+			{ "MaxFinal", View.Of(typeof(MaxFinalSkillMgr)) },
+			// a buff's mark over a character: its particles and the icon texture of each kind (BuffFx.TextureIndex)
+			{ "Fx_Debuff_Buff", new View { Scripts = new Type[] { typeof(BuffFx) },
+				Children = new Dictionary<string, View> { { "Particle", View.Of(typeof(ParticleSystem), typeof(ParticleSystemRenderer)) } },
+				Fields = new Dictionary<string, View> { { "textureKey", View.Slots(12) } } } },
 
 			// prefabs that a field points at
 			{ "EpicTales.WorldMapMenu", View.Prefab("WorldMapMenu") },
@@ -173,6 +223,9 @@ namespace Run
 			{ "FusionMenuManager.mg_FusionMenuEffPrefab", View.Prefab("FusionMenuEff") },
 			{ "UIManager.mg_EquipComposeEffPrefab", View.Prefab("EquipComposeEff") },
 			{ "MinePopup.mg_SubPopupCanvasPrefab", View.Prefab("MineSubPopupCanvas") },
+			{ "SoulStoneReinforcePopup.mg_SoulStoneReinforceEffPrefab", View.Prefab("SoulStoneReinforceEff") },
+			{ "SoulStoneReinforcePopup.mg_SoulStoneSucessEffPrefab", View.Prefab("SoulStoneSucessEff") },
+			{ "AchievementDirectPopupManager.tempPopupObj", View.Prefab("AchievementDirectPopup") },
 
 			// lists: the cell prefab of each ReuseableScroller
 			{ "AbyssMenu.cellScroller", View.List("AbyssMonsterInfoCell") },
@@ -240,7 +293,10 @@ namespace Run
 			{ "SoulTowerMenu.mt_CreateSoulTowerCellGrid", new View { Path = "Scroll/Grid", Scripts = new Type[] { typeof(UnityEngine.UI.GridLayoutGroup) } } },
 
 			// named children, and what the code takes from them
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null } } } },
+			// EpicTales, made once by the first TopSingleTone and kept, holds the game's network and push managers; a new
+			// lord's first battle is the tutorial
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) }, Children = new Dictionary<string, View> { { "Canvas", null } },
+				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
@@ -248,6 +304,8 @@ namespace Run
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide
 			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
+			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
+			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
@@ -273,8 +331,19 @@ namespace Run
 				WorldMapCell(eStageType.Dungeon), WorldMapCell(eStageType.Arena), WorldMapCell(eStageType.GoldenIslands)) },
 			{ "WorldMapMenu.focusXList", View.Slots(6) },
 
+			// the sound tables, one blank clip a sound the code plays by number
+			{ "AudioBoxMgr.m_PathBgmClip", View.Slots(9) },
+			{ "AudioBoxMgr.m_PathUISoundClip", View.Slots(36) },
+			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
+			{ "AudioBoxMgr.m_PathUILoopSoundClip", View.Slots(1) },
+
 			// slots the code indexes by number
 			{ "ShopCell.HeroIcon", View.Slots(3) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodHero", View.Of(typeof(UnityEngine.UI.Button)) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
@@ -292,6 +361,12 @@ namespace Run
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
+			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
+			{ "MinePopup.m_RockCells", View.Slots(20) },
+			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },
+			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
+			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },
+			{ "HeroSelectCanvas.m_RaceSortBtn", View.Slots(5) },
 			{ "HeroPlaceHeroAbilityInfo.mt_Ability", View.Slots(13) },
 			{ "HeroPlaceHeroAbilityInfo.mt_AbilityName", View.Slots(13) },
 			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
@@ -311,12 +386,32 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
+			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
+			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
+			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
+
+			// the abyss boss's rage bar starts empty
+			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },
+
+			// the battle's result: the win and loss cuts it plays (the adventure's on its reward child)
+			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
+			{ "RewardUIMgr.battleAdventureWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			{ "RewardUIMgr.battleAdventureHeroWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
+			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
+			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },
+			{ "RewardUIMgr.replayBtn", EndButton(eRewardEndType.Replay) },
+			{ "RewardUIMgr.backBtn", EndButton(eRewardEndType.Replay) },
+			{ "RewardUIMgr.nextStageBtn", EndButton(eRewardEndType.NextStage) },
+			{ "RewardUIMgr.trainingBtn", EndButton(eRewardEndType.Training) },
 
 			// fields that the game fills itself (loading a prefab) when they are empty
 			{ "EpicTales.chatCanvas", View.FilledByGame },
 			{ "EpicTales.m_BannerPopupMgr", View.FilledByGame },
 			{ "UIManager.m_HeroPlaceRaceInfoPopup", View.FilledByGame },
 			{ "BattleMgr.repeatPopup", View.FilledByGame },
+			{ "CharObj.myHud", View.FilledByGame },
+			{ "CharObj.myBuff", View.FilledByGame },
 			{ "OptionPopup.gmMenuPopup", View.FilledByGame },
 			{ "OptionPopup.optionChoosePopup", View.FilledByGame },
 			{ "OptionPopup.withdrawalPopup", View.FilledByGame },
