@@ -33,6 +33,15 @@ namespace Run
 		// what a view puts on the object: its scripts, its named children, its scripts' values and fields
 		public static void Apply(GameObject go, View view, List<Component> sceneScripts, int depth)
 		{
+			List<KeyValuePair<GameObject, View>> made = new List<KeyValuePair<GameObject, View>>();
+			Shape(go, view, made);
+			FillShaped(made, sceneScripts, depth);
+		}
+
+		// the object and its named children as the view has them (scripts, size, plain values); made: each of them
+		// with its view, for FillShaped once all the objects that references may point at are there
+		public static void Shape(GameObject go, View view, List<KeyValuePair<GameObject, View>> made)
+		{
 			if (view.Size != null)
 				((RectTransform)go.transform).sizeDelta = view.Size.Value;
 			if (view.Scripts != null)
@@ -47,16 +56,14 @@ namespace Run
 			{
 				foreach (KeyValuePair<string, View> child in view.Children)
 				{
-					GameObject named = Named(go.transform, child.Key, true);
+					GameObject named = Named(go.transform, child.Key, child.Value == null || !child.Value.Hidden);
 					if (child.Value != null)
-						Apply(named, child.Value, sceneScripts, depth);
+						Shape(named, child.Value, made);
 				}
 			}
-			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+			if (view.Values != null)
 			{
-				if (mb.gameObject != go || !IsScript(mb.GetType()))
-					continue;
-				if (view.Values != null)
+				foreach (MonoBehaviour mb in Scripts(go))
 				{
 					foreach (KeyValuePair<string, object> value in view.Values)
 					{
@@ -67,8 +74,30 @@ namespace Run
 							mb.GetType().GetProperty(value.Key).SetValue(mb, value.Value);
 					}
 				}
-				FillFields(mb, mb.GetType(), go.transform, sceneScripts, depth, view);
 			}
+			made.Add(new KeyValuePair<GameObject, View>(go, view));
+		}
+
+		// the fields of the shaped objects' scripts, each view's Fields first
+		public static void FillShaped(List<KeyValuePair<GameObject, View>> made, List<Component> sceneScripts, int depth)
+		{
+			foreach (KeyValuePair<GameObject, View> m in made)
+			{
+				foreach (MonoBehaviour mb in Scripts(m.Key))
+					FillFields(mb, mb.GetType(), m.Key.transform, sceneScripts, depth, m.Value);
+			}
+		}
+
+		// the game's scripts on the object itself
+		public static List<MonoBehaviour> Scripts(GameObject go)
+		{
+			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				if (mb.gameObject == go && IsScript(mb.GetType()))
+					scripts.Add(mb);
+			}
+			return scripts;
 		}
 
 		// a class of the game or of a library it uses, not of the engine or of .NET
@@ -143,9 +172,11 @@ namespace Run
 				go = Named(owner, view.Path, !IsShownByGame(type));
 			else
 				go = NewChild(name, owner, !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
-			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && go.GetComponent(type) == null)
+			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && !type.IsAbstract && go.GetComponent(type) == null)
 				go.AddComponent(type);
-			Apply(go, view, sceneScripts, depth + 1);
+			// a named child that is there already is filled with the rest of its tree
+			if (view.Path == null || view.Scripts != null || view.Children != null || view.Fields != null || view.Values != null)
+				Apply(go, view, sceneScripts, depth + 1);
 			if (type == typeof(GameObject))
 				return go;
 			return go.GetComponent(type);
@@ -229,10 +260,12 @@ namespace Run
 			return false;
 		}
 
-		// the named child at that path ("A/B"), made where missing (the last one shown or not)
+		// the named child at that path ("A/B"; "": the owner itself), made where missing (the last one shown or not)
 		static GameObject Named(Transform owner, string path, bool active)
 		{
 			Transform t = owner;
+			if (path.Length == 0)
+				return owner.gameObject;
 			string[] parts = path.Split('/');
 			for (int i = 0; i < parts.Length; i++)
 				t = t.Find(parts[i]) ?? NewChild(parts[i], t, active || i < parts.Length - 1).transform;

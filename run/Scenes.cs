@@ -1,13 +1,13 @@
 // The start, the engine's part: the objects of each scene, built from the game's own classes when the game loads
 // the scene (no scene file is here). What each scene holds is worked out from the code: the managers its scripts
-// reach through s_Instance / Instance, the objects they look up by name, the arrays they index; every other
-// serialized reference gets a blank placeholder (Placeholders). Each scene holds its main camera (the one the
+// reach through s_Instance / Instance, the objects they look up by name, the arrays they index (the scene's entry
+// in the table of views, Views, or the code below); every other serialized reference gets a blank placeholder
+// (Placeholders). Each scene holds its main camera (the one the
 // battle shakes with its animation) and TopSingleTone, which brings the EpicTales prefab up once and keeps it over
 // scene loads.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Run
 {
@@ -26,14 +26,23 @@ namespace Run
 			camera.gameObject.AddComponent<Animation>();
 			Root<TopSingleTone>(roots, "TopSingleTone");
 
+			// the root objects that the table of views gives the scene
+			List<KeyValuePair<GameObject, View>> made = new List<KeyValuePair<GameObject, View>>();
+			View scene = Views.Get(sceneName);
+			if (scene != null)
+			{
+				foreach (KeyValuePair<string, View> root in scene.Children)
+				{
+					GameObject go = Placeholders.NewChild(root.Key, null, true);
+					roots.Add(go);
+					Placeholders.Shape(go, root.Value, made);
+				}
+				foreach (KeyValuePair<GameObject, View> m in made)
+					s_Scripts.AddRange(Placeholders.Scripts(m.Key));
+			}
+
 			switch (sceneName)
 			{
-				case SceneDefine.LOGOSCENE:
-					LogoScene(roots);
-					break;
-				case SceneDefine.MAINSCENE:
-					Root<UIManager>(roots, "UIManager");
-					break;
 				case SceneDefine.BATTLESCENE:
 					BattleScene(roots, "LiveMode");
 					break;
@@ -63,37 +72,10 @@ namespace Run
 					break;
 			}
 
+			Placeholders.FillShaped(made, s_Scripts, 0);
 			foreach (GameObject root in roots)
 				Placeholders.Fill(root, s_Scripts);
 			s_Scripts = null;
-		}
-
-		static void LogoScene(List<GameObject> roots)
-		{
-			Root<RootSingleTone>(roots, "RootSingleTone");
-			Root<SceneManager>(roots, "SceneManager");
-			Root<NetworkMgr>(roots, "NetworkMgr");
-			Root<GCMManager>(roots, "GCMManager");
-
-			// the steps of the logo scene, one object a step in LogoSceneProcessStep_E order, shown by Process
-			LogoSceneManager logoScene = Root<LogoSceneManager>(roots, "LogoSceneManager");
-			LogoManager logo = Child<LogoManager>(logoScene, "Logo", false);
-			logo.m_Logos = new Logo[] { new Logo() };
-			ServerSelectManager serverSelect = Child<ServerSelectManager>(logoScene, "ServerSelect", false);
-			serverSelect.mg_CreateUserPopup = Child<RectTransform>(serverSelect, "CreateUserPopup", false).gameObject;
-			serverSelect.m_ServerList = Child<ServerList>(serverSelect, "ServerList", false);
-			serverSelect.mi_SelectBtnImage = Child<Image>(serverSelect, "SelectBtnImage", true);
-			serverSelect.mi_SelectBtnImage.gameObject.AddComponent<AlphaAnimation>().m_Target = serverSelect.mi_SelectBtnImage;
-			logoScene.mg_ProcessObj = new GameObject[]
-			{
-				logo.gameObject,
-				Child<PatchManager>(logoScene, "Patch", false).gameObject,
-				Child<ClientDataLoadingManager>(logoScene, "ClientData", false).gameObject,
-				Child<LoginManager>(logoScene, "Login", false).gameObject,
-				serverSelect.gameObject,
-				Child<ServerDataLoadingManager>(logoScene, "ServerData", false).gameObject,
-			};
-			logoScene.mg_GameStoryPrefab = (GameObject)Resources.Load("Prefabs/GameStory");
 		}
 
 		// a battle scene: BattleMgr, the object whose name tells it the mode, the stage maps it looks up and the
@@ -152,15 +134,6 @@ namespace Run
 			roots.Add(go);
 			T script = go.AddComponent<T>();
 			if (Placeholders.IsScript(typeof(T)))
-				s_Scripts.Add(script);
-			return script;
-		}
-
-		static T Child<T>(Component parent, string name, bool active) where T : Component
-		{
-			GameObject go = Placeholders.NewChild(name, parent.transform, active);
-			T script = go.GetComponent<T>() ?? go.AddComponent<T>();
-			if (Placeholders.IsScript(script.GetType()))
 				s_Scripts.Add(script);
 			return script;
 		}

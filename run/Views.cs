@@ -6,13 +6,15 @@
 // and holding a View, written with the helpers below or as new View { ... }:
 //   Of(typeof(A), ...)   the scripts on the object (a prefab: in place of the script of its own name)
 //   Prefab("Name")       a field that points at a prefab: the prefab of that name, built once as if loaded
-//   At("A/B")            a field that points at the named child at that path under the script's object
+//   At("A/B")            a field that points at the named child at that path under the script's object ("": itself)
 //   Slots(n)             an array or list field of n elements, each a blank placeholder
 //   Slots(v0, v1, ...)   an array or list field whose elements are these views (null: a blank placeholder)
 //   List("Cell")         a ReuseableScroller: its cells are copies of the prefab Cell (whose script takes the rows),
 //                        under its child "Grid", in a view the size of the screen
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
-//   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
+//   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object);
+//                        a scene's entry (its name) holds its root objects here
+//   Hidden               the object starts hidden (as a child of a view)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
 //   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
@@ -30,6 +32,7 @@ namespace Run
 		public string Path;
 		public View[] Items;
 		public bool Empty;
+		public bool Hidden;
 		public Dictionary<string, View> Children;
 		public Dictionary<string, View> Fields;
 		public Dictionary<string, object> Values;
@@ -128,8 +131,45 @@ namespace Run
 			return View.Value("stageType", type);
 		}
 
+		// a step of the logo scene: hidden until LogoSceneManager.Process shows it
+		static View Step(params Type[] scripts)
+		{
+			return new View { Scripts = scripts, Hidden = true };
+		}
+
 		static readonly Dictionary<string, View> s_Table = new Dictionary<string, View>
 		{
+			// scenes: their root objects (beside the main camera and TopSingleTone, which every scene holds)
+			{ "LogoScene", new View { Children = new Dictionary<string, View>
+			{
+				{ "RootSingleTone", View.Of(typeof(RootSingleTone)) },
+				{ "SceneManager", View.Of(typeof(SceneManager)) },
+				{ "NetworkMgr", View.Of(typeof(NetworkMgr)) },
+				{ "GCMManager", View.Of(typeof(GCMManager)) },
+				// the steps, one object a step, shown in LogoSceneProcessStep_E order through mg_ProcessObj
+				{ "LogoSceneManager", new View { Scripts = new Type[] { typeof(LogoSceneManager) }, Children = new Dictionary<string, View>
+				{
+					{ "Logo", Step(typeof(LogoManager)) },
+					{ "Patch", Step(typeof(PatchManager)) },
+					{ "ClientData", Step(typeof(ClientDataLoadingManager)) },
+					{ "Login", Step(typeof(LoginManager)) },
+					{ "ServerSelect", Step(typeof(ServerSelectManager)) },
+					{ "ServerSelect/CreateUserPopup", new View { Hidden = true } },
+					{ "ServerSelect/ServerList", Step(typeof(ServerList)) },
+					{ "ServerSelect/SelectBtnImage", View.Of(typeof(UnityEngine.UI.Image), typeof(AlphaAnimation)) },
+					{ "ServerData", Step(typeof(ServerDataLoadingManager)) },
+				} } },
+			} } },
+			{ "LogoSceneManager.mg_ProcessObj", View.Slots(View.At("Logo"), View.At("Patch"), View.At("ClientData"), View.At("Login"), View.At("ServerSelect"), View.At("ServerData")) },
+			{ "LogoSceneManager.mg_GameStoryPrefab", View.Prefab("GameStory") },
+			{ "LogoManager.m_Logos", View.Slots(1) },
+			{ "ServerSelectManager.mg_CreateUserPopup", View.At("CreateUserPopup") },
+			{ "ServerSelectManager.m_ServerList", View.At("ServerList") },
+			{ "ServerSelectManager.mi_SelectBtnImage", View.At("SelectBtnImage") },
+			// an alpha animation fades the picture of its own object
+			{ "AlphaAnimation.m_Target", View.At("") },
+			{ "MainScene", new View { Children = new Dictionary<string, View> { { "UIManager", View.Of(typeof(UIManager)) } } } },
+
 			// prefabs whose script has another name
 			{ "TranslationPrefab", View.Of(typeof(Translation)) },
 			{ "BannerPopup", View.Of(typeof(BannerPopupMgr)) },
@@ -257,7 +297,7 @@ namespace Run
 			{ "SoulTowerMenu.mt_CreateSoulTowerCellGrid", new View { Path = "Scroll/Grid", Scripts = new Type[] { typeof(UnityEngine.UI.GridLayoutGroup) } } },
 
 			// named children, and what the code takes from them
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null } } } },
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null }, { "TutorialTouchCanvas", null } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
@@ -303,6 +343,9 @@ namespace Run
 			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
+			{ "ShopMenu.scrollBar", View.Of(typeof(UnityEngine.UI.Scrollbar)) },
+			{ "SoulTowerMenu.mi_HeroPic", View.Of(typeof(AlphaAnimation)) },
+			{ "LogoSceneManager.mi_LoginBG", View.Of(typeof(UnityEngine.UI.Image)) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
