@@ -1,7 +1,8 @@
 // The start, the engine's part: the one table of views, what a prefab or scene file would hold beyond the blank
 // placeholders (Placeholders) and the script of a prefab's own name (Prefabs). No art: pictures, clips and sounds
 // stay blank. Read by the prefab and scene builders; one entry a line, keyed by
-//   "Name"         a prefab, by the last part of the path the game loads it by (or that a field below names)
+//   "Name"         a prefab, by the last part of the path the game loads it by (or that a field below names), or a
+//                  scene, by its name (its Children are the scene's root objects)
 //   "Class.field"  a serialized field of a script (the class that declares it)
 // and holding a View, written with the helpers below or as new View { ... }:
 //   Of(typeof(A), ...)   the scripts on the object (a prefab: in place of the script of its own name)
@@ -12,8 +13,7 @@
 //   List("Cell")         a ReuseableScroller: its cells are copies of the prefab Cell (whose script takes the rows),
 //                        under its child "Grid", in a view the size of the screen
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
-//   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object);
-//                        a scene's entry (its name) holds its root objects here
+//   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
 //   Hidden               the object starts hidden (as a child of a view)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
@@ -336,16 +336,18 @@ namespace Run
 			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "AudioBoxMgr.m_PathUILoopSoundClip", View.Slots(1) },
 
-			// slots the code indexes by number
-			{ "ShopCell.HeroIcon", View.Slots(3) },
+			// the scripts that the object of a field holds beside the field's own
 			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodHero", View.Of(typeof(UnityEngine.UI.Button)) },
-			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
-			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
-			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
 			{ "ShopMenu.scrollBar", View.Of(typeof(UnityEngine.UI.Scrollbar)) },
 			{ "SoulTowerMenu.mi_HeroPic", View.Of(typeof(AlphaAnimation)) },
 			{ "LogoSceneManager.mi_LoginBG", View.Of(typeof(UnityEngine.UI.Image)) },
+
+			// slots the code indexes by number
+			{ "ShopCell.HeroIcon", View.Slots(3) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
