@@ -132,6 +132,30 @@ namespace Game.Tests
 			}
 		}
 
+		// the server list, opened through its button, shows a row (a ServerCell) for each server of the version server's
+		// list: the list's cell comes from the table of views
+		[Fact]
+		public void TheServerListShowsARowForEachServer()
+		{
+			GameServer.WebServer web = new GameServer.WebServer(0, 0);
+			web.Start();
+			try
+			{
+				StartGame();
+				ServerSelectManager serverSelect = SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickServerList");
+				EngineHost.RunFrame(0.1f);
+				ServerCell[] rows = serverSelect.m_ServerList.GetComponentsInChildren<ServerCell>();
+				Assert.Equal(RootSingleTone.s_Instance.ServerList.Count, rows.Length);
+				Assert.Equal(RootSingleTone.s_Instance.ServerList[0].ServerName, rows[0].mt_ServerText.text);
+			}
+			finally
+			{
+				EndGame();
+				web.Stop();
+			}
+		}
+
 		[Fact]
 		public void WithNoGameServerTheStartEndsInTheConnectionWarning()
 		{
