@@ -346,8 +346,6 @@ namespace Run
 			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
 			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
-			// the places a speaker of a dialogue stands at (DialogueData.dialogueTo)
-			{ "TutorialPanelMgr.charTrans", View.Slots(3) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
 			// the opening story: a stage object for each GameStoryStep, the black screens of the steps after the first
