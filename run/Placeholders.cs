@@ -260,7 +260,8 @@ namespace Run
 			return false;
 		}
 
-		// the named child at that path ("A/B"; "": the owner itself), made where missing (the last one shown or not)
+		// the named child at that path ("A/B"; "": the owner itself; "..": its parent), made where missing (the last one
+		// shown or not)
 		static GameObject Named(Transform owner, string path, bool active)
 		{
 			Transform t = owner;
@@ -268,7 +269,7 @@ namespace Run
 				return owner.gameObject;
 			string[] parts = path.Split('/');
 			for (int i = 0; i < parts.Length; i++)
-				t = t.Find(parts[i]) ?? NewChild(parts[i], t, active || i < parts.Length - 1).transform;
+				t = parts[i] == ".." ? t.parent : t.Find(parts[i]) ?? NewChild(parts[i], t, active || i < parts.Length - 1).transform;
 			return t.gameObject;
 		}
 

@@ -7,12 +7,14 @@
 // and holding a View, written with the helpers below or as new View { ... }:
 //   Of(typeof(A), ...)   the scripts on the object (a prefab: in place of the script of its own name)
 //   Prefab("Name")       a field that points at a prefab: the prefab of that name, built once as if loaded
-//   At("A/B")            a field that points at the named child at that path under the script's object ("": itself)
+//   At("A/B")            a field that points at the named child at that path under the script's object ("": itself,
+//                        "..": its parent)
 //   Slots(n)             an array or list field of n elements, each a blank placeholder
 //   Slots(v0, v1, ...)   an array or list field whose elements are these views (null: a blank placeholder)
 //   List("Cell")         a ReuseableScroller: its cells are copies of the prefab Cell (whose script takes the rows),
 //                        under its child "Grid", in a view the size of the screen
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
+//   None                 a field that the object leaves empty (the code asks whether it is set)
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
 //   Hidden               the object starts hidden (as a child of a view)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
@@ -79,6 +81,8 @@ namespace Run
 		}
 
 		public static readonly View FilledByGame = new View { Empty = true };
+
+		public static readonly View None = new View { Empty = true };
 	}
 
 	static class Views
@@ -384,7 +388,24 @@ namespace Run
 			{ "LogoSceneManager.mi_LoginBG", View.Of(typeof(UnityEngine.UI.Image)) },
 
 			// slots the code indexes by number
-			{ "ShopCell.HeroIcon", View.Slots(3) },
+			{ "ShopCell.HeroIcon", View.Slots(5) },
+			{ "MissionCell.rewardItem", View.Slots(3) },
+			{ "UIImageFont.mi_Fonts", View.Slots(3) },
+			{ "HeroEquipMenuMaterialList.mg_MaterialObj", View.Slots(5) },
+			{ "HeroEquipMenuMaterialList.mi_MaterialIcon", View.Slots(5) },
+			{ "HeroEquipMenuMaterialList.mg_MaterialSelect", View.Slots(5) },
+			// the fusion's five crystals (fusionElementDic 0-4) and six attributes (the lord's attribute points)
+			{ "FusionMenuManager.mt_CrystalCount", View.Slots(5) },
+			{ "FusionMenuManager.mt_AttributeCount", View.Slots(6) },
+			{ "FusionMenuEff.m_CrystalStandEff", View.Slots(5) },
+			{ "FusionMenuEff.mg_Crystal", View.Slots(5) },
+			{ "FusionMenuEff.mg_Light", View.Slots(5) },
+			{ "FusionMenuEff.m_AttributeStandEff", View.Slots(6) },
+			{ "FusionMenuEff.mg_Attribute", View.Slots(6) },
+			{ "FusionMenuEff.mg_ExtractionAttribute", View.Slots(6) },
+			// the abyss's bosses (vnum 4001 on), a picture and an effect each
+			{ "AbyssMenu.abyssMonsterSpriteList", View.Slots(1) },
+			{ "AbyssReadyMenu.efftObjList", View.Slots(1) },
 			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
@@ -403,7 +424,12 @@ namespace Run
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
-			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
+			{ "InventoryMenu.mg_LeftMenu", View.Slots(
+				new View { Scripts = new Type[] { typeof(InventoryMaterialItem) }, Fields = new Dictionary<string, View>
+					{ { "m_MaterialInfo", new View { Fields = new Dictionary<string, View> { { "m_InventoryMaterialItem", View.At("..") } } } } } },
+				View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			{ "MaterialInfo.m_InventoryMaterialItem", View.None },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
