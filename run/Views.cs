@@ -1,18 +1,22 @@
 // The start, the engine's part: the one table of views, what a prefab or scene file would hold beyond the blank
 // placeholders (Placeholders) and the script of a prefab's own name (Prefabs). No art: pictures, clips and sounds
 // stay blank. Read by the prefab and scene builders; one entry a line, keyed by
-//   "Name"         a prefab, by the last part of the path the game loads it by (or that a field below names)
+//   "Name"         a prefab, by the last part of the path the game loads it by (or that a field below names), or a
+//                  scene, by its name (its Children are the scene's root objects)
 //   "Class.field"  a serialized field of a script (the class that declares it)
 // and holding a View, written with the helpers below or as new View { ... }:
 //   Of(typeof(A), ...)   the scripts on the object (a prefab: in place of the script of its own name)
 //   Prefab("Name")       a field that points at a prefab: the prefab of that name, built once as if loaded
-//   At("A/B")            a field that points at the named child at that path under the script's object
+//   At("A/B")            a field that points at the named child at that path under the script's object ("": itself,
+//                        "..": its parent)
 //   Slots(n)             an array or list field of n elements, each a blank placeholder
 //   Slots(v0, v1, ...)   an array or list field whose elements are these views (null: a blank placeholder)
 //   List("Cell")         a ReuseableScroller: its cells are copies of the prefab Cell (whose script takes the rows),
 //                        under its child "Grid", in a view the size of the screen
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
+//   None                 a field that the object leaves empty (the code asks whether it is set)
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
+//   Hidden               the object starts hidden (as a child of a view)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
 //   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
@@ -30,6 +34,7 @@ namespace Run
 		public string Path;
 		public View[] Items;
 		public bool Empty;
+		public bool Hidden;
 		public Dictionary<string, View> Children;
 		public Dictionary<string, View> Fields;
 		public Dictionary<string, object> Values;
@@ -76,6 +81,8 @@ namespace Run
 		}
 
 		public static readonly View FilledByGame = new View { Empty = true };
+
+		public static readonly View None = new View { Empty = true };
 	}
 
 	static class Views
@@ -139,8 +146,43 @@ namespace Run
 			return View.Value("stageType", type);
 		}
 
+		// a step of the logo scene: hidden until LogoSceneManager.Process shows it
+		static View Step(params Type[] scripts)
+		{
+			return new View { Scripts = scripts, Hidden = true };
+		}
+
 		static readonly Dictionary<string, View> s_Table = new Dictionary<string, View>
 		{
+			// scenes: their root objects (beside the main camera and TopSingleTone, which every scene holds)
+			{ "LogoScene", new View { Children = new Dictionary<string, View>
+			{
+				{ "RootSingleTone", View.Of(typeof(RootSingleTone)) },
+				{ "SceneManager", View.Of(typeof(SceneManager)) },
+				// the steps, one object a step, shown in LogoSceneProcessStep_E order through mg_ProcessObj
+				{ "LogoSceneManager", new View { Scripts = new Type[] { typeof(LogoSceneManager) }, Children = new Dictionary<string, View>
+				{
+					{ "Logo", Step(typeof(LogoManager)) },
+					{ "Patch", Step(typeof(PatchManager)) },
+					{ "ClientData", Step(typeof(ClientDataLoadingManager)) },
+					{ "Login", Step(typeof(LoginManager)) },
+					{ "ServerSelect", Step(typeof(ServerSelectManager)) },
+					{ "ServerSelect/CreateUserPopup", new View { Hidden = true } },
+					{ "ServerSelect/ServerList", Step(typeof(ServerList)) },
+					{ "ServerSelect/SelectBtnImage", View.Of(typeof(UnityEngine.UI.Image), typeof(AlphaAnimation)) },
+					{ "ServerData", Step(typeof(ServerDataLoadingManager)) },
+				} } },
+			} } },
+			{ "LogoSceneManager.mg_ProcessObj", View.Slots(View.At("Logo"), View.At("Patch"), View.At("ClientData"), View.At("Login"), View.At("ServerSelect"), View.At("ServerData")) },
+			{ "LogoSceneManager.mg_GameStoryPrefab", View.Prefab("GameStory") },
+			{ "LogoManager.m_Logos", View.Slots(1) },
+			{ "ServerSelectManager.mg_CreateUserPopup", View.At("CreateUserPopup") },
+			{ "ServerSelectManager.m_ServerList", View.At("ServerList") },
+			{ "ServerSelectManager.mi_SelectBtnImage", View.At("SelectBtnImage") },
+			// an alpha animation fades the picture of its own object
+			{ "AlphaAnimation.m_Target", View.At("") },
+			{ "MainScene", new View { Children = new Dictionary<string, View> { { "UIManager", View.Of(typeof(UIManager)) } } } },
+
 			// prefabs whose script has another name
 			{ "TranslationPrefab", View.Of(typeof(Translation)) },
 			{ "BannerPopup", View.Of(typeof(BannerPopupMgr)) },
@@ -295,7 +337,8 @@ namespace Run
 			// named children, and what the code takes from them
 			// EpicTales, made once by the first TopSingleTone and kept, holds the game's network and push managers; a new
 			// lord's first battle is the tutorial
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) }, Children = new Dictionary<string, View> { { "Canvas", null } },
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) },
+				Children = new Dictionary<string, View> { { "Canvas", null }, { "TutorialTouchCanvas", null } },
 				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
@@ -337,13 +380,35 @@ namespace Run
 			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "AudioBoxMgr.m_PathUILoopSoundClip", View.Slots(1) },
 
-			// slots the code indexes by number
-			{ "ShopCell.HeroIcon", View.Slots(3) },
+			// the scripts that the object of a field holds beside the field's own
 			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodHero", View.Of(typeof(UnityEngine.UI.Button)) },
+			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
+			{ "ShopMenu.scrollBar", View.Of(typeof(UnityEngine.UI.Scrollbar)) },
+			{ "SoulTowerMenu.mi_HeroPic", View.Of(typeof(AlphaAnimation)) },
+			{ "LogoSceneManager.mi_LoginBG", View.Of(typeof(UnityEngine.UI.Image)) },
+
+			// slots the code indexes by number
+			{ "ShopCell.HeroIcon", View.Slots(5) },
+			{ "MissionCell.rewardItem", View.Slots(3) },
+			{ "UIImageFont.mi_Fonts", View.Slots(3) },
+			{ "HeroEquipMenuMaterialList.mg_MaterialObj", View.Slots(5) },
+			{ "HeroEquipMenuMaterialList.mi_MaterialIcon", View.Slots(5) },
+			{ "HeroEquipMenuMaterialList.mg_MaterialSelect", View.Slots(5) },
+			// the fusion's five crystals (fusionElementDic 0-4) and six attributes (the lord's attribute points)
+			{ "FusionMenuManager.mt_CrystalCount", View.Slots(5) },
+			{ "FusionMenuManager.mt_AttributeCount", View.Slots(6) },
+			{ "FusionMenuEff.m_CrystalStandEff", View.Slots(5) },
+			{ "FusionMenuEff.mg_Crystal", View.Slots(5) },
+			{ "FusionMenuEff.mg_Light", View.Slots(5) },
+			{ "FusionMenuEff.m_AttributeStandEff", View.Slots(6) },
+			{ "FusionMenuEff.mg_Attribute", View.Slots(6) },
+			{ "FusionMenuEff.mg_ExtractionAttribute", View.Slots(6) },
+			// the abyss's bosses (vnum 4001 on), a picture and an effect each
+			{ "AbyssMenu.abyssMonsterSpriteList", View.Slots(1) },
+			{ "AbyssReadyMenu.efftObjList", View.Slots(1) },
 			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
-			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
@@ -359,7 +424,12 @@ namespace Run
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
-			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
+			{ "InventoryMenu.mg_LeftMenu", View.Slots(
+				new View { Scripts = new Type[] { typeof(InventoryMaterialItem) }, Fields = new Dictionary<string, View>
+					{ { "m_MaterialInfo", new View { Fields = new Dictionary<string, View> { { "m_InventoryMaterialItem", View.At("..") } } } } } },
+				View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			{ "MaterialInfo.m_InventoryMaterialItem", View.None },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
