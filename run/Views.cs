@@ -175,7 +175,15 @@ namespace Run
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
-			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } } } },
+			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } },
+				Children = new Dictionary<string, View>
+				{
+					// its model: the skinned mesh and the skeleton whose pelvis carries the dark energy of its passive
+					{ "DasonObj/Mesh", View.Of(typeof(SkinnedMeshRenderer)) },
+					{ "DasonObj/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Head", null },
+					// the passive's effect player (its skill slot, 3, in the hero's skill row)
+					{ "PassiveEffect", new View { Scripts = new Type[] { typeof(EventEffectPlayer) }, Values = new Dictionary<string, object> { { "m_iSkillVnum", 3 } } } },
+				} } },
 			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
 			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
 			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
