@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Renderer and its kinds (mesh, skinned mesh, line, trail). They keep their
-// materials; nothing is drawn. A renderer with no material gets a blank one when asked, as an instance would.
+// materials; nothing is drawn. A renderer with no material gets a blank one (of the default shader) when asked, as an
+// instance would.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -25,7 +26,7 @@ namespace UnityEngine
 			get
 			{
 				if (m_Materials == null)
-					m_Materials = new Material[] { new Material((Shader)null) };
+					m_Materials = new Material[] { new Material(Shader.Find("Standard")) };
 				return m_Materials;
 			}
 			set { m_Materials = value; }
