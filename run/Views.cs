@@ -128,6 +128,12 @@ namespace Run
 			return new View { Children = children };
 		}
 
+		// a slot whose script takes its ButtonSound from its own object
+		static View SoundButton()
+		{
+			return View.Of(typeof(ButtonSound));
+		}
+
 		static View WorldMapCell(eStageType type)
 		{
 			return View.Value("stageType", type);
@@ -162,6 +168,12 @@ namespace Run
 			{ "RepeatPopup", View.Of(typeof(RepeatSetPopup)) },
 			{ "ItemKindSet", View.Of(typeof(ItemKindSetting)) },
 			{ "TutoTargeting", View.Of(typeof(TutorialTarget)) },
+			// cells and popups that take a button or a canvas group from their own object
+			{ "ServerCell", View.Of(typeof(ServerCell), typeof(UnityEngine.UI.Button)) },
+			{ "InventoryHeroCell", View.Of(typeof(InventoryHeroCell), typeof(UnityEngine.UI.Button)) },
+			{ "InventoryFoodItemCell", View.Of(typeof(InventoryFoodItemCell), typeof(ButtonSound)) },
+			{ "HeroGradeUpPopup", View.Of(typeof(HeroGradeUpPopup), typeof(CanvasGroup)) },
+			{ "AbilityTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 			// effects: the script the game takes from the copy
 			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect)) },
 			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect)) },
@@ -172,6 +184,8 @@ namespace Run
 			{ "FusionMenuEff", View.Of(typeof(FusionMenuEff)) },
 			{ "EquipComposeEff", View.Of(typeof(EquipComposeEff)) },
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
+			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
+			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
@@ -217,6 +231,9 @@ namespace Run
 			{ "FusionMenuManager.mg_FusionMenuEffPrefab", View.Prefab("FusionMenuEff") },
 			{ "UIManager.mg_EquipComposeEffPrefab", View.Prefab("EquipComposeEff") },
 			{ "MinePopup.mg_SubPopupCanvasPrefab", View.Prefab("MineSubPopupCanvas") },
+			{ "SoulStoneReinforcePopup.mg_SoulStoneReinforceEffPrefab", View.Prefab("SoulStoneReinforceEff") },
+			{ "SoulStoneReinforcePopup.mg_SoulStoneSucessEffPrefab", View.Prefab("SoulStoneSucessEff") },
+			{ "AchievementDirectPopupManager.tempPopupObj", View.Prefab("AchievementDirectPopup") },
 
 			// lists: the cell prefab of each ReuseableScroller
 			{ "AbyssMenu.cellScroller", View.List("AbyssMonsterInfoCell") },
@@ -284,7 +301,10 @@ namespace Run
 			{ "SoulTowerMenu.mt_CreateSoulTowerCellGrid", new View { Path = "Scroll/Grid", Scripts = new Type[] { typeof(UnityEngine.UI.GridLayoutGroup) } } },
 
 			// named children, and what the code takes from them
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales) }, Children = new Dictionary<string, View> { { "Canvas", null } } } },
+			// EpicTales, made once by the first TopSingleTone and kept, holds the game's network and push managers; a new
+			// lord's first battle is the tutorial
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) }, Children = new Dictionary<string, View> { { "Canvas", null } },
+				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
@@ -292,6 +312,8 @@ namespace Run
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide
 			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
+			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
+			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
@@ -317,8 +339,19 @@ namespace Run
 				WorldMapCell(eStageType.Dungeon), WorldMapCell(eStageType.Arena), WorldMapCell(eStageType.GoldenIslands)) },
 			{ "WorldMapMenu.focusXList", View.Slots(6) },
 
+			// the sound tables, one blank clip a sound the code plays by number
+			{ "AudioBoxMgr.m_PathBgmClip", View.Slots(9) },
+			{ "AudioBoxMgr.m_PathUISoundClip", View.Slots(36) },
+			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
+			{ "AudioBoxMgr.m_PathUILoopSoundClip", View.Slots(1) },
+
 			// slots the code indexes by number
 			{ "ShopCell.HeroIcon", View.Slots(3) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodHero", View.Of(typeof(UnityEngine.UI.Button)) },
+			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
+			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
@@ -336,6 +369,12 @@ namespace Run
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
+			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
+			{ "MinePopup.m_RockCells", View.Slots(20) },
+			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },
+			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
+			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },
+			{ "HeroSelectCanvas.m_RaceSortBtn", View.Slots(5) },
 			{ "HeroPlaceHeroAbilityInfo.mt_Ability", View.Slots(13) },
 			{ "HeroPlaceHeroAbilityInfo.mt_AbilityName", View.Slots(13) },
 			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
@@ -355,7 +394,6 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
-			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
