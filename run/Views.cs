@@ -200,6 +200,10 @@ namespace Run
 				} } },
 			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
 			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
+			{ "MikaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 101 } } } },
+			{ "RokTauObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 107 } } } },
+			{ "AngryMustacheObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 201 } } } },
+			{ "DoloreasObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 203 } } } },
 			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
 			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
 			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
