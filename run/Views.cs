@@ -86,6 +86,11 @@ namespace Run
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
 		}
 
+		static View ResultTab()
+		{
+			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame } } };
+		}
+
 		static View EndButton(eRewardEndType type)
 		{
 			return new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Values = new Dictionary<string, object> { { "rewardEndType", type } } };
@@ -398,6 +403,7 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
+			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
@@ -408,6 +414,10 @@ namespace Run
 			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
 			{ "RewardUIMgr.battleAdventureWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
 			{ "RewardUIMgr.battleAdventureHeroWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			// a tab and an experience bar for each party slot (the bars' ends bring the buttons of a win); the tabs
+			// have no race mark (a battle has no party popup to match races against)
+			{ "RewardUIMgr.userTabs", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
+			{ "RewardUIMgr.expObj", View.Slots(9) },
 			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
 			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
 			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },

@@ -6,6 +6,9 @@ using Xunit;
 
 namespace Game.Tests
 {
+	// The battle: a stage played as the program plays it (the server stand-in, the start's taps, the shipped tables
+	// and clips) ending in a win or a loss by the characters' own hits; and the rules of a skill's crowd control,
+	// on characters set up by hand.
 	public class BattleTests : IDisposable
 	{
 		const int c_HeroVnum = 99;
@@ -174,41 +177,160 @@ namespace Game.Tests
 			Assert.False(monster.AskUsingSkill);
 		}
 
-		// The heroes kill the last monster: the stage is cleared with three stars.
-		[Fact]
-		public void BattleEndsInVictoryWhenEveryMonsterDies()
+		// --- a battle as the program plays it: the server stand-in on this machine, a lord that owns heroes 1, 2 and 3
+		// (its starting party), the shipped tables and clips ---
+
+		// every object of the start gone, the builders and the log as a fresh start finds them; no store answers
+		// here, so the store's setup is answered as unavailable, which ends the game's waiting refresh
+		static void EndGame()
 		{
-			BattleMgr battle = MakeBattle();
-			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 1000f, 5000f);
-			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 100f, 10f);
-			Play(battle);
-
-			hero.SetAttackHit(new List<CharObj> { monster }, hero.baseObj.attackSlot);
-
-			Assert.True(monster.IsDead());
-			Assert.True(battle.IsAllEnemyDead());
-			Assert.Equal(3, battle.GetClearStar());
-			battle.CheckGameState();
-			Assert.True(battle.IsClear());
+			GameObject store = GameObject.Find("BILLINGRECEIVER");
+			if (store != null)
+			{
+				store.SendMessage("OnBillingSetupFinishedCallback", "3|Billing unavailable");
+				EngineHost.RunFrame(0.1f);
+			}
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+			}
+			EngineHost.SceneBuilder = null;
+			EngineHost.PrefabBuilder = null;
+			DBG.bDebugEnable = true;
 		}
 
-		// The monster kills the last hero: the battle is lost and no star is given.
-		[Fact]
-		public void BattleEndsInDefeatWhenEveryHeroDies()
+		// frames of 0.1 s until done (at most 120 s)
+		static bool RunUntil(Func<bool> done)
 		{
-			BattleMgr battle = MakeBattle();
-			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 100f, 10f);
-			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 5000f);
-			Play(battle);
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.Elapsed.TotalSeconds > 120)
+					return false;
+				EngineHost.RunFrame(0.1f);
+				System.Threading.Thread.Sleep(10);
+			}
+			return true;
+		}
 
-			monster.SetAttackHit(new List<CharObj> { hero }, monster.baseObj.attackSlot);
+		static GameObject ShownStep<T>() where T : Component
+		{
+			if (LogoSceneManager.s_Instance == null || LogoSceneManager.s_Instance.mg_ProcessObj == null)
+				return null;
+			foreach (GameObject step in LogoSceneManager.s_Instance.mg_ProcessObj)
+			{
+				if (step.activeSelf && step.GetComponent<T>() != null)
+					return step;
+			}
+			return null;
+		}
 
-			Assert.True(hero.IsDead());
-			Assert.True(battle.IsAllHeroDead());
-			Assert.Equal(0, battle.GetClearStar(true));
-			battle.CheckGameState();
-			Assert.True(battle.IsGameOver());
-			Assert.False(battle.IsClear());
+		// a start up to the server list (a guest signs in where the sign-in screen is shown), then Start
+		static void StartToServer()
+		{
+			EndGame();
+			Run.Host.Start(SceneDefine.LOGOSCENE);
+			Assert.True(RunUntil(() => ShownStep<LoginManager>() != null || ShownStep<ServerSelectManager>() != null));
+			if (ShownStep<LoginManager>() != null)
+			{
+				LoginManager login = ShownStep<LoginManager>().GetComponent<LoginManager>();
+				Assert.True(RunUntil(() => login.mg_GuestLoginBtn.activeSelf || ShownStep<ServerSelectManager>() != null));
+				if (login.mg_GuestLoginBtn.activeSelf)
+					Run.Taps.Do("LoginManager.GuestLogin");
+			}
+			Assert.True(RunUntil(() => ShownStep<ServerSelectManager>() != null));
+			Run.Taps.Do("ServerSelectManager.ClickGameStart");
+		}
+
+		// a new lord made on the first start; the next start takes it to the main scene
+		static void NewLordInMainScene()
+		{
+			StartToServer();
+			ServerSelectManager serverSelect = ShownStep<ServerSelectManager>().GetComponent<ServerSelectManager>();
+			Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+			Run.Taps.Do("ServerSelectManager.CreateUser tester");
+			Assert.True(RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+			StartToServer();
+			Assert.True(RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+		}
+
+		// the stage's party popup starts the battle; it plays until its result screen shows the win or the loss
+		static BattleMgr PlayStage(int map, int stage)
+		{
+			Assert.True(UIManager.s_Instance.CallStageByNumber(map, stage));
+			// a slot of the party opens the hero list, whose automatic placing fills the party with the lord's heroes
+			Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+			Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+			Run.Taps.Do("BattleStartButton.StartBattle");
+			Assert.True(RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+			BattleMgr battle = BattleMgr.s_Instance;
+			// the result screen hides both its panels and then shows the one of the result
+			Assert.True(RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.winUI.activeSelf != battle.rewardUIMgr.loseUI.activeSelf));
+			return battle;
+		}
+
+		static void WithServer(Action play)
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				play();
+			}
+			finally
+			{
+				EndGame();
+				web.Stop();
+				server.Stop();
+			}
+		}
+
+		// The party fights stage 100101's monsters: each side finds the other, and the clips' hits kill every
+		// monster before the round's clock runs out. The result screen shows the win, and the server's answer keeps
+		// the stage cleared, which opens the next one.
+		[Fact]
+		public void TheHeroesKillTheMonstersAndTheWonStageOpensTheNext()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Assert.Equal(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
+
+				BattleMgr battle = PlayStage(1001, 100101);
+
+				Assert.True(battle.IsClear());
+				Assert.True(battle.fRoundTime > 0f);
+				Assert.True(battle.rewardUIMgr.winUI.activeSelf);
+				Assert.NotEqual(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
+			});
+		}
+
+		// With the stronger monster 3003 in the stage (the test's own change of the round's row), its hits kill the
+		// party before the clock runs out: the stage is lost, the result screen shows the loss and the stage stays
+		// uncleared.
+		[Fact]
+		public void AStrongerMonsterKillsTheHeroesAndTheResultScreenShowsTheLoss()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				List<int> enemies = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[1001].GetStageElement(100101).roundElement[0].EnemyIDList;
+				for (int i = 0; i < enemies.Count; i++)
+				{
+					if (enemies[i] != 0)
+						enemies[i] = 3003;
+				}
+
+				BattleMgr battle = PlayStage(1001, 100101);
+
+				Assert.True(battle.IsAllHeroDead());
+				Assert.True(battle.fRoundTime > 0f);
+				Assert.True(battle.rewardUIMgr.loseUI.activeSelf);
+				Assert.Equal(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
+			});
 		}
 	}
 }
