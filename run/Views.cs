@@ -93,6 +93,11 @@ namespace Run
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
 		}
 
+		static View ResultTab()
+		{
+			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame } } };
+		}
+
 		static View EndButton(eRewardEndType type)
 		{
 			return new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Values = new Dictionary<string, object> { { "rewardEndType", type } } };
@@ -231,9 +236,21 @@ namespace Run
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
-			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } } } },
+			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } },
+				Children = new Dictionary<string, View>
+				{
+					// its model: the skinned mesh and the skeleton whose pelvis carries the dark energy of its passive
+					{ "DasonObj/Mesh", View.Of(typeof(SkinnedMeshRenderer)) },
+					{ "DasonObj/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Head", null },
+					// the passive's effect player (its skill slot, 3, in the hero's skill row)
+					{ "PassiveEffect", new View { Scripts = new Type[] { typeof(EventEffectPlayer) }, Values = new Dictionary<string, object> { { "m_iSkillVnum", 3 } } } },
+				} } },
 			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
 			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
+			{ "MikaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 101 } } } },
+			{ "RokTauObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 107 } } } },
+			{ "AngryMustacheObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 201 } } } },
+			{ "DoloreasObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 203 } } } },
 			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
 			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
 			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
@@ -456,6 +473,7 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
+			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
@@ -466,6 +484,10 @@ namespace Run
 			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
 			{ "RewardUIMgr.battleAdventureWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
 			{ "RewardUIMgr.battleAdventureHeroWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			// a tab and an experience bar for each party slot (the bars' ends bring the buttons of a win); the tabs
+			// have no race mark (a battle has no party popup to match races against)
+			{ "RewardUIMgr.userTabs", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
+			{ "RewardUIMgr.expObj", View.Slots(9) },
 			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
 			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
 			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },
