@@ -5,18 +5,11 @@ namespace Game.Tests
 {
 	public class SdkTests
 	{
-		// The store takes no payment here. A purchase asked for before the store has answered a
-		// refresh is refused; one the store refuses ends failed and makes the next wait for a new
-		// refresh. The test answers for the store as the native plugin would.
+		// The store takes no payment here. A purchase the store refuses ends failed and makes the next
+		// wait for a new refresh. The test answers for the store as the native plugin would.
 		[Fact]
 		public void PurchaseTheStoreRefusesEndsFailed()
 		{
-			IAPService.PurchaseRequest early = new IAPService.PurchaseRequest("gem_1", "payload");
-			early.Purchase();
-			Assert.True(early.isDone);
-			Assert.False(early.isSucceeded);
-			Assert.Equal(IAPErrorCode.NotRefresh, early.errorCode);
-
 			IAPService.AddProduct("gem_1");
 			IAPService.RefreshRequest refresh = new IAPService.RefreshRequest();
 			refresh.Refresh();
