@@ -9,28 +9,16 @@ namespace Game.Tests
 	// The battle: a stage played as the program plays it (the server stand-in, the start's taps, the shipped tables
 	// and clips) ending in a win or a loss by the characters' own hits; and the rules of a skill's crowd control,
 	// on characters set up by hand.
-	public class BattleTests : IDisposable
+	public class BattleTests : GameTest
 	{
 		const int c_HeroVnum = 99;
 		const int c_MonsterVnum = 5099;
 
-		readonly List<GameObject> m_Scene = new List<GameObject>();
-
-		GameObject NewObject(string name, bool active)
+		static GameObject NewObject(string name, bool active)
 		{
 			GameObject go = new GameObject(name);
 			go.SetActive(active);
-			m_Scene.Add(go);
 			return go;
-		}
-
-		// The battle leaves the scene when the test ends.
-		public void Dispose()
-		{
-			for (int i = 0; i < m_Scene.Count; i++)
-				UnityEngine.Object.DestroyImmediate(m_Scene[i]);
-			BattleMgr.s_Instance = null;
-			EpicTales.s_Instance = null;
 		}
 
 		// The tables a battle reads: one hero and one monster, each with a basic attack and an
@@ -180,79 +168,24 @@ namespace Game.Tests
 		// --- a battle as the program plays it: the server stand-in on this machine, a lord that owns heroes 1, 2 and 3
 		// (its starting party), the shipped tables and clips ---
 
-		// every object of the start gone, the builders and the log as a fresh start finds them; no store answers
-		// here, so the store's setup is answered as unavailable, which ends the game's waiting refresh
-		static void EndGame()
-		{
-			GameObject store = GameObject.Find("BILLINGRECEIVER");
-			if (store != null)
-			{
-				store.SendMessage("OnBillingSetupFinishedCallback", "3|Billing unavailable");
-				EngineHost.RunFrame(0.1f);
-			}
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-			}
-			EngineHost.SceneBuilder = null;
-			EngineHost.PrefabBuilder = null;
-			DBG.bDebugEnable = true;
-		}
-
-		// frames of 0.1 s until done (at most 120 s)
-		static bool RunUntil(Func<bool> done)
-		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > 120)
-					return false;
-				EngineHost.RunFrame(0.1f);
-				System.Threading.Thread.Sleep(10);
-			}
-			return true;
-		}
-
-		static GameObject ShownStep<T>() where T : Component
-		{
-			if (LogoSceneManager.s_Instance == null || LogoSceneManager.s_Instance.mg_ProcessObj == null)
-				return null;
-			foreach (GameObject step in LogoSceneManager.s_Instance.mg_ProcessObj)
-			{
-				if (step.activeSelf && step.GetComponent<T>() != null)
-					return step;
-			}
-			return null;
-		}
-
 		// a start up to the server list (a guest signs in where the sign-in screen is shown), then Start
-		static void StartToServer()
+		static ServerSelectManager StartToServer()
 		{
-			EndGame();
-			Run.Host.Start(SceneDefine.LOGOSCENE);
-			Assert.True(RunUntil(() => ShownStep<LoginManager>() != null || ShownStep<ServerSelectManager>() != null));
-			if (ShownStep<LoginManager>() != null)
-			{
-				LoginManager login = ShownStep<LoginManager>().GetComponent<LoginManager>();
-				Assert.True(RunUntil(() => login.mg_GuestLoginBtn.activeSelf || ShownStep<ServerSelectManager>() != null));
-				if (login.mg_GuestLoginBtn.activeSelf)
-					Run.Taps.Do("LoginManager.GuestLogin");
-			}
-			Assert.True(RunUntil(() => ShownStep<ServerSelectManager>() != null));
+			TestGame.Start();
+			ServerSelectManager serverSelect = TestGame.SignInToServerList();
 			Run.Taps.Do("ServerSelectManager.ClickGameStart");
+			return serverSelect;
 		}
 
 		// a new lord made on the first start; the next start takes it to the main scene
 		static void NewLordInMainScene()
 		{
-			StartToServer();
-			ServerSelectManager serverSelect = ShownStep<ServerSelectManager>().GetComponent<ServerSelectManager>();
-			Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+			ServerSelectManager serverSelect = StartToServer();
+			Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
 			Run.Taps.Do("ServerSelectManager.CreateUser tester");
-			Assert.True(RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
 			StartToServer();
-			Assert.True(RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+			Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
 		}
 
 		// the stage's party popup starts the battle; it plays until its result screen shows the win or the loss
@@ -263,10 +196,10 @@ namespace Game.Tests
 			Run.Taps.Do("NineUnitUserTab.ClickUserTab");
 			Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
 			Run.Taps.Do("BattleStartButton.StartBattle");
-			Assert.True(RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+			Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
 			BattleMgr battle = BattleMgr.s_Instance;
 			// the result screen hides both its panels and then shows the one of the result
-			Assert.True(RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.winUI.activeSelf != battle.rewardUIMgr.loseUI.activeSelf));
+			Assert.True(TestGame.RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.winUI.activeSelf != battle.rewardUIMgr.loseUI.activeSelf));
 			return battle;
 		}
 
@@ -282,7 +215,6 @@ namespace Game.Tests
 			}
 			finally
 			{
-				EndGame();
 				web.Stop();
 				server.Stop();
 			}

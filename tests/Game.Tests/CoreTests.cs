@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class CoreTests
+	public class CoreTests : GameTest
 	{
 		[Fact]
 		public void SavedValueIsReadBackUntilDeleted()

@@ -1,29 +1,18 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	public class DataTests : IDisposable
+	public class DataTests : GameTest
 	{
-		readonly List<GameObject> m_Scene = new List<GameObject>();
-
-		T NewComponent<T>() where T : Component
+		static T NewComponent<T>() where T : Component
 		{
 			GameObject go = new GameObject(typeof(T).Name);
 			go.SetActive(false);
-			m_Scene.Add(go);
 			return go.AddComponent<T>();
-		}
-
-		public void Dispose()
-		{
-			for (int i = 0; i < m_Scene.Count; i++)
-				UnityEngine.Object.DestroyImmediate(m_Scene[i]);
-			EpicTales.s_Instance = null;
 		}
 
 		// What one error check writes to the console for a code (DBG.LogError goes to the error
@@ -179,10 +168,8 @@ namespace Game.Tests
 			web.Start();
 			try
 			{
-				Run.Host.Start();
-				Stopwatch watch = Stopwatch.StartNew();
-				while ((EpicTales.s_Instance == null || EpicTales.s_Instance.baseObjDic.Count == 0) && watch.Elapsed.TotalSeconds < 60)
-					EngineHost.RunFrame(0.1f);
+				TestGame.Start();
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance != null && EpicTales.s_Instance.baseObjDic.Count != 0));
 
 				EpicTales et = EpicTales.s_Instance;
 				DialogueData first = et.m_protoDialogueMgr.dialogueElementDic[10].dialogueDataList[0];
@@ -192,14 +179,6 @@ namespace Game.Tests
 			}
 			finally
 			{
-				foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-				{
-					if (t != null && t.parent == null)
-						UnityEngine.Object.DestroyImmediate(t.gameObject);
-				}
-				EngineHost.SceneBuilder = null;
-				EngineHost.PrefabBuilder = null;
-				DBG.bDebugEnable = true;
 				web.Stop();
 			}
 		}

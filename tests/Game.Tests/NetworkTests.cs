@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using Lidgren.Network;
 using Locus.NetMessage;
 using UnityEngine;
@@ -10,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class NetworkTests
+	public class NetworkTests : GameTest
 	{
 		class Listener : INetListener
 		{
@@ -20,21 +18,10 @@ namespace Game.Tests
 			public void OnDisconnected(string reason) { disconnectReason = reason; }
 		}
 
-		// runs frames of the player loop until done, for at most 10 seconds
-		static void RunFramesUntil(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.Elapsed.TotalSeconds < 10)
-			{
-				EngineHost.RunFrame(0.02f);
-				Thread.Sleep(5);
-			}
-		}
-
 		static void Wait(ResponseBase response, float timeout)
 		{
 			IEnumerator wait = response.WaitUntilDone(timeout);
-			RunFramesUntil(() => !wait.MoveNext());
+			TestGame.RunUntil(() => !wait.MoveNext());
 		}
 
 		static NetConnection Connect(GameServer.Server server, Listener listener)
@@ -42,7 +29,7 @@ namespace Game.Tests
 			ClientPeer client = new GameObject("NetworkTests").AddComponent<ClientPeer>();
 			client.StartPeer(new NetPeerConfiguration("MyApp"));
 			NetConnection connection = client.ConnectToServer(listener, "device", "127.0.0.1", server.GamePort, "hi there");
-			RunFramesUntil(() => listener.connected);
+			TestGame.RunUntil(() => listener.connected);
 			return connection;
 		}
 
@@ -171,7 +158,7 @@ namespace Game.Tests
 			Listener listener = new Listener();
 			NetConnection connection = Connect(server, listener);
 			server.Stop();
-			RunFramesUntil(() => listener.disconnectReason != null);
+			TestGame.RunUntil(() => listener.disconnectReason != null);
 			Assert.NotNull(listener.disconnectReason);
 			Assert.False(connection.IsConnected());
 
@@ -197,11 +184,11 @@ namespace Game.Tests
 				chatMgr.SetMessageDelegate((userId, msgType, msg) => { senderId = userId; message = msg; }, msg => { }, () => { });
 
 				chatMgr.StartCoroutine(chatMgr.ConnectServer(null, "127.0.0.1", server.ChatPort, 111, 1, 0, new ChatUserInfo(42, "device", "kr", "player")));
-				RunFramesUntil(() => joined != null);
+				TestGame.RunUntil(() => joined != null);
 				Assert.True(joined.IsSucceeded);
 
 				Assert.True(chatMgr.PublishMessage(eChatType.Normal, "player : hello"));
-				RunFramesUntil(() => message != null);
+				TestGame.RunUntil(() => message != null);
 				Assert.Equal(42, senderId);
 				Assert.Equal("player : hello", message);
 			}

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using GuildSystem;
 using Lidgren.Network;
 using Locus.NetMessage;
@@ -13,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class SocialTests
+	public class SocialTests : GameTest
 	{
 		class Listener : INetListener
 		{
@@ -22,31 +20,20 @@ namespace Game.Tests
 			public void OnDisconnected(string reason) { }
 		}
 
-		static void RunFramesUntil(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.Elapsed.TotalSeconds < 10)
-			{
-				EngineHost.RunFrame(0.02f);
-				Thread.Sleep(5);
-			}
-			Assert.True(done());
-		}
-
 		static NetConnection Connect(GameServer.Server server)
 		{
 			Listener listener = new Listener();
 			ClientPeer client = new GameObject("SocialTests").AddComponent<ClientPeer>();
 			client.StartPeer(new NetPeerConfiguration("MyApp"));
 			NetConnection connection = client.ConnectToServer(listener, "device", "127.0.0.1", server.GamePort, "hi there");
-			RunFramesUntil(() => listener.connected);
+			Assert.True(TestGame.RunUntil(() => listener.connected));
 			return connection;
 		}
 
 		static void Wait(ResponseBase response)
 		{
 			System.Collections.IEnumerator wait = response.WaitUntilDone(10f);
-			RunFramesUntil(() => !wait.MoveNext());
+			Assert.True(TestGame.RunUntil(() => !wait.MoveNext()));
 		}
 
 		// a link signed in as a new lord of that name, made as the client makes one
@@ -78,7 +65,7 @@ namespace Game.Tests
 				PostMgr.SetNetConnection(SignIn(server, "player", out id));
 				int postCnt = -1;
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.getSyncInfoPostOPR((code, postSync, cnt) => postCnt = cnt));
-				RunFramesUntil(() => postCnt != -1);
+				Assert.True(TestGame.RunUntil(() => postCnt != -1));
 				Assert.Equal(0, postCnt);
 
 				Post mail = new Post();
@@ -92,7 +79,7 @@ namespace Game.Tests
 
 				List<Post> synced = null;
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.postSyncOPR(eSyncReqType.AllSync, (code, list, updateCnt, deleteCnt) => synced = list));
-				RunFramesUntil(() => synced != null);
+				Assert.True(TestGame.RunUntil(() => synced != null));
 				Assert.Single(synced);
 				Assert.Equal("reward", synced[0].title);
 				Assert.True(PostMgr.s_Instance.GetRemainTime(synced[0].endTime) > TimeSpan.FromHours(23));
@@ -101,7 +88,7 @@ namespace Game.Tests
 				Post taken = null;
 				List<SvrRewardItem> items = null;
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.takePostOPR(synced[0].postNo, (code, post, list, itemList) => { takeCode = code; taken = post; items = itemList; }));
-				RunFramesUntil(() => takeCode != -1);
+				Assert.True(TestGame.RunUntil(() => takeCode != -1));
 				Assert.Equal(0, takeCode);
 				Assert.True(taken.bTakeAttach);
 				Assert.Equal(7, items[0].Vnum);
@@ -111,7 +98,7 @@ namespace Game.Tests
 				takeCode = -1;
 				taken = new Post();
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.takePostOPR(synced[0].postNo, (code, post, list, itemList) => { takeCode = code; taken = post; }));
-				RunFramesUntil(() => takeCode != -1);
+				Assert.True(TestGame.RunUntil(() => takeCode != -1));
 				Assert.Equal((sbyte)PostRetCode_E.Already_Get_Post, takeCode);
 				Assert.Null(taken);
 			}
@@ -139,12 +126,12 @@ namespace Game.Tests
 				BoardErrorCode insertCode = BoardErrorCode.None;
 				Board inserted = null;
 				boardMgr.StartCoroutine(boardMgr.insertBoardOPR(1, "notimplement", url, 5, 42, "player", "hello guild", (code, board) => { insertCode = code; inserted = board; }));
-				RunFramesUntil(() => insertCode != BoardErrorCode.None);
+				Assert.True(TestGame.RunUntil(() => insertCode != BoardErrorCode.None));
 				Assert.Equal(BoardErrorCode.Ok, insertCode);
 
 				List<Board> listed = null;
 				boardMgr.StartCoroutine(boardMgr.boardSyncOPR(1, "notimplement", url, 0, 5, false, 10, (code, recomList, boardList) => listed = boardList));
-				RunFramesUntil(() => listed != null);
+				Assert.True(TestGame.RunUntil(() => listed != null));
 				Assert.Single(listed);
 				Assert.Equal(inserted.serNo, listed[0].serNo);
 				Assert.Equal("hello guild", listed[0].body);
@@ -153,7 +140,7 @@ namespace Game.Tests
 				// the same text again within 10 seconds is refused
 				insertCode = BoardErrorCode.None;
 				boardMgr.StartCoroutine(boardMgr.insertBoardOPR(1, "notimplement", url, 5, 42, "player", "hello guild", (code, board) => { insertCode = code; inserted = board; }));
-				RunFramesUntil(() => insertCode != BoardErrorCode.None);
+				Assert.True(TestGame.RunUntil(() => insertCode != BoardErrorCode.None));
 				Assert.Equal(BoardErrorCode.Duplicate, insertCode);
 				Assert.Null(inserted);
 			}
@@ -178,38 +165,38 @@ namespace Game.Tests
 				Guild created = null;
 				GuildMgr.SetNetConnection(master);
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.createGuildOPR("guild1", 2, true, 1, (code, guild, gold) => created = guild));
-				RunFramesUntil(() => created != null);
+				Assert.True(TestGame.RunUntil(() => created != null));
 				Assert.Equal(masterId, created.MasterId);
 
 				sbyte joinCode = -1;
 				bool autoJoined = false;
 				GuildMgr.SetNetConnection(player);
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.requestJoinGuildOPR(created.GId, (code, joined) => { joinCode = code; autoJoined = joined; }));
-				RunFramesUntil(() => joinCode != -1);
+				Assert.True(TestGame.RunUntil(() => joinCode != -1));
 				Assert.Equal(0, joinCode);
 				Assert.True(autoJoined);
 
 				// the member sees the maker as the master, the members by their lords' ids and names, and the clock
 				Guild mine = null;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.getMyGuildOPR((code, guild) => mine = guild));
-				RunFramesUntil(() => mine != null);
+				Assert.True(TestGame.RunUntil(() => mine != null));
 				Assert.Equal(masterId, mine.MasterId);
 				Assert.True(Math.Abs((GuildMgr.s_Instance.ServerTime - DateTime.UtcNow).TotalMinutes) < 1);
 				List<GuildUserInfo> members = null;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.getGuildMemberOPR(mine.GId, (code, list) => members = list));
-				RunFramesUntil(() => members != null);
+				Assert.True(TestGame.RunUntil(() => members != null));
 				Assert.Equal("master", members.Find(x => x.Id == masterId).PlayerName);
 				Assert.Equal("player", members.Find(x => x.Id == playerId).PlayerName);
 
 				sbyte leaveCode = -1;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.leaveGuildOPR(created.GId, code => leaveCode = code));
-				RunFramesUntil(() => leaveCode != -1);
+				Assert.True(TestGame.RunUntil(() => leaveCode != -1));
 				Assert.Equal(0, leaveCode);
 
 				// after leaving, my guild is answered as no guild, and the cached guild goes
 				sbyte mineCode = -1;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.getMyGuildOPR((code, guild) => { mineCode = code; mine = guild; }));
-				RunFramesUntil(() => mineCode != -1);
+				Assert.True(TestGame.RunUntil(() => mineCode != -1));
 				Assert.Equal((sbyte)GuildErrorCode.NOT_EXIST_GUILD, mineCode);
 				Assert.Null(mine);
 			}
@@ -241,20 +228,20 @@ namespace Game.Tests
 				sbyte requestCode = -1;
 				FriendMgr.SetNetConnection(asker);
 				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.requestFriendOPR(found.Result.fId, code => requestCode = code));
-				RunFramesUntil(() => requestCode != -1);
+				Assert.True(TestGame.RunUntil(() => requestCode != -1));
 				Assert.Equal(0, requestCode);
 
 				List<FriendSystem.ReqFriend> requests = null;
 				FriendMgr.SetNetConnection(other);
 				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.reqFriendSyncOPR(eSyncReqType.AllSync, (code, list, count) => requests = list));
-				RunFramesUntil(() => requests != null);
+				Assert.True(TestGame.RunUntil(() => requests != null));
 				Assert.Single(requests);
 				Assert.Equal(askerId, requests[0].fId);
 				Assert.Equal("asker", requests[0].fName);
 
 				FriendSystem.MyFriend accepted = null;
 				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.acceptFriendOPR(askerId, (code, friend, reqList, friendList) => accepted = friend));
-				RunFramesUntil(() => accepted != null);
+				Assert.True(TestGame.RunUntil(() => accepted != null));
 				Assert.Equal(askerId, accepted.fId);
 				Assert.Empty(requests);
 			}

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
@@ -7,20 +6,8 @@ namespace Game.Tests
 {
 	// The store as the game reaches it: IAPService calls the billing plugin through the engine's Java bridge and the
 	// plugin answers the game's receiver (BILLINGRECEIVER). Nothing is on sale here and nothing is ever paid.
-	public class StoreTests
+	public class StoreTests : GameTest
 	{
-		static bool RunUntil(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > 10)
-					return false;
-				EngineHost.RunFrame(0.02f);
-			}
-			return true;
-		}
-
 		[Fact]
 		public void TheStoreRefreshEndsAndAGemPurchaseIsRefused()
 		{
@@ -28,14 +15,14 @@ namespace Game.Tests
 			IAPService.AddProduct("gem3300");
 			IAPService.RefreshRequest refresh = new IAPService.RefreshRequest();
 			refresh.Refresh();
-			Assert.True(RunUntil(() => refresh.isDone));
+			Assert.True(TestGame.RunUntil(() => refresh.isDone));
 			Assert.True(refresh.isSucceeded);
 			Assert.Empty(refresh.purchases);
 			Assert.False(IAPService.ShouldRefresh);
 
 			IAPService.PurchaseRequest purchase = new IAPService.PurchaseRequest("gem3300", "payload");
 			purchase.Purchase();
-			Assert.True(RunUntil(() => purchase.isDone));
+			Assert.True(TestGame.RunUntil(() => purchase.isDone));
 			Assert.False(purchase.isSucceeded);
 			Assert.Equal(IAPErrorCode.NotExistProduct, purchase.errorCode);
 			Assert.Null(purchase.original);

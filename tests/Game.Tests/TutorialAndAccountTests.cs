@@ -1,47 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
 	// The dialogue panel and the account's sign-out, through the start of the program (run/).
-	public class TutorialAndAccountTests
+	public class TutorialAndAccountTests : GameTest
 	{
-		static void EndGame()
-		{
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-			}
-			EngineHost.SceneBuilder = null;
-			EngineHost.PrefabBuilder = null;
-			DBG.bDebugEnable = true;
-		}
-
-		// frames of 0.1 s (the dialogue's slides run on the clock) until done, at most 60 s; the store's setup is
-		// answered as unavailable, which ends the game's waiting refresh
-		static bool RunUntil(Func<bool> done, Action eachFrame = null)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > 60)
-					return false;
-				GameObject store = GameObject.Find("BILLINGRECEIVER");
-				if (store != null)
-					store.SendMessage("OnBillingSetupFinishedCallback", "3|Billing unavailable");
-				if (eachFrame != null)
-					eachFrame();
-				EngineHost.RunFrame(0.1f);
-				Thread.Sleep(10);
-			}
-			return true;
-		}
-
 		static DialogueData Line(eDialogueType type, int heroID, eInOutType inOut, int descID)
 		{
 			DialogueData line = new DialogueData();
@@ -62,9 +28,8 @@ namespace Game.Tests
 			try
 			{
 				// the game's tables are read after the version check
-				EndGame();
-				Run.Host.Start();
-				Assert.True(RunUntil(() => EpicTales.s_Instance != null && EpicTales.s_Instance.m_protoDataMgr.heroElementDic.ContainsKey(1)));
+				TestGame.Start();
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance != null && EpicTales.s_Instance.m_protoDataMgr.heroElementDic.ContainsKey(1)));
 				DialogueElement dialogue = new DialogueElement();
 				dialogue.dialogueDataList.Add(Line(eDialogueType.eChar, 1, eInOutType.eIn, 100100));
 				dialogue.dialogueDataList.Add(Line(eDialogueType.eChar, 1, eInOutType.eOut, 100110));
@@ -75,7 +40,7 @@ namespace Game.Tests
 				List<string> shown = new List<string>();
 				Transform place = panel.charTrans[0];
 				bool speakerSeen = false;
-				Assert.True(RunUntil(() => panel.dialogueEnd, () =>
+				Assert.True(TestGame.RunUntil(() => panel.dialogueEnd, () =>
 				{
 					if (panel.descObj.gameObject.activeSelf && panel.descObj.transform.localScale.y == 1f && !shown.Contains(panel.mt_Desc.text))
 						shown.Add(panel.mt_Desc.text);
@@ -91,7 +56,6 @@ namespace Game.Tests
 			}
 			finally
 			{
-				EndGame();
 				web.Stop();
 			}
 		}

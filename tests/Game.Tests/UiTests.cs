@@ -17,7 +17,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class UiTests
+	public class UiTests : GameTest
 	{
 		static T MakePopup<T>(Transform grid) where T : UIPopup
 		{

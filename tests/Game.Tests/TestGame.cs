@@ -1,0 +1,108 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The engine stand-in (its objects, player loop, clock, PlayerPrefs) and the game's singletons are static, shared
+	// by every test in the run, whatever their order: each test starts on an empty engine, as a fresh start on a new
+	// device finds it, and leaves one.
+	public abstract class GameTest : IDisposable
+	{
+		protected GameTest()
+		{
+			TestGame.End();
+			PlayerPrefs.DeleteAll();
+		}
+
+		public virtual void Dispose()
+		{
+			TestGame.End();
+		}
+	}
+
+	// The tests' one way to start, play and end the game of the program (run/).
+	public static class TestGame
+	{
+		// the game ended: its store's pending answers delivered (a refresh cut short would keep the store busy for
+		// the next start), every object gone (those kept over scene loads, and the hidden ones with the last scene),
+		// no scene load or message pending, no builders, the clock at its normal speed and the log on (PatchManager
+		// turns it off for the release build it is)
+		public static void End()
+		{
+			if (GameObject.Find("BILLINGRECEIVER") != null)
+			{
+				// the store stand-in answers each call at the next frame: the setup, then the products
+				for (int i = 0; i < 3; i++)
+					EngineHost.RunFrame(0f);
+			}
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (t != null && t.parent == null)
+					UnityEngine.Object.DestroyImmediate(t.gameObject);
+			}
+			EngineHost.SceneBuilder = null;
+			EngineHost.PrefabBuilder = null;
+			UnityEngine.SceneManagement.SceneManager.LoadScene("");
+			EngineHost.RunFrame(0f);
+			Time.timeScale = 1f;
+			DBG.bDebugEnable = true;
+		}
+
+		// a fresh start of the program at that scene
+		public static void Start(string sceneName = SceneDefine.LOGOSCENE)
+		{
+			End();
+			Run.Host.Start(sceneName);
+		}
+
+		// frames of 0.1 s, about ten times faster than the clock (the game's slides and battles run on it), until
+		// done, at most 120 s
+		public static bool RunUntil(Func<bool> done, Action eachFrame = null)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.Elapsed.TotalSeconds > 120)
+					return false;
+				if (eachFrame != null)
+					eachFrame();
+				EngineHost.RunFrame(0.1f);
+				Thread.Sleep(10);
+			}
+			return true;
+		}
+
+		// the script of the logo scene's shown step, if it is of type T
+		public static T Step<T>() where T : Component
+		{
+			LogoSceneManager logo = LogoSceneManager.s_Instance;
+			if (logo == null || logo.mg_ProcessObj == null)
+				return null;
+			foreach (GameObject step in logo.mg_ProcessObj)
+			{
+				T script = step.GetComponent<T>();
+				if (script != null && step.activeSelf)
+					return script;
+			}
+			return null;
+		}
+
+		// through the sign-in screen (tapping Guest where it is shown) to the server list
+		public static ServerSelectManager SignInToServerList()
+		{
+			Assert.True(RunUntil(() => Step<LoginManager>() != null || Step<ServerSelectManager>() != null));
+			LoginManager login = Step<LoginManager>();
+			if (login != null)
+			{
+				Assert.True(RunUntil(() => login.mg_GuestLoginBtn.activeSelf || Step<ServerSelectManager>() != null));
+				if (login.mg_GuestLoginBtn.activeSelf)
+					Run.Taps.Do("LoginManager.GuestLogin");
+			}
+			Assert.True(RunUntil(() => Step<ServerSelectManager>() != null));
+			return Step<ServerSelectManager>();
+		}
+	}
+}
