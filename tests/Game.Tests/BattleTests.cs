@@ -9,7 +9,7 @@ namespace Game.Tests
 	// The battle: a stage played as the program plays it (the server stand-in, the start's taps, the shipped tables
 	// and clips) ending in a win or a loss by the characters' own hits; and the rules of a skill's crowd control,
 	// on characters set up by hand.
-	public class BattleTests : GameTest
+	public class BattleTests
 	{
 		const int c_HeroVnum = 99;
 		const int c_MonsterVnum = 5099;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class CoreTests : GameTest
+	public class CoreTests
 	{
 		[Fact]
 		public void SavedValueIsReadBackUntilDeleted()

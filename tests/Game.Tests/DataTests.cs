@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class DataTests : GameTest
+	public class DataTests
 	{
 		static T NewComponent<T>() where T : Component
 		{

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class NetworkTests : GameTest
+	public class NetworkTests
 	{
 		class Listener : INetListener
 		{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class SdkTests : GameTest
+	public class SdkTests
 	{
 		// The store takes no payment here. A purchase the store refuses ends failed and makes the next
 		// wait for a new refresh. The test answers for the store as the native plugin would.

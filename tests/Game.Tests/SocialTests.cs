@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class SocialTests : GameTest
+	public class SocialTests
 	{
 		class Listener : INetListener
 		{

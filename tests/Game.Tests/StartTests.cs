@@ -8,7 +8,7 @@ namespace Game.Tests
 {
 	// The start path of the program (run/): the scenes the host builds, the player loop, the server stand-ins.
 	// The test is the player: it taps what the game shows, with the lines the program reads on its input.
-	public class StartTests : GameTest
+	public class StartTests
 	{
 		[Fact]
 		public void ANewPlayerMakesALordAndTheNextStartReachesTheMainScene()

@@ -6,7 +6,7 @@ namespace Game.Tests
 {
 	// The store as the game reaches it: IAPService calls the billing plugin through the engine's Java bridge and the
 	// plugin answers the game's receiver (BILLINGRECEIVER). Nothing is on sale here and nothing is ever paid.
-	public class StoreTests : GameTest
+	public class StoreTests
 	{
 		[Fact]
 		public void TheStoreRefreshEndsAndAGemPurchaseIsRefused()

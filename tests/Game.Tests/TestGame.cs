@@ -1,23 +1,26 @@
 using System;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using Xunit.Sdk;
 
 namespace Game.Tests
 {
-	// The engine stand-in (its objects, player loop, clock, PlayerPrefs) and the game's singletons are static, shared
-	// by every test in the run, whatever their order: each test starts on an empty engine, as a fresh start on a new
-	// device finds it, and leaves one.
-	public abstract class GameTest : IDisposable
+	// Each test starts on an empty engine, as a fresh start on a new device finds it, and leaves one: the engine
+	// stand-in (its objects, player loop, clock, PlayerPrefs) and the game's singletons are static, shared by every
+	// test of the run, whatever their order.
+	[AttributeUsage(AttributeTargets.Assembly)]
+	public sealed class EmptyEngineAttribute : BeforeAfterTestAttribute
 	{
-		protected GameTest()
+		public override void Before(MethodInfo methodUnderTest)
 		{
 			TestGame.End();
 			PlayerPrefs.DeleteAll();
 		}
 
-		public virtual void Dispose()
+		public override void After(MethodInfo methodUnderTest)
 		{
 			TestGame.End();
 		}

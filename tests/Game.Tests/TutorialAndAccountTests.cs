@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// The dialogue panel and the account's sign-out, through the start of the program (run/).
-	public class TutorialAndAccountTests : GameTest
+	public class TutorialAndAccountTests
 	{
 		static DialogueData Line(eDialogueType type, int heroID, eInOutType inOut, int descID)
 		{

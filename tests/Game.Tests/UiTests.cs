@@ -17,7 +17,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class UiTests : GameTest
+	public class UiTests
 	{
 		static T MakePopup<T>(Transform grid) where T : UIPopup
 		{
