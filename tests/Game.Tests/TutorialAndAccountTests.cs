@@ -22,8 +22,7 @@ namespace Game.Tests
 			DBG.bDebugEnable = true;
 		}
 
-		// frames of 0.1 s (the dialogue's slides run on the clock) until done, at most 60 s; the store's setup is
-		// answered as unavailable, which ends the game's waiting refresh
+		// frames of 0.1 s (the dialogue's slides run on the clock) until done, at most 60 s
 		static bool RunUntil(Func<bool> done, Action eachFrame = null)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
@@ -31,15 +30,35 @@ namespace Game.Tests
 			{
 				if (watch.Elapsed.TotalSeconds > 60)
 					return false;
-				GameObject store = GameObject.Find("BILLINGRECEIVER");
-				if (store != null)
-					store.SendMessage("OnBillingSetupFinishedCallback", "3|Billing unavailable");
 				if (eachFrame != null)
 					eachFrame();
 				EngineHost.RunFrame(0.1f);
 				Thread.Sleep(10);
 			}
 			return true;
+		}
+
+		// the script of the logo scene's current step, if it is of type T
+		static T Step<T>() where T : Component
+		{
+			LogoSceneManager logo = LogoSceneManager.s_Instance;
+			if (logo == null || logo.mg_ProcessObj == null)
+				return null;
+			foreach (GameObject step in logo.mg_ProcessObj)
+			{
+				if (step.activeSelf && step.GetComponent<T>() != null)
+					return step.GetComponent<T>();
+			}
+			return null;
+		}
+
+		// a guest's sign-in, to the server list
+		static ServerSelectManager SignIn()
+		{
+			Assert.True(RunUntil(() => Step<LoginManager>() != null && Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
+			Run.Taps.Do("LoginManager.GuestLogin");
+			Assert.True(RunUntil(() => Step<ServerSelectManager>() != null));
+			return Step<ServerSelectManager>();
 		}
 
 		static DialogueData Line(eDialogueType type, int heroID, eInOutType inOut, int descID)
@@ -93,6 +112,45 @@ namespace Game.Tests
 			{
 				EndGame();
 				web.Stop();
+			}
+		}
+	
+		// a guest signs out (the options' confirm) and in again, after the server list has stood for 300 s (the version
+		// is read again): the same lord, on the one network manager that the game keeps over the logo scene's reload
+		[Fact]
+		public void AGuestWhoSignsOutAndInAgainFindsTheSameLord()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				EndGame();
+				Run.Host.Start();
+				ServerSelectManager serverSelect = SignIn();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<GameStory>() != null));
+				NetworkMgr network = NetworkMgr.Instance;
+
+				OptionChoosePopup signOut = ((GameObject)UnityEngine.Object.Instantiate(BundleResources.Load("Prefabs/UI/Popup/OptionChoosePopup"))).GetComponent<OptionChoosePopup>();
+				signOut.SettingPopup(OptionChooseKind_E.LogOut);
+				signOut.ClickOkBtn();
+				serverSelect = SignIn();
+				RootSingleTone.s_Instance.fVersionCheckTime = TimeManager.realtimeSinceStartup - 300f;
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+
+				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
+				Assert.Equal(new NetworkMgr[] { network }, UnityEngine.Object.FindObjectsOfType<NetworkMgr>());
+			}
+			finally
+			{
+				EndGame();
+				web.Stop();
+				server.Stop();
 			}
 		}
 	}
