@@ -1,18 +1,22 @@
 // The start, the engine's part: the one table of views, what a prefab or scene file would hold beyond the blank
 // placeholders (Placeholders) and the script of a prefab's own name (Prefabs). No art: pictures, clips and sounds
 // stay blank. Read by the prefab and scene builders; one entry a line, keyed by
-//   "Name"         a prefab, by the last part of the path the game loads it by (or that a field below names)
+//   "Name"         a prefab, by the last part of the path the game loads it by (or that a field below names), or a
+//                  scene, by its name (its Children are the scene's root objects)
 //   "Class.field"  a serialized field of a script (the class that declares it)
 // and holding a View, written with the helpers below or as new View { ... }:
 //   Of(typeof(A), ...)   the scripts on the object (a prefab: in place of the script of its own name)
 //   Prefab("Name")       a field that points at a prefab: the prefab of that name, built once as if loaded
-//   At("A/B")            a field that points at the named child at that path under the script's object
+//   At("A/B")            a field that points at the named child at that path under the script's object ("": itself,
+//                        "..": its parent)
 //   Slots(n)             an array or list field of n elements, each a blank placeholder
 //   Slots(v0, v1, ...)   an array or list field whose elements are these views (null: a blank placeholder)
 //   List("Cell")         a ReuseableScroller: its cells are copies of the prefab Cell (whose script takes the rows),
 //                        under its child "Grid", in a view the size of the screen
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
+//   None                 a field that the object leaves empty (the code asks whether it is set)
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
+//   Hidden               the object starts hidden (as a child of a view)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
 //   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
@@ -30,6 +34,7 @@ namespace Run
 		public string Path;
 		public View[] Items;
 		public bool Empty;
+		public bool Hidden;
 		public Dictionary<string, View> Children;
 		public Dictionary<string, View> Fields;
 		public Dictionary<string, object> Values;
@@ -76,6 +81,8 @@ namespace Run
 		}
 
 		public static readonly View FilledByGame = new View { Empty = true };
+
+		public static readonly View None = new View { Empty = true };
 	}
 
 	static class Views
@@ -84,6 +91,11 @@ namespace Run
 		{
 			return new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
+		}
+
+		static View ResultTab()
+		{
+			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame } } };
 		}
 
 		static View EndButton(eRewardEndType type)
@@ -139,8 +151,43 @@ namespace Run
 			return View.Value("stageType", type);
 		}
 
+		// a step of the logo scene: hidden until LogoSceneManager.Process shows it
+		static View Step(params Type[] scripts)
+		{
+			return new View { Scripts = scripts, Hidden = true };
+		}
+
 		static readonly Dictionary<string, View> s_Table = new Dictionary<string, View>
 		{
+			// scenes: their root objects (beside the main camera and TopSingleTone, which every scene holds)
+			{ "LogoScene", new View { Children = new Dictionary<string, View>
+			{
+				{ "RootSingleTone", View.Of(typeof(RootSingleTone)) },
+				{ "SceneManager", View.Of(typeof(SceneManager)) },
+				// the steps, one object a step, shown in LogoSceneProcessStep_E order through mg_ProcessObj
+				{ "LogoSceneManager", new View { Scripts = new Type[] { typeof(LogoSceneManager) }, Children = new Dictionary<string, View>
+				{
+					{ "Logo", Step(typeof(LogoManager)) },
+					{ "Patch", Step(typeof(PatchManager)) },
+					{ "ClientData", Step(typeof(ClientDataLoadingManager)) },
+					{ "Login", Step(typeof(LoginManager)) },
+					{ "ServerSelect", Step(typeof(ServerSelectManager)) },
+					{ "ServerSelect/CreateUserPopup", new View { Hidden = true } },
+					{ "ServerSelect/ServerList", Step(typeof(ServerList)) },
+					{ "ServerSelect/SelectBtnImage", View.Of(typeof(UnityEngine.UI.Image), typeof(AlphaAnimation)) },
+					{ "ServerData", Step(typeof(ServerDataLoadingManager)) },
+				} } },
+			} } },
+			{ "LogoSceneManager.mg_ProcessObj", View.Slots(View.At("Logo"), View.At("Patch"), View.At("ClientData"), View.At("Login"), View.At("ServerSelect"), View.At("ServerData")) },
+			{ "LogoSceneManager.mg_GameStoryPrefab", View.Prefab("GameStory") },
+			{ "LogoManager.m_Logos", View.Slots(1) },
+			{ "ServerSelectManager.mg_CreateUserPopup", View.At("CreateUserPopup") },
+			{ "ServerSelectManager.m_ServerList", View.At("ServerList") },
+			{ "ServerSelectManager.mi_SelectBtnImage", View.At("SelectBtnImage") },
+			// an alpha animation fades the picture of its own object
+			{ "AlphaAnimation.m_Target", View.At("") },
+			{ "MainScene", new View { Children = new Dictionary<string, View> { { "UIManager", View.Of(typeof(UIManager)) } } } },
+
 			// prefabs whose script has another name
 			{ "TranslationPrefab", View.Of(typeof(Translation)) },
 			{ "BannerPopup", View.Of(typeof(BannerPopupMgr)) },
@@ -189,9 +236,21 @@ namespace Run
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
-			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } } } },
+			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } },
+				Children = new Dictionary<string, View>
+				{
+					// its model: the skinned mesh and the skeleton whose pelvis carries the dark energy of its passive
+					{ "DasonObj/Mesh", View.Of(typeof(SkinnedMeshRenderer)) },
+					{ "DasonObj/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Head", null },
+					// the passive's effect player (its skill slot, 3, in the hero's skill row)
+					{ "PassiveEffect", new View { Scripts = new Type[] { typeof(EventEffectPlayer) }, Values = new Dictionary<string, object> { { "m_iSkillVnum", 3 } } } },
+				} } },
 			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
 			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
+			{ "MikaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 101 } } } },
+			{ "RokTauObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 107 } } } },
+			{ "AngryMustacheObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 201 } } } },
+			{ "DoloreasObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 203 } } } },
 			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
 			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
 			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
@@ -295,7 +354,8 @@ namespace Run
 			// named children, and what the code takes from them
 			// EpicTales, made once by the first TopSingleTone and kept, holds the game's network and push managers; a new
 			// lord's first battle is the tutorial
-			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) }, Children = new Dictionary<string, View> { { "Canvas", null } },
+			{ "EpicTales", new View { Scripts = new Type[] { typeof(EpicTales), typeof(NetworkMgr), typeof(GCMManager) },
+				Children = new Dictionary<string, View> { { "Canvas", null }, { "TutorialTouchCanvas", null } },
 				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
@@ -337,13 +397,35 @@ namespace Run
 			{ "AudioBoxMgr.m_PathUISceneSoundClip", View.Slots(16) },
 			{ "AudioBoxMgr.m_PathUILoopSoundClip", View.Slots(1) },
 
-			// slots the code indexes by number
-			{ "ShopCell.HeroIcon", View.Slots(3) },
+			// the scripts that the object of a field holds beside the field's own
 			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodHero", View.Of(typeof(UnityEngine.UI.Button)) },
+			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
+			{ "ShopMenu.scrollBar", View.Of(typeof(UnityEngine.UI.Scrollbar)) },
+			{ "SoulTowerMenu.mi_HeroPic", View.Of(typeof(AlphaAnimation)) },
+			{ "LogoSceneManager.mi_LoginBG", View.Of(typeof(UnityEngine.UI.Image)) },
+
+			// slots the code indexes by number
+			{ "ShopCell.HeroIcon", View.Slots(5) },
+			{ "MissionCell.rewardItem", View.Slots(3) },
+			{ "UIImageFont.mi_Fonts", View.Slots(3) },
+			{ "HeroEquipMenuMaterialList.mg_MaterialObj", View.Slots(5) },
+			{ "HeroEquipMenuMaterialList.mi_MaterialIcon", View.Slots(5) },
+			{ "HeroEquipMenuMaterialList.mg_MaterialSelect", View.Slots(5) },
+			// the fusion's five crystals (fusionElementDic 0-4) and six attributes (the lord's attribute points)
+			{ "FusionMenuManager.mt_CrystalCount", View.Slots(5) },
+			{ "FusionMenuManager.mt_AttributeCount", View.Slots(6) },
+			{ "FusionMenuEff.m_CrystalStandEff", View.Slots(5) },
+			{ "FusionMenuEff.mg_Crystal", View.Slots(5) },
+			{ "FusionMenuEff.mg_Light", View.Slots(5) },
+			{ "FusionMenuEff.m_AttributeStandEff", View.Slots(6) },
+			{ "FusionMenuEff.mg_Attribute", View.Slots(6) },
+			{ "FusionMenuEff.mg_ExtractionAttribute", View.Slots(6) },
+			// the abyss's bosses (vnum 4001 on), a picture and an effect each
+			{ "AbyssMenu.abyssMonsterSpriteList", View.Slots(1) },
+			{ "AbyssReadyMenu.efftObjList", View.Slots(1) },
 			{ "HeroPlaceFoodPopup.m_HeroPlaceFoodItemCell", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceMenuManager.m_EquipBtn", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
 			{ "HeroPlaceHeroInfo.m_HeroPlaceEquipBtns", View.Slots(SoundButton(), SoundButton(), SoundButton(), SoundButton()) },
-			{ "MissionCell.mg_RewardBtn", View.Of(typeof(ButtonSound)) },
 			{ "ConnectWarningPopup.mg_Btns", View.Slots(3) },
 			{ "GoodsCanvas.mg_MainSceneKindGoods", View.Slots(3) },
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
@@ -359,7 +441,12 @@ namespace Run
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
-			{ "InventoryMenu.mg_LeftMenu", View.Slots(View.Of(typeof(InventoryMaterialItem)), View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
+			{ "InventoryMenu.mg_LeftMenu", View.Slots(
+				new View { Scripts = new Type[] { typeof(InventoryMaterialItem) }, Fields = new Dictionary<string, View>
+					{ { "m_MaterialInfo", new View { Fields = new Dictionary<string, View> { { "m_InventoryMaterialItem", View.At("..") } } } } } },
+				View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
+			{ "MaterialInfo.m_InventoryMaterialItem", View.None },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
@@ -386,6 +473,7 @@ namespace Run
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
+			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
@@ -396,6 +484,10 @@ namespace Run
 			{ "RewardUIMgr.battleLost", View.Of(typeof(Animation)) },
 			{ "RewardUIMgr.battleAdventureWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
 			{ "RewardUIMgr.battleAdventureHeroWin", new View { Children = new Dictionary<string, View> { { "Battle_Reword", View.Of(typeof(Animation)) } } } },
+			// a tab and an experience bar for each party slot (the bars' ends bring the buttons of a win); the tabs
+			// have no race mark (a battle has no party popup to match races against)
+			{ "RewardUIMgr.userTabs", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
+			{ "RewardUIMgr.expObj", View.Slots(9) },
 			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
 			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
 			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },
