@@ -52,11 +52,12 @@ namespace Game.Tests
 			return null;
 		}
 
-		// a guest's sign-in, to the server list
+		// a guest's sign-in (a guest signed in by an earlier start of this process goes on by itself), to the server list
 		static ServerSelectManager SignIn()
 		{
-			Assert.True(RunUntil(() => Step<LoginManager>() != null && Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
-			Run.Taps.Do("LoginManager.GuestLogin");
+			Assert.True(RunUntil(() => (Step<LoginManager>() != null && Step<LoginManager>().mg_GuestLoginBtn.activeSelf) || Step<ServerSelectManager>() != null));
+			if (Step<LoginManager>() != null)
+				Run.Taps.Do("LoginManager.GuestLogin");
 			Assert.True(RunUntil(() => Step<ServerSelectManager>() != null));
 			return Step<ServerSelectManager>();
 		}
@@ -138,6 +139,7 @@ namespace Game.Tests
 				OptionChoosePopup signOut = ((GameObject)UnityEngine.Object.Instantiate(BundleResources.Load("Prefabs/UI/Popup/OptionChoosePopup"))).GetComponent<OptionChoosePopup>();
 				signOut.SettingPopup(OptionChooseKind_E.LogOut);
 				signOut.ClickOkBtn();
+				Assert.True(RunUntil(() => Step<LoginManager>() != null && Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
 				serverSelect = SignIn();
 				RootSingleTone.s_Instance.fVersionCheckTime = TimeManager.realtimeSinceStartup - 300f;
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
