@@ -438,7 +438,8 @@ namespace Run
 			{ "TutorialRewardPopup.rewardItem", View.Slots(5) },
 			{ "CoinExchangeMenu.btnImageList", View.Slots(5) },
 			{ "CoinExchangeMenu.btnCoinImageList", View.Slots(5) },
-			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity))) },
+			// the third panel is read both as the solidarity (RightSubMenu) and as the equipment panel (getHeroPlaceEquip, ClickEquipMenu)
+			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity), typeof(HeroPlaceEquip))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)

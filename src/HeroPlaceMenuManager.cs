@@ -1015,7 +1015,8 @@ public class HeroPlaceMenuManager : UIMenu {
     {
         mlst_BaseObj[mi_SelectBaseObjIndex].equipSlot[(int)m_SelectHeroEquip] = new ProtoEquip();
         SetEquipInfo(m_SelectHeroEquip);
-        ReSetting();
+        EquipSetting();
+        ReSettingAbilityInfo();
     }
 
     public void ClickAddOption()

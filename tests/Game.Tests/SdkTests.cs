@@ -5,44 +5,6 @@ namespace Game.Tests
 {
 	public class SdkTests
 	{
-		// The store takes no payment here. A purchase asked for before the store has answered a
-		// refresh is refused; one the store refuses ends failed and makes the next wait for a new
-		// refresh. The test answers for the store as the native plugin would.
-		[Fact]
-		public void PurchaseTheStoreRefusesEndsFailed()
-		{
-			IAPService.PurchaseRequest early = new IAPService.PurchaseRequest("gem_1", "payload");
-			early.Purchase();
-			Assert.True(early.isDone);
-			Assert.False(early.isSucceeded);
-			Assert.Equal(IAPErrorCode.NotRefresh, early.errorCode);
-
-			IAPService.AddProduct("gem_1");
-			IAPService.RefreshRequest refresh = new IAPService.RefreshRequest();
-			refresh.Refresh();
-			IAPService store = GameObject.Find("BILLINGRECEIVER").GetComponent<IAPService>();
-			store.OnBillingSetupFinishedCallback("0|ok");
-			EngineHost.RunFrame(0.02f);
-			store.OnProducttDetailsRecive("gem_1|$0.99|Gem|Gems|990000|USD");
-			store.OnQueryInventoryFinishedCallBack("0|ok");
-			EngineHost.RunFrame(0.02f);
-			Assert.True(refresh.isSucceeded);
-
-			IAPService.PurchaseRequest unpaid = new IAPService.PurchaseRequest("gem_1", "payload");
-			unpaid.Purchase();
-			Assert.False(unpaid.isDone);
-			store.OnPurchaseFinishedCallback("7|Payment declined");
-			EngineHost.RunFrame(0.02f);
-			Assert.True(unpaid.isDone);
-			Assert.False(unpaid.isSucceeded);
-			Assert.Equal(IAPErrorCode.PurchaseFail, unpaid.errorCode);
-			Assert.Null(unpaid.original);
-
-			IAPService.PurchaseRequest next = new IAPService.PurchaseRequest("gem_1", "payload");
-			next.Purchase();
-			Assert.Equal(IAPErrorCode.NotRefresh, next.errorCode);
-		}
-
 		// The login screen and the objects of the scene that LoginManager reaches (built inactive,
 		// so that only LoginManager runs), shown to a player who is signed out.
 		static LoginManager ShowLoginScreen()

@@ -13,7 +13,7 @@ namespace Game.Tests
 	public class StartTests
 	{
 		// the objects of a run (or of other tests) gone, no scene or prefab built by the start and the log on
-		static void EndGame()
+		internal static void EndGame()
 		{
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
@@ -27,14 +27,14 @@ namespace Game.Tests
 		}
 
 		// a fresh start at the first scene
-		static void StartGame()
+		internal static void StartGame()
 		{
 			EndGame();
 			Run.Host.Start();
 		}
 
 		// frames of 0.1 s, about ten times faster than the clock, until done (at most 60 s)
-		static bool RunUntil(Func<bool> done)
+		internal static bool RunUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!done())
@@ -63,7 +63,7 @@ namespace Game.Tests
 		}
 
 		// through the sign-in screen (tapping Guest where it is shown) to the server list
-		static ServerSelectManager SignInToServerList()
+		internal static ServerSelectManager SignInToServerList()
 		{
 			Assert.True(RunUntil(() => Step<LoginManager>() != null || Step<ServerSelectManager>() != null));
 			LoginManager login = Step<LoginManager>();

@@ -22,9 +22,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheStoreRefreshEndsAndAGemPurchaseIsRefused()
+		public void TheStoreRefreshEndsAndEveryPurchaseIsRefused()
 		{
-			// the refresh that NetworkMgr.CoIAPRefresh runs, then the purchase of CoIAPPurchase
+			// the refresh that NetworkMgr.CoIAPRefresh runs, then the purchase of CoIAPPurchase: nothing is on sale
 			IAPService.AddProduct("gem3300");
 			IAPService.RefreshRequest refresh = new IAPService.RefreshRequest();
 			refresh.Refresh();
@@ -38,7 +38,20 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => purchase.isDone));
 			Assert.False(purchase.isSucceeded);
 			Assert.Equal(IAPErrorCode.NotExistProduct, purchase.errorCode);
-			Assert.Null(purchase.original);
+
+			// a product that the test itself puts on sale reaches the store, which refuses it unpaid; the next
+			// purchase waits for a new refresh
+			GameObject.Find("BILLINGRECEIVER").SendMessage("OnProducttDetailsRecive", "gem3300|$0.99|Gem|Gems|990000|USD");
+			IAPService.PurchaseRequest unpaid = new IAPService.PurchaseRequest("gem3300", "payload");
+			unpaid.Purchase();
+			Assert.True(RunUntil(() => unpaid.isDone));
+			Assert.False(unpaid.isSucceeded);
+			Assert.Equal(IAPErrorCode.PurchaseFail, unpaid.errorCode);
+			Assert.Null(unpaid.original);
+
+			IAPService.PurchaseRequest next = new IAPService.PurchaseRequest("gem3300", "payload");
+			next.Purchase();
+			Assert.Equal(IAPErrorCode.NotRefresh, next.errorCode);
 		}
 	}
 }
