@@ -59,5 +59,43 @@ namespace Game.Tests
 				web.Stop();
 			}
 		}
+	
+		// a guest signs out (the options' confirm) and in again, after the server list has stood for 300 s (the version
+		// is read again): the same lord, on the one network manager that the game keeps over the logo scene's reload
+		[Fact]
+		public void AGuestWhoSignsOutAndInAgainFindsTheSameLord()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				Assert.True(TestGame.RunUntil(() => UnityEngine.Object.FindObjectOfType<GameStory>() != null));
+				NetworkMgr network = NetworkMgr.Instance;
+
+				OptionChoosePopup signOut = ((GameObject)UnityEngine.Object.Instantiate(BundleResources.Load("Prefabs/UI/Popup/OptionChoosePopup"))).GetComponent<OptionChoosePopup>();
+				signOut.SettingPopup(OptionChooseKind_E.LogOut);
+				signOut.ClickOkBtn();
+				Assert.True(TestGame.RunUntil(() => TestGame.Step<LoginManager>() != null && TestGame.Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
+				serverSelect = TestGame.SignInToServerList();
+				RootSingleTone.s_Instance.fVersionCheckTime = TimeManager.realtimeSinceStartup - 300f;
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+
+				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
+				Assert.Equal(new NetworkMgr[] { network }, UnityEngine.Object.FindObjectsOfType<NetworkMgr>());
+			}
+			finally
+			{
+				web.Stop();
+				server.Stop();
+			}
+		}
 	}
 }
