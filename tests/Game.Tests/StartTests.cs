@@ -13,7 +13,7 @@ namespace Game.Tests
 	public class StartTests
 	{
 		// the objects of a run (or of other tests) gone, no scene or prefab built by the start and the log on
-		static void EndGame()
+		internal static void EndGame()
 		{
 			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			{
@@ -27,14 +27,14 @@ namespace Game.Tests
 		}
 
 		// a fresh start at the first scene
-		static void StartGame()
+		internal static void StartGame()
 		{
 			EndGame();
 			Run.Host.Start();
 		}
 
 		// frames of 0.1 s, about ten times faster than the clock, until done (at most 60 s)
-		static bool RunUntil(Func<bool> done)
+		internal static bool RunUntil(Func<bool> done)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!done())
@@ -63,7 +63,7 @@ namespace Game.Tests
 		}
 
 		// through the sign-in screen (tapping Guest where it is shown) to the server list
-		static ServerSelectManager SignInToServerList()
+		internal static ServerSelectManager SignInToServerList()
 		{
 			Assert.True(RunUntil(() => Step<LoginManager>() != null || Step<ServerSelectManager>() != null));
 			LoginManager login = Step<LoginManager>();
@@ -129,6 +129,30 @@ namespace Game.Tests
 			finally
 			{
 				EndGame();
+			}
+		}
+
+		// the server list, opened through its button, shows a row (a ServerCell) for each server of the version server's
+		// list: the list's cell comes from the table of views
+		[Fact]
+		public void TheServerListShowsARowForEachServer()
+		{
+			GameServer.WebServer web = new GameServer.WebServer(0, 0);
+			web.Start();
+			try
+			{
+				StartGame();
+				ServerSelectManager serverSelect = SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickServerList");
+				EngineHost.RunFrame(0.1f);
+				ServerCell[] rows = serverSelect.m_ServerList.GetComponentsInChildren<ServerCell>();
+				Assert.Equal(RootSingleTone.s_Instance.ServerList.Count, rows.Length);
+				Assert.Equal(RootSingleTone.s_Instance.ServerList[0].ServerName, rows[0].mt_ServerText.text);
+			}
+			finally
+			{
+				EndGame();
+				web.Stop();
 			}
 		}
 
