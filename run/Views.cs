@@ -460,6 +460,7 @@ namespace Run
 			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.mi_SlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.msp_SlotTabBtn", View.Slots(2) },
+			{ "HeroPlaceSkill.m_HeroPlaceSkillCell", View.Slots(5) },
 			{ "HeroPlaceSkillCell.msp_SkillUpImage", View.Slots(2) },
 			{ "HeroSelectSortBtn.msp_BGsprite", View.Slots(2) },
 			{ "MaterialInfo.msp_MaterialSelect", View.Slots(2) },
