@@ -17,17 +17,17 @@ namespace Game.Tests
 			try
 			{
 				// a new lord, then the next start to the main scene
-				StartTests.StartGame();
-				ServerSelectManager serverSelect = StartTests.SignInToServerList();
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(StartTests.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
 				Run.Taps.Do("ServerSelectManager.CreateUser tester");
-				Assert.True(StartTests.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
-				StartTests.StartGame();
-				StartTests.SignInToServerList();
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+				TestGame.Start();
+				TestGame.SignInToServerList();
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
 				// the first tutorial line is tapped away, which shows the main menu
-				Assert.True(StartTests.RunUntil(() =>
+				Assert.True(TestGame.RunUntil(() =>
 				{
 					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
 						Run.Taps.Do("TutorialPanelMgr.Click");
@@ -45,14 +45,13 @@ namespace Game.Tests
 				int power = hero.GetBattlePower();
 				Run.Taps.Do("HeroPlaceEquip.ClickSell");
 
-				Assert.True(StartTests.RunUntil(() => hero.equipSlot[0].Vnum == 0));
+				Assert.True(TestGame.RunUntil(() => hero.equipSlot[0].Vnum == 0));
 				Assert.Equal(20002, hero.equipSlot[1].Vnum);
 				Assert.True(hero.GetBattlePower() < power);
 				Assert.True(UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceEquip().mg_NoEquip.activeSelf);
 			}
 			finally
 			{
-				StartTests.EndGame();
 				web.Stop();
 				server.Stop();
 			}

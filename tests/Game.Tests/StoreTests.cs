@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
@@ -9,18 +8,6 @@ namespace Game.Tests
 	// plugin answers the game's receiver (BILLINGRECEIVER). Nothing is on sale here and nothing is ever paid.
 	public class StoreTests
 	{
-		static bool RunUntil(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > 10)
-					return false;
-				EngineHost.RunFrame(0.02f);
-			}
-			return true;
-		}
-
 		[Fact]
 		public void TheStoreRefreshEndsAndEveryPurchaseIsRefused()
 		{
@@ -28,14 +15,14 @@ namespace Game.Tests
 			IAPService.AddProduct("gem3300");
 			IAPService.RefreshRequest refresh = new IAPService.RefreshRequest();
 			refresh.Refresh();
-			Assert.True(RunUntil(() => refresh.isDone));
+			Assert.True(TestGame.RunUntil(() => refresh.isDone));
 			Assert.True(refresh.isSucceeded);
 			Assert.Empty(refresh.purchases);
 			Assert.False(IAPService.ShouldRefresh);
 
 			IAPService.PurchaseRequest purchase = new IAPService.PurchaseRequest("gem3300", "payload");
 			purchase.Purchase();
-			Assert.True(RunUntil(() => purchase.isDone));
+			Assert.True(TestGame.RunUntil(() => purchase.isDone));
 			Assert.False(purchase.isSucceeded);
 			Assert.Equal(IAPErrorCode.NotExistProduct, purchase.errorCode);
 
@@ -44,7 +31,7 @@ namespace Game.Tests
 			GameObject.Find("BILLINGRECEIVER").SendMessage("OnProducttDetailsRecive", "gem3300|$0.99|Gem|Gems|990000|USD");
 			IAPService.PurchaseRequest unpaid = new IAPService.PurchaseRequest("gem3300", "payload");
 			unpaid.Purchase();
-			Assert.True(RunUntil(() => unpaid.isDone));
+			Assert.True(TestGame.RunUntil(() => unpaid.isDone));
 			Assert.False(unpaid.isSucceeded);
 			Assert.Equal(IAPErrorCode.PurchaseFail, unpaid.errorCode);
 			Assert.Null(unpaid.original);

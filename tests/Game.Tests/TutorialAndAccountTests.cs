@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -10,57 +8,6 @@ namespace Game.Tests
 	// The dialogue panel and the account's sign-out, through the start of the program (run/).
 	public class TutorialAndAccountTests
 	{
-		static void EndGame()
-		{
-			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			{
-				if (t != null && t.parent == null)
-					UnityEngine.Object.DestroyImmediate(t.gameObject);
-			}
-			EngineHost.SceneBuilder = null;
-			EngineHost.PrefabBuilder = null;
-			DBG.bDebugEnable = true;
-		}
-
-		// frames of 0.1 s (the dialogue's slides run on the clock) until done, at most 60 s
-		static bool RunUntil(Func<bool> done, Action eachFrame = null)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done())
-			{
-				if (watch.Elapsed.TotalSeconds > 60)
-					return false;
-				if (eachFrame != null)
-					eachFrame();
-				EngineHost.RunFrame(0.1f);
-				Thread.Sleep(10);
-			}
-			return true;
-		}
-
-		// the script of the logo scene's current step, if it is of type T
-		static T Step<T>() where T : Component
-		{
-			LogoSceneManager logo = LogoSceneManager.s_Instance;
-			if (logo == null || logo.mg_ProcessObj == null)
-				return null;
-			foreach (GameObject step in logo.mg_ProcessObj)
-			{
-				if (step.activeSelf && step.GetComponent<T>() != null)
-					return step.GetComponent<T>();
-			}
-			return null;
-		}
-
-		// a guest's sign-in, to the server list
-		static ServerSelectManager SignIn()
-		{
-			Assert.True(RunUntil(() => Step<LoginManager>() != null && Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
-			Run.Taps.Do("LoginManager.GuestLogin");
-			Assert.True(RunUntil(() => Step<ServerSelectManager>() != null));
-			return Step<ServerSelectManager>();
-		}
-
 		static DialogueData Line(eDialogueType type, int heroID, eInOutType inOut, int descID)
 		{
 			DialogueData line = new DialogueData();
@@ -81,9 +28,8 @@ namespace Game.Tests
 			try
 			{
 				// the game's tables are read after the version check
-				EndGame();
-				Run.Host.Start();
-				Assert.True(RunUntil(() => EpicTales.s_Instance != null && EpicTales.s_Instance.m_protoDataMgr.heroElementDic.ContainsKey(1)));
+				TestGame.Start();
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance != null && EpicTales.s_Instance.m_protoDataMgr.heroElementDic.ContainsKey(1)));
 				DialogueElement dialogue = new DialogueElement();
 				dialogue.dialogueDataList.Add(Line(eDialogueType.eChar, 1, eInOutType.eIn, 100100));
 				dialogue.dialogueDataList.Add(Line(eDialogueType.eChar, 1, eInOutType.eOut, 100110));
@@ -94,7 +40,7 @@ namespace Game.Tests
 				List<string> shown = new List<string>();
 				Transform place = panel.charTrans[0];
 				bool speakerSeen = false;
-				Assert.True(RunUntil(() => panel.dialogueEnd, () =>
+				Assert.True(TestGame.RunUntil(() => panel.dialogueEnd, () =>
 				{
 					if (panel.descObj.gameObject.activeSelf && panel.descObj.transform.localScale.y == 1f && !shown.Contains(panel.mt_Desc.text))
 						shown.Add(panel.mt_Desc.text);
@@ -110,7 +56,6 @@ namespace Game.Tests
 			}
 			finally
 			{
-				EndGame();
 				web.Stop();
 			}
 		}
@@ -126,29 +71,28 @@ namespace Game.Tests
 			web.Start();
 			try
 			{
-				EndGame();
-				Run.Host.Start();
-				ServerSelectManager serverSelect = SignIn();
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
 				Run.Taps.Do("ServerSelectManager.CreateUser tester");
-				Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<GameStory>() != null));
+				Assert.True(TestGame.RunUntil(() => UnityEngine.Object.FindObjectOfType<GameStory>() != null));
 				NetworkMgr network = NetworkMgr.Instance;
 
 				OptionChoosePopup signOut = ((GameObject)UnityEngine.Object.Instantiate(BundleResources.Load("Prefabs/UI/Popup/OptionChoosePopup"))).GetComponent<OptionChoosePopup>();
 				signOut.SettingPopup(OptionChooseKind_E.LogOut);
 				signOut.ClickOkBtn();
-				serverSelect = SignIn();
+				Assert.True(TestGame.RunUntil(() => TestGame.Step<LoginManager>() != null && TestGame.Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
+				serverSelect = TestGame.SignInToServerList();
 				RootSingleTone.s_Instance.fVersionCheckTime = TimeManager.realtimeSinceStartup - 300f;
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
 
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
 				Assert.Equal(new NetworkMgr[] { network }, UnityEngine.Object.FindObjectsOfType<NetworkMgr>());
 			}
 			finally
 			{
-				EndGame();
 				web.Stop();
 				server.Stop();
 			}
