@@ -146,6 +146,11 @@ namespace Run
 			return View.Of(typeof(ButtonSound));
 		}
 
+		static View MakeItem()
+		{
+			return View.Of(typeof(ItemKindSetting), typeof(UnityEngine.EventSystems.EventTrigger));
+		}
+
 		static View WorldMapCell(eStageType type)
 		{
 			return View.Value("stageType", type);
@@ -461,6 +466,11 @@ namespace Run
 			{ "HeroPlaceSolidarity.mi_SlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.msp_SlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSkill.m_HeroPlaceSkillCell", View.Slots(5) },
+			// a magic society row's six items (MakeItemCell.ItemSetting: each one's EventTrigger)
+			{ "MakeItemCell.m_Items", View.Slots(MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem()) },
+			{ "MakeItemCell.mg_Select", View.Slots(6) },
+			{ "MakeItemCell.mg_Lamp", View.Slots(6) },
+			{ "MakeItemCell.m_ItemCanvasGroup", View.Slots(6) },
 			{ "HeroPlaceSkillCell.msp_SkillUpImage", View.Slots(2) },
 			{ "HeroSelectSortBtn.msp_BGsprite", View.Slots(2) },
 			{ "MaterialInfo.msp_MaterialSelect", View.Slots(2) },
