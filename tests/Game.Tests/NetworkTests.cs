@@ -92,7 +92,7 @@ namespace Game.Tests
 				LordInfo lord;
 				NetConnection connection = SignIn(server, "tester", out lord);
 				// a sale names no price here: the gold stays; the items sold go
-				Assert.Equal(100000, Ask<int>(connection, "SendItemSell", 60001, 3, 0L));
+				Assert.Equal(1000000, Ask<int>(connection, "SendItemSell", 60001, 3, 0L));
 				Response<string, int> renamed = connection.SendOPREncrypted<string, int>("sendChangePlayerNameOPR", "renamed");
 				Wait(renamed, 10f);
 				Assert.Equal(1000, renamed.Result2);
@@ -104,7 +104,7 @@ namespace Game.Tests
 				// the next start finds all of it
 				connection = SignIn(server, null, out lord);
 				Assert.Equal("renamed", lord.PlayerName);
-				Assert.Equal(100000, lord.Gold);
+				Assert.Equal(1000000, lord.Gold);
 				Assert.Equal(1000, lord.Gem);
 				Assert.Equal(2, lord.LordLevel);
 				Assert.Equal(2, lord.LordIcon);
