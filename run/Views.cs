@@ -442,6 +442,9 @@ namespace Run
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
 			{ "TutorialRewardPopup.rewardItem", View.Slots(5) },
 			{ "CoinExchangeMenu.btnImageList", View.Slots(5) },
+			// the guild menu's tab buttons in AllianceMenuKind_E order, by the names SwitchButton shows them by
+			{ "AllianceMenu.menuButtonList", View.Slots(View.At("AllianceListButton"), View.At("CreateAllianceButton"), View.At("AllianceInfoButton"),
+				View.At("DevilSealButton"), View.At("BoardButton"), View.At("AdministrationButton")) },
 			{ "CoinExchangeMenu.btnCoinImageList", View.Slots(5) },
 			// the third panel is read both as the solidarity (RightSubMenu) and as the equipment panel (getHeroPlaceEquip, ClickEquipMenu)
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity), typeof(HeroPlaceEquip))) },

@@ -1,13 +1,16 @@
 // Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
-// this program), which a new lord gets, and of which a draw gives the first of the kind drawn.
+// this program), which a new lord gets, and of which a draw gives the first of the kind drawn; and its mails, which a
+// new lord finds in its mailbox.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using PostSystem;
 
 namespace GameServer
 {
 	public static class Grant
 	{
+		public static readonly List<Post> Mails = new List<Post>();
 		public static readonly List<SvrRewardItem> Entries = Read();
 
 		/// <summary>
@@ -37,6 +40,17 @@ namespace GameServer
 					if (line.Length == 0 || line.StartsWith("#"))
 						continue;
 					string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+					if (parts[0] == "mail")
+					{
+						Post mail = new Post();
+						PostAttach attach = new PostAttach();
+						attach.vnum = int.Parse(parts[1]);
+						attach.data0 = int.Parse(parts[2]);
+						mail.postAttachList.Add(attach);
+						mail.endTime = DateTime.UtcNow.AddDays(int.Parse(parts[3]));
+						Mails.Add(mail);
+						continue;
+					}
 					SvrRewardItem entry = new SvrRewardItem();
 					entry.Vnum = int.Parse(parts[0]);
 					entry.Cnt = int.Parse(parts[1]);

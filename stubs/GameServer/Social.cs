@@ -1,12 +1,13 @@
 // Stand-in for the game server's mail, guild, friend and arena services: the plain state the client's PostMgr,
 // GuildMgr, FriendMgr and ArenaMgr work against, kept for each lord (the lord signed in on the link; its id is the
-// player's id everywhere). A mail reaches the mailboxes by SendPost (the server's own mail, such as a reward); the
-// player syncs, takes (once) and deletes it. A player creates a guild (and is its master), joins one (at once where
-// it joins automatically, else as a request the master accepts or rejects), changes its notice and settings, hands
-// it over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
-// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes; they are the arena's
-// opponents, ranked in the order they were made. A request whose target is missing or in the wrong state gets the
-// error code the client reads; every other request is left to the plain answer. Times are this machine's clock.
+// player's id everywhere). A new lord's mailbox holds the mails of Grant.txt (the starting grant's); the player
+// syncs, takes (once) and deletes them. A player creates a guild (and is its master), joins one (at once where it
+// joins automatically, else as a request the master accepts or rejects), changes its notice and settings, hands it
+// over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
+// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes. The lords are the arena's
+// rankers, ranked in the order they were made; those ranked above a lord are its opponents. A request whose target is missing or in
+// the wrong state gets the error code the client reads; every other request is left to the plain answer. Times are
+// this machine's clock.
 using System;
 using System.Collections.Generic;
 using ArenaSystem;
@@ -47,6 +48,14 @@ namespace GameServer
 			{
 				player = new Player();
 				m_players[lord.Id] = player;
+				foreach (Post mail in Grant.Mails)
+				{
+					Post copy = new Post();
+					copy.postNo = ++m_lastPostNo;
+					copy.endTime = mail.endTime;
+					copy.postAttachList = new List<PostAttach>(mail.postAttachList);
+					player.Posts.Add(copy);
+				}
 			}
 			return player;
 		}
@@ -59,29 +68,6 @@ namespace GameServer
 					return lord.Info;
 			}
 			return null;
-		}
-
-		/// <summary>
-		/// Puts a copy of the mail, with a new number, in the mailbox of every lord.
-		/// </summary>
-		public void SendPost(Post post)
-		{
-			lock (m_lords)
-			{
-				foreach (Lords.Lord lord in m_lords.All)
-				{
-					Post copy = new Post();
-					copy.postNo = ++m_lastPostNo;
-					copy.formNo = post.formNo;
-					copy.formParam1 = post.formParam1;
-					copy.sName = post.sName;
-					copy.title = post.title;
-					copy.body = post.body;
-					copy.endTime = post.endTime;
-					copy.postAttachList = new List<PostAttach>(post.postAttachList);
-					Of(lord.Info).Posts.Add(copy);
-				}
-			}
 		}
 
 		/// <summary>
@@ -178,18 +164,23 @@ namespace GameServer
 					return FriendRequest(signedIn, player, methodName, args, out returnCode);
 
 				case "sendMyArenaInfo":
+					return new object[] { true, ArenaOf(lord) };
+				case "getMyArenaRankOPR":
+					return new object[] { false, Rank(lord.Id), now };
+				case "getArenaRankerListOPR":
 				{
-					Arena arena = new Arena();
-					lord.SyncMyInfoToArena(arena);
-					arena.Rank = Rank(lord.Id);
-					return new object[] { true, arena };
+					List<Arena> rankers = new List<Arena>();
+					foreach (Lords.Lord other in m_lords.All)
+						rankers.Add(ArenaOf(other.Info));
+					return new object[] { rankers, now };
 				}
 				case "getArenaTargetOPR":
 				{
+					// the lords ranked above it (the client turns away one that is not, ArenaPartnerCell.cs:57)
 					List<ArenaDTO> targets = new List<ArenaDTO>();
 					foreach (Lords.Lord other in m_lords.All)
 					{
-						if (other.Info.Id == lord.Id)
+						if (Rank(other.Info.Id) >= Rank(lord.Id))
 							continue;
 						ArenaDTO target = new ArenaDTO();
 						target.Id = other.Info.Id;
@@ -208,6 +199,15 @@ namespace GameServer
 		static eSyncFlagGlobal Flag(int count)
 		{
 			return count > 0 ? eSyncFlagGlobal.Added : eSyncFlagGlobal.None;
+		}
+
+		// the lord's arena entry
+		Arena ArenaOf(LordInfo lord)
+		{
+			Arena arena = new Arena();
+			lord.SyncMyInfoToArena(arena);
+			arena.Rank = Rank(lord.Id);
+			return arena;
 		}
 
 		// the arena rank: the order the lords were made in

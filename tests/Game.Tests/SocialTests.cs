@@ -53,8 +53,179 @@ namespace Game.Tests
 			new GameObject("SocialTests").AddComponent<T>();
 		}
 
+		// the player's part, with the server stand-ins up (holding the lord firstLord, if named): a new lord "tester",
+		// then the next start to the main menu (the first tutorial line tapped away); then the job
+		static void Play(Action<GameServer.Server> job, string firstLord = null)
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				long firstId;
+				if (firstLord != null)
+					SignIn(server, firstLord, out firstId);
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+				TestGame.Start();
+				TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
+				}));
+				job(server);
+			}
+			finally
+			{
+				web.Stop();
+				server.Stop();
+			}
+		}
+
+		// the GM menu opens the stages up to act 3's sixth (the gate of the guild, the arena and the friends) and
+		// raises the lord to level 10 (the guild's)
+		static void OpenTheSocialMenus()
+		{
+			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+			Run.Taps.Do("OptionPopup.ShowGMMenu");
+			GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+			gm.inputActNum.text = "3";
+			gm.inputStageNum.text = "6";
+			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1003, 100306)));
+			while (EpicTales.s_Instance.m_iLordLevel < 10)
+			{
+				int level = EpicTales.s_Instance.m_iLordLevel;
+				Run.Taps.Do("GMMenu.GMUpLordLevelButton");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iLordLevel > level));
+			}
+			Run.Taps.Do("UIManager.HidePopup OptionPopup");
+		}
+
+		static T[] Shown<T>(Component under) where T : Component
+		{
+			return under.GetComponentsInChildren<T>(false);
+		}
+
 		[Fact]
-		public void TheMailListIsSyncedAndAMailIsTakenOnce()
+		public void AGuildMadeInItsMenuKeepsTheMenuOpenAndItsMasterChangesItsJoinLevel()
+		{
+			Play(server =>
+			{
+				OpenTheSocialMenus();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
+				AllianceMenu menu = UIManager.s_Instance.m_AllianceMenu;
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 1");
+				menu.createAlliaceMenu.allianceInputField.text = "guild1";
+				menu.createAlliaceMenu.joinLevelInputField.text = "1";
+				Run.Taps.Do("CreateAllianceMenu.CreateAlliance");
+
+				// the guild's info with its member list: the maker, seen as its master, on this machine's clock
+				Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu != null && Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
+				for (int i = 0; i < 10; i++)
+					EngineHost.RunFrame(0.1f);
+				Assert.True(menu.allianceInfoMenu.gameObject.activeInHierarchy);
+				Assert.Equal("tester", menu.allianceInfoMenu.masterNameText.text);
+				Assert.True(Math.Abs((GuildMgr.s_Instance.ServerTime - DateTime.UtcNow).TotalMinutes) < 1);
+
+				// the master's administration tab: the join level changed
+				Assert.True(menu.menuButtonList[(int)AllianceMenuKind_E.Admin].gameObject.activeSelf);
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 5");
+				Assert.True(TestGame.RunUntil(() => menu.adminMenu.limitLevelText.text == "1"));
+				Run.Taps.Do("AllianceAdministrationMenu.ClickChangeLevelBtn");
+				UIManager.s_Instance.m_GuildChangeLevelPopup.inputField.text = "5";
+				Run.Taps.Do("GuildChangeLevelPopup.ClickChangeBtn");
+				Assert.True(TestGame.RunUntil(() => menu.adminMenu.limitLevelText.text == "5"));
+			});
+		}
+
+		[Fact]
+		public void TheStartingMailIsTakenFromTheMailMenuIntoTheInventory()
+		{
+			Play(server =>
+			{
+				Run.Taps.Do("GoodsCanvas.ClickMailPopup");
+				MailMenu menu = UIManager.s_Instance.m_MailMenu;
+				Assert.True(TestGame.RunUntil(() => Shown<MailCell>(menu).Length == 1));
+				Assert.Equal(0, EpicTales.s_Instance.GetInvenItemCount(60004));
+				Run.Taps.Do("MailCell.Click");
+				Run.Taps.Do("MailDetailPopup.GetMail");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60004) == 5));
+				Assert.True(UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf);
+			});
+		}
+
+		[Fact]
+		public void TheArenaListsTheLordRankedAboveAsItsOpponentAndTheRankingListsBoth()
+		{
+			Play(server =>
+			{
+				OpenTheSocialMenus();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				ArenaMenu menu = UIManager.s_Instance.m_ArenaMenu;
+				Assert.True(TestGame.RunUntil(() => menu.battlePartnerStore[0].gameObject.activeSelf && menu.battlePartnerStore[0].partnerNameText.text == "other"));
+				Assert.Equal("1", menu.battlePartnerStore[0].rankingText.text);
+
+				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
+				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;
+				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 2));
+				ArenaRankerCell[] rankers = Shown<ArenaRankerCell>(ranking);
+				Assert.Equal("other", rankers[0].rankerNickname.text);
+				Assert.Equal("2", rankers[1].rank.text);
+				Assert.Equal("tester", rankers[1].rankerNickname.text);
+			}, "other");
+		}
+
+		[Fact]
+		public void AFriendFoundByNameInTheFriendsMenuIsAskedAndTheOtherLordSeesIt()
+		{
+			Play(server =>
+			{
+				long otherId;
+				NetConnection other = SignIn(server, "other", out otherId);
+				OpenTheSocialMenus();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
+				RecruitmentMenu menu = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
+				menu.inputField.text = "other";
+				Run.Taps.Do("RecruitmentMenu.InsertFriendName");
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(menu.recommendScroll).Length == 1));
+				Run.Taps.Do("CooperativeRecruitmentCell.ClickRequest");
+				// the asked lord leaves the list once the request is answered; the other lord sees it
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(menu.recommendScroll).Length == 0));
+				Response<List<FriendSystem.ReqFriend>, DateTime, eSyncReqType> requests = other.SendOPREncrypted<List<FriendSystem.ReqFriend>, DateTime, eSyncReqType>("reqFriendSyncOPR", eSyncReqType.AllSync);
+				Wait(requests);
+				Assert.Single(requests.Result1);
+				Assert.Equal("tester", requests.Result1[0].fName);
+			});
+		}
+
+		[Fact]
+		public void AChatLineTypedInTheChatWindowComesBackFromTheChannel()
+		{
+			Play(server =>
+			{
+				// the chat window, once its canvas has started and the chat server has put the user in the channel (its
+				// notice line)
+				ChatCanvas chat = EpicTales.s_Instance.chatCanvas;
+				Assert.True(TestGame.RunUntil(() => chat.chatConn != null && chat.chatConn.ChatTextCount > 0));
+				Run.Taps.Do("GoodsCanvas.ClickShowChatWindow");
+				chat.bodyInputField.text = "hello channel";
+				Run.Taps.Do("ChatCanvas.SendTestText");
+				Assert.True(TestGame.RunUntil(() => Array.Exists(Shown<ChatTextCell>(chat.textScroller), x => x.msgText.text == "hello channel")));
+			});
+		}
+
+		[Fact]
+		public void TheStartingMailIsSyncedAndTakenOnce()
 		{
 			GameServer.Server server = new GameServer.Server(0, 0);
 			server.Start();
@@ -66,23 +237,13 @@ namespace Game.Tests
 				int postCnt = -1;
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.getSyncInfoPostOPR((code, postSync, cnt) => postCnt = cnt));
 				Assert.True(TestGame.RunUntil(() => postCnt != -1));
-				Assert.Equal(0, postCnt);
-
-				Post mail = new Post();
-				mail.title = "reward";
-				mail.endTime = DateTime.UtcNow.AddDays(1);
-				PostAttach attach = new PostAttach();
-				attach.vnum = 7;
-				attach.data0 = 3;
-				mail.postAttachList.Add(attach);
-				server.Social.SendPost(mail);
+				Assert.Equal(1, postCnt);
 
 				List<Post> synced = null;
 				PostMgr.s_Instance.StartCoroutine(PostMgr.s_Instance.postSyncOPR(eSyncReqType.AllSync, (code, list, updateCnt, deleteCnt) => synced = list));
 				Assert.True(TestGame.RunUntil(() => synced != null));
 				Assert.Single(synced);
-				Assert.Equal("reward", synced[0].title);
-				Assert.True(PostMgr.s_Instance.GetRemainTime(synced[0].endTime) > TimeSpan.FromHours(23));
+				Assert.True(PostMgr.s_Instance.GetRemainTime(synced[0].endTime) > TimeSpan.FromDays(6));
 
 				sbyte takeCode = -1;
 				Post taken = null;
@@ -91,8 +252,8 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => takeCode != -1));
 				Assert.Equal(0, takeCode);
 				Assert.True(taken.bTakeAttach);
-				Assert.Equal(7, items[0].Vnum);
-				Assert.Equal(3, items[0].Cnt);
+				Assert.Equal(60004, items[0].Vnum);
+				Assert.Equal(5, items[0].Cnt);
 
 				// a second take is refused, and the refusal reaches the callback without a mail
 				takeCode = -1;
