@@ -365,6 +365,8 @@ namespace Run
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
+			// the golden island's ticket count, in a box of its own that the menu hides (IntoSoloRank)
+			{ "GoldenIslandMenu.ticket", View.At("TicketBox/ticket") },
 			{ "ChatInline.textObj", View.Prefab("ChatTextCell") },
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -177,6 +178,95 @@ namespace Game.Tests
 			Assert.Null(CellShowing(scroller, "a"));
 			Assert.Null(CellShowing(scroller, "b"));
 			Assert.Equal(0f, scroller.mt_Content.sizeDelta.y, 3);
+		}
+
+		// Each menu and popup of the main menu, opened by its own button on a new lord whose adventure the GM menu has
+		// opened up to act 10 (the features open by the clears), is shown with its rows, and its back button closes it.
+		[Fact]
+		public void EveryMainMenuButtonOpensItsMenu()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+				TestGame.Start();
+				TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
+				}));
+
+				UIManager uim = UIManager.s_Instance;
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				uim.m_OptionPopup.gmMenuPopup.inputActNum.text = "10";
+				uim.m_OptionPopup.gmMenuPopup.inputStageNum.text = "2";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1010, 101012)));
+				uim.AllPopupHide();
+
+				Func<Component>[] menus =
+				{
+					() => uim.m_WorldMapMenu, () => uim.m_ArenaMenu, () => uim.m_HeroStoryMenu, () => uim.m_DungeonLobbyMenu,
+					() => uim.m_AbyssMenu, () => uim.m_AllianceMenu, () => uim.m_CooperativeMenu, () => uim.m_ShopMenu,
+					() => uim.m_CoinExchangeMenu, () => uim.m_AchievementMenu, () => uim.m_ProductionMenuManager,
+					() => uim.m_ForgeMenu, () => uim.m_HeroSelectCanvas, () => uim.m_InventoryMenu, () => uim.m_MailMenu,
+				};
+				string[] taps =
+				{
+					"MainMenuLowBtnManager.ClickAdventureMenu", "MainMenuLowBtnManager.ClickHeroMatch", "MainMenuLowBtnManager.ClickHeroStory",
+					"MainMenuLowBtnManager.ClickDungeon", "MainMenuLowBtnManager.ClickAbyssMenu", "MainMenuLowBtnManager.ClickAllianceMenu",
+					"MainMenuLowBtnManager.ClickCooperativeMenu", "MainMenuLowBtnManager.ClickShopMenu", "MainMenuLowBtnManager.ClickCoinExchangeMenu",
+					"MainMenuLowBtnManager.ClickMissionPopup", "MainMenuLowBtnManager.ClickProduction", "MainMenuLowBtnManager.ClickForge",
+					"GoodsCanvas.ClickHeroHolyPlace", "GoodsCanvas.ClickInventoryMenu", "GoodsCanvas.ClickMailPopup",
+				};
+				for (int i = 0; i < taps.Length; i++)
+				{
+					Run.Taps.Do(taps[i]);
+					EngineHost.RunFrame(0.1f);
+					Assert.True(menus[i]() != null && menus[i]().gameObject.activeInHierarchy, taps[i]);
+					uim.AllPopupHide();
+					Run.Taps.Do("UIManager.NowMenuHide");
+					Assert.False(uim.GetIsShowMenuORPopup(), taps[i]);
+				}
+				// the lists show rows: the heroes, an offer for each of the summon tab's seven
+				Assert.NotEqual(0, uim.m_HeroSelectCanvas.GetComponentInChildren<ReuseableScroller>(true).Count);
+				Assert.NotEqual(0, uim.m_InventoryMenu.m_ReuseableScroller.Count);
+				Assert.Equal(7, uim.m_ShopMenu.GetComponentsInChildren<ShopCell>(true).Length);
+
+				// the golden island, from the world map
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
+				Assert.True(uim.m_GoldenIslandMenu.gameObject.activeInHierarchy);
+
+				// the popups of the main screen's buttons
+				Run.Taps.Do("UIManager.NowMenuHide");
+				Run.Taps.Do("UIManager.NowMenuHide");
+				Run.Taps.Do("MainMenuBtnManager.ClickDayRewardPopup");
+				Run.Taps.Do("MainUserInfo.ClickUserInfo");
+				Run.Taps.Do("MainMenuBtnManager.ClickEventPopup");
+				Assert.True(uim.m_DayRewardPopup.gameObject.activeSelf && uim.m_UserInfoPopup.gameObject.activeSelf && uim.m_EventPopup.gameObject.activeSelf);
+				// the event page's link comes from the web server: no connection warning
+				int frames = 0;
+				TestGame.RunUntil(() => ++frames > 30);
+				Assert.False(EpicTales.s_Instance.warningPopup.gameObject.activeSelf);
+			}
+			finally
+			{
+				web.Stop();
+				server.Stop();
+			}
 		}
 	}
 }
