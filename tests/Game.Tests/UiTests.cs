@@ -181,7 +181,7 @@ namespace Game.Tests
 		}
 
 		// Each menu and popup of the main menu, opened by its own button on a new lord whose adventure the GM menu has
-		// opened up to act 10 (the features open by the clears), is shown with its rows, and its back button closes it.
+		// opened up to act 6 (the features open by the clears), is shown with its rows, and its back button closes it.
 		[Fact]
 		public void EveryMainMenuButtonOpensItsMenu()
 		{
@@ -210,10 +210,10 @@ namespace Game.Tests
 				UIManager uim = UIManager.s_Instance;
 				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				uim.m_OptionPopup.gmMenuPopup.inputActNum.text = "10";
-				uim.m_OptionPopup.gmMenuPopup.inputStageNum.text = "2";
+				uim.m_OptionPopup.gmMenuPopup.inputActNum.text = "6";
+				uim.m_OptionPopup.gmMenuPopup.inputStageNum.text = "6";
 				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1010, 101012)));
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
 				uim.AllPopupHide();
 
 				Func<Component>[] menus =
