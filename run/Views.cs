@@ -416,6 +416,11 @@ namespace Run
 			{ "HeroEquipMenuMaterialList.mg_MaterialObj", View.Slots(5) },
 			{ "HeroEquipMenuMaterialList.mi_MaterialIcon", View.Slots(5) },
 			{ "HeroEquipMenuMaterialList.mg_MaterialSelect", View.Slots(5) },
+			// an equipment's main stats (two main options) and the legend equipment make menu's four materials
+			{ "InventoryEquipItem.mt_MainStat", View.Slots(2) },
+			{ "LegendEquipMakeMenu.mi_MaterialIcon", View.Slots(4) },
+			{ "LegendEquipMakeMenu.mt_HaveMT", View.Slots(4) },
+			{ "LegendEquipMakeMenu.mt_NeedMT", View.Slots(4) },
 			// the fusion's five crystals (fusionElementDic 0-4) and six attributes (the lord's attribute points)
 			{ "FusionMenuManager.mt_CrystalCount", View.Slots(5) },
 			{ "FusionMenuManager.mt_AttributeCount", View.Slots(6) },

@@ -201,6 +201,9 @@ namespace GameServer
 				case eItemKind.Gem:
 					lord.Info.Gem += entry.Cnt;
 					break;
+				case eItemKind.SkillGem:
+					lord.Info.SkillGem += entry.Cnt;
+					break;
 				case eItemKind.Hero:
 					if (lord.Hero(entry.Vnum) == null)
 						lord.Heroes.Add(NewHero(entry.Vnum, 1, 0));
@@ -351,6 +354,12 @@ namespace GameServer
 					return new object[] { true };
 				case "SendEquipOutSoulStone":
 					return new object[] { info.Gold };
+				case "sendHeroLegendEquip":
+				case "sendHeroLegendEquipKeep":
+					// the legend equipment item named, taken from the items to the hero's legend slot (3) or keep slot (4)
+					AddItem(lord, (int)args[1], -1);
+					Equip(lord, (short)args[0], (byte)(methodName == "sendHeroLegendEquip" ? 3 : 4), (int)args[1]);
+					return new object[] { (int)args[1], (int)args[1] };
 
 				case "SendBuySkillGem":
 					return new object[] { info.SkillGem, info.Gem, info.SkillGemExchangeCnt };

@@ -3,12 +3,86 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The hero menu of a new lord (the server stand-in's starting grant: heroes 1-3, equipment 20001 on hero 1),
-	// reached from the start; the test taps what the game shows.
+	// The hero menu, the inventory and the forge of a new lord (the server stand-in's starting grant: heroes 1-3,
+	// equipment 20001 on hero 1, skill gems), reached from the start; the test taps what the game shows.
 	public class HeroMenuTests
 	{
 		[Fact]
 		public void AnEquipmentSoldFromTheHeroMenuLeavesTheHero()
+		{
+			Play(() =>
+			{
+				// hero 1 in the hero menu, its first equipment shown and sold
+				BaseObj hero = HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.ClickEquipMenu");
+				Run.Taps.Do("HeroPlaceMenuManager.SetEquipInfo 0");
+				Assert.Equal(20001, hero.equipSlot[0].Vnum);
+				int power = hero.GetBattlePower();
+				Run.Taps.Do("HeroPlaceEquip.ClickSell");
+
+				Assert.True(TestGame.RunUntil(() => hero.equipSlot[0].Vnum == 0));
+				Assert.Equal(20002, hero.equipSlot[1].Vnum);
+				Assert.True(hero.GetBattlePower() < power);
+				Assert.True(UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceEquip().mg_NoEquip.activeSelf);
+			});
+		}
+
+		[Fact]
+		public void ASkillOfTheHeroIsLeveledUpWithTheLordsSkillGems()
+		{
+			Play(() =>
+			{
+				BaseObj hero = HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Skill");
+				Assert.Equal(1, hero.skillSlot[0].m_iLevel);
+				Run.Taps.Do("HeroPlaceSkillCell.ClickSkillUp");
+
+				Assert.True(TestGame.RunUntil(() => hero.skillSlot[0].m_iLevel == 2));
+				Assert.Equal("2", UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSkill().m_HeroPlaceSkillCell[0].mt_SkillLevel.text);
+			});
+		}
+
+		[Fact]
+		public void ALegendEquipmentMadeInTheForgeIsKeptForItsHero()
+		{
+			Play(() =>
+			{
+				// two legend swords (hero 1's) from the GM menu
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				Object.FindObjectOfType<GMMenu>().inputItemVNumText.text = "20101";
+				for (int count = 1; count <= 2; count++)
+				{
+					Run.Taps.Do("GMMenu.GMAddInvenItem");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(20101) && EpicTales.s_Instance.itemInven[20101].Count == count));
+				}
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				// the forge's make menu lists the sword with its two materials
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipMake");
+				LegendEquipMakeMenu make = UIManager.s_Instance.m_LegendEquipMakeMenu;
+				Assert.Equal(1, make.m_ReuseableScroller.Count);
+				Assert.True(make.mi_MaterialIcon[1].gameObject.activeSelf);
+				Assert.False(make.mi_MaterialIcon[2].gameObject.activeSelf);
+
+				// one kept for hero 1, the other one listed to reinforce it
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipKeep");
+				Run.Taps.Do("LegendEquipKeepCell.ClickVoid");
+				Run.Taps.Do("LegendEquipInvenCell.Click");
+				Run.Taps.Do("LegendEquipInvenPopup.ClickEquip");
+				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
+				Assert.True(TestGame.RunUntil(() => hero.equipSlot[4].Vnum == 20101));
+				Assert.Equal(1, EpicTales.s_Instance.itemInven[20101].Count);
+				Run.Taps.Do("LegendEquipKeepCell.ClickEquip");
+				Run.Taps.Do("HeroEquipLegendEquip.ClickReinforce");
+				Assert.Equal(1, UIManager.s_Instance.m_LegendEquipReinforcePopup.m_ReuseableScroller.Count);
+			});
+		}
+
+		// the servers up, a new lord, then the next start to the main menu, where the job is played
+		static void Play(System.Action job)
 		{
 			GameServer.Server server = new GameServer.Server(0, 0);
 			server.Start();
@@ -16,7 +90,6 @@ namespace Game.Tests
 			web.Start();
 			try
 			{
-				// a new lord, then the next start to the main scene
 				TestGame.Start();
 				ServerSelectManager serverSelect = TestGame.SignInToServerList();
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
@@ -33,28 +106,23 @@ namespace Game.Tests
 						Run.Taps.Do("TutorialPanelMgr.Click");
 					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
 				}));
-
-				// hero 1 in the hero menu, its first equipment shown and sold
-				Run.Taps.Do("GoodsCanvas.ClickHeroHolyPlace");
-				EngineHost.RunFrame(0.1f);
-				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
-				UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(true, hero.heroElement);
-				Run.Taps.Do("HeroPlaceMenuManager.ClickEquipMenu");
-				Run.Taps.Do("HeroPlaceMenuManager.SetEquipInfo 0");
-				Assert.Equal(20001, hero.equipSlot[0].Vnum);
-				int power = hero.GetBattlePower();
-				Run.Taps.Do("HeroPlaceEquip.ClickSell");
-
-				Assert.True(TestGame.RunUntil(() => hero.equipSlot[0].Vnum == 0));
-				Assert.Equal(20002, hero.equipSlot[1].Vnum);
-				Assert.True(hero.GetBattlePower() < power);
-				Assert.True(UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceEquip().mg_NoEquip.activeSelf);
+				job();
 			}
 			finally
 			{
 				web.Stop();
 				server.Stop();
 			}
+		}
+
+		// hero 1 picked in the hero list
+		static BaseObj HeroMenu()
+		{
+			Run.Taps.Do("GoodsCanvas.ClickHeroHolyPlace");
+			EngineHost.RunFrame(0.1f);
+			BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
+			UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(true, hero.heroElement);
+			return hero;
 		}
 	}
 }
