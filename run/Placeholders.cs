@@ -171,7 +171,7 @@ namespace Run
 			if (view.Path != null)
 				go = Named(owner, view.Path, !IsShownByGame(type));
 			else
-				go = NewChild(name, owner, !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
+				go = NewChild(name, owner, !view.Hidden && !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
 			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && !type.IsAbstract && go.GetComponent(type) == null)
 				go.AddComponent(type);
 			// a named child that is there already is filled with the rest of its tree

@@ -47,7 +47,7 @@ namespace Run
 					BattleScene(roots, "LiveMode");
 					break;
 				case SceneDefine.TUTORIALSCENE:
-					BattleScene(roots, "TestMode");
+					BattleScene(roots, "LiveMode");
 					break;
 				case SceneDefine.NINEBATTLESCENE:
 					BattleScene(roots, "TestMode");

@@ -16,7 +16,7 @@
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
 //   None                 a field that the object leaves empty (the code asks whether it is set)
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
-//   Hidden               the object starts hidden (as a child of a view)
+//   Hidden               the object starts hidden (a child of a view, or a field's own object)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
 //   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
@@ -266,6 +266,13 @@ namespace Run
 			{ "4001_EarthDragon_start", DragonCut(eDespawnKind.eStart) },
 			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
 			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
+			// the tutorial's last cut: its timer then fades the black screen in (UIFadeFX, once the game enables it) over
+			// the lines of the prologue, one line
+			{ "EarthDragon_Prologue", new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
+				Values = new Dictionary<string, object> { { "despawnKind", eDespawnKind.ePrologue } },
+				Fields = new Dictionary<string, View> { { "ms_StoryMsg", View.Slots(1) }, { "ms_StoryMsgID", View.Slots(1) },
+					{ "mi_BlackBG", new View { Scripts = new Type[] { typeof(UIFadeFX) }, Values = new Dictionary<string, object>
+						{ { "m_FXType", eUIFadeFXType.OnEnable }, { "m_FXActType", eUIFadeFXActType.FadeIn }, { "m_Time", 1f }, { "enabled", false } } } } } } },
 			{ "Char_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
 			{ "Boss_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
 			{ "Fx_Gold", View.Of(typeof(RewardObject)) },
@@ -371,6 +378,11 @@ namespace Run
 			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
 			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
 			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
+			// a battle's Next button, shown at the end of a round that waits for the player
+			// a battle's skill panel for each hero slot, with its two skill buttons (the tutorial fills the mana of one)
+			{ "BattleMgr.skillUIMgrList", View.Slots(9) },
+			{ "SkillUIMgr.skillBtn", View.Slots(2) },
+			{ "BattleMgr.nextBtn", new View { Scripts = new Type[] { typeof(NextStageBtn) }, Hidden = true } },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },

@@ -19,6 +19,53 @@ namespace Game.Tests
 			return line;
 		}
 
+		// a shown object's handler, tapped as the player would
+		static void TapShown<T>(string line) where T : Component
+		{
+			T shown = UnityEngine.Object.FindObjectOfType<T>();
+			if (shown != null && shown.gameObject.activeInHierarchy)
+				Run.Taps.Do(line);
+		}
+
+		// a new lord's first start: the story, the tutorial scene's battle (two rounds, the Next button between them,
+		// the prologue after the last), then the main scene's first tutorial, to the main menu
+		[Fact]
+		public void ANewLordsFirstStartPlaysTheStoryAndTheTutorialToTheMainMenu()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				bool battleCleared = false;
+				int frame = 0;
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && !EpicTales.IsTutorial(0), () =>
+				{
+					battleCleared |= BattleMgr.s_Instance != null && BattleMgr.s_Instance.bTutorialEnd;
+					if (++frame % 20 != 0)
+						return;
+					TapShown<GameStory>("GameStory.ClickStoryStepSkip");
+					TapShown<TutorialPanelMgr>("TutorialPanelMgr.Click");
+					TapShown<NextStageBtn>("NextStageBtn.OnClick");
+					TapShown<DeSpawnTimer>("DeSpawnTimer.PrologueClick");
+				}));
+				Assert.True(battleCleared);
+				Assert.NotNull(GoodsCanvas.s_Instance);
+				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
+			}
+			finally
+			{
+				web.Stop();
+				server.Stop();
+			}
+		}
+
 		// a hero comes in with the first line and goes out after the second; each line waits for its tap
 		[Fact]
 		public void EveryLineOfADialogueIsShownAndTheSpeakerLeavesAtItsLastLine()
