@@ -93,6 +93,11 @@ namespace Run
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
 		}
 
+		static View Touch(eTutorialBtn btn)
+		{
+			return new View { Scripts = new Type[] { typeof(TutorialTouchInfo) }, Hidden = true, Values = new Dictionary<string, object> { { "btn", btn } } };
+		}
+
 		static View ResultTab()
 		{
 			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame } } };
@@ -227,9 +232,11 @@ namespace Run
 			{ "HeroGradeUpPopup", View.Of(typeof(HeroGradeUpPopup), typeof(CanvasGroup)) },
 			{ "AbilityTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 			// effects: the script the game takes from the copy
-			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect)) },
-			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect)) },
-			{ "ShopSummonEff03", View.Of(typeof(AnimationSummonEffect)) },
+			// a summon's effect, closed by a tap on its background (UIEffBgBtn, which destroys the effect)
+			{ "UIEffBgBtn.destroyObj", View.At("") },
+			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect), typeof(UIEffBgBtn)) },
+			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect), typeof(UIEffBgBtn)) },
+			{ "ShopSummonEff03", View.Of(typeof(AnimationSummonEffect), typeof(UIEffBgBtn)) },
 			{ "ShopSummonEff02", View.Of(typeof(Animation_Play_Effect)) },
 			{ "GradeUpEff", View.Of(typeof(Animation_Play_Effect)) },
 			{ "ReincarnationEff", View.Of(typeof(Animation_Play_Effect)) },
@@ -379,6 +386,11 @@ namespace Run
 			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
 			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			// a battle's Next button, shown at the end of a round that waits for the player
+			// the touch targets of the first tutorial, one a step (TutorialTouchMgr.SetTouchBtn shows step i's): the shop, its
+			// summon three times, back, the heroes, Doha, Doha's wake-up
+			{ "TutorialTouchMgr.touchList", View.Slots(Touch(eTutorialBtn.None), Touch(eTutorialBtn.ShopMenu), Touch(eTutorialBtn.Summon),
+				Touch(eTutorialBtn.Summon), Touch(eTutorialBtn.Summon), Touch(eTutorialBtn.Back), Touch(eTutorialBtn.HeroMenu),
+				Touch(eTutorialBtn.DohaHeroSelect), Touch(eTutorialBtn.DohaHeroWakeUp)) },
 			// a battle's skill panel for each hero slot, with its two skill buttons (the tutorial fills the mana of one)
 			{ "BattleMgr.skillUIMgrList", View.Slots(9) },
 			{ "SkillUIMgr.skillBtn", View.Slots(2) },
