@@ -63,8 +63,11 @@ namespace Run
 			}
 			if (view.Values != null)
 			{
-				foreach (MonoBehaviour mb in Scripts(go))
+				// the object's own scripts and engine components (a Text's text)
+				foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
 				{
+					if (mb.gameObject != go)
+						continue;
 					foreach (KeyValuePair<string, object> value in view.Values)
 					{
 						FieldInfo f = mb.GetType().GetField(value.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -171,7 +174,7 @@ namespace Run
 			if (view.Path != null)
 				go = Named(owner, view.Path, !IsShownByGame(type));
 			else
-				go = NewChild(name, owner, !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
+				go = NewChild(name, owner, !view.Hidden && !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
 			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && !type.IsAbstract && go.GetComponent(type) == null)
 				go.AddComponent(type);
 			// a named child that is there already is filled with the rest of its tree

@@ -16,10 +16,11 @@
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
 //   None                 a field that the object leaves empty (the code asks whether it is set)
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
-//   Hidden               the object starts hidden (as a child of a view)
+//   Hidden               the object starts hidden (as a child of a view, or a field's own object)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
-//   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
+//   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums; a Text's
+//                        text), by name
 //   Size                 the size of the object's rectangle (its RectTransform's sizeDelta)
 using System;
 using System.Collections.Generic;
@@ -500,6 +501,10 @@ namespace Run
 			// have no race mark (a battle has no party popup to match races against)
 			{ "RewardUIMgr.userTabs", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
 			{ "RewardUIMgr.expObj", View.Slots(9) },
+			// the result screen, hidden until the battle ends; the titles of a win and of a loss
+			{ "BattleMgr.rewardUIMgr", new View { Hidden = true } },
+			{ "RewardUIMgr.winText", View.Value("text", "VICTORY") },
+			{ "RewardUIMgr.loseText", View.Value("text", "DEFEAT") },
 			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
 			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
 			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },

@@ -25,6 +25,7 @@ namespace GameServer
 			public readonly Dictionary<int, DicAdventure> Adventure = new Dictionary<int, DicAdventure>();
 			public readonly List<SvrCoinExchange> CoinExchange = new List<SvrCoinExchange>();
 			public SvrAbyss Abyss = new SvrAbyss();
+			public readonly List<SvrDungeon> Dungeons = new List<SvrDungeon>();
 			public SvrProductionTown Town = new SvrProductionTown();
 			public SvrProductionMine Mine = (SvrProductionMine)Server.PlainValue(typeof(SvrProductionMine));
 			public SvrProductionMagicSociety MagicSociety = new SvrProductionMagicSociety();
@@ -45,6 +46,9 @@ namespace GameServer
 		const int c_FusionPoints = 6;
 		// the shop's featured heroes; the last is the seed package's
 		const int c_ShopMainHeroes = 6;
+		// the dungeon (gold, 2001) and its entries a day
+		const int c_DungeonMap = 2001;
+		const int c_DungeonEntries = 3;
 
 		readonly Dictionary<string, Lord> m_lords = new Dictionary<string, Lord>();
 		readonly Dictionary<NetConnection, Lord> m_links = new Dictionary<NetConnection, Lord>();
@@ -147,6 +151,10 @@ namespace GameServer
 			for (int type = 1; type <= c_CoinExchangeTypes; type++)
 				lord.CoinExchange.Add(NewCoinExchange(type));
 			lord.Abyss.Map = 6001;
+			SvrDungeon dungeon = new SvrDungeon();
+			dungeon.Map = c_DungeonMap;
+			dungeon.MaxCount = c_DungeonEntries;
+			lord.Dungeons.Add(dungeon);
 			lord.Fusion.Point = new List<int>(new int[c_FusionPoints]);
 			return lord;
 		}
@@ -299,6 +307,8 @@ namespace GameServer
 					return new object[] { new List<DicAdventure>(lord.Adventure.Values) };
 				case "sendCoinExchangeInfoOPR":
 					return new object[] { new List<SvrCoinExchange>(lord.CoinExchange) };
+				case "sendDungeonInfoOPR":
+					return new object[] { new List<SvrDungeon>(lord.Dungeons) };
 				case "sendAbyssInfoOPR":
 					return new object[] { ListOf(lord.Abyss) };
 				case "sendProductionInfoOPR":

@@ -188,18 +188,19 @@ namespace Game.Tests
 			Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
 		}
 
-		// the stage's party popup starts the battle; it plays until its result screen shows the win or the loss
-		static BattleMgr PlayStage(int map, int stage)
+		// the stage's party popup (opened by open) starts the battle; it plays until its result screen shows the win
+		// or the loss
+		static BattleMgr PlayStage(Func<bool> open)
 		{
-			Assert.True(UIManager.s_Instance.CallStageByNumber(map, stage));
+			Assert.True(open());
 			// a slot of the party opens the hero list, whose automatic placing fills the party with the lord's heroes
 			Run.Taps.Do("NineUnitUserTab.ClickUserTab");
 			Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
 			Run.Taps.Do("BattleStartButton.StartBattle");
 			Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
 			BattleMgr battle = BattleMgr.s_Instance;
-			// the result screen hides both its panels and then shows the one of the result
-			Assert.True(TestGame.RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.winUI.activeSelf != battle.rewardUIMgr.loseUI.activeSelf));
+			// the result screen, shown at the server's answer, shows its panels once its cut has played
+			Assert.True(TestGame.RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.gameObject.activeSelf && battle.rewardUIMgr.secondUI.activeSelf));
 			return battle;
 		}
 
@@ -231,7 +232,7 @@ namespace Game.Tests
 				NewLordInMainScene();
 				Assert.Equal(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
 
-				BattleMgr battle = PlayStage(1001, 100101);
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.CallStageByNumber(1001, 100101));
 
 				Assert.True(battle.IsClear());
 				Assert.True(battle.fRoundTime > 0f);
@@ -256,12 +257,60 @@ namespace Game.Tests
 						enemies[i] = 3003;
 				}
 
-				BattleMgr battle = PlayStage(1001, 100101);
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.CallStageByNumber(1001, 100101));
 
 				Assert.True(battle.IsAllHeroDead());
 				Assert.True(battle.fRoundTime > 0f);
 				Assert.True(battle.rewardUIMgr.loseUI.activeSelf);
 				Assert.Equal(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
+			});
+		}
+
+		// The gold dungeon (2001), entered as its menu enters a stage: its second stage's strong monster 3003 kills
+		// the party, and the result screen shows the loss.
+		[Fact]
+		public void TheDungeonsStrongMonsterKillsTheHeroes()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.DoPlayDungeonCheck(2001, 200102));
+
+				Assert.Equal(eStageType.Dungeon, EpicTales.s_Instance.stageInfo.stageType);
+				Assert.True(battle.IsAllHeroDead());
+				Assert.True(battle.rewardUIMgr.loseUI.activeSelf);
+			});
+		}
+	
+		// The abyss (6001), entered as its menu and its ready menu enter it: the party kills the boss before the
+		// clock runs out, and the result screen shows the abyss's win.
+		[Fact]
+		public void TheHeroesKillTheAbyssBoss()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+
+				BattleMgr battle = PlayStage(() =>
+				{
+					// the first tutorial line is tapped away, which makes the main menu's buttons
+					Assert.True(TestGame.RunUntil(() =>
+					{
+						if (EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+							Run.Taps.Do("TutorialPanelMgr.Click");
+						return UIManager.s_Instance.mg_MainMenuBtnCanvas != null;
+					}));
+					UIManager.s_Instance.ShowMenu(MENUNAME_E.AbyssMenu);
+					UIManager.s_Instance.m_AbyssMenu.SettingMenu();
+					Run.Taps.Do("AbyssMonsterInfoCell.ClickEnterBtn");
+					Run.Taps.Do("AbyssReadyMenu.ClickChallBtn");
+					return UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf;
+				});
+
+				Assert.True(SceneDefine.IsScene("AbyssScene"));
+				Assert.True(battle.IsClear());
+				Assert.True(battle.rewardUIMgr.abyssWin.gameObject.activeSelf);
 			});
 		}
 	}
