@@ -63,8 +63,11 @@ namespace Run
 			}
 			if (view.Values != null)
 			{
-				foreach (MonoBehaviour mb in Scripts(go))
+				// the object's own scripts and engine components (a Text's text)
+				foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
 				{
+					if (mb.gameObject != go)
+						continue;
 					foreach (KeyValuePair<string, object> value in view.Values)
 					{
 						FieldInfo f = mb.GetType().GetField(value.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
