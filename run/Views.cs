@@ -365,6 +365,11 @@ namespace Run
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
+			// the training school's hero list, hidden until a slot picks a hero: one object that the school and its
+			// detail popup both show and hide
+			{ "TrainingSchoolPopup", new View { Children = new Dictionary<string, View> { { "heroSelectPopup", new View { Hidden = true } } } } },
+			{ "TrainingSchoolPopup.heroSelectPopup", View.At("heroSelectPopup") },
+			{ "TrainingDetailPopup.heroSelectPopup", View.At("../heroSelectPopup") },
 			// the golden island's ticket count, in a box of its own that the menu hides (IntoSoloRank)
 			{ "GoldenIslandMenu.ticket", View.At("TicketBox/ticket") },
 			{ "ChatInline.textObj", View.Prefab("ChatTextCell") },

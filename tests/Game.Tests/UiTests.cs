@@ -245,6 +245,14 @@ namespace Game.Tests
 				Assert.NotEqual(0, uim.m_InventoryMenu.m_ReuseableScroller.Count);
 				Assert.Equal(7, uim.m_ShopMenu.GetComponentsInChildren<ShopCell>(true).Length);
 
+				// the production's training school, closed by its back button
+				Run.Taps.Do("MainMenuLowBtnManager.ClickProduction");
+				Run.Taps.Do("ProductionMenuManager.CllickTrainingSchool");
+				Assert.True(uim.m_TrainingShcoolPopup.gameObject.activeSelf);
+				Run.Taps.Do("TrainingSchoolPopup.HidePopup");
+				Assert.False(uim.m_TrainingShcoolPopup.gameObject.activeSelf);
+				Run.Taps.Do("UIManager.NowMenuHide");
+
 				// the golden island, from the world map
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
 				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
