@@ -237,7 +237,7 @@ namespace Game.Tests
 					EngineHost.RunFrame(0.1f);
 					Assert.True(menus[i]() != null && menus[i]().gameObject.activeInHierarchy, taps[i]);
 					uim.AllPopupHide();
-					Run.Taps.Do("UIManager.NowMenuHide");
+					Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 					Assert.False(uim.GetIsShowMenuORPopup(), taps[i]);
 				}
 				// the lists show rows: the heroes, an offer for each of the summon tab's seven
@@ -251,7 +251,7 @@ namespace Game.Tests
 				Assert.True(uim.m_TrainingShcoolPopup.gameObject.activeSelf);
 				Run.Taps.Do("TrainingSchoolPopup.HidePopup");
 				Assert.False(uim.m_TrainingShcoolPopup.gameObject.activeSelf);
-				Run.Taps.Do("UIManager.NowMenuHide");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 
 				// the golden island, from the world map
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
@@ -259,8 +259,8 @@ namespace Game.Tests
 				Assert.True(uim.m_GoldenIslandMenu.gameObject.activeInHierarchy);
 
 				// the popups of the main screen's buttons
-				Run.Taps.Do("UIManager.NowMenuHide");
-				Run.Taps.Do("UIManager.NowMenuHide");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 				Run.Taps.Do("MainMenuBtnManager.ClickDayRewardPopup");
 				Run.Taps.Do("MainUserInfo.ClickUserInfo");
 				Run.Taps.Do("MainMenuBtnManager.ClickEventPopup");
