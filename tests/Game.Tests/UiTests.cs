@@ -237,7 +237,7 @@ namespace Game.Tests
 					EngineHost.RunFrame(0.1f);
 					Assert.True(menus[i]() != null && menus[i]().gameObject.activeInHierarchy, taps[i]);
 					uim.AllPopupHide();
-					Run.Taps.Do("UIManager.NowMenuHide");
+					Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 					Assert.False(uim.GetIsShowMenuORPopup(), taps[i]);
 				}
 				// the lists show rows: the heroes, an offer for each of the summon tab's seven
@@ -245,14 +245,22 @@ namespace Game.Tests
 				Assert.NotEqual(0, uim.m_InventoryMenu.m_ReuseableScroller.Count);
 				Assert.Equal(7, uim.m_ShopMenu.GetComponentsInChildren<ShopCell>(true).Length);
 
+				// the production's training school, closed by its back button
+				Run.Taps.Do("MainMenuLowBtnManager.ClickProduction");
+				Run.Taps.Do("ProductionMenuManager.CllickTrainingSchool");
+				Assert.True(uim.m_TrainingShcoolPopup.gameObject.activeSelf);
+				Run.Taps.Do("TrainingSchoolPopup.HidePopup");
+				Assert.False(uim.m_TrainingShcoolPopup.gameObject.activeSelf);
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+
 				// the golden island, from the world map
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
 				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
 				Assert.True(uim.m_GoldenIslandMenu.gameObject.activeInHierarchy);
 
 				// the popups of the main screen's buttons
-				Run.Taps.Do("UIManager.NowMenuHide");
-				Run.Taps.Do("UIManager.NowMenuHide");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 				Run.Taps.Do("MainMenuBtnManager.ClickDayRewardPopup");
 				Run.Taps.Do("MainUserInfo.ClickUserInfo");
 				Run.Taps.Do("MainMenuBtnManager.ClickEventPopup");
