@@ -48,9 +48,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				// two legend swords (hero 1's) from the GM menu
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				Object.FindObjectOfType<GMMenu>().inputItemVNumText.text = "20101";
+				Gm(gm => gm.inputItemVNumText.text = "20101");
 				for (int count = 1; count <= 2; count++)
 				{
 					Run.Taps.Do("GMMenu.GMAddInvenItem");
@@ -79,6 +77,73 @@ namespace Game.Tests
 				Run.Taps.Do("HeroEquipLegendEquip.ClickReinforce");
 				Assert.Equal(1, UIManager.s_Instance.m_LegendEquipReinforcePopup.m_ReuseableScroller.Count);
 			});
+		}
+
+		[Fact]
+		public void AHeroGradesUpTwiceWithTheSoulStonesOfTheGmMenu()
+		{
+			Play(() =>
+			{
+				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
+				Gm(gm => gm.inputSummonVNumText.text = "2001");
+				for (int stones = 1; stones <= 40; stones++)
+				{
+					Run.Taps.Do("GMMenu.GMAddAvatar");
+					Assert.True(TestGame.RunUntil(() => hero.m_iSoulStone == stones));
+				}
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				// the grade-up effect shown after the first grade-up leaves the button working for the second
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.ClickHeroGradeUp");
+				Assert.True(TestGame.RunUntil(() => hero.m_iGrade == 2));
+				Run.Taps.Do("HeroPlaceMenuManager.ClickHeroGradeUp");
+				Assert.True(TestGame.RunUntil(() => hero.m_iGrade == 3));
+				Assert.Equal("40/80", UIManager.s_Instance.m_HeroPlaceMenu.mt_SoulStone.text);
+			});
+		}
+
+		[Fact]
+		public void AnItemIsSoldAndFoodGivenToTheHeroPickedFromTheInventory()
+		{
+			Play(() =>
+			{
+				// act 1's stage 8 cleared (food is locked until then)
+				Gm(gm =>
+				{
+					gm.inputActNum.text = "1";
+					gm.inputStageNum.text = "8";
+				});
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100108)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				// one of the materials shown first sold
+				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Run.Taps.Do("InventoryMaterialItem.ClickSell");
+				Run.Taps.Do("ItemSellPopup.ClickSell");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60002].Count + EpicTales.s_Instance.itemInven[60003].Count == 19));
+
+				// a meat given to a hero picked in the list (the row the popup's index names)
+				Run.Taps.Do("InventoryMenu.ClickKindBtn 3");
+				Run.Taps.Do("InventorySubMenuUseItem.ClickUse");
+				InventoryUseFoodHeroPopup food = UIManager.s_Instance.m_UseFoodHeroPopup;
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("InventoryHeroCell[1].Click");
+				Assert.Same(((InventoryHeroCellInfo)food.m_HeroReuseableScroller[food.mi_SelectHeroIndex]).m_BaseObj, food.m_SelectHeroBaseObj);
+				Run.Taps.Do("InventoryFoodItemCell.PressEat");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("InventoryFoodItemCell.ClickEat");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == 9));
+			});
+		}
+
+		// the GM menu open, its inputs set
+		static void Gm(System.Action<GMMenu> inputs)
+		{
+			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+			Run.Taps.Do("OptionPopup.ShowGMMenu");
+			inputs(Object.FindObjectOfType<GMMenu>());
 		}
 
 		// the servers up, a new lord, then the next start to the main menu, where the job is played
