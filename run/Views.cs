@@ -456,6 +456,10 @@ namespace Run
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
+			// the port's six slots (portDataElement's lock costs)
+			{ "PortPopup.m_PortItemCell", View.Slots(6) },
+			// the port exchange's count popup hands the count back to the exchange popup it sits in
+			{ "ItemCountPopup.m_PortExchangePopup", View.At("..") },
 			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },
 			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
 			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },

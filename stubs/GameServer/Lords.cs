@@ -45,6 +45,12 @@ namespace GameServer
 		const int c_FusionPoints = 6;
 		// the shop's featured heroes; the last is the seed package's
 		const int c_ShopMainHeroes = 6;
+		// the mine's rocks (MinePopup: five opens a day), and the magic society's makes a day (MagicsocietyPopup: of 5)
+		const int c_MineRocks = 5;
+		const int c_MagicSocietyMakes = 5;
+		// the port's six slots, the first three open (the port's lock costs: none for those)
+		const int c_PortSlots = 6;
+		const int c_PortOpenSlots = 3;
 
 		readonly Dictionary<string, Lord> m_lords = new Dictionary<string, Lord>();
 		readonly Dictionary<NetConnection, Lord> m_links = new Dictionary<NetConnection, Lord>();
@@ -148,6 +154,18 @@ namespace GameServer
 				lord.CoinExchange.Add(NewCoinExchange(type));
 			lord.Abyss.Map = 6001;
 			lord.Fusion.Point = new List<int>(new int[c_FusionPoints]);
+			lord.Mine.SlotOpen.AddRange(new int[c_MineRocks]);
+			lord.Mine.ItemVnum.AddRange(new int[c_MineRocks]);
+			lord.Mine.ItemCount.AddRange(new int[c_MineRocks]);
+			lord.MagicSociety.UseMakeCount = c_MagicSocietyMakes;
+			lord.Port.OpenCount = c_PortOpenSlots;
+			SvrRewardItem stock = Grant.First(eItemKind.Item);
+			for (int i = 0; i < c_PortSlots; i++)
+			{
+				lord.Port.ItemVnum.Add(stock.Vnum);
+				lord.Port.ItemCount.Add(stock.Cnt);
+				lord.Port.SoldOut.Add(false);
+			}
 			return lord;
 		}
 
@@ -439,8 +457,13 @@ namespace GameServer
 					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, info.Gold), 0f, (byte)0 };
 				}
 				case "sendShopBuyGold":
+					// the tiered purchase's step (ShopBuyResultPopup shows the one bought)
+					if ((byte)args[0] == 0)
+						info.GoldBuyCount5++;
 					return new object[] { info.Gem, info.Gold, info.GoldBuyCount5, info.ShopMainHero };
 				case "sendShopBuyShoes":
+					if ((byte)args[0] == 0)
+						info.ShoesBuyCount5++;
 					return new object[] { info.Gem, info.BlackStone, info.ShoesBuyCount5, info.ShopMainHero };
 
 				// coin exchange
@@ -459,6 +482,7 @@ namespace GameServer
 				// production
 				case "SendMakeNormal":
 					lord.MagicSociety.ItemVnum = (int)args[0];
+					lord.MagicSociety.UseMakeCount--;
 					return new object[] { lord.MagicSociety, info.Gold };
 				case "SendMakeNow":
 				{
@@ -496,6 +520,9 @@ namespace GameServer
 					return new object[] { lord.Town };
 				}
 				case "SendPortExchangePoint":
+					// the items named leave the lord; their points are the real server's to count
+					foreach (KeyValuePair<int, int> named in (Dictionary<int, int>)args[0])
+						AddItem(lord, named.Key, -named.Value);
 					return new object[] { lord.Port };
 				case "SendGetRockinItem":
 				{
@@ -509,7 +536,8 @@ namespace GameServer
 					}
 					lord.Mine.ItemVnum[idx] = drawn.Vnum;
 					lord.Mine.ItemCount[idx] = drawn.Cnt;
-					lord.Mine.SlotOpen[idx] = 1;
+					// the rock the entry came from (MinePopup.OpenRockSetting)
+					lord.Mine.SlotOpen[idx] = idx;
 					lord.Mine.OpenCount++;
 					return new object[] { drawn, 0, lord.Mine };
 				}
@@ -523,7 +551,27 @@ namespace GameServer
 					return new object[] { lord.Port, Give(lord, entry) };
 				}
 				case "sendProductionFusionExtraction":
-					return new object[] { lord.Fusion, info.Gold, new List<SvrRewardItem>() };
+				{
+					// the attribute's points that the request names, each one a soul stone drawn
+					int idx = (int)args[0];
+					int count = (int)args[1];
+					lord.Fusion.Point[idx] -= count;
+					List<SvrRewardItem> drawn = new List<SvrRewardItem>();
+					for (int i = 0; i < count; i++)
+					{
+						SvrRewardItem entry = Grant.First(eItemKind.SoulStone);
+						entry.Cnt = 1;
+						drawn.Add(Give(lord, entry));
+					}
+					return new object[] { lord.Fusion, info.Gold, drawn };
+				}
+				case "sendProductionFusionAddTest":
+					// the fusion menu's test button: ten of each crystal (as the client adds them) and of each point
+					for (int i = 1; i <= 5; i++)
+						AddItem(lord, 63000 + i, 10);
+					for (int i = 0; i < lord.Fusion.Point.Count; i++)
+						lord.Fusion.Point[i] += 10;
+					return new object[] { lord.Fusion };
 				case "sendProductionFusionUpgrade":
 					return new object[] { lord.Fusion, info.Gold };
 				case "sendProductionFusionExchangePoint":

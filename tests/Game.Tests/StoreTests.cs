@@ -40,5 +40,49 @@ namespace Game.Tests
 			next.Purchase();
 			Assert.Equal(IAPErrorCode.NotRefresh, next.errorCode);
 		}
+
+		// the shop's purchases, tapped in a new lord's shop (ShopCell's tab and offer, then the confirm popup)
+		static void Buy(ShopType tab)
+		{
+			Run.Taps.Do("ShopMenu.ChangeShop " + (int)tab);
+			Run.Taps.Do("ShopCell[0].Click 0");
+			Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+		}
+
+		[Fact]
+		public void AGoldPurchaseReachesTheServerAndShowsTheStepBought()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
+			{
+				Buy(ShopType.Gold);
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGoldBuyCount5 == 1));
+				Assert.True(UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf);
+			});
+		}
+
+		[Fact]
+		public void ASummonReachesTheServerAndPlaysItsEffect()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
+			{
+				Buy(ShopType.Summon);
+				Assert.True(TestGame.RunUntil(() => GameObject.FindObjectOfType<AnimationSummonEffect>() != null));
+				Assert.Equal(1, UIManager.s_Instance.m_ShopMenu.rewardList[0].Vnum);
+			});
+		}
+
+		[Fact]
+		public void AGemPurchaseFromTheShopEndsRefusedAndUnpaid()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
+			{
+				Buy(ShopType.Gem);
+				GameObject loading = EpicTales.s_Instance.mg_NetWorkCircleLoading;
+				Assert.True(loading.activeSelf);
+				Assert.True(TestGame.RunUntil(() => !loading.activeSelf));
+				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
+				Assert.False(UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf);
+			});
+		}
 	}
 }

@@ -1,0 +1,155 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The production buildings of a new lord (the server stand-in's starting grant), reached from the main menu once
+	// the GM menu has cleared act 4 (the last building opens at its twelfth stage); the test taps what the game shows.
+	public class ProductionTests
+	{
+		[Fact]
+		public void ATownDispatchSendsThePickedHeroToTheSlot()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickTown");
+				Run.Taps.Do("TownPopup.SelectItem 0");
+				EngineHost.RunFrame(0.1f);
+				TownPopup town = UIManager.s_Instance.m_TownPopup;
+				int picked = ((ProductionHeroCellInfo)town.m_HeroSelect.m_ReuseableScroller[0]).m_BaseObj.m_iVnum;
+				Run.Taps.Do("ProductionHeroCell[0].Click");
+				Run.Taps.Do("TownSelectHero.ClickDispatch");
+
+				Assert.True(TestGame.RunUntil(() => !town.mg_SubMenu[1].activeSelf));
+				Assert.Equal(picked, EpicTales.s_Instance.townProductionDic[0].HeroID);
+				Assert.True(town.m_ProductionItem[0].mi_HeroIcon.gameObject.activeSelf);
+			});
+		}
+
+		[Fact]
+		public void AMineRockOpenedOnItsThirdTapShowsItsItemAndLeavesTheOthers()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickMine");
+				for (int i = 0; i < 3; i++)
+					Run.Taps.Do("MinePopup.ClickRock 2");
+
+				ProductionMine mine = EpicTales.s_Instance.m_ProductionMine;
+				Assert.True(TestGame.RunUntil(() => mine.mi_OpenCount == 1));
+				Assert.Equal(2, mine.mlst_SlotOpen[2]);
+				Assert.Equal(0, mine.mlst_ItemVnum[0]);
+				Assert.NotNull(UIManager.s_Instance.m_MinePopup.m_RockCells[2].GetComponentInChildren<ItemKindSetting>());
+				Assert.Null(UIManager.s_Instance.m_MinePopup.m_RockCells[0].GetComponentInChildren<ItemKindSetting>());
+				// four rocks are left, so the all-open summary stays closed
+				for (int i = 0; i < 20; i++)
+					EngineHost.RunFrame(0.1f);
+				Assert.Null(GameObject.FindObjectOfType<MineAllOpenPopup>());
+			});
+		}
+
+		[Fact]
+		public void AMagicSocietyMakeUsesAMakeAndItsItemIsCollected()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickMagicSociety");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("MakeItemCell.ClickItem 0");
+				Run.Taps.Do("MagicsocietyPopup.ClickMake");
+
+				ProductionMagicSociety society = EpicTales.s_Instance.m_ProductionMagicSociety;
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 60002));
+				Assert.Equal(4, society.mi_UseMakeCount);
+				int count = EpicTales.s_Instance.itemInven[60002].Count;
+				Run.Taps.Do("MagicsocietyPopup.ClickGetItem");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 0));
+				Assert.Equal(count + 1, EpicTales.s_Instance.itemInven[60002].Count);
+			});
+		}
+
+		[Fact]
+		public void APortExchangeHandsTheCountedItemsToTheServer()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickPort");
+				Run.Taps.Do("PortPopup.ClickExchange");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("PortExchangeItemCell.Click");
+				Run.Taps.Do("ItemCountPopup.ClickMax");
+				Run.Taps.Do("ItemCountPopup.ClickOk");
+				Run.Taps.Do("PortExchangePopup.ClickOk");
+
+				// the first row, the higher grade's item (60003), all ten of them
+				Assert.True(TestGame.RunUntil(() => !EpicTales.s_Instance.itemInven.ContainsKey(60003) || EpicTales.s_Instance.itemInven[60003].Count == 0));
+				Assert.Equal(10, EpicTales.s_Instance.itemInven[60002].Count);
+			});
+		}
+
+		[Fact]
+		public void AFusionExtractionTurnsAnAttributePointIntoASoulStone()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickFusion");
+				Run.Taps.Do("FusionMenuManager.ClickTest");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[1] == 10));
+				int stones = EpicTales.s_Instance.soulStoneInven.Count;
+				Run.Taps.Do("FusionMenuManager.ClickExtraction 0");
+				Run.Taps.Do("FusionExtractionPopup.ClickExtraction 1");
+
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_FusionExtractionCompletePopup != null && UIManager.s_Instance.m_FusionExtractionCompletePopup.gameObject.activeSelf));
+				Assert.Equal(9, EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[1]);
+				Assert.Equal(stones + 1, EpicTales.s_Instance.soulStoneInven.Count);
+			});
+		}
+	}
+
+	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the
+	// menu tapped open, and the server stand-ins running while the job plays.
+	static class MainMenu
+	{
+		public static void Play(string menu, Action job)
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+				TestGame.Start();
+				TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
+				}));
+
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "4";
+				gm.inputStageNum.text = "12";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1004, 100412)));
+				Run.Taps.Do(menu);
+				job();
+			}
+			finally
+			{
+				web.Stop();
+				server.Stop();
+			}
+		}
+	}
+}
