@@ -507,13 +507,13 @@ namespace GameServer
 				case "sendTownDispatchCancelOPR":
 				case "sendTownDispatchRewardOPR":
 				{
-					// a slot's hero: the one dispatched, none once called back or rewarded
+					// a slot's hero: the one dispatched (out on the dispatch), none once called back or rewarded
 					int heroId = methodName == "sendTownDispatchOPR" || methodName == "sendTownProductionOPR" ? (int)args[1] : 0;
 					switch ((int)args[0])
 					{
-						case 0: lord.Town.HeroId1 = heroId; break;
-						case 1: lord.Town.HeroId2 = heroId; break;
-						case 2: lord.Town.HeroId3 = heroId; break;
+						case 0: lord.Town.HeroId1 = heroId; lord.Town.Dispatch1 = heroId != 0; break;
+						case 1: lord.Town.HeroId2 = heroId; lord.Town.Dispatch2 = heroId != 0; break;
+						case 2: lord.Town.HeroId3 = heroId; lord.Town.Dispatch3 = heroId != 0; break;
 					}
 					if (methodName == "sendTownDispatchRewardOPR")
 						return new object[] { Give(lord, Grant.First(eItemKind.Item)), lord.Town };

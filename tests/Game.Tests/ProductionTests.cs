@@ -24,6 +24,12 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => !town.mg_SubMenu[1].activeSelf));
 				Assert.Equal(picked, EpicTales.s_Instance.townProductionDic[0].HeroID);
 				Assert.True(town.m_ProductionItem[0].mi_HeroIcon.gameObject.activeSelf);
+
+				// the dispatch is back (the stand-in keeps no timer): the slot's item is collected
+				int meat = EpicTales.s_Instance.itemInven[60001].Count;
+				Run.Taps.Do("TownPopup.SelectItem 0");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == meat + 10));
+				Assert.Equal(0, EpicTales.s_Instance.townProductionDic[0].HeroID);
 			});
 		}
 
