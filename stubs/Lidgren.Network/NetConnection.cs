@@ -72,7 +72,14 @@ namespace Lidgren.Network
 
 		public void Disconnect(string byeMessage)
 		{
-			if (Status == NetConnectionStatus.Connected)
+			bool connected = Status == NetConnectionStatus.Connected;
+			if (Status != NetConnectionStatus.Disconnected)
+				Status = NetConnectionStatus.Disconnecting;
+			// this side's close (and its reason) is taken before the bye goes: the other side closes the link as
+			// soon as it reads it, and the read loop here would take that for a lost link
+			if (Interlocked.Exchange(ref m_closed, 1) == 1)
+				return;
+			if (connected)
 			{
 				NetOutgoingMessage bye = new NetOutgoingMessage();
 				bye.Write(byeMessage);
@@ -84,9 +91,9 @@ namespace Lidgren.Network
 				{
 				}
 			}
-			if (Status != NetConnectionStatus.Disconnected)
-				Status = NetConnectionStatus.Disconnecting;
-			Close(byeMessage);
+			if (m_client != null)
+				m_client.Close();
+			m_peer.EnqueueStatus(this, NetConnectionStatus.Disconnected, byeMessage);
 		}
 
 		// client side: connects, sends the hail and waits for the approval, then reads until the link ends
