@@ -16,10 +16,11 @@
 //   FilledByGame         a field that the game fills itself when it is empty: it stays empty
 //   None                 a field that the object leaves empty (the code asks whether it is set)
 //   Children             named children ("A/B": B under A) that the code looks up, each a view (null: a blank object)
-//   Hidden               the object starts hidden (as a child of a view)
+//   Hidden               the object starts hidden (a child of a view, or a field's own object)
 //   Fields               views of the fields of the object's scripts that differ from the table's "Class.field"
 //   Value("f", v)        a plain value of a field or property of the object's scripts (Values: several)
-//   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums), by name
+//   Values               plain values of the object's scripts' fields or properties (numbers, flags, enums; a Text's
+//                        text), by name
 //   Size                 the size of the object's rectangle (its RectTransform's sizeDelta)
 using System;
 using System.Collections.Generic;
@@ -91,6 +92,11 @@ namespace Run
 		{
 			return new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
+		}
+
+		static View Touch(eTutorialBtn btn)
+		{
+			return new View { Scripts = new Type[] { typeof(TutorialTouchInfo) }, Hidden = true, Values = new Dictionary<string, object> { { "btn", btn } } };
 		}
 
 		static View ResultTab()
@@ -227,9 +233,11 @@ namespace Run
 			{ "HeroGradeUpPopup", View.Of(typeof(HeroGradeUpPopup), typeof(CanvasGroup)) },
 			{ "AbilityTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 			// effects: the script the game takes from the copy
-			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect)) },
-			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect)) },
-			{ "ShopSummonEff03", View.Of(typeof(AnimationSummonEffect)) },
+			// a summon's effect, closed by a tap on its background (UIEffBgBtn, which destroys the effect)
+			{ "UIEffBgBtn.destroyObj", View.At("") },
+			{ "ShopSummonEff00", View.Of(typeof(AnimationSummonEffect), typeof(UIEffBgBtn)) },
+			{ "ShopSummonEff01", View.Of(typeof(AnimationSummonEffect), typeof(UIEffBgBtn)) },
+			{ "ShopSummonEff03", View.Of(typeof(AnimationSummonEffect), typeof(UIEffBgBtn)) },
 			{ "ShopSummonEff02", View.Of(typeof(Animation_Play_Effect)) },
 			{ "GradeUpEff", View.Of(typeof(Animation_Play_Effect)) },
 			{ "ReincarnationEff", View.Of(typeof(Animation_Play_Effect)) },
@@ -266,6 +274,13 @@ namespace Run
 			{ "4001_EarthDragon_start", DragonCut(eDespawnKind.eStart) },
 			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
 			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
+			// the tutorial's last cut: its timer then fades the black screen in (UIFadeFX, once the game enables it) over
+			// the lines of the prologue, one line
+			{ "EarthDragon_Prologue", new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
+				Values = new Dictionary<string, object> { { "despawnKind", eDespawnKind.ePrologue } },
+				Fields = new Dictionary<string, View> { { "ms_StoryMsg", View.Slots(1) }, { "ms_StoryMsgID", View.Slots(1) },
+					{ "mi_BlackBG", new View { Scripts = new Type[] { typeof(UIFadeFX) }, Values = new Dictionary<string, object>
+						{ { "m_FXType", eUIFadeFXType.OnEnable }, { "m_FXActType", eUIFadeFXActType.FadeIn }, { "m_Time", 1f }, { "enabled", false } } } } } } },
 			{ "Char_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
 			{ "Boss_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
 			{ "Fx_Gold", View.Of(typeof(RewardObject)) },
@@ -365,12 +380,29 @@ namespace Run
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
+			// the training school's hero list, hidden until a slot picks a hero: one object that the school and its
+			// detail popup both show and hide
+			{ "TrainingSchoolPopup", new View { Children = new Dictionary<string, View> { { "heroSelectPopup", new View { Hidden = true } } } } },
+			{ "TrainingSchoolPopup.heroSelectPopup", View.At("heroSelectPopup") },
+			{ "TrainingDetailPopup.heroSelectPopup", View.At("../heroSelectPopup") },
+			// the golden island's ticket count, in a box of its own that the menu hides (IntoSoloRank)
+			{ "GoldenIslandMenu.ticket", View.At("TicketBox/ticket") },
 			{ "ChatInline.textObj", View.Prefab("ChatTextCell") },
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide
 			{ "TutorialPanelMgr.cinemaBg1", View.Value("bTop", true) },
 			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
 			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
+			// a battle's Next button, shown at the end of a round that waits for the player
+			// the touch targets of the first tutorial, one a step (TutorialTouchMgr.SetTouchBtn shows step i's): the shop, its
+			// summon three times, back, the heroes, Doha, Doha's wake-up
+			{ "TutorialTouchMgr.touchList", View.Slots(Touch(eTutorialBtn.None), Touch(eTutorialBtn.ShopMenu), Touch(eTutorialBtn.Summon),
+				Touch(eTutorialBtn.Summon), Touch(eTutorialBtn.Summon), Touch(eTutorialBtn.Back), Touch(eTutorialBtn.HeroMenu),
+				Touch(eTutorialBtn.DohaHeroSelect), Touch(eTutorialBtn.DohaHeroWakeUp)) },
+			// a battle's skill panel for each hero slot, with its two skill buttons (the tutorial fills the mana of one)
+			{ "BattleMgr.skillUIMgrList", View.Slots(9) },
+			{ "SkillUIMgr.skillBtn", View.Slots(2) },
+			{ "BattleMgr.nextBtn", new View { Scripts = new Type[] { typeof(NextStageBtn) }, Hidden = true } },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
@@ -416,6 +448,11 @@ namespace Run
 			{ "HeroEquipMenuMaterialList.mg_MaterialObj", View.Slots(5) },
 			{ "HeroEquipMenuMaterialList.mi_MaterialIcon", View.Slots(5) },
 			{ "HeroEquipMenuMaterialList.mg_MaterialSelect", View.Slots(5) },
+			// an equipment's main stats (two main options) and the legend equipment make menu's four materials
+			{ "InventoryEquipItem.mt_MainStat", View.Slots(2) },
+			{ "LegendEquipMakeMenu.mi_MaterialIcon", View.Slots(4) },
+			{ "LegendEquipMakeMenu.mt_HaveMT", View.Slots(4) },
+			{ "LegendEquipMakeMenu.mt_NeedMT", View.Slots(4) },
 			// the fusion's five crystals (fusionElementDic 0-4) and six attributes (the lord's attribute points)
 			{ "FusionMenuManager.mt_CrystalCount", View.Slots(5) },
 			{ "FusionMenuManager.mt_AttributeCount", View.Slots(6) },
@@ -459,6 +496,10 @@ namespace Run
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
+			// the port's six slots (portDataElement's lock costs)
+			{ "PortPopup.m_PortItemCell", View.Slots(6) },
+			// the port exchange's count popup hands the count back to the exchange popup it sits in
+			{ "ItemCountPopup.m_PortExchangePopup", View.At("..") },
 			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },
 			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
 			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },
@@ -503,6 +544,10 @@ namespace Run
 			// have no race mark (a battle has no party popup to match races against)
 			{ "RewardUIMgr.userTabs", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
 			{ "RewardUIMgr.expObj", View.Slots(9) },
+			// the result screen, hidden until the battle ends; the titles of a win and of a loss
+			{ "BattleMgr.rewardUIMgr", new View { Hidden = true } },
+			{ "RewardUIMgr.winText", View.Value("text", "VICTORY") },
+			{ "RewardUIMgr.loseText", View.Value("text", "DEFEAT") },
 			// its buttons, each the end button of its kind (back: to the menu of the stage's mode)
 			{ "RewardUIMgr.homeBtn", EndButton(eRewardEndType.Home) },
 			{ "RewardUIMgr.worldMapBtn", EndButton(eRewardEndType.WorldMap) },
