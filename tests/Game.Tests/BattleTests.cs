@@ -206,19 +206,7 @@ namespace Game.Tests
 
 		static void WithServer(Action play)
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
-			{
-				play();
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			TestGame.WithServers(server => play());
 		}
 
 		// The party fights stage 100101's monsters: each side finds the other, and the clips' hits kill every

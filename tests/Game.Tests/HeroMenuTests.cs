@@ -149,35 +149,11 @@ namespace Game.Tests
 		// the servers up, a new lord, then the next start to the main menu, where the job is played
 		static void Play(System.Action job)
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
-				TestGame.Start();
-				ServerSelectManager serverSelect = TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				Run.Taps.Do("ServerSelectManager.CreateUser tester");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
-				TestGame.Start();
-				TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				// the first tutorial line is tapped away, which shows the main menu
-				Assert.True(TestGame.RunUntil(() =>
-				{
-					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
-						Run.Taps.Do("TutorialPanelMgr.Click");
-					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
-				}));
+				TestGame.NewLordAtMainMenu();
 				job();
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 
 		// hero 1 picked in the hero list

@@ -8,55 +8,13 @@ namespace Game.Tests
 	// the server stand-ins; the test taps what the game shows.
 	public class OptionTests
 	{
-		// a new lord "tester", then the next start to the main menu (the first tutorial line tapped away)
-		static void ToMainMenu()
-		{
-			TestGame.Start();
-			ServerSelectManager serverSelect = TestGame.SignInToServerList();
-			Run.Taps.Do("ServerSelectManager.ClickGameStart");
-			Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-			Run.Taps.Do("ServerSelectManager.CreateUser tester");
-			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
-			SignInAgain();
-		}
-
-		static void SignInAgain()
-		{
-			TestGame.Start();
-			TestGame.SignInToServerList();
-			Run.Taps.Do("ServerSelectManager.ClickGameStart");
-			Assert.True(TestGame.RunUntil(() =>
-			{
-				if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
-					Run.Taps.Do("TutorialPanelMgr.Click");
-				return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
-			}));
-		}
-
-		static void Play(Action servers)
-		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
-			{
-				servers();
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
-		}
-
 		// push off, English, a new name and portrait: the next start reads them back
 		[Fact]
 		public void TheOptionsAndTheLordsNameAndPortraitStayOverARestart()
 		{
-			Play(() =>
+			TestGame.WithServers(server =>
 			{
-				ToMainMenu();
+				TestGame.NewLordAtMainMenu();
 				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 				Run.Taps.Do("OptionPopup.ClickPushBtn");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_UserInfo.Push == 0));
@@ -76,7 +34,7 @@ namespace Game.Tests
 				Run.Taps.Do("UserInfoPopup.HidePopup");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iLordIcon == 2002));
 
-				SignInAgain();
+				TestGame.StartAtMainMenu();
 				Assert.Equal("lord2", EpicTales.s_Instance.m_playerName);
 				Assert.Equal(2002, EpicTales.s_Instance.m_iLordIcon);
 				Assert.Equal(0, EpicTales.s_Instance.m_UserInfo.Push);
@@ -92,9 +50,9 @@ namespace Game.Tests
 			board.Start();
 			try
 			{
-				Play(() =>
+				TestGame.WithServers(server =>
 				{
-					ToMainMenu();
+					TestGame.NewLordAtMainMenu();
 					Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 					Run.Taps.Do("OptionPopup.ClickCustomerBtn");
 					CustomerCenterPopup popup = UIManager.s_Instance.m_CustomerCenterPopup;
@@ -116,9 +74,9 @@ namespace Game.Tests
 		[Fact]
 		public void WhatTheGMMenuAddsIsTheLordsAtTheNextStart()
 		{
-			Play(() =>
+			TestGame.WithServers(server =>
 			{
-				ToMainMenu();
+				TestGame.NewLordAtMainMenu();
 				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 				Run.Taps.Do("OptionPopup.ShowGMMenu");
 				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
@@ -131,7 +89,7 @@ namespace Game.Tests
 				Run.Taps.Do("GMMenu.GMUpLordLevelButton");
 				Assert.True(TestGame.RunUntil(() => MainUserInfo.sInstance.mt_Level.text == "2"));
 
-				SignInAgain();
+				TestGame.StartAtMainMenu();
 				Assert.Equal(1, EpicTales.s_Instance.baseObjDic[101].m_iGrade);
 				Assert.Equal(1, EpicTales.s_Instance.GetInvenItemCount(60004));
 				Assert.Equal(2, EpicTales.s_Instance.m_iLordLevel);

@@ -119,28 +119,9 @@ namespace Game.Tests
 	{
 		public static void Play(string menu, Action job)
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
-				TestGame.Start();
-				ServerSelectManager serverSelect = TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				Run.Taps.Do("ServerSelectManager.CreateUser tester");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
-				TestGame.Start();
-				TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() =>
-				{
-					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
-						Run.Taps.Do("TutorialPanelMgr.Click");
-					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
-				}));
-
+				TestGame.NewLordAtMainMenu();
 				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 				Run.Taps.Do("OptionPopup.ShowGMMenu");
 				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
@@ -150,12 +131,7 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1004, 100412)));
 				Run.Taps.Do(menu);
 				job();
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 	}
 }

@@ -57,37 +57,14 @@ namespace Game.Tests
 		// then the next start to the main menu (the first tutorial line tapped away); then the job
 		static void Play(Action<GameServer.Server> job, string firstLord = null)
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
 				long firstId;
 				if (firstLord != null)
 					SignIn(server, firstLord, out firstId);
-				TestGame.Start();
-				ServerSelectManager serverSelect = TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				Run.Taps.Do("ServerSelectManager.CreateUser tester");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
-				TestGame.Start();
-				TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() =>
-				{
-					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
-						Run.Taps.Do("TutorialPanelMgr.Click");
-					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
-				}));
+				TestGame.NewLordAtMainMenu();
 				job(server);
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 
 		// the GM menu opens the stages up to act 3's sixth (the gate of the guild, the arena and the friends) and

@@ -13,11 +13,7 @@ namespace Game.Tests
 		[Fact]
 		public void ANewPlayerMakesALordAndTheNextStartReachesTheMainScene()
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
 				// logo, version check, patch, client data, sign-in, server list; the server knows no lord of this user
 				TestGame.Start();
@@ -34,12 +30,7 @@ namespace Game.Tests
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 
 		// the social systems' test scenes, started as the editor plays the scene that is open

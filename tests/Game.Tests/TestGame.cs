@@ -93,6 +93,50 @@ namespace Game.Tests
 			return null;
 		}
 
+		// the server stand-ins (game, chat, version and board) running while the job plays
+		public static void WithServers(Action<GameServer.Server> job)
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
+			web.Start();
+			try
+			{
+				job(server);
+			}
+			finally
+			{
+				web.Stop();
+				server.Stop();
+			}
+		}
+
+		// a new lord "tester", then the next start to the main menu
+		public static void NewLordAtMainMenu()
+		{
+			Start();
+			ServerSelectManager serverSelect = SignInToServerList();
+			Run.Taps.Do("ServerSelectManager.ClickGameStart");
+			Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+			Run.Taps.Do("ServerSelectManager.CreateUser tester");
+			Assert.True(RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+			StartAtMainMenu();
+		}
+
+		// a start of the lord signed in, to the main menu (the first tutorial line tapped away)
+		public static void StartAtMainMenu()
+		{
+			Start();
+			SignInToServerList();
+			Run.Taps.Do("ServerSelectManager.ClickGameStart");
+			Assert.True(RunUntil(() =>
+			{
+				if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+					Run.Taps.Do("TutorialPanelMgr.Click");
+				return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
+			}));
+		}
+
 		// through the sign-in screen (tapping Guest where it is shown) to the server list
 		public static ServerSelectManager SignInToServerList()
 		{

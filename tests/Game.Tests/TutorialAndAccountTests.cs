@@ -33,11 +33,7 @@ namespace Game.Tests
 		[Fact]
 		public void ANewLordsFirstStartPlaysTheStoryAndTheTutorialToTheMainMenu()
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
 				TestGame.Start();
 				ServerSelectManager serverSelect = TestGame.SignInToServerList();
@@ -63,12 +59,7 @@ namespace Game.Tests
 				}));
 				Assert.True(battleCleared);
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 
 		// a hero comes in with the first line and goes out after the second; each line waits for its tap
@@ -117,11 +108,7 @@ namespace Game.Tests
 		[Fact]
 		public void AGuestWhoSignsOutAndInAgainFindsTheSameLord()
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
 				TestGame.Start();
 				ServerSelectManager serverSelect = TestGame.SignInToServerList();
@@ -142,12 +129,7 @@ namespace Game.Tests
 
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
 				Assert.Equal(new NetworkMgr[] { network }, UnityEngine.Object.FindObjectsOfType<NetworkMgr>());
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 	}
 }

@@ -185,27 +185,9 @@ namespace Game.Tests
 		[Fact]
 		public void EveryMainMenuButtonOpensItsMenu()
 		{
-			GameServer.Server server = new GameServer.Server(0, 0);
-			server.Start();
-			GameServer.WebServer web = new GameServer.WebServer(server.GamePort, server.ChatPort);
-			web.Start();
-			try
+			TestGame.WithServers(server =>
 			{
-				TestGame.Start();
-				ServerSelectManager serverSelect = TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				Run.Taps.Do("ServerSelectManager.CreateUser tester");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
-				TestGame.Start();
-				TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() =>
-				{
-					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
-						Run.Taps.Do("TutorialPanelMgr.Click");
-					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
-				}));
+				TestGame.NewLordAtMainMenu();
 
 				UIManager uim = UIManager.s_Instance;
 				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
@@ -269,12 +251,7 @@ namespace Game.Tests
 				int frames = 0;
 				TestGame.RunUntil(() => ++frames > 30);
 				Assert.False(EpicTales.s_Instance.warningPopup.gameObject.activeSelf);
-			}
-			finally
-			{
-				web.Stop();
-				server.Stop();
-			}
+			});
 		}
 	}
 }
