@@ -350,6 +350,8 @@ namespace Run
 			{ "ManaSpringMenu.userScoller", View.List("GuildEventJoinerCell") },
 			{ "MaterialInfo.m_ReuseableScroller", View.List("MaterialGetStageCell") },
 			{ "NineUnitHeroSelectPanel.heroPanelScoller", View.List("NineUnitPanelCell") },
+			// the hero panel shows only for a chosen slot (ClickUserTab, hidden again by HideHeroSelectPanel)
+			{ "NineUnitSelectPopup.heroSelectPanel", new View { Hidden = true } },
 			{ "NineUnitSupporterSelectPopup.supporterScroller", View.List("ProductionHeroCell") },
 			{ "NormalPortraitManager.cellScroller", View.List("ChangePortraitCell") },
 			{ "PartySkillInfoInPopup.scroller", View.List("PartySkillInfoCell") },
