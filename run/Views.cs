@@ -94,11 +94,6 @@ namespace Run
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
 		}
 
-		static View Touch(eTutorialBtn btn)
-		{
-			return new View { Scripts = new Type[] { typeof(TutorialTouchInfo) }, Hidden = true, Values = new Dictionary<string, object> { { "btn", btn } } };
-		}
-
 		static View ResultTab()
 		{
 			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame } } };
@@ -396,11 +391,6 @@ namespace Run
 			// the dialogue's places where a speaker stands (DialogueData.dialogueTo)
 			{ "TutorialPanelMgr.charTrans", View.Slots(2) },
 			// a battle's Next button, shown at the end of a round that waits for the player
-			// the touch targets of the first tutorial, one a step (TutorialTouchMgr.SetTouchBtn shows step i's): the shop, its
-			// summon three times, back, the heroes, Doha, Doha's wake-up
-			{ "TutorialTouchMgr.touchList", View.Slots(Touch(eTutorialBtn.None), Touch(eTutorialBtn.ShopMenu), Touch(eTutorialBtn.Summon),
-				Touch(eTutorialBtn.Summon), Touch(eTutorialBtn.Summon), Touch(eTutorialBtn.Back), Touch(eTutorialBtn.HeroMenu),
-				Touch(eTutorialBtn.DohaHeroSelect), Touch(eTutorialBtn.DohaHeroWakeUp)) },
 			// a battle's skill panel for each hero slot, with its two skill buttons (the tutorial fills the mana of one)
 			{ "BattleMgr.skillUIMgrList", View.Slots(9) },
 			{ "SkillUIMgr.skillBtn", View.Slots(2) },

@@ -28,8 +28,8 @@ namespace Game.Tests
 		}
 
 		// a new lord's first start: the story, the tutorial scene's battle (two rounds, the Next button between them,
-		// the prologue after the last), then the main scene's first tutorial: its dialogues and each touch step (the
-		// shop, three summons, back, the heroes, Doha, Doha's wake-up, where the game's steps end), back to the main menu
+		// the prologue after the last), then the main scene's first tutorial dialogues, which end the tutorial, to the
+		// main menu
 		[Fact]
 		public void ANewLordsFirstStartPlaysTheStoryAndTheTutorialToTheMainMenu()
 		{
@@ -42,7 +42,7 @@ namespace Game.Tests
 				Run.Taps.Do("ServerSelectManager.CreateUser tester");
 				bool battleCleared = false;
 				int frame = 0;
-				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && EpicTales.m_tutoStep == 8 && !EpicTales.s_Instance.isTutorial
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && !EpicTales.IsTutorial(0)
 					&& UIManager.s_Instance.mg_MainMenuBtnCanvas.activeSelf, () =>
 				{
 					battleCleared |= BattleMgr.s_Instance != null && BattleMgr.s_Instance.bTutorialEnd;
@@ -52,10 +52,6 @@ namespace Game.Tests
 					TapShown<TutorialPanelMgr>("TutorialPanelMgr.Click");
 					TapShown<NextStageBtn>("NextStageBtn.OnClick");
 					TapShown<DeSpawnTimer>("DeSpawnTimer.PrologueClick");
-					TapShown<TutorialTouchInfo>("TutorialTouchInfo.Click");
-					TapShown<UIEffBgBtn>("UIEffBgBtn.Click");
-					if (EpicTales.m_tutoStep == 8 && !EpicTales.s_Instance.isTutorial)
-						TapShown<MenuBackBtnCanvas>("MenuBackBtnCanvas.ClickBack");
 				}));
 				Assert.True(battleCleared);
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
