@@ -111,14 +111,20 @@ namespace Game.Tests
 			}
 		}
 
-		// a new lord "tester", then the next start to the main menu
-		public static void NewLordAtMainMenu()
+		// a fresh start to the server list, where a new user's Start asks for a name: "tester"
+		public static void MakeLord()
 		{
 			Start();
 			ServerSelectManager serverSelect = SignInToServerList();
 			Run.Taps.Do("ServerSelectManager.ClickGameStart");
 			Assert.True(RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
 			Run.Taps.Do("ServerSelectManager.CreateUser tester");
+		}
+
+		// a new lord "tester", then the next start to the main menu
+		public static void NewLordAtMainMenu()
+		{
+			MakeLord();
 			Assert.True(RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
 			StartAtMainMenu();
 		}

@@ -35,11 +35,7 @@ namespace Game.Tests
 		{
 			TestGame.WithServers(server =>
 			{
-				TestGame.Start();
-				ServerSelectManager serverSelect = TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				TestGame.MakeLord();
 				bool battleCleared = false;
 				int frame = 0;
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && !EpicTales.IsTutorial(0)
@@ -106,11 +102,7 @@ namespace Game.Tests
 		{
 			TestGame.WithServers(server =>
 			{
-				TestGame.Start();
-				ServerSelectManager serverSelect = TestGame.SignInToServerList();
-				Run.Taps.Do("ServerSelectManager.ClickGameStart");
-				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
-				Run.Taps.Do("ServerSelectManager.CreateUser tester");
+				TestGame.MakeLord();
 				Assert.True(TestGame.RunUntil(() => UnityEngine.Object.FindObjectOfType<GameStory>() != null));
 				NetworkMgr network = NetworkMgr.Instance;
 
@@ -118,7 +110,7 @@ namespace Game.Tests
 				signOut.SettingPopup(OptionChooseKind_E.LogOut);
 				signOut.ClickOkBtn();
 				Assert.True(TestGame.RunUntil(() => TestGame.Step<LoginManager>() != null && TestGame.Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
-				serverSelect = TestGame.SignInToServerList();
+				TestGame.SignInToServerList();
 				RootSingleTone.s_Instance.fVersionCheckTime = TimeManager.realtimeSinceStartup - 300f;
 				Run.Taps.Do("ServerSelectManager.ClickGameStart");
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
