@@ -244,21 +244,21 @@ namespace Run
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
-			{ "DasonObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 1 } },
+			{ "Obj_Dason", new View { Scripts = new Type[] { typeof(DasonObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 1 } },
 				Children = new Dictionary<string, View>
 				{
 					// its model: the skinned mesh and the skeleton whose pelvis carries the dark energy of its passive
-					{ "DasonObj/Mesh", View.Of(typeof(SkinnedMeshRenderer)) },
-					{ "DasonObj/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Head", null },
+					{ "Obj_Dason/Mesh", View.Of(typeof(SkinnedMeshRenderer)) },
+					{ "Obj_Dason/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Head", null },
 					// the passive's effect player (its skill slot, 3, in the hero's skill row)
 					{ "PassiveEffect", new View { Scripts = new Type[] { typeof(EventEffectPlayer) }, Values = new Dictionary<string, object> { { "m_iSkillVnum", 3 } } } },
 				} } },
-			{ "DohaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
-			{ "DaehoObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
-			{ "MikaObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 101 } } } },
-			{ "RokTauObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 107 } } } },
-			{ "AngryMustacheObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 201 } } } },
-			{ "DoloreasObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 203 } } } },
+			{ "Obj_Doha", new View { Scripts = new Type[] { typeof(DohaObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 2 } } } },
+			{ "Obj_Daeho", new View { Scripts = new Type[] { typeof(DaehoObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 3 } } } },
+			{ "Obj_Mika", new View { Scripts = new Type[] { typeof(MikaObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 101 } } } },
+			{ "Obj_RokTau", new View { Scripts = new Type[] { typeof(RokTauObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 107 } } } },
+			{ "Obj_AngryMustache", new View { Scripts = new Type[] { typeof(AngryMustacheObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 201 } } } },
+			{ "Obj_Doloreas", new View { Scripts = new Type[] { typeof(DoloreasObj) }, Values = new Dictionary<string, object> { { "m_iVnum", 203 } } } },
 			{ "CharObj", new View { Values = new Dictionary<string, object> { { "m_iVnum", 3001 } } } },
 			// the abyss's boss, the earth dragon, with the effect its basic attack lays on; its cuts, each the timer that
 			// moves the abyss on (the start lets the boss in, the breath ends in a loss, the death in a clear)
@@ -270,10 +270,10 @@ namespace Run
 			{ "4001_EarthDragon_breath", DragonCut(eDespawnKind.eBreath) },
 			{ "4001_EarthDragon_die", DragonCut(eDespawnKind.eDie) },
 			// the tutorial's last cut: its timer then fades the black screen in (UIFadeFX, once the game enables it) over
-			// the lines of the prologue, one line
+			// the lines of the prologue, one line (its translation id)
 			{ "EarthDragon_Prologue", new View { Scripts = new Type[] { typeof(DeSpawnTimer) },
-				Values = new Dictionary<string, object> { { "despawnKind", eDespawnKind.ePrologue } },
-				Fields = new Dictionary<string, View> { { "ms_StoryMsg", View.Slots(1) }, { "ms_StoryMsgID", View.Slots(1) },
+				Values = new Dictionary<string, object> { { "despawnKind", eDespawnKind.ePrologue }, { "ms_StoryMsgID", new int[] { 110003 } } },
+				Fields = new Dictionary<string, View> { { "ms_StoryMsg", View.Slots(1) },
 					{ "mi_BlackBG", new View { Scripts = new Type[] { typeof(UIFadeFX) }, Values = new Dictionary<string, object>
 						{ { "m_FXType", eUIFadeFXType.OnEnable }, { "m_FXActType", eUIFadeFXActType.FadeIn }, { "m_Time", 1f }, { "enabled", false } } } } } } },
 			{ "Char_Ring", new View { Children = new Dictionary<string, View> { { "Ring", View.Of(typeof(MeshRenderer)) } } } },
@@ -399,14 +399,13 @@ namespace Run
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
 			// the opening story: a stage object for each GameStoryStep, the black screens of the steps after the first
-			// (faded out by UIFadeFX once the game enables it), one line of story and one after it
+			// (faded out by UIFadeFX once the game enables it), one line of story and one after it, each by its translation id
 			{ "GameStory.mg_GameStap", View.Slots(4) },
 			{ "GameStory.mi_GameStapBlackBG", View.Slots(StoryBlack(), StoryBlack(), StoryBlack()) },
+			{ "GameStory", new View { Values = new Dictionary<string, object> { { "ms_StoryMsgID", new int[] { 110001 } }, { "ms_AfterStoryMsgID", new int[] { 110002 } } } } },
 			{ "GameStory.ms_StoryMsg", View.Slots(1) },
-			{ "GameStory.ms_StoryMsgID", View.Slots(1) },
 			{ "GameStory.m_NarrationClip", View.Slots(1) },
 			{ "GameStory.ms_AfterStoryMsg", View.Slots(1) },
-			{ "GameStory.ms_AfterStoryMsgID", View.Slots(1) },
 
 			// the shop's tabs and their offers (ShopCell.OnEnable and Click tell them by shopType and iIdx)
 			{ "SummonMenu", ShopTab(ShopType.Summon, 0, 7) },

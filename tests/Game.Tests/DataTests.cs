@@ -174,7 +174,7 @@ namespace Game.Tests
 				EpicTales et = EpicTales.s_Instance;
 				DialogueData first = et.m_protoDialogueMgr.dialogueElementDic[10].dialogueDataList[0];
 				Assert.NotEqual("", Translation.GetStr(first.dialogueDescID));
-				Assert.EndsWith("/DasonObj", et.m_protoDataMgr.heroElementDic[1].prefabPath);
+				Assert.EndsWith("/Obj_Dason", et.m_protoDataMgr.heroElementDic[1].prefabPath);
 				Assert.Equal(et.m_protoDataMgr.heroElementDic[1].equipSlot1, et.baseObjDic[1].equipSlot[0].Vnum);
 			}
 			finally

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -29,7 +30,7 @@ namespace Game.Tests
 
 		// a new lord's first start: the story, the tutorial scene's battle (two rounds, the Next button between them,
 		// the prologue after the last), then the main scene's first tutorial dialogues, which end the tutorial, to the
-		// main menu
+		// main menu; the story, the battle's skill panel and a hero's line show their words
 		[Fact]
 		public void ANewLordsFirstStartPlaysTheStoryAndTheTutorialToTheMainMenu()
 		{
@@ -37,6 +38,7 @@ namespace Game.Tests
 			{
 				TestGame.MakeLord();
 				bool battleCleared = false;
+				HashSet<string> shown = new HashSet<string>();
 				int frame = 0;
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && !EpicTales.IsTutorial(0)
 					&& UIManager.s_Instance.mg_MainMenuBtnCanvas.activeSelf, () =>
@@ -44,12 +46,17 @@ namespace Game.Tests
 					battleCleared |= BattleMgr.s_Instance != null && BattleMgr.s_Instance.bTutorialEnd;
 					if (++frame % 20 != 0)
 						return;
+					foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+						shown.Add(text.name + ": " + text.text);
 					TapShown<GameStory>("GameStory.ClickStoryStepSkip");
 					TapShown<TutorialPanelMgr>("TutorialPanelMgr.Click");
 					TapShown<NextStageBtn>("NextStageBtn.OnClick");
 					TapShown<DeSpawnTimer>("DeSpawnTimer.PrologueClick");
 				}));
 				Assert.True(battleCleared);
+				Assert.Contains("mt_Story: " + Translation.GetStr(110001), shown);
+				Assert.Contains("charName: Dason", shown);
+				Assert.Contains("mt_Name: " + Translation.GetStr(200001), shown);
 				Assert.Equal("tester", EpicTales.s_Instance.m_playerName);
 			});
 		}
