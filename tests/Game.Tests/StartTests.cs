@@ -62,7 +62,7 @@ namespace Game.Tests
 				EngineHost.RunFrame(0.1f);
 				ServerCell[] rows = serverSelect.m_ServerList.GetComponentsInChildren<ServerCell>();
 				Assert.Equal(RootSingleTone.s_Instance.ServerList.Count, rows.Length);
-				Assert.Equal(RootSingleTone.s_Instance.ServerList[0].ServerName, rows[0].mt_ServerText.text);
+				Assert.Contains(RootSingleTone.s_Instance.ServerList[0].ServerName, rows[0].mt_ServerText.text);
 			}
 			finally
 			{

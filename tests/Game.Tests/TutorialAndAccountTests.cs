@@ -61,6 +61,23 @@ namespace Game.Tests
 			});
 		}
 
+		// a lord name the code refuses (too short, then a special character) shows its words
+		[Fact]
+		public void ARefusedLordNameShowsItsReason()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.CreateUser ab");
+				Assert.NotEqual("", serverSelect.mt_ErrorMsg.text);
+				Assert.Equal(Translation.GetStr(6074), serverSelect.mt_ErrorMsg.text);
+				Run.Taps.Do("ServerSelectManager.CreateUser te!st");
+				Assert.Equal(Translation.GetStr(6075), serverSelect.mt_ErrorMsg.text);
+				Assert.NotEqual(Translation.GetStr(6074), Translation.GetStr(6075));
+			});
+		}
+
 		// a hero comes in with the first line and goes out after the second; each line waits for its tap
 		[Fact]
 		public void EveryLineOfADialogueIsShownAndTheSpeakerLeavesAtItsLastLine()
