@@ -489,7 +489,9 @@ namespace Run
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
 			// the port's six slots (portDataElement's lock costs)
-			{ "PortPopup.m_PortItemCell", View.Slots(6) },
+			{ "PortPopup.m_PortItemCell", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2), View.Value("mi_Index", 3), View.Value("mi_Index", 4), View.Value("mi_Index", 5)) },
+			// a slot's lock cost shows on its lock, which an open slot hides
+			{ "PortItemCell.mt_LockOpenCost", View.At("mg_Lock/mt_LockOpenCost") },
 			// the port exchange's count popup hands the count back to the exchange popup it sits in
 			{ "ItemCountPopup.m_PortExchangePopup", View.At("..") },
 			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },

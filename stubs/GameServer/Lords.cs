@@ -9,6 +9,7 @@
 // first entry of that kind in Grant.txt is given (and kept). Times are this machine's clock.
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 using Lidgren.Network;
 
 namespace GameServer
@@ -170,6 +171,14 @@ namespace GameServer
 			SvrRewardItem stock = Grant.First(eItemKind.Item);
 			for (int i = 0; i < c_PortSlots; i++)
 			{
+				// a slot past the open ones sells the first entry of its port table (PortItemCell reads table i - 2)
+				if (i >= c_PortOpenSlots)
+				{
+					JsonElement entry = PlanData.Row("productionPortElementDic", i - 2).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0];
+					stock = new SvrRewardItem();
+					stock.Vnum = entry.GetProperty("ItemID").GetInt32();
+					stock.Cnt = entry.GetProperty("ItemCnt").GetInt32();
+				}
 				lord.Port.ItemVnum.Add(stock.Vnum);
 				lord.Port.ItemCount.Add(stock.Cnt);
 				lord.Port.SoldOut.Add(false);
@@ -568,6 +577,15 @@ namespace GameServer
 					entry.Cnt = lord.Port.ItemCount[idx];
 					lord.Port.SoldOut[idx] = true;
 					return new object[] { lord.Port, Give(lord, entry) };
+				}
+				case "SendPortSlotBuy":
+				{
+					// the slot named opens, and the balance answered is the one of the slot's cost kind (PortPopup:
+					// gems where the client's port row names some, else gold)
+					int idx = (int)args[0];
+					lord.Port.OpenCount = Math.Max(lord.Port.OpenCount, idx + 1);
+					bool gem = PlanData.Table("portDataElement").GetProperty("portDataList")[idx].GetProperty("Gem").GetInt32() > 0;
+					return new object[] { lord.Port, gem ? info.Gem : info.Gold };
 				}
 				case "sendProductionFusionExtraction":
 				{

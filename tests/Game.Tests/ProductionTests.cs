@@ -95,6 +95,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APortSlotBoughtOpensAndTheBalanceOfItsCostKindIsTheOneAnswered()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickPort");
+				ProductionPort port = EpicTales.s_Instance.m_ProductionPort;
+				// the fourth slot costs gold, the fifth gems (portDataElement); no price is taken here
+				Run.Taps.Do("PortItemCell[3].Click");
+				Run.Taps.Do("PortSlotBuyPopup.ClickBuy");
+				Assert.True(TestGame.RunUntil(() => port.mi_OpenCount == 4));
+				Assert.Equal(1000000, EpicTales.s_Instance.m_iGold);
+				Assert.False(UIManager.s_Instance.m_PortPopup.m_PortItemCell[3].mg_Lock.activeSelf);
+
+				Run.Taps.Do("PortItemCell[4].Click");
+				Run.Taps.Do("PortSlotBuyPopup.ClickBuy");
+				Assert.True(TestGame.RunUntil(() => port.mi_OpenCount == 5));
+				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
+				Assert.Equal(1000000, EpicTales.s_Instance.m_iGold);
+			});
+		}
+
+		[Fact]
 		public void AFusionExtractionTurnsAnAttributePointIntoASoulStone()
 		{
 			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
