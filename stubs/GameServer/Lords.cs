@@ -482,7 +482,10 @@ namespace GameServer
 				case "sendShopBuySummon":
 				{
 					SvrRewardItem drawn = Give(lord, Grant.First(eItemKind.Hero));
-					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, info.Gold), 0f, (byte)0 };
+					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
+					// where the shop's are with the gold
+					byte idx = (byte)args[1];
+					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, idx == 6 || idx == 7 ? info.FriendShip : info.Gold), 0f, (byte)0 };
 				}
 				case "sendShopBuyGold":
 					// the tiered purchase's step (ShopBuyResultPopup shows the one bought)

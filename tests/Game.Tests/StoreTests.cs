@@ -72,6 +72,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFriendShopPurchaseLeavesTheFriendPointsAsKept()
+		{
+			TestGame.WithServers(server =>
+			{
+				// act 1's stage 4 cleared (the friends' menu opens then) and 120 friend points, from the GM menu
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "1";
+				gm.inputStageNum.text = "4";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100104)));
+				gm.inputAddFriendShipText.text = "120";
+				Run.Taps.Do("GMMenu.GMAddFriendShip");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iFriendShip == 120));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 2");
+				Run.Taps.Do("ShopCell[0].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf));
+				Assert.Equal(120, EpicTales.s_Instance.m_iFriendShip);
+				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
+			});
+		}
+
+		[Fact]
 		public void AGemPurchaseFromTheShopEndsRefusedAndUnpaid()
 		{
 			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
