@@ -377,6 +377,19 @@ namespace GameServer
 				// items and gold
 				case "SendItemSell":
 					AddItem(lord, (int)args[0], -(int)args[1]);
+					// an equipment sold from a hero: the one the slot key (its serial) names leaves its slot empty (a slot
+					// the answer leaves out keeps the hero table's equipment on the client)
+					foreach (DicEquiped equiped in info.equipedInven.Values)
+					{
+						foreach (KeyValuePair<byte, SvrEquipInven> slot in equiped.equipInfo)
+						{
+							if (slot.Value.EqSer == (long)args[2])
+							{
+								equiped.equipInfo[slot.Key] = (SvrEquipInven)Server.PlainValue(typeof(SvrEquipInven));
+								break;
+							}
+						}
+					}
 					return new object[] { info.Gold };
 				case "SendGoldItemAllSell":
 					return new object[] { info.Gold };

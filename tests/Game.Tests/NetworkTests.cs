@@ -151,6 +151,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEquipmentSoldFromAHeroIsGoneAtTheNextStart()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("GoodsCanvas.ClickHeroHolyPlace");
+				EngineHost.RunFrame(0.1f);
+				UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(true, EpicTales.s_Instance.baseObjDic[1].heroElement);
+				Run.Taps.Do("HeroPlaceMenuManager.ClickEquipMenu");
+				Run.Taps.Do("HeroPlaceMenuManager.SetEquipInfo 0");
+				Run.Taps.Do("HeroPlaceEquip.ClickSell");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[1].equipSlot[0].Vnum == 0));
+
+				TestGame.StartAtMainMenu();
+				Assert.Equal(0, EpicTales.s_Instance.baseObjDic[1].equipSlot[0].Vnum);
+			});
+		}
+
+		[Fact]
 		public void ARequestAfterTheConnectionIsLostReachesTheFailurePath()
 		{
 			GameServer.Server server = new GameServer.Server(0, 0);
