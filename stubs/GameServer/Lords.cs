@@ -33,6 +33,8 @@ namespace GameServer
 			public SvrProductionPort Port = (SvrProductionPort)Server.PlainValue(typeof(SvrProductionPort));
 			public readonly List<SvrProductionTraining> Training = new List<SvrProductionTraining>();
 			public SvrProductionFusion Fusion = new SvrProductionFusion();
+			// achievement progress by its number
+			public readonly Dictionary<int, SvrAchievement> Achievements = new Dictionary<int, SvrAchievement>();
 
 			public HeroInfo Hero(int vnum)
 			{
@@ -183,6 +185,8 @@ namespace GameServer
 				lord.Port.ItemCount.Add(stock.Cnt);
 				lord.Port.SoldOut.Add(false);
 			}
+			// the level it starts at, counted as the client counts a level gained
+			Count(lord, ACHIEVEMENTTYPE.LordLevel, lord.Info.LordLevel);
 			return lord;
 		}
 
@@ -316,6 +320,29 @@ namespace GameServer
 			return Math.Max(item.Cnt, 0);
 		}
 
+		// achievement progress counted as the client counts it (EpicTales.AchievementUpdate): a gain, on an achievement
+		// of the client's table, up to its MaxValue
+		static void Count(Lord lord, int vnum, int gain)
+		{
+			JsonElement row;
+			if (gain <= 0 || !PlanData.TryRow("achievementElementDic", vnum, out row))
+				return;
+			SvrAchievement kept = Achievement(lord, vnum);
+			kept.Count = Math.Min(kept.Count + gain, row.GetProperty("MaxValue").GetInt32());
+		}
+
+		static SvrAchievement Achievement(Lord lord, int vnum)
+		{
+			SvrAchievement kept;
+			if (!lord.Achievements.TryGetValue(vnum, out kept))
+			{
+				kept = new SvrAchievement();
+				kept.Vnum = vnum;
+				lord.Achievements[vnum] = kept;
+			}
+			return kept;
+		}
+
 		static List<T> ListOf<T>(params T[] items)
 		{
 			return new List<T>(items);
@@ -345,6 +372,8 @@ namespace GameServer
 					return new object[] { lord.Town, lord.Mine, lord.MagicSociety, lord.Port, new List<SvrProductionTraining>(lord.Training) };
 				case "sendProductionFusionInfoOPR":
 					return new object[] { lord.Fusion };
+				case "sendAchievementInfoOPR":
+					return new object[] { new List<SvrAchievement>(lord.Achievements.Values) };
 				case "sendGetCurrentMyInfo":
 					// the week's race: the first of the four
 					return new object[] { null, 0, 1 };
@@ -440,6 +469,9 @@ namespace GameServer
 				// heroes
 				case "SendHeroGradeUp":
 					hero = lord.Hero((int)args[0]);
+					// an awakening (from grade 0) is a hero taken, as the client counts it
+					if (hero.HeroGrade == 0)
+						Count(lord, ACHIEVEMENTTYPE.HeroTake, 1);
 					hero.HeroGrade++;
 					return new object[] { hero.HeroGrade, info.Gold, hero.SoulStone };
 				case "SendAvatarReincarnation":
@@ -630,10 +662,40 @@ namespace GameServer
 				case "sendProductionFusionExchangePoint":
 					return new object[] { lord.Fusion };
 
+				// achievements
+				case "sendAchievenemt":
+				{
+					// the next step, once the kept count has reached it (the client's row: GiveValue a step), with that
+					// step's reward as the row names it
+					SvrAchievement kept = Achievement(lord, (int)args[0]);
+					JsonElement row = PlanData.Row("achievementElementDic", kept.Vnum);
+					if (kept.Count / row.GetProperty("GiveValue").GetInt32() <= kept.Step)
+					{
+						returnCode = (sbyte)ErrorCode.erroe_lackachithemt;
+						return null;
+					}
+					kept.Step++;
+					List<SvrRewardItem> rewards = new List<SvrRewardItem>();
+					foreach (JsonElement step in row.GetProperty("rewardList").EnumerateArray())
+					{
+						if (step.GetProperty("Step").GetInt32() != kept.Step)
+							continue;
+						foreach (JsonElement reward in step.GetProperty("rewardDataList").EnumerateArray())
+						{
+							SvrRewardItem entry = new SvrRewardItem();
+							entry.Vnum = reward.GetProperty("RewardType").GetInt32();
+							entry.Cnt = reward.GetProperty("RewardValue").GetInt32();
+							rewards.Add(Give(lord, entry));
+						}
+					}
+					return new object[] { rewards, kept.Step, info.BlackStone, false };
+				}
+
 				// the GM menu
 				case "sendGMChangeLordLevelOPR":
 					info.LordLevel += (int)args[0];
 					info.LordExp = 0;
+					Count(lord, ACHIEVEMENTTYPE.LordLevel, (int)args[0]);
 					return new object[] { info.LordLevel };
 				case "sendGMAddInvenItemOPR":
 					AddItem(lord, (int)args[0], 1);

@@ -151,6 +151,67 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnAchievementIsTakenOnlyAsFarAsItsKeptCountReaches()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			try
+			{
+				LordInfo lord;
+				NetConnection connection = SignIn(server, "tester", out lord);
+				// achievement 1 counts the lord's levels, two a step: a new lord's one is not enough
+				Response<List<SvrRewardItem>, int, int, bool> take = connection.SendOPREncrypted<List<SvrRewardItem>, int, int, bool>("sendAchievenemt", 1);
+				Wait(take, 10f);
+				Assert.Equal((sbyte)ErrorCode.erroe_lackachithemt, take.ReturnCode);
+
+				Ask<int>(connection, "sendGMChangeLordLevelOPR", 1);
+				take = connection.SendOPREncrypted<List<SvrRewardItem>, int, int, bool>("sendAchievenemt", 1);
+				Wait(take, 10f);
+				Assert.Equal(1, take.Result2);
+				SvrRewardItem reward = Assert.Single(take.Result1);
+				Assert.Equal(60002, reward.Vnum);
+				Assert.Equal(5, reward.Cnt);
+
+				// a level taken back counts nothing
+				Ask<int>(connection, "sendGMChangeLordLevelOPR", -1);
+				SvrAchievement kept = Assert.Single(Ask<List<SvrAchievement>>(connection, "sendAchievementInfoOPR"));
+				Assert.Equal(2, kept.Count);
+				Assert.Equal(1, kept.Step);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void AnAchievementsRewardIsTakenFromTheMissionsIntoTheInventoryOnce()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				Run.Taps.Do("GMMenu.GMUpLordLevelButton");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iLordLevel == 2));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				// the lord's two levels reach the first step, which is listed first
+				Run.Taps.Do("MainMenuLowBtnManager.ClickMissionPopup");
+				AchievementElement level = EpicTales.s_Instance.m_protoDataMgr.achievementElementDic[1];
+				Run.Taps.Do("MissionRewardBtn[0].Click");
+				Assert.True(TestGame.RunUntil(() => level.iRewardStep == 1));
+				Assert.Equal(15, EpicTales.s_Instance.GetInvenItemCount(60002));
+				Assert.True(UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf);
+
+				// the next start reads the step taken back
+				TestGame.StartAtMainMenu();
+				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.achievementElementDic[1].iRewardStep);
+				Assert.Equal(15, EpicTales.s_Instance.GetInvenItemCount(60002));
+			});
+		}
+
+		[Fact]
 		public void AnEquipmentSoldFromAHeroIsGoneAtTheNextStart()
 		{
 			TestGame.WithServers(server =>
