@@ -1,7 +1,7 @@
 // Stand-in for the game's web servers: the version server (the version file PatchManager reads at the start), the
-// files it names (patch list, ads, packages, intro movie), the event page's link and the server list. It listens on this machine at the
-// port of the version file's address (the engine stand-in's WWW sends every address to this machine, keeping the
-// port). It names the client's own build as the current one, this machine's game server (the ports it is given) as
+// files it names (patch list, ads, packages, intro movie), the event page's link, a plain event page and the server
+// list. It listens on this machine at the port of the version file's address (the engine stand-in's WWW sends every
+// address to this machine, keeping the port). It names the client's own build as the current one, this machine's game server (the ports it is given) as
 // the one server and this machine's board server (BoardServer.Port) as the board; no patch, ad, package or movie is shipped here, so the lists are empty and the movie is blank.
 using System;
 using System.Collections.Generic;
@@ -41,6 +41,8 @@ namespace GameServer
 				body = string.Empty;
 			else if (path == "/event/eventLink.txt")
 				body = Url("/event/?page=0");
+			else if (path == "/event/")
+				body = "<html><body>Event</body></html>";
 
 			if (body == null)
 				context.Response.StatusCode = 404;

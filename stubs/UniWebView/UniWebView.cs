@@ -1,6 +1,8 @@
-// Stands in for UniWebView, the native web view. No web view can open here: a load ends at once in
-// failure, which OnLoadComplete reports, and Show and Hide do nothing.
+// Stands in for UniWebView, the native web view. A load fetches the page over HTTP as the engine's WWW does (to
+// this machine) and reports through OnLoadComplete whether it answered; nothing is drawn, so Show and Hide do
+// nothing.
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class UniWebView : MonoBehaviour
@@ -18,8 +20,14 @@ public class UniWebView : MonoBehaviour
 
 	public void Load()
 	{
+		StartCoroutine(CoLoad(new WWW(url)));
+	}
+
+	IEnumerator CoLoad(WWW page)
+	{
+		yield return page;
 		if (OnLoadComplete != null)
-			OnLoadComplete(this, false, "No web view is available: " + url);
+			OnLoadComplete(this, string.IsNullOrEmpty(page.error), page.error);
 	}
 
 	// The edge is the game's UniWebViewTransitionEdge (src/DataIndexEnum.cs), which this assembly

@@ -61,6 +61,21 @@ namespace Game.Tests
 			Assert.False(EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf);
 		}
 
+		// The event popup's page, whose link the version server gives, loads in the web view, which the popup then
+		// shows.
+		[Fact]
+		public void TheEventPopupsPageLoads()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("MainMenuBtnManager.ClickEventPopup");
+
+				System.Reflection.FieldInfo shown = typeof(EventPopup).GetField("bShowWebView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+				Assert.True(TestGame.RunUntil(() => (bool)shown.GetValue(UIManager.s_Instance.m_EventPopup)));
+			});
+		}
+
 		// The push topic the device starts with carries the language number OptionPopup saves, as
 		// the topics it registers on a change do ("L3_" and the build type for language 3).
 		[Fact]
