@@ -9,6 +9,7 @@
 // first entry of that kind in Grant.txt is given (and kept). Times are this machine's clock.
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 using Lidgren.Network;
 
 namespace GameServer
@@ -32,6 +33,8 @@ namespace GameServer
 			public SvrProductionPort Port = (SvrProductionPort)Server.PlainValue(typeof(SvrProductionPort));
 			public readonly List<SvrProductionTraining> Training = new List<SvrProductionTraining>();
 			public SvrProductionFusion Fusion = new SvrProductionFusion();
+			// achievement progress by its number
+			public readonly Dictionary<int, SvrAchievement> Achievements = new Dictionary<int, SvrAchievement>();
 
 			public HeroInfo Hero(int vnum)
 			{
@@ -170,10 +173,20 @@ namespace GameServer
 			SvrRewardItem stock = Grant.First(eItemKind.Item);
 			for (int i = 0; i < c_PortSlots; i++)
 			{
+				// a slot past the open ones sells the first entry of its port table (PortItemCell reads table i - 2)
+				if (i >= c_PortOpenSlots)
+				{
+					JsonElement entry = PlanData.Row("productionPortElementDic", i - 2).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0];
+					stock = new SvrRewardItem();
+					stock.Vnum = entry.GetProperty("ItemID").GetInt32();
+					stock.Cnt = entry.GetProperty("ItemCnt").GetInt32();
+				}
 				lord.Port.ItemVnum.Add(stock.Vnum);
 				lord.Port.ItemCount.Add(stock.Cnt);
 				lord.Port.SoldOut.Add(false);
 			}
+			// the level it starts at, counted as the client counts a level gained
+			Count(lord, ACHIEVEMENTTYPE.LordLevel, lord.Info.LordLevel);
 			return lord;
 		}
 
@@ -307,6 +320,29 @@ namespace GameServer
 			return Math.Max(item.Cnt, 0);
 		}
 
+		// achievement progress counted as the client counts it (EpicTales.AchievementUpdate): a gain, on an achievement
+		// of the client's table, up to its MaxValue
+		static void Count(Lord lord, int vnum, int gain)
+		{
+			JsonElement row;
+			if (gain <= 0 || !PlanData.TryRow("achievementElementDic", vnum, out row))
+				return;
+			SvrAchievement kept = Achievement(lord, vnum);
+			kept.Count = Math.Min(kept.Count + gain, row.GetProperty("MaxValue").GetInt32());
+		}
+
+		static SvrAchievement Achievement(Lord lord, int vnum)
+		{
+			SvrAchievement kept;
+			if (!lord.Achievements.TryGetValue(vnum, out kept))
+			{
+				kept = new SvrAchievement();
+				kept.Vnum = vnum;
+				lord.Achievements[vnum] = kept;
+			}
+			return kept;
+		}
+
 		static List<T> ListOf<T>(params T[] items)
 		{
 			return new List<T>(items);
@@ -336,6 +372,8 @@ namespace GameServer
 					return new object[] { lord.Town, lord.Mine, lord.MagicSociety, lord.Port, new List<SvrProductionTraining>(lord.Training) };
 				case "sendProductionFusionInfoOPR":
 					return new object[] { lord.Fusion };
+				case "sendAchievementInfoOPR":
+					return new object[] { new List<SvrAchievement>(lord.Achievements.Values) };
 				case "sendGetCurrentMyInfo":
 					// the week's race: the first of the four
 					return new object[] { null, 0, 1 };
@@ -368,6 +406,19 @@ namespace GameServer
 				// items and gold
 				case "SendItemSell":
 					AddItem(lord, (int)args[0], -(int)args[1]);
+					// an equipment sold from a hero: the one the slot key (its serial) names leaves its slot empty (a slot
+					// the answer leaves out keeps the hero table's equipment on the client)
+					foreach (DicEquiped equiped in info.equipedInven.Values)
+					{
+						foreach (KeyValuePair<byte, SvrEquipInven> slot in equiped.equipInfo)
+						{
+							if (slot.Value.EqSer == (long)args[2])
+							{
+								equiped.equipInfo[slot.Key] = (SvrEquipInven)Server.PlainValue(typeof(SvrEquipInven));
+								break;
+							}
+						}
+					}
 					return new object[] { info.Gold };
 				case "SendGoldItemAllSell":
 					return new object[] { info.Gold };
@@ -418,6 +469,9 @@ namespace GameServer
 				// heroes
 				case "SendHeroGradeUp":
 					hero = lord.Hero((int)args[0]);
+					// an awakening (from grade 0) is a hero taken, as the client counts it
+					if (hero.HeroGrade == 0)
+						Count(lord, ACHIEVEMENTTYPE.HeroTake, 1);
 					hero.HeroGrade++;
 					return new object[] { hero.HeroGrade, info.Gold, hero.SoulStone };
 				case "SendAvatarReincarnation":
@@ -473,7 +527,10 @@ namespace GameServer
 				case "sendShopBuySummon":
 				{
 					SvrRewardItem drawn = Give(lord, Grant.First(eItemKind.Hero));
-					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, info.Gold), 0f, (byte)0 };
+					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
+					// where the shop's are with the gold
+					byte idx = (byte)args[1];
+					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, idx == 6 || idx == 7 ? info.FriendShip : info.Gold), 0f, (byte)0 };
 				}
 				case "sendShopBuyGold":
 					// the tiered purchase's step (ShopBuyResultPopup shows the one bought)
@@ -569,6 +626,15 @@ namespace GameServer
 					lord.Port.SoldOut[idx] = true;
 					return new object[] { lord.Port, Give(lord, entry) };
 				}
+				case "SendPortSlotBuy":
+				{
+					// the slot named opens, and the balance answered is the one of the slot's cost kind (PortPopup:
+					// gems where the client's port row names some, else gold)
+					int idx = (int)args[0];
+					lord.Port.OpenCount = Math.Max(lord.Port.OpenCount, idx + 1);
+					bool gem = PlanData.Table("portDataElement").GetProperty("portDataList")[idx].GetProperty("Gem").GetInt32() > 0;
+					return new object[] { lord.Port, gem ? info.Gem : info.Gold };
+				}
 				case "sendProductionFusionExtraction":
 				{
 					// the attribute's points that the request names, each one a soul stone drawn
@@ -596,10 +662,40 @@ namespace GameServer
 				case "sendProductionFusionExchangePoint":
 					return new object[] { lord.Fusion };
 
+				// achievements
+				case "sendAchievenemt":
+				{
+					// the next step, once the kept count has reached it (the client's row: GiveValue a step), with that
+					// step's reward as the row names it
+					SvrAchievement kept = Achievement(lord, (int)args[0]);
+					JsonElement row = PlanData.Row("achievementElementDic", kept.Vnum);
+					if (kept.Count / row.GetProperty("GiveValue").GetInt32() <= kept.Step)
+					{
+						returnCode = (sbyte)ErrorCode.erroe_lackachithemt;
+						return null;
+					}
+					kept.Step++;
+					List<SvrRewardItem> rewards = new List<SvrRewardItem>();
+					foreach (JsonElement step in row.GetProperty("rewardList").EnumerateArray())
+					{
+						if (step.GetProperty("Step").GetInt32() != kept.Step)
+							continue;
+						foreach (JsonElement reward in step.GetProperty("rewardDataList").EnumerateArray())
+						{
+							SvrRewardItem entry = new SvrRewardItem();
+							entry.Vnum = reward.GetProperty("RewardType").GetInt32();
+							entry.Cnt = reward.GetProperty("RewardValue").GetInt32();
+							rewards.Add(Give(lord, entry));
+						}
+					}
+					return new object[] { rewards, kept.Step, info.BlackStone, false };
+				}
+
 				// the GM menu
 				case "sendGMChangeLordLevelOPR":
 					info.LordLevel += (int)args[0];
 					info.LordExp = 0;
+					Count(lord, ACHIEVEMENTTYPE.LordLevel, (int)args[0]);
 					return new object[] { info.LordLevel };
 				case "sendGMAddInvenItemOPR":
 					AddItem(lord, (int)args[0], 1);
