@@ -178,7 +178,7 @@ namespace Run
 					{ "ClientData", Step(typeof(ClientDataLoadingManager)) },
 					{ "Login", Step(typeof(LoginManager)) },
 					{ "ServerSelect", Step(typeof(ServerSelectManager)) },
-					{ "ServerSelect/CreateUserPopup", new View { Hidden = true } },
+					{ "ServerSelect/CreateUserPopup", new View { Scripts = new Type[] { typeof(CreateUserPopup) }, Hidden = true } },
 					{ "ServerSelect/ServerList", Step(typeof(ServerList)) },
 					{ "ServerSelect/SelectBtnImage", View.Of(typeof(UnityEngine.UI.Image), typeof(AlphaAnimation)) },
 					{ "ServerData", Step(typeof(ServerDataLoadingManager)) },

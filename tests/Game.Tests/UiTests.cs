@@ -253,5 +253,32 @@ namespace Game.Tests
 				Assert.False(EpicTales.s_Instance.warningPopup.gameObject.activeSelf);
 			});
 		}
+
+		// A blank lord name is refused at the first start: the popup says so and sends nothing (a name sent closes it);
+		// a name is sent without its surrounding spaces.
+		[Fact]
+		public void ABlankLordNameIsRefusedAndANameSentTrimmed()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				CreateUserPopup popup = serverSelect.mg_CreateUserPopup.GetComponent<CreateUserPopup>();
+
+				popup.mt_InputText.text = "   ";
+				serverSelect.mt_ErrorMsg.text = "-";
+				Run.Taps.Do("CreateUserPopup.Click");
+				Assert.Equal(Translation.GetStr(6073), serverSelect.mt_ErrorMsg.text);
+				int frames = 0;
+				TestGame.RunUntil(() => ++frames > 30);
+				Assert.True(serverSelect.mg_CreateUserPopup.activeSelf);
+
+				popup.mt_InputText.text = " tester ";
+				Run.Taps.Do("CreateUserPopup.Click");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+			});
+		}
 	}
 }
