@@ -147,6 +147,12 @@ namespace Run
 			return View.Of(typeof(ButtonSound));
 		}
 
+		static View SoulStoneSlot(int slot)
+		{
+			return new View { Values = new Dictionary<string, object> { { "mi_SlotIndex", slot } },
+				Fields = new Dictionary<string, View> { { "m_HeroPlaceSolidarity", View.At("..") } } };
+		}
+
 		static View MakeItem()
 		{
 			return View.Of(typeof(ItemKindSetting), typeof(UnityEngine.EventSystems.EventTrigger));
@@ -155,6 +161,30 @@ namespace Run
 		static View WorldMapCell(eStageType type)
 		{
 			return View.Value("stageType", type);
+		}
+
+		// a label that the code shows and hides through its parent: under a parent of its own (mt_GradeBox/mt_Grade)
+		static View InBox(string field)
+		{
+			return View.At(field + "Box/" + field);
+		}
+
+		// an array of such labels, each under a parent of its own (mt_SetName0Box/mt_SetName0, ...)
+		static View InBoxes(string field, int count)
+		{
+			View[] items = new View[count];
+			for (int i = 0; i < count; i++)
+				items[i] = InBox(field + i);
+			return View.Slots(items);
+		}
+
+		// rows that the code shows and hides, each with its label under it (mt_SubOptionObj0/mt_SubOption0, ...)
+		static View Rows(string row, string label, int count)
+		{
+			View[] items = new View[count];
+			for (int i = 0; i < count; i++)
+				items[i] = View.At(row + i + (label != null ? "/" + label + i : ""));
+			return View.Slots(items);
 		}
 
 		// a step of the logo scene: hidden until LogoSceneManager.Process shows it
@@ -501,6 +531,22 @@ namespace Run
 			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.mi_SlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.msp_SlotTabBtn", View.Slots(2) },
+			// the soul stone tab: a hero's four slots (SoulStoneSlot 1-4), which report to the tab they sit in; its two
+			// popups in SoulStonePopup_E order; a button and a count (in both the side panel and the slide bar) for each
+			// of the nine sets (SoulStoneSet_E) and each of the four slots; a bonus line for each set that four stones
+			// can earn
+			{ "HeroPlaceSolidarity.m_Slot", View.Slots(SoulStoneSlot(1), SoulStoneSlot(2), SoulStoneSlot(3), SoulStoneSlot(4)) },
+			{ "HeroPlaceSolidarity.mg_Popups", View.Slots(View.Of(typeof(SoulStoneInvenPopup)), View.Of(typeof(EquipSoulStonePopup))) },
+			{ "HeroPlaceSolidarity.mg_SelectBtn", View.Slots(9) },
+			{ "HeroPlaceSolidarity.mi_SetBtns", View.Slots(9) },
+			{ "HeroPlaceSolidarity.mt_SetInCount", InBoxes("mt_SetInCount", 9) },
+			{ "HeroPlaceSolidarity.mt_SlideSetInCount", InBoxes("mt_SlideSetInCount", 9) },
+			{ "HeroPlaceSolidarity.mg_SelectSlotBtn", View.Slots(4) },
+			{ "HeroPlaceSolidarity.mi_SlotBtns", View.Slots(4) },
+			{ "HeroPlaceSolidarity.mt_SlotInCount", InBoxes("mt_SlotInCount", 4) },
+			{ "HeroPlaceSolidarity.mt_SlideSlotInCount", InBoxes("mt_SlideSlotInCount", 4) },
+			{ "HeroPlaceSolidarity.mt_SetAbility", InBoxes("mt_SetAbility", 4) },
+			{ "HeroPlaceSolidarity.mt_SetText", InBoxes("mt_SetText", 4) },
 			{ "HeroPlaceSkill.m_HeroPlaceSkillCell", View.Slots(5) },
 			// a magic society row's six items (MakeItemCell.ItemSetting: each one's EventTrigger)
 			{ "MakeItemCell.m_Items", View.Slots(MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem()) },
@@ -514,10 +560,17 @@ namespace Run
 			{ "SoulTowerHeroCell.msp_CellBG", View.Slots(2) },
 			{ "TermsManager.mi_BtnSprite", View.Slots(2) },
 			{ "EquipSoulStonePopup.mi_SetIcon", View.Slots(2) },
-			{ "EquipSoulStonePopup.mt_SetName", View.Slots(2) },
-			{ "SoulStoneInfo.mt_SetName", View.Slots(2) },
+			{ "EquipSoulStonePopup.mt_SetName", InBoxes("mt_SetName", 2) },
+			{ "SoulStoneInfo.mt_SetName", InBoxes("mt_SetName", 2) },
 			{ "SoulStoneInvenPopup.mi_SetIcon", View.Slots(2) },
-			{ "SoulStoneInvenPopup.mt_SetName", View.Slots(2) },
+			{ "SoulStoneInvenPopup.mt_SetName", InBoxes("mt_SetName", 2) },
+			// a soul stone's four sub options (ProtoSoulStone.subOption), a row each with its label
+			{ "SoulStoneInvenPopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
+			{ "SoulStoneInvenPopup.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
+			{ "EquipSoulStonePopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
+			{ "EquipSoulStonePopup.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
+			{ "SoulStoneInfo.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
+			{ "SoulStoneInfo.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },

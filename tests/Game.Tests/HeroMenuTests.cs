@@ -28,6 +28,56 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASoulStoneIsEquippedOnTheHeroAndAnotherSoldInTheSoulStoneTab()
+		{
+			Play(() =>
+			{
+				// a second soul stone 70001 (sets 1 and 2) beside the grant's
+				Gm(gm =>
+				{
+					gm.inputSoulStoneVNumText.text = "70001";
+					gm.inputSoulStoneGradeText.text = "1";
+				});
+				Run.Taps.Do("GMMenu.GMAddSoulStone");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 2));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				BaseObj hero = HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Solidarity");
+				HeroPlaceSolidarity tab = UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSolidarity();
+				Assert.Equal("2", tab.mt_SetInCount[1].text);
+				EngineHost.RunFrame(0.1f);
+
+				// refused until act 1's stage 5 is cleared
+				Run.Taps.Do("SoulStoneCell.Click");
+				Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
+				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
+				Assert.False(EpicTales.s_Instance.equipedSoulStone.ContainsKey((short)hero.m_iVnum));
+				Gm(gm =>
+				{
+					gm.inputActNum.text = "1";
+					gm.inputStageNum.text = "5";
+				});
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100105)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.equipedSoulStone.ContainsKey((short)hero.m_iVnum)
+					&& EpicTales.s_Instance.equipedSoulStone[(short)hero.m_iVnum].ContainsKey(1)));
+				Assert.Equal("1", tab.mt_SetInCount[1].text);
+
+				// the other one sold: its set's count is hidden, the tab stays
+				Run.Taps.Do("SoulStoneCell.Click");
+				Run.Taps.Do("SoulStoneInvenPopup.ClickSell");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
+				Assert.False(tab.mt_SetInCount[1].transform.parent.gameObject.activeSelf);
+				Assert.True(tab.gameObject.activeInHierarchy);
+			});
+		}
+
+		[Fact]
 		public void ASkillOfTheHeroIsLeveledUpWithTheLordsSkillGems()
 		{
 			Play(() =>
