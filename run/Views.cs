@@ -406,6 +406,8 @@ namespace Run
 				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
+			// the arena defence team's cells, one for each of its nine places (EpicTales.m_ArenaDefenceCharVnum)
+			{ "ArenaMenu.entryParty", View.Slots(9) },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
 			// the training school's hero list, hidden until a slot picks a hero: one object that the school and its
 			// detail popup both show and hide

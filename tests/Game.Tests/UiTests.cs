@@ -254,6 +254,31 @@ namespace Game.Tests
 			});
 		}
 
+		// the GM menu open, its inputs set
+		static GMMenu Gm(Action<GMMenu> inputs)
+		{
+			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+			Run.Taps.Do("OptionPopup.ShowGMMenu");
+			GMMenu gm = UnityEngine.Object.FindObjectOfType<GMMenu>();
+			inputs(gm);
+			return gm;
+		}
+
+		// heroes 101, 107 and 201 added by the GM menu to a new lord's 1, 2 and 3, and act 2 stage 6 opened
+		static void SixHeroesAndTheArena()
+		{
+			GMMenu gm = Gm(g => { g.inputActNum.text = "2"; g.inputStageNum.text = "6"; });
+			foreach (int vnum in new int[] { 101, 107, 201 })
+			{
+				gm.inputHeroVNumText.text = vnum.ToString();
+				Run.Taps.Do("GMMenu.GMAddHero");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[vnum].m_iGrade == 1));
+			}
+			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1002, 100206)));
+			UIManager.s_Instance.AllPopupHide();
+		}
+
 		// A blank lord name is refused at the first start: the popup says so and sends nothing (a name sent closes it);
 		// a name is sent without its surrounding spaces.
 		[Fact]
@@ -278,6 +303,38 @@ namespace Game.Tests
 				popup.mt_InputText.text = " tester ";
 				Run.Taps.Do("CreateUserPopup.Click");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+			});
+		}
+
+		// The arena's defence team, six heroes: refused with fewer, then saved and shown in the arena's team cells.
+		[Fact]
+		public void TheArenaDefenceTeamIsSavedWithItsSixHeroes()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				SixHeroesAndTheArena();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				Run.Taps.Do("ArenaMenu.ClickHeroSelectList");
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
+				Assert.All(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => Assert.Equal(0, vnum));
+
+				// the automatic placing's three heroes (level 1), the GM menu's three by hand in the first row
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				for (int tab = 0; tab < 3; tab++)
+				{
+					Run.Taps.Do("NineUnitUserTab[" + tab + "].ClickUserTab");
+					EngineHost.RunFrame(0.1f);
+					Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
+				}
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+
+				ArenaMenu arena = UIManager.s_Instance.m_ArenaMenu;
+				Assert.True(TestGame.RunUntil(() => !arena.entryParty[5].noSelect.activeSelf));
+				Assert.Equal(6, Array.FindAll(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => vnum != 0).Length);
+				Assert.True(arena.entryParty[6].noSelect.activeSelf);
+				Assert.False(UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf);
 			});
 		}
 	}
