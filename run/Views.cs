@@ -228,7 +228,22 @@ namespace Run
 			{ "TranslationPrefab", View.Of(typeof(Translation)) },
 			{ "BannerPopup", View.Of(typeof(BannerPopupMgr)) },
 			{ "ChattingCanvas", View.Of(typeof(ChatCanvas)) },
-			{ "MainMenuCanvas", View.Of(typeof(MainMenuManager), typeof(MainMenuCharManager), typeof(MainMenuScrollManager), typeof(NpcInfoManager)) },
+			// the main menu, with the places of its six heroes (EpicTales.m_mainCharVnum): where each stands and which way
+			// it faces on the main page (left) and on the team page (right), and the place on each page it runs to
+			{ "MainMenuCanvas", new View {
+				Scripts = new Type[] { typeof(MainMenuManager), typeof(MainMenuCharManager), typeof(MainMenuScrollManager), typeof(NpcInfoManager) },
+				Values = new Dictionary<string, object>
+				{
+					{ "charPosList", new Vector3[] { new Vector3(-250f, 0f, 0f), new Vector3(-150f, 0f, 0f), new Vector3(-50f, 0f, 0f),
+						new Vector3(50f, 0f, 0f), new Vector3(150f, 0f, 0f), new Vector3(250f, 0f, 0f) } },
+					{ "charMoveRightPosXList", new List<float> { 250f, 350f, 450f, 550f, 650f, 750f } },
+					{ "leftCharPosIndex", new int[] { 0, 1, 2, 3, 4, 5 } },
+					{ "rightcharPosIndex", new int[] { 0, 1, 2, 3, 4, 5 } },
+					{ "charLeftRotList", new Vector3[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f),
+						new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) } },
+					{ "charRightRotList", new Vector3[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f),
+						new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) } },
+				} } },
 			{ "MainMenuBtnCanvas", View.Of(typeof(MainMenuBtnManager), typeof(MainUserInfo)) },
 			{ "MainMenuLowBtnCanvas", View.Of(typeof(MainMenuLowBtnManager)) },
 			{ "GoodsCanvas", View.Of(typeof(GoodsCanvas), typeof(GoodsBtnControlManager)) },

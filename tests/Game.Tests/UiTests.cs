@@ -264,6 +264,18 @@ namespace Game.Tests
 			return gm;
 		}
 
+		// the first tutorial's dialogues tapped away, as the README's first start does: the main scene's next loads
+		// then wait for no dialogue
+		static void EndFirstTutorial()
+		{
+			Assert.True(TestGame.RunUntil(() =>
+			{
+				if (EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+					Run.Taps.Do("TutorialPanelMgr.Click");
+				return !EpicTales.IsTutorial(0);
+			}));
+		}
+
 		// heroes 101, 107 and 201 added by the GM menu to a new lord's 1, 2 and 3, and act 2 stage 6 opened
 		static void SixHeroesAndTheArena()
 		{
@@ -335,6 +347,37 @@ namespace Game.Tests
 				Assert.Equal(6, Array.FindAll(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => vnum != 0).Length);
 				Assert.True(arena.entryParty[6].noSelect.activeSelf);
 				Assert.False(UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf);
+			});
+		}
+
+		// The adventure's party, saved in its party popup, stands on the main menu, each hero in its own place, and
+		// again at the main scene's next load (as after a battle).
+		[Fact]
+		public void TheAdventurePartyStandsOnTheMainMenu()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				EndFirstTutorial();
+				SixHeroesAndTheArena();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
+				Run.Taps.Do("NineUnitUserTab[0].ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("NineUnitUserTab[0].ClickUserTab");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+
+				Assert.True(TestGame.RunUntil(() => MainMenuCharManager.sInstance.mainMenuCharList.Count == 4));
+				List<float> places = MainMenuCharManager.sInstance.mainMenuCharList.ConvertAll(c => c.transform.localPosition.x);
+				Assert.Equal(4, new HashSet<float>(places).Count);
+
+				MainMenuCharManager before = MainMenuCharManager.sInstance;
+				SceneDefine.LoadScene(SceneDefine.MAINSCENE);
+				Assert.True(TestGame.RunUntil(() => MainMenuCharManager.sInstance != before && MainMenuCharManager.sInstance != null
+					&& MainMenuCharManager.sInstance.mainMenuCharList.Count == 4));
 			});
 		}
 	}
