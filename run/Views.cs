@@ -153,6 +153,12 @@ namespace Run
 				Fields = new Dictionary<string, View> { { "m_HeroPlaceSolidarity", View.At("..") } } };
 		}
 
+		static View AchievementTab(AchievementType_E type)
+		{
+			return new View { Values = new Dictionary<string, object> { { "m_InitType", type } },
+				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") } } };
+		}
+
 		static View MakeItem()
 		{
 			return View.Of(typeof(ItemKindSetting), typeof(UnityEngine.EventSystems.EventTrigger));
@@ -512,7 +518,8 @@ namespace Run
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
 			{ "MainMenuScrollManager.midImageTrans", View.Slots(1) },
 			{ "MainMenuScrollManager.botImageTrans", View.Slots(1) },
-			{ "AchievementMenu.tabBtn", View.Slots(2) },
+			// the achievements' two tabs, each opening its list in the menu it sits in (the missions', the daily ones')
+			{ "AchievementMenu.tabBtn", View.Slots(AchievementTab(AchievementType_E.Mission), AchievementTab(AchievementType_E.Daily)) },
 			{ "MailDetailPopup.btnObj", View.Slots(2) },
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },

@@ -380,5 +380,27 @@ namespace Game.Tests
 					&& MainMenuCharManager.sInstance.mainMenuCharList.Count == 4));
 			});
 		}
+
+		// The achievements' second tab shows the daily list, the first the missions.
+		[Fact]
+		public void TheAchievementsDailyTabShowsTheDailyList()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickMissionPopup");
+				ReuseableScroller list = UIManager.s_Instance.m_AchievementMenu.m_ReuseableScroller;
+
+				Run.Taps.Do("AchievementTabBtn[1].Click");
+				Assert.NotEqual(0, list.Count);
+				for (int i = 0; i < list.Count; i++)
+					Assert.Equal(AchievementType_E.Daily, ((AchievementElement)list[i]).MissionType);
+
+				Run.Taps.Do("AchievementTabBtn[0].Click");
+				Assert.NotEqual(0, list.Count);
+				for (int i = 0; i < list.Count; i++)
+					Assert.Equal(AchievementType_E.Mission, ((AchievementElement)list[i]).MissionType);
+			});
+		}
 	}
 }
