@@ -623,7 +623,11 @@ namespace Run
 			{ "RewardUIMgr.replayBtn", EndButton(eRewardEndType.Replay) },
 			{ "RewardUIMgr.backBtn", EndButton(eRewardEndType.Replay) },
 			{ "RewardUIMgr.nextStageBtn", EndButton(eRewardEndType.NextStage) },
-			{ "RewardUIMgr.trainingBtn", EndButton(eRewardEndType.Training) },
+			// the training button, shown by the game only after a loss
+			{ "RewardUIMgr.trainingBtn", new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Hidden = true,
+				Values = new Dictionary<string, object> { { "rewardEndType", eRewardEndType.Training } } } },
+			// the Golden Island's result, with its own end button (back to the Golden Island, as for a replay)
+			{ "RewardUIMgr.goldenIslandWin", new View { Children = new Dictionary<string, View> { { "EndBtn", EndButton(eRewardEndType.Replay) } } } },
 
 			// fields that the game fills itself (loading a prefab) when they are empty
 			{ "EpicTales.chatCanvas", View.FilledByGame },

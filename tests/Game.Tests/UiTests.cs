@@ -402,5 +402,38 @@ namespace Game.Tests
 					Assert.Equal(AchievementType_E.Mission, ((AchievementElement)list[i]).MissionType);
 			});
 		}
+
+		// A Golden Island battle's result shows its own end button (the training button shows only after a loss), which
+		// leads back to the Golden Island.
+		[Fact]
+		public void AGoldenIslandResultLeadsBackToTheGoldenIsland()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				EndFirstTutorial();
+				Gm(g => { g.inputActNum.text = "6"; g.inputStageNum.text = "6"; });
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
+				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsFinish()));
+				RewardUIMgr result = BattleMgr.s_Instance.rewardUIMgr;
+				Assert.True(TestGame.RunUntil(() => result.gameObject.activeSelf && result.secondUI.activeSelf));
+				Assert.True(result.goldenIslandWin.gameObject.activeSelf);
+				Assert.False(result.trainingBtn.activeSelf);
+				Run.Taps.Do("RewardEndBtn.OnClick");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
+					&& UIManager.s_Instance.m_GoldenIslandMenu != null && UIManager.s_Instance.m_GoldenIslandMenu.gameObject.activeInHierarchy));
+			});
+		}
 	}
 }
