@@ -532,6 +532,15 @@ namespace Run
 			// the third panel is read both as the solidarity (RightSubMenu) and as the equipment panel (getHeroPlaceEquip, ClickEquipMenu)
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity), typeof(HeroPlaceEquip))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
+			// the equipment panel: what it shows of an equipment sits in the part it hides when the slot is empty
+			{ "HeroPlaceEquip.mg_Equip", View.At("mg_Equip") },
+			{ "HeroPlaceEquip.mi_EquipIcon", View.At("mg_Equip/mi_EquipIcon") },
+			{ "HeroPlaceEquip.mt_EquipName", View.At("mg_Equip/mt_EquipName") },
+			{ "HeroPlaceEquip.mt_EquipGrade", View.At("mg_Equip/mt_EquipGrade") },
+			{ "HeroPlaceEquip.mt_UseType", View.At("mg_Equip/mt_UseType") },
+			{ "HeroPlaceEquip.mt_SellCount", View.At("mg_Equip/mt_SellCount") },
+			{ "HeroPlaceEquip.mt_MainStat", View.Slots(View.At("mg_Equip/mt_MainStat0"), View.At("mg_Equip/mt_MainStat1")) },
+			{ "HeroPlaceEquip.mt_SubStat", View.At("mg_Equip/mt_SubStat") },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(
@@ -601,6 +610,18 @@ namespace Run
 			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
+
+			// labels that the code shows and hides through their parent
+			{ "ProductionItem.mt_Grade", InBox("mt_Grade") },
+			{ "ProductionHeroCell.mt_Grade", InBox("mt_Grade") },
+			{ "InventoryHeroCell.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "HeroPlaceFoodHero.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "ItemKindSetting.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "MinePopup.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "SoulStoneReinforcePopup.mt_LineMsg", InBox("mt_LineMsg") },
+			{ "HeroPlaceOptionAbilityInfo.mt_Power", InBox("mt_Power") },
+			{ "OptionPopup.localPushBg", InBox("localPushBg") },
+			{ "BattleMgr.mt_BoxCntText", InBox("mt_BoxCntText") },
 
 			// the abyss boss's rage bar starts empty
 			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },

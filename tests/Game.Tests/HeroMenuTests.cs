@@ -24,6 +24,7 @@ namespace Game.Tests
 				Assert.Equal(20002, hero.equipSlot[1].Vnum);
 				Assert.True(hero.GetBattlePower() < power);
 				Assert.True(UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceEquip().mg_NoEquip.activeSelf);
+				Assert.False(UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceEquip().mt_EquipName.gameObject.activeInHierarchy);
 			});
 		}
 
