@@ -147,6 +147,18 @@ namespace Run
 			return View.Of(typeof(ButtonSound));
 		}
 
+		static View SoulStoneSlot(int slot)
+		{
+			return new View { Values = new Dictionary<string, object> { { "mi_SlotIndex", slot } },
+				Fields = new Dictionary<string, View> { { "m_HeroPlaceSolidarity", View.At("..") } } };
+		}
+
+		static View AchievementTab(AchievementType_E type)
+		{
+			return new View { Values = new Dictionary<string, object> { { "m_InitType", type } },
+				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") } } };
+		}
+
 		static View MakeItem()
 		{
 			return View.Of(typeof(ItemKindSetting), typeof(UnityEngine.EventSystems.EventTrigger));
@@ -155,6 +167,30 @@ namespace Run
 		static View WorldMapCell(eStageType type)
 		{
 			return View.Value("stageType", type);
+		}
+
+		// a label that the code shows and hides through its parent: under a parent of its own (mt_GradeBox/mt_Grade)
+		static View InBox(string field)
+		{
+			return View.At(field + "Box/" + field);
+		}
+
+		// an array of such labels, each under a parent of its own (mt_SetName0Box/mt_SetName0, ...)
+		static View InBoxes(string field, int count)
+		{
+			View[] items = new View[count];
+			for (int i = 0; i < count; i++)
+				items[i] = InBox(field + i);
+			return View.Slots(items);
+		}
+
+		// rows that the code shows and hides, each with its label under it (mt_SubOptionObj0/mt_SubOption0, ...)
+		static View Rows(string row, string label, int count)
+		{
+			View[] items = new View[count];
+			for (int i = 0; i < count; i++)
+				items[i] = View.At(row + i + (label != null ? "/" + label + i : ""));
+			return View.Slots(items);
 		}
 
 		// a step of the logo scene: hidden until LogoSceneManager.Process shows it
@@ -178,7 +214,7 @@ namespace Run
 					{ "ClientData", Step(typeof(ClientDataLoadingManager)) },
 					{ "Login", Step(typeof(LoginManager)) },
 					{ "ServerSelect", Step(typeof(ServerSelectManager)) },
-					{ "ServerSelect/CreateUserPopup", new View { Hidden = true } },
+					{ "ServerSelect/CreateUserPopup", new View { Scripts = new Type[] { typeof(CreateUserPopup) }, Hidden = true } },
 					{ "ServerSelect/ServerList", Step(typeof(ServerList)) },
 					{ "ServerSelect/SelectBtnImage", View.Of(typeof(UnityEngine.UI.Image), typeof(AlphaAnimation)) },
 					{ "ServerData", Step(typeof(ServerDataLoadingManager)) },
@@ -198,7 +234,22 @@ namespace Run
 			{ "TranslationPrefab", View.Of(typeof(Translation)) },
 			{ "BannerPopup", View.Of(typeof(BannerPopupMgr)) },
 			{ "ChattingCanvas", View.Of(typeof(ChatCanvas)) },
-			{ "MainMenuCanvas", View.Of(typeof(MainMenuManager), typeof(MainMenuCharManager), typeof(MainMenuScrollManager), typeof(NpcInfoManager)) },
+			// the main menu, with the places of its six heroes (EpicTales.m_mainCharVnum): where each stands and which way
+			// it faces on the main page (left) and on the team page (right), and the place on each page it runs to
+			{ "MainMenuCanvas", new View {
+				Scripts = new Type[] { typeof(MainMenuManager), typeof(MainMenuCharManager), typeof(MainMenuScrollManager), typeof(NpcInfoManager) },
+				Values = new Dictionary<string, object>
+				{
+					{ "charPosList", new Vector3[] { new Vector3(-250f, 0f, 0f), new Vector3(-150f, 0f, 0f), new Vector3(-50f, 0f, 0f),
+						new Vector3(50f, 0f, 0f), new Vector3(150f, 0f, 0f), new Vector3(250f, 0f, 0f) } },
+					{ "charMoveRightPosXList", new List<float> { 250f, 350f, 450f, 550f, 650f, 750f } },
+					{ "leftCharPosIndex", new int[] { 0, 1, 2, 3, 4, 5 } },
+					{ "rightcharPosIndex", new int[] { 0, 1, 2, 3, 4, 5 } },
+					{ "charLeftRotList", new Vector3[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f),
+						new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) } },
+					{ "charRightRotList", new Vector3[] { new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f),
+						new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f), new Vector3(0f, 180f, 0f) } },
+				} } },
 			{ "MainMenuBtnCanvas", View.Of(typeof(MainMenuBtnManager), typeof(MainUserInfo)) },
 			{ "MainMenuLowBtnCanvas", View.Of(typeof(MainMenuLowBtnManager)) },
 			{ "GoodsCanvas", View.Of(typeof(GoodsCanvas), typeof(GoodsBtnControlManager)) },
@@ -376,6 +427,8 @@ namespace Run
 				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
+			// the arena defence team's cells, one for each of its nine places (EpicTales.m_ArenaDefenceCharVnum)
+			{ "ArenaMenu.entryParty", View.Slots(9) },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
 			// the training school's hero list, hidden until a slot picks a hero: one object that the school and its
 			// detail popup both show and hide
@@ -464,7 +517,8 @@ namespace Run
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
 			{ "MainMenuScrollManager.midImageTrans", View.Slots(1) },
 			{ "MainMenuScrollManager.botImageTrans", View.Slots(1) },
-			{ "AchievementMenu.tabBtn", View.Slots(2) },
+			// the achievements' two tabs, each opening its list in the menu it sits in (the missions', the daily ones')
+			{ "AchievementMenu.tabBtn", View.Slots(AchievementTab(AchievementType_E.Mission), AchievementTab(AchievementType_E.Daily)) },
 			{ "MailDetailPopup.btnObj", View.Slots(2) },
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
@@ -477,6 +531,15 @@ namespace Run
 			// the third panel is read both as the solidarity (RightSubMenu) and as the equipment panel (getHeroPlaceEquip, ClickEquipMenu)
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity), typeof(HeroPlaceEquip))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
+			// the equipment panel: what it shows of an equipment sits in the part it hides when the slot is empty
+			{ "HeroPlaceEquip.mg_Equip", View.At("mg_Equip") },
+			{ "HeroPlaceEquip.mi_EquipIcon", View.At("mg_Equip/mi_EquipIcon") },
+			{ "HeroPlaceEquip.mt_EquipName", View.At("mg_Equip/mt_EquipName") },
+			{ "HeroPlaceEquip.mt_EquipGrade", View.At("mg_Equip/mt_EquipGrade") },
+			{ "HeroPlaceEquip.mt_UseType", View.At("mg_Equip/mt_UseType") },
+			{ "HeroPlaceEquip.mt_SellCount", View.At("mg_Equip/mt_SellCount") },
+			{ "HeroPlaceEquip.mt_MainStat", View.Slots(View.At("mg_Equip/mt_MainStat0"), View.At("mg_Equip/mt_MainStat1")) },
+			{ "HeroPlaceEquip.mt_SubStat", View.At("mg_Equip/mt_SubStat") },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(
@@ -502,6 +565,22 @@ namespace Run
 			{ "HeroPlaceSolidarity.mi_LeftSlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.mi_SlotTabBtn", View.Slots(2) },
 			{ "HeroPlaceSolidarity.msp_SlotTabBtn", View.Slots(2) },
+			// the soul stone tab: a hero's four slots (SoulStoneSlot 1-4), which report to the tab they sit in; its two
+			// popups in SoulStonePopup_E order; a button and a count (in both the side panel and the slide bar) for each
+			// of the nine sets (SoulStoneSet_E) and each of the four slots; a bonus line for each set that four stones
+			// can earn
+			{ "HeroPlaceSolidarity.m_Slot", View.Slots(SoulStoneSlot(1), SoulStoneSlot(2), SoulStoneSlot(3), SoulStoneSlot(4)) },
+			{ "HeroPlaceSolidarity.mg_Popups", View.Slots(View.Of(typeof(SoulStoneInvenPopup)), View.Of(typeof(EquipSoulStonePopup))) },
+			{ "HeroPlaceSolidarity.mg_SelectBtn", View.Slots(9) },
+			{ "HeroPlaceSolidarity.mi_SetBtns", View.Slots(9) },
+			{ "HeroPlaceSolidarity.mt_SetInCount", InBoxes("mt_SetInCount", 9) },
+			{ "HeroPlaceSolidarity.mt_SlideSetInCount", InBoxes("mt_SlideSetInCount", 9) },
+			{ "HeroPlaceSolidarity.mg_SelectSlotBtn", View.Slots(4) },
+			{ "HeroPlaceSolidarity.mi_SlotBtns", View.Slots(4) },
+			{ "HeroPlaceSolidarity.mt_SlotInCount", InBoxes("mt_SlotInCount", 4) },
+			{ "HeroPlaceSolidarity.mt_SlideSlotInCount", InBoxes("mt_SlideSlotInCount", 4) },
+			{ "HeroPlaceSolidarity.mt_SetAbility", InBoxes("mt_SetAbility", 4) },
+			{ "HeroPlaceSolidarity.mt_SetText", InBoxes("mt_SetText", 4) },
 			{ "HeroPlaceSkill.m_HeroPlaceSkillCell", View.Slots(5) },
 			// a magic society row's six items (MakeItemCell.ItemSetting: each one's EventTrigger)
 			{ "MakeItemCell.m_Items", View.Slots(MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem()) },
@@ -515,16 +594,35 @@ namespace Run
 			{ "SoulTowerHeroCell.msp_CellBG", View.Slots(2) },
 			{ "TermsManager.mi_BtnSprite", View.Slots(2) },
 			{ "EquipSoulStonePopup.mi_SetIcon", View.Slots(2) },
-			{ "EquipSoulStonePopup.mt_SetName", View.Slots(2) },
-			{ "SoulStoneInfo.mt_SetName", View.Slots(2) },
+			{ "EquipSoulStonePopup.mt_SetName", InBoxes("mt_SetName", 2) },
+			{ "SoulStoneInfo.mt_SetName", InBoxes("mt_SetName", 2) },
 			{ "SoulStoneInvenPopup.mi_SetIcon", View.Slots(2) },
-			{ "SoulStoneInvenPopup.mt_SetName", View.Slots(2) },
+			{ "SoulStoneInvenPopup.mt_SetName", InBoxes("mt_SetName", 2) },
+			// a soul stone's four sub options (ProtoSoulStone.subOption), a row each with its label
+			{ "SoulStoneInvenPopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
+			{ "SoulStoneInvenPopup.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
+			{ "EquipSoulStonePopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
+			{ "EquipSoulStonePopup.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
+			{ "SoulStoneInfo.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
+			{ "SoulStoneInfo.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
 			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
+
+			// labels that the code shows and hides through their parent
+			{ "ProductionItem.mt_Grade", InBox("mt_Grade") },
+			{ "ProductionHeroCell.mt_Grade", InBox("mt_Grade") },
+			{ "InventoryHeroCell.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "HeroPlaceFoodHero.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "ItemKindSetting.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "MinePopup.mt_HeroGrade", InBox("mt_HeroGrade") },
+			{ "SoulStoneReinforcePopup.mt_LineMsg", InBox("mt_LineMsg") },
+			{ "HeroPlaceOptionAbilityInfo.mt_Power", InBox("mt_Power") },
+			{ "OptionPopup.localPushBg", InBox("localPushBg") },
+			{ "BattleMgr.mt_BoxCntText", InBox("mt_BoxCntText") },
 
 			// the abyss boss's rage bar starts empty
 			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },
@@ -547,7 +645,11 @@ namespace Run
 			{ "RewardUIMgr.replayBtn", EndButton(eRewardEndType.Replay) },
 			{ "RewardUIMgr.backBtn", EndButton(eRewardEndType.Replay) },
 			{ "RewardUIMgr.nextStageBtn", EndButton(eRewardEndType.NextStage) },
-			{ "RewardUIMgr.trainingBtn", EndButton(eRewardEndType.Training) },
+			// the training button, shown by the game only after a loss
+			{ "RewardUIMgr.trainingBtn", new View { Scripts = new Type[] { typeof(RewardEndBtn) }, Hidden = true,
+				Values = new Dictionary<string, object> { { "rewardEndType", eRewardEndType.Training } } } },
+			// the Golden Island's result, with its own end button (back to the Golden Island, as for a replay)
+			{ "RewardUIMgr.goldenIslandWin", new View { Children = new Dictionary<string, View> { { "EndBtn", EndButton(eRewardEndType.Replay) } } } },
 
 			// fields that the game fills itself (loading a prefab) when they are empty
 			{ "EpicTales.chatCanvas", View.FilledByGame },

@@ -253,5 +253,187 @@ namespace Game.Tests
 				Assert.False(EpicTales.s_Instance.warningPopup.gameObject.activeSelf);
 			});
 		}
+
+		// the GM menu open, its inputs set
+		static GMMenu Gm(Action<GMMenu> inputs)
+		{
+			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+			Run.Taps.Do("OptionPopup.ShowGMMenu");
+			GMMenu gm = UnityEngine.Object.FindObjectOfType<GMMenu>();
+			inputs(gm);
+			return gm;
+		}
+
+		// the first tutorial's dialogues tapped away, as the README's first start does: the main scene's next loads
+		// then wait for no dialogue
+		static void EndFirstTutorial()
+		{
+			Assert.True(TestGame.RunUntil(() =>
+			{
+				if (EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+					Run.Taps.Do("TutorialPanelMgr.Click");
+				return !EpicTales.IsTutorial(0);
+			}));
+		}
+
+		// heroes 101, 107 and 201 added by the GM menu to a new lord's 1, 2 and 3, and act 2 stage 6 opened
+		static void SixHeroesAndTheArena()
+		{
+			GMMenu gm = Gm(g => { g.inputActNum.text = "2"; g.inputStageNum.text = "6"; });
+			foreach (int vnum in new int[] { 101, 107, 201 })
+			{
+				gm.inputHeroVNumText.text = vnum.ToString();
+				Run.Taps.Do("GMMenu.GMAddHero");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[vnum].m_iGrade == 1));
+			}
+			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1002, 100206)));
+			UIManager.s_Instance.AllPopupHide();
+		}
+
+		// A blank lord name is refused at the first start: the popup says so and sends nothing (a name sent closes it);
+		// a name is sent without its surrounding spaces.
+		[Fact]
+		public void ABlankLordNameIsRefusedAndANameSentTrimmed()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.Start();
+				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() => serverSelect.mg_CreateUserPopup.activeSelf));
+				CreateUserPopup popup = serverSelect.mg_CreateUserPopup.GetComponent<CreateUserPopup>();
+
+				popup.mt_InputText.text = "   ";
+				serverSelect.mt_ErrorMsg.text = "-";
+				Run.Taps.Do("CreateUserPopup.Click");
+				Assert.Equal(Translation.GetStr(6073), serverSelect.mt_ErrorMsg.text);
+				int frames = 0;
+				TestGame.RunUntil(() => ++frames > 30);
+				Assert.True(serverSelect.mg_CreateUserPopup.activeSelf);
+
+				popup.mt_InputText.text = " tester ";
+				Run.Taps.Do("CreateUserPopup.Click");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_playerName == "tester"));
+			});
+		}
+
+		// The arena's defence team, six heroes: refused with fewer, then saved and shown in the arena's team cells.
+		[Fact]
+		public void TheArenaDefenceTeamIsSavedWithItsSixHeroes()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				SixHeroesAndTheArena();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				Run.Taps.Do("ArenaMenu.ClickHeroSelectList");
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
+				Assert.All(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => Assert.Equal(0, vnum));
+
+				// the automatic placing's three heroes (level 1), the GM menu's three by hand in the first row
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				for (int tab = 0; tab < 3; tab++)
+				{
+					Run.Taps.Do("NineUnitUserTab[" + tab + "].ClickUserTab");
+					EngineHost.RunFrame(0.1f);
+					Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
+				}
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+
+				ArenaMenu arena = UIManager.s_Instance.m_ArenaMenu;
+				Assert.True(TestGame.RunUntil(() => !arena.entryParty[5].noSelect.activeSelf));
+				Assert.Equal(6, Array.FindAll(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => vnum != 0).Length);
+				Assert.True(arena.entryParty[6].noSelect.activeSelf);
+				Assert.False(UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf);
+			});
+		}
+
+		// The adventure's party, saved in its party popup, stands on the main menu, each hero in its own place, and
+		// again at the main scene's next load (as after a battle).
+		[Fact]
+		public void TheAdventurePartyStandsOnTheMainMenu()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				EndFirstTutorial();
+				SixHeroesAndTheArena();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
+				Run.Taps.Do("NineUnitUserTab[0].ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("NineUnitUserTab[0].ClickUserTab");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+
+				Assert.True(TestGame.RunUntil(() => MainMenuCharManager.sInstance.mainMenuCharList.Count == 4));
+				List<float> places = MainMenuCharManager.sInstance.mainMenuCharList.ConvertAll(c => c.transform.localPosition.x);
+				Assert.Equal(4, new HashSet<float>(places).Count);
+
+				MainMenuCharManager before = MainMenuCharManager.sInstance;
+				SceneDefine.LoadScene(SceneDefine.MAINSCENE);
+				Assert.True(TestGame.RunUntil(() => MainMenuCharManager.sInstance != before && MainMenuCharManager.sInstance != null
+					&& MainMenuCharManager.sInstance.mainMenuCharList.Count == 4));
+			});
+		}
+
+		// The achievements' second tab shows the daily list, the first the missions.
+		[Fact]
+		public void TheAchievementsDailyTabShowsTheDailyList()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickMissionPopup");
+				ReuseableScroller list = UIManager.s_Instance.m_AchievementMenu.m_ReuseableScroller;
+
+				Run.Taps.Do("AchievementTabBtn[1].Click");
+				Assert.NotEqual(0, list.Count);
+				for (int i = 0; i < list.Count; i++)
+					Assert.Equal(AchievementType_E.Daily, ((AchievementElement)list[i]).MissionType);
+
+				Run.Taps.Do("AchievementTabBtn[0].Click");
+				Assert.NotEqual(0, list.Count);
+				for (int i = 0; i < list.Count; i++)
+					Assert.Equal(AchievementType_E.Mission, ((AchievementElement)list[i]).MissionType);
+			});
+		}
+
+		// A Golden Island battle's result shows its own end button (the training button shows only after a loss), which
+		// leads back to the Golden Island.
+		[Fact]
+		public void AGoldenIslandResultLeadsBackToTheGoldenIsland()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				EndFirstTutorial();
+				Gm(g => { g.inputActNum.text = "6"; g.inputStageNum.text = "6"; });
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
+				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsFinish()));
+				RewardUIMgr result = BattleMgr.s_Instance.rewardUIMgr;
+				Assert.True(TestGame.RunUntil(() => result.gameObject.activeSelf && result.secondUI.activeSelf));
+				Assert.True(result.goldenIslandWin.gameObject.activeSelf);
+				Assert.False(result.trainingBtn.activeSelf);
+				Run.Taps.Do("RewardEndBtn.OnClick");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
+					&& UIManager.s_Instance.m_GoldenIslandMenu != null && UIManager.s_Instance.m_GoldenIslandMenu.gameObject.activeInHierarchy));
+			});
+		}
 	}
 }
