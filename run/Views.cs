@@ -94,9 +94,11 @@ namespace Run
 				Values = new Dictionary<string, object> { { "iDragonVnum", 4001 }, { "despawnKind", kind } } };
 		}
 
+		// a result screen's party tab; its level number named, as the hero story win's tabs lie past the depth that
+		// blank scripts are made to
 		static View ResultTab()
 		{
-			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame } } };
+			return new View { Fields = new Dictionary<string, View> { { "raceCheckImage", View.FilledByGame }, { "spriteLevelNum", View.Of(typeof(AutoMakeSpriteNumber)) } } };
 		}
 
 		static View EndButton(eRewardEndType type)
@@ -436,6 +438,8 @@ namespace Run
 			// slots the code indexes by number
 			{ "ShopCell.HeroIcon", View.Slots(5) },
 			{ "MissionCell.rewardItem", View.Slots(3) },
+			{ "HeroStorySecondStep.stageCellList", View.Slots(4) },
+			{ "HeroStoryStageCell.showEnemyCellList", View.Slots(9) },
 			{ "UIImageFont.mi_Fonts", View.Slots(3) },
 			{ "HeroEquipMenuMaterialList.mg_MaterialObj", View.Slots(5) },
 			{ "HeroEquipMenuMaterialList.mi_MaterialIcon", View.Slots(5) },
@@ -536,6 +540,7 @@ namespace Run
 			// have no race mark (a battle has no party popup to match races against)
 			{ "RewardUIMgr.userTabs", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
 			{ "RewardUIMgr.expObj", View.Slots(9) },
+			{ "RewardHeroStoryWin.heroList", View.Slots(ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab(), ResultTab()) },
 			// the result screen, hidden until the battle ends; the titles of a win and of a loss
 			{ "BattleMgr.rewardUIMgr", new View { Hidden = true } },
 			{ "RewardUIMgr.winText", View.Value("text", "VICTORY") },

@@ -172,7 +172,7 @@ public partial class BattleMgr : MonoBehaviour
 			// win or loss.
 			for(int i = 0;i < EpicTales.s_Instance.m_battleHeroInfo.Length; i++)
 			{
-				if( EpicTales.s_Instance.m_battleHeroInfo[i].m_iVnum > 0 )
+				if( EpicTales.s_Instance.m_battleHeroInfo[i] != null && EpicTales.s_Instance.m_battleHeroInfo[i].m_iVnum > 0 )
 				{
 					EpicTales.s_Instance.baseObjDic[EpicTales.s_Instance.m_battleHeroInfo[i].m_iVnum].SetUpdateCharStat();
 				}
@@ -407,7 +407,7 @@ public partial class BattleMgr : MonoBehaviour
 
 			for(int i = 0;i < EpicTales.s_Instance.m_battleHeroInfo.Length; ++i)
 			{
-				if( EpicTales.s_Instance.m_battleHeroInfo[i].m_iVnum > 0 )
+				if( EpicTales.s_Instance.m_battleHeroInfo[i] != null && EpicTales.s_Instance.m_battleHeroInfo[i].m_iVnum > 0 )
 				{
 					EpicTales.s_Instance.baseObjDic[EpicTales.s_Instance.m_battleHeroInfo[i].m_iVnum].SetUpdateCharStat();
 				}

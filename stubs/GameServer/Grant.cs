@@ -1,6 +1,6 @@
 // Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
 // this program), which a new lord gets, and of which a draw gives the first of the kind drawn; and its mails, which a
-// new lord finds in its mailbox.
+// new lord finds in its mailbox; and its other lords, which the stand-in holds from its start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +11,8 @@ namespace GameServer
 	public static class Grant
 	{
 		public static readonly List<Post> Mails = new List<Post>();
+		// the other lords: each one's name and heroes
+		public static readonly List<KeyValuePair<string, List<short>>> Lords = new List<KeyValuePair<string, List<short>>>();
 		public static readonly List<SvrRewardItem> Entries = Read();
 
 		/// <summary>
@@ -49,6 +51,14 @@ namespace GameServer
 						mail.postAttachList.Add(attach);
 						mail.endTime = DateTime.UtcNow.AddDays(int.Parse(parts[3]));
 						Mails.Add(mail);
+						continue;
+					}
+					if (parts[0] == "lord")
+					{
+						List<short> heroes = new List<short>();
+						for (int i = 2; i < parts.Length; i++)
+							heroes.Add(short.Parse(parts[i]));
+						Lords.Add(new KeyValuePair<string, List<short>>(parts[1], heroes));
 						continue;
 					}
 					SvrRewardItem entry = new SvrRewardItem();

@@ -6,9 +6,14 @@
 // Grant.txt. The link a lord signs in on is that lord's. A value that the client sets from an answer is the kept
 // one, changed only by what the request names; no price, chance, reward or timer is the stand-in's own, so a gold
 // or gem count stays as it is where the real server would charge or pay. Where the real server draws something, the
-// first entry of that kind in Grant.txt is given (and kept). Times are this machine's clock.
+// first entry of that kind in Grant.txt is given (and kept). The other lords of Grant.txt are held from the start.
+// The day's dungeon entries, abyss tickets and Golden Island plays are counted, anew on each day of this machine's
+// clock; the hero story keeps its page and stages, each against another lord's arena team, whose heroes' hit points
+// and attack are plain ones. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
+using ArenaSystem;
+using LeagueSystem;
 using Lidgren.Network;
 
 namespace GameServer
@@ -32,6 +37,14 @@ namespace GameServer
 			public SvrProductionPort Port = (SvrProductionPort)Server.PlainValue(typeof(SvrProductionPort));
 			public readonly List<SvrProductionTraining> Training = new List<SvrProductionTraining>();
 			public SvrProductionFusion Fusion = new SvrProductionFusion();
+			// the arena team: the hero in each slot, from the first
+			public readonly List<short> ArenaTeam = new List<short>();
+			// the Golden Island league's record: the day's plays and score, and the score in all
+			public readonly LeagueRankNow League = new LeagueRankNow();
+			// the hero story's stages, from the first
+			public readonly List<SvrHeroStory> HeroStory = new List<SvrHeroStory>();
+			// the day (this machine's clock) of the day's counts
+			public DateTime Day = DateTime.Today;
 
 			public HeroInfo Hero(int vnum)
 			{
@@ -55,11 +68,38 @@ namespace GameServer
 		// the port's six slots, the first three open (the port's lock costs: none for those)
 		const int c_PortSlots = 6;
 		const int c_PortOpenSlots = 3;
+		// the hero story's stages (three pages of four), and the slots of a stage's opponents
+		const int c_HeroStoryStages = 12;
+		const int c_HeroStorySlots = 9;
+		// an arena or hero story opponent's hero: its hit points (half a battle's, as the client reads them) and attack,
+		// plain ones, as the real server's come from its own tables
+		public const float c_ArenaHeroHitPoint = 500f;
+		public const float c_ArenaHeroAttack = 100f;
 
 		readonly Dictionary<string, Lord> m_lords = new Dictionary<string, Lord>();
 		readonly Dictionary<NetConnection, Lord> m_links = new Dictionary<NetConnection, Lord>();
 		long m_lastId;
 		long m_lastSerial;
+		readonly List<Lord> m_others = new List<Lord>();
+
+		// the other lords of Grant.txt, made first, each with its heroes as its party and arena team
+		public Lords()
+		{
+			foreach (KeyValuePair<string, List<short>> other in Grant.Lords)
+			{
+				Lord lord = NewLord(other.Key);
+				foreach (short vnum in other.Value)
+				{
+					if (lord.Hero(vnum) == null)
+						lord.Heroes.Add(NewHero(vnum, 1, 0));
+				}
+				SetParty(lord, (byte)eStageType.None, 0, new List<short>(other.Value));
+				SetParty(lord, (byte)eStageType.Adventure, 0, new List<short>(other.Value));
+				lord.ArenaTeam.AddRange(other.Value);
+				m_lords["lord " + other.Key] = lord;
+				m_others.Add(lord);
+			}
+		}
 
 		/// <summary>
 		/// The lord signed in on the link, null before one is.
@@ -74,6 +114,11 @@ namespace GameServer
 		public IEnumerable<Lord> All
 		{
 			get { return m_lords.Values; }
+		}
+
+		public IEnumerable<Lord> Others
+		{
+			get { return m_others; }
 		}
 
 		/// <summary>
@@ -91,6 +136,7 @@ namespace GameServer
 			Lord lord = Of(connection);
 			if (lord == null)
 				return false;
+			NewDay(lord);
 			results = Answer(lord, methodName, args, out returnCode);
 			return results != null || returnCode != 0;
 		}
@@ -117,6 +163,7 @@ namespace GameServer
 				return null;
 			}
 			m_links[connection] = lord;
+			NewDay(lord);
 			lord.Info.ConTime = DateTime.Now;
 			return new object[] { lord.Info, string.Empty, SecondsToDailyReset(), (byte)0, lord.Push };
 		}
@@ -205,6 +252,95 @@ namespace GameServer
 				lord.Info.partyInven[stageType] = parties;
 			}
 			parties.partyInfo[slot] = party;
+		}
+
+		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used
+		// and the Golden Island's plays and score
+		static void NewDay(Lord lord)
+		{
+			if (lord.Day == DateTime.Today)
+				return;
+			lord.Day = DateTime.Today;
+			foreach (SvrDungeon dungeon in lord.Dungeons)
+				dungeon.Count = 0;
+			lord.Info.AbyssTicket = 0;
+			lord.League.DailyReflesh();
+		}
+
+		// the lords' Golden Island records, ranked as the client ranks them
+		List<LeagueRankNow> LeagueRanking()
+		{
+			List<LeagueRankNow> ranking = new List<LeagueRankNow>();
+			foreach (Lord lord in m_lords.Values)
+			{
+				NewDay(lord);
+				lord.League.Id = lord.Info.Id;
+				lord.League.PlayerName = lord.Info.PlayerName;
+				lord.League.LordLevel = lord.Info.LordLevel;
+				lord.League.LordIcon = lord.Info.LordIcon;
+				ranking.Add(lord.League);
+			}
+			ranking.Sort(new RankNowComparer());
+			return ranking;
+		}
+
+		// another lord as the lord's hero story opponent: its arena team
+		static ArenaStory StoryOpponent(Lord lord, Lord other)
+		{
+			ArenaStory story = new ArenaStory();
+			story.OwnerId = lord.Info.Id;
+			story.Id = other.Info.Id;
+			story.PlayerName = other.Info.PlayerName;
+			story.LordLevel = other.Info.LordLevel;
+			story.LordIcon = other.Info.LordIcon;
+			for (int i = 0; i < other.ArenaTeam.Count; i++)
+			{
+				HeroInfo hero = other.Hero(other.ArenaTeam[i]);
+				if (hero == null)
+					continue;
+				ArenaStoryHero storyHero = new ArenaStoryHero();
+				storyHero.OwnerId = lord.Info.Id;
+				storyHero.Id = story.Id;
+				storyHero.Slot = (byte)i;
+				storyHero.LocNo = (byte)i;
+				storyHero.HeroId = hero.HeroId;
+				storyHero.HeroGrade = hero.HeroGrade;
+				storyHero.HeroUpGrade = hero.HeroUpGrade;
+				storyHero.HeroLevel = hero.HeroLevel;
+				storyHero.HitPoint = c_ArenaHeroHitPoint;
+				storyHero.AttackDamage = c_ArenaHeroAttack;
+				story.heroListTarget.Add(storyHero);
+			}
+			return story;
+		}
+
+		List<ArenaStoryDTO> StoryOpponents(Lord lord)
+		{
+			List<ArenaStoryDTO> opponents = new List<ArenaStoryDTO>();
+			foreach (Lord other in m_lords.Values)
+			{
+				if (other != lord)
+					opponents.Add(new ArenaStoryDTO(StoryOpponent(lord, other)));
+			}
+			return opponents;
+		}
+
+		// a new hero story: its stages against the other lords in turn, each opponent's slots at full hit points (100)
+		void NewHeroStory(Lord lord)
+		{
+			List<ArenaStoryDTO> opponents = StoryOpponents(lord);
+			lord.HeroStory.Clear();
+			for (int i = 0; i < c_HeroStoryStages; i++)
+			{
+				SvrHeroStory stage = new SvrHeroStory();
+				stage.Stage = i + 1;
+				stage.GroupNo = (int)opponents[i % opponents.Count].Id;
+				stage.LordLevel = lord.Info.LordLevel;
+				stage.MonHp = new List<short>();
+				for (int slot = 0; slot < c_HeroStorySlots; slot++)
+					stage.MonHp.Add(100);
+				lord.HeroStory.Add(stage);
+			}
 		}
 
 		// seconds from now to the next midnight of this machine's clock, the daily reset
@@ -338,7 +474,7 @@ namespace GameServer
 					return new object[] { lord.Fusion };
 				case "sendGetCurrentMyInfo":
 					// the week's race: the first of the four
-					return new object[] { null, 0, 1 };
+					return new object[] { lord.League, LeagueRanking().IndexOf(lord.League) + 1, 1 };
 
 				// the lord's own values
 				case "sendChangePlayerNameOPR":
@@ -465,9 +601,71 @@ namespace GameServer
 					return new object[] { ListOf(0, info.BlackStone), info.BlackStoneTimePassed, new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>() };
 				}
 				case "sendEndDungeonOPR":
-					return new object[] { new List<SvrRewardItem>(), info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)0 };
+				{
+					// an entry of the day
+					SvrDungeon dungeon = lord.Dungeons.Find(x => x.Map == (int)args[2]);
+					dungeon.Count++;
+					return new object[] { new List<SvrRewardItem>(), info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)dungeon.Count };
+				}
 				case "sendEndAbyssOPR":
+					// an entry uses one of the day's tickets
+					info.AbyssTicket++;
 					return new object[] { new List<SvrRewardItem>(), SecondsToDailyReset(), lord.Abyss.ClearStep, info.AbyssTicket };
+
+				// the Golden Island: a battle is one of the day's plays, and its kill points add to the day's score and the
+				// score in all
+				case "sendStartGoldenIslandBattleOPR":
+					lord.League.PlayCount++;
+					return new object[] { new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>(), new List<short>(), (int)lord.League.PlayCount };
+				case "sendEndGoldenIslandBattleOPR":
+					lord.League.TodayScore += (int)args[3];
+					lord.League.TopScore += (int)args[3];
+					return new object[] { info.Gold };
+				case "sendGetTopRankListOPR":
+					return new object[] { LeagueRanking() };
+				case "sendNearRankAndTopRankOPR":
+				{
+					// the ranking, the lords ranked next above and below it, its record and its rank
+					List<LeagueRankNow> ranking = LeagueRanking();
+					int rank = ranking.IndexOf(lord.League) + 1;
+					List<LeagueRankNow> near = new List<LeagueRankNow>();
+					List<int> ranks = new List<int>();
+					foreach (int nearRank in new int[] { rank - 1, rank + 1 })
+					{
+						if (nearRank < 1 || nearRank > ranking.Count)
+							continue;
+						near.Add(ranking[nearRank - 1]);
+						ranks.Add(nearRank);
+					}
+					return new object[] { ranking, near, ranks, lord.League, rank };
+				}
+
+				// the hero story: the page played and its stages, each against another lord's arena team, with the hit
+				// points left (of 100) in each of its slots
+				case "sendHeroStoryInfoOPR":
+					return new object[] { new List<SvrHeroStory>(lord.HeroStory), StoryOpponents(lord) };
+				case "sendHeroStoryRefresh":
+					// the next page; from the first step, a new story
+					if (info.HeroStorySubPage == 0)
+						NewHeroStory(lord);
+					info.HeroStorySubPage = (byte)args[1];
+					return new object[] { new List<SvrHeroStory>(lord.HeroStory), StoryOpponents(lord), info.HeroStoryTicket, info.HeroStorySubPage, SecondsToDailyReset() };
+				case "sendStartHeroStoryOPR":
+				{
+					// the stage's opponent with its heroes
+					SvrHeroStory stage = lord.HeroStory[(int)args[4] - 1];
+					Lord opponent = new List<Lord>(m_lords.Values).Find(x => x.Info.Id == stage.GroupNo);
+					return new object[] { new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>(), StoryOpponent(lord, opponent) };
+				}
+				case "sendEndHeroStoryOPR":
+				{
+					// the opponent's hit points left; a win clears the stage
+					SvrHeroStory stage = lord.HeroStory[(int)args[6] - 1];
+					stage.MonHp = (List<short>)args[3];
+					if (!(bool)args[4])
+						stage.ClearCount++;
+					return new object[] { SecondsToDailyReset() };
+				}
 
 				// shop
 				case "sendShopBuySummon":

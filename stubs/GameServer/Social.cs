@@ -4,8 +4,10 @@
 // syncs, takes (once) and deletes them. A player creates a guild (and is its master), joins one (at once where it
 // joins automatically, else as a request the master accepts or rejects), changes its notice and settings, hands it
 // over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
-// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes. The lords are the arena's
-// rankers, ranked in the order they were made; those ranked above a lord are its opponents. A request whose target is missing or in
+// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes; the lords of Grant.txt have
+// asked each new lord. The lords are the arena's rankers, ranked in the order they were made; those ranked above a
+// lord are its opponents, asked for with the arena team each one sent. A guild keeps its mana spring's attendees of
+// the day. A request whose target is missing or in
 // the wrong state gets the error code the client reads; every other request is left to the plain answer. Times are
 // this machine's clock.
 using System;
@@ -55,6 +57,12 @@ namespace GameServer
 					copy.endTime = mail.endTime;
 					copy.postAttachList = new List<PostAttach>(mail.postAttachList);
 					player.Posts.Add(copy);
+				}
+				// the other lords of Grant.txt have asked it to be their friend
+				foreach (Lords.Lord other in m_lords.Others)
+				{
+					if (other.Info.Id != lord.Id)
+						player.Requests[other.Info.Id] = Friend<ReqFriend>(lord.Id, other.Info);
 				}
 			}
 			return player;
@@ -116,6 +124,8 @@ namespace GameServer
 				case "handOverGuildMasterOPR":
 				case "deleteGuildOPR":
 				case "leaveGuildOPR":
+				case "getAttendPlayerListOPR":
+				case "attendGuildOPR":
 					return GuildRequest(lord, player, methodName, args, out returnCode);
 				case "getRecommandGuildListOPR":
 					return new object[] { new List<Guild>(m_guilds.Values).FindAll(x => x != player.Guild), now };
@@ -164,14 +174,29 @@ namespace GameServer
 					return FriendRequest(signedIn, player, methodName, args, out returnCode);
 
 				case "sendMyArenaInfo":
-					return new object[] { true, ArenaOf(lord) };
+					return new object[] { true, ArenaOf(signedIn) };
+				case "updateMyArenaHeroOPR":
+					// the arena team as sent
+					signedIn.ArenaTeam.Clear();
+					signedIn.ArenaTeam.AddRange((List<short>)args[1]);
+					return new object[] { false, Rank(lord.Id) };
+				case "getOtherArenaOPR":
+					// the lord asked for, with its arena team
+					return new object[] { ArenaOf(new List<Lords.Lord>(m_lords.All).Find(x => x.Info.Id == (long)args[1])) };
+				case "sendEndArenaBattleOPR":
+				{
+					// the rank and gems as they are: the ranks stay in the order the lords were made
+					ArenaResultInfo result = new ArenaResultInfo();
+					result.resultMyRank = Rank(lord.Id);
+					return new object[] { result, now.Ticks, Rank(lord.Id), lord.Gem };
+				}
 				case "getMyArenaRankOPR":
 					return new object[] { false, Rank(lord.Id), now };
 				case "getArenaRankerListOPR":
 				{
 					List<Arena> rankers = new List<Arena>();
 					foreach (Lords.Lord other in m_lords.All)
-						rankers.Add(ArenaOf(other.Info));
+						rankers.Add(ArenaOf(other));
 					return new object[] { rankers, now };
 				}
 				case "getArenaTargetOPR":
@@ -201,12 +226,24 @@ namespace GameServer
 			return count > 0 ? eSyncFlagGlobal.Added : eSyncFlagGlobal.None;
 		}
 
-		// the lord's arena entry
-		Arena ArenaOf(LordInfo lord)
+		// the lord's arena entry, with its arena team in its slots
+		Arena ArenaOf(Lords.Lord lord)
 		{
 			Arena arena = new Arena();
-			lord.SyncMyInfoToArena(arena);
-			arena.Rank = Rank(lord.Id);
+			lord.Info.SyncMyInfoToArena(arena);
+			arena.Rank = Rank(lord.Info.Id);
+			for (int slot = 0; slot < lord.ArenaTeam.Count; slot++)
+			{
+				HeroInfo hero = lord.Hero(lord.ArenaTeam[slot]);
+				if (hero == null)
+					continue;
+				ArenaHero arenaHero = new ArenaHero();
+				hero.SyncMyInfoToArenaHero(arenaHero);
+				arenaHero.LocNo = (byte)slot;
+				arenaHero.HitPoint = Lords.c_ArenaHeroHitPoint;
+				arenaHero.AttackDamage = Lords.c_ArenaHeroAttack;
+				arena.heroList.Add(arenaHero);
+			}
 			return arena;
 		}
 
@@ -352,6 +389,24 @@ namespace GameServer
 					}
 					Leave(lord.Id, guild);
 					return new object[] { true };
+				case "getAttendPlayerListOPR":
+				case "attendGuildOPR":
+				{
+					// the mana spring's attendees of the day, which ends at the next midnight of this machine's clock
+					DateTime end = DateTime.Today.AddDays(1).ToUniversalTime();
+					if (guild.AttendTime != end)
+					{
+						guild.ClearAttendPlayer();
+						guild.AttendTime = end;
+					}
+					if (methodName == "attendGuildOPR")
+					{
+						guild.MemberDic[lord.Id].AttendTime = end;
+						guild.AddAttendPlayer(guild.MemberDic[lord.Id]);
+					}
+					guild.AttendCount = (byte)guild.AttendPlayer.Count;
+					return new object[] { end, now, new List<GuildUserInfoDTO>(guild.AttendPlayer) };
+				}
 			}
 
 			if (!master)
