@@ -268,6 +268,8 @@ namespace Game.Tests
 				Assert.Equal(eStageType.Dungeon, EpicTales.s_Instance.stageInfo.stageType);
 				Assert.True(battle.IsAllHeroDead());
 				Assert.True(battle.rewardUIMgr.loseUI.activeSelf);
+				// the entry is one of the day's, as the server stand-in counts it
+				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.dungeonElementDic[2001].enterCount);
 			});
 		}
 	

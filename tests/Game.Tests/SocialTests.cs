@@ -141,24 +141,74 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheArenaListsTheLordRankedAboveAsItsOpponentAndTheRankingListsBoth()
+		public void TheArenaListsTheOtherLordRankedAboveAsItsOpponentAndTheRankingListsBoth()
 		{
 			Play(server =>
 			{
 				OpenTheSocialMenus();
 				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
 				ArenaMenu menu = UIManager.s_Instance.m_ArenaMenu;
-				Assert.True(TestGame.RunUntil(() => menu.battlePartnerStore[0].gameObject.activeSelf && menu.battlePartnerStore[0].partnerNameText.text == "other"));
+				Assert.True(TestGame.RunUntil(() => menu.battlePartnerStore[0].gameObject.activeSelf && menu.battlePartnerStore[0].partnerNameText.text == "rival"));
 				Assert.Equal("1", menu.battlePartnerStore[0].rankingText.text);
 
 				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
 				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;
 				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 2));
 				ArenaRankerCell[] rankers = Shown<ArenaRankerCell>(ranking);
-				Assert.Equal("other", rankers[0].rankerNickname.text);
+				Assert.Equal("rival", rankers[0].rankerNickname.text);
 				Assert.Equal("2", rankers[1].rank.text);
 				Assert.Equal("tester", rankers[1].rankerNickname.text);
-			}, "other");
+			});
+		}
+
+		[Fact]
+		public void TheOtherLordsRequestIsAcceptedInTheFriendsMenuAndItIsListed()
+		{
+			Play(server =>
+			{
+				OpenTheSocialMenus();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
+				RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
+				Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 0));
+
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
+				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
+				Assert.Equal("rival", Shown<CooperativeMemberCell>(friends)[0].nameText.text);
+			});
+		}
+
+		[Fact]
+		public void AManaSpringCheckInFillsTheGaugeAndASecondTheSameDayIsRefused()
+		{
+			Play(server =>
+			{
+				OpenTheSocialMenus();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
+				AllianceMenu menu = UIManager.s_Instance.m_AllianceMenu;
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 1");
+				menu.createAlliaceMenu.allianceInputField.text = "guild1";
+				menu.createAlliaceMenu.joinLevelInputField.text = "1";
+				Run.Taps.Do("CreateAllianceMenu.CreateAlliance");
+				Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu != null && Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
+
+				Run.Taps.Do("AllianceInfoMenu.ClickManaSpringBtn");
+				Assert.True(TestGame.RunUntil(() => menu.manaSpringPopup != null && menu.manaSpringPopup.giveManaButton.activeSelf));
+				Assert.EndsWith(" 0/30", menu.manaSpringPopup.manaGaugeText.text);
+				Run.Taps.Do("ManaSpringMenu.ClickGiveManaButton");
+				Assert.True(TestGame.RunUntil(() => menu.myGuildRecv.AttendCount == 1));
+				Assert.EndsWith(" 1/30", menu.manaSpringPopup.manaGaugeText.text);
+
+				// the second check-in of the day: the code's own check shows its notice, and the count stays
+				Run.Taps.Do("ManaSpringMenu.ClickGiveManaButton");
+				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
+				for (int i = 0; i < 10; i++)
+					EngineHost.RunFrame(0.1f);
+				Assert.Equal(1, menu.myGuildRecv.AttendCount);
+			});
 		}
 
 		[Fact]
@@ -175,13 +225,13 @@ namespace Game.Tests
 				menu.inputField.text = "other";
 				Run.Taps.Do("RecruitmentMenu.InsertFriendName");
 				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(menu.recommendScroll).Length == 1));
-				Run.Taps.Do("CooperativeRecruitmentCell.ClickRequest");
+				// the found lord's row comes after the other lord of Grant.txt's request
+				Run.Taps.Do("CooperativeRecruitmentCell[1].ClickRequest");
 				// the asked lord leaves the list once the request is answered; the other lord sees it
 				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(menu.recommendScroll).Length == 0));
 				Response<List<FriendSystem.ReqFriend>, DateTime, eSyncReqType> requests = other.SendOPREncrypted<List<FriendSystem.ReqFriend>, DateTime, eSyncReqType>("reqFriendSyncOPR", eSyncReqType.AllSync);
 				Wait(requests);
-				Assert.Single(requests.Result1);
-				Assert.Equal("tester", requests.Result1[0].fName);
+				Assert.Contains(requests.Result1, x => x.fName == "tester");
 			});
 		}
 
@@ -373,15 +423,13 @@ namespace Game.Tests
 				FriendMgr.SetNetConnection(other);
 				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.reqFriendSyncOPR(eSyncReqType.AllSync, (code, list, count) => requests = list));
 				Assert.True(TestGame.RunUntil(() => requests != null));
-				Assert.Single(requests);
-				Assert.Equal(askerId, requests[0].fId);
-				Assert.Equal("asker", requests[0].fName);
+				Assert.Equal("asker", requests.Find(x => x.fId == askerId).fName);
 
 				FriendSystem.MyFriend accepted = null;
 				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.acceptFriendOPR(askerId, (code, friend, reqList, friendList) => accepted = friend));
 				Assert.True(TestGame.RunUntil(() => accepted != null));
 				Assert.Equal(askerId, accepted.fId);
-				Assert.Empty(requests);
+				Assert.DoesNotContain(requests, x => x.fId == askerId);
 			}
 			finally
 			{
