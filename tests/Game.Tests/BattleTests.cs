@@ -273,6 +273,55 @@ namespace Game.Tests
 			});
 		}
 	
+		// The hero story's first stage, against the arena team of the other lord of Grant.txt: with the three heroes the
+		// GM menu adds (placed by hand, as they have no battle power before their first battle) the party wins, and the
+		// result screen shows the hero story's win with the stage cleared.
+		[Fact]
+		public void AHeroStoryStageIsWonAgainstTheOtherLordsTeam()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return UIManager.s_Instance.mg_MainMenuBtnCanvas != null;
+				}));
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				foreach (int vnum in new[] { 101, 107, 201 })
+				{
+					UIManager.s_Instance.m_OptionPopup.gmMenuPopup.inputHeroVNumText.text = vnum.ToString();
+					Run.Taps.Do("GMMenu.GMAddHero");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[vnum].m_iGrade == 1));
+				}
+				Run.Taps.Do("UIManager.HidePopup OptionPopup");
+
+				UIManager.s_Instance.ShowMenu(MENUNAME_E.HeroStoryMenu);
+				UIManager.s_Instance.m_HeroStoryMenu.SettingMenu();
+				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				HeroStoryMenu menu = UIManager.s_Instance.m_HeroStoryMenu;
+				Assert.True(TestGame.RunUntil(() => menu.secondStep != null && menu.secondStep.gameObject.activeSelf));
+				// each tap a few frames after the last, as a player taps
+				foreach (string tap in new[] { "HeroStoryStageCell.ClickBattleBtn", "NineUnitUserTab.ClickUserTab", "NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn",
+					"NineUnitUserTab[0].ClickUserTab", "NineUnitPanelCell[0].ClickCell", "NineUnitUserTab[1].ClickUserTab", "NineUnitPanelCell[0].ClickCell",
+					"NineUnitUserTab[2].ClickUserTab", "NineUnitPanelCell[0].ClickCell", "BattleStartButton.StartBattle" })
+				{
+					Run.Taps.Do(tap);
+					for (int i = 0; i < 5; i++)
+						EngineHost.RunFrame(0.1f);
+				}
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				BattleMgr battle = BattleMgr.s_Instance;
+				Assert.True(TestGame.RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.gameObject.activeSelf && battle.rewardUIMgr.secondUI.activeSelf));
+				Assert.True(battle.IsClear());
+				Assert.True(battle.rewardUIMgr.hsWin.gameObject.activeSelf);
+				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[4001].stageElement[0].ClearCount);
+			});
+		}
+
 		// The abyss (6001), entered as its menu and its ready menu enter it: the party kills the boss before the
 		// clock runs out, and the result screen shows the abyss's win.
 		[Fact]
