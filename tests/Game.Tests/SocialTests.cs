@@ -92,21 +92,27 @@ namespace Game.Tests
 			return under.GetComponentsInChildren<T>(false);
 		}
 
+		// a guild made in the guild menu by the lord, its info shown with the maker as its one member
+		static AllianceMenu MakeAGuild()
+		{
+			OpenTheSocialMenus();
+			Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
+			AllianceMenu menu = UIManager.s_Instance.m_AllianceMenu;
+			Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 1");
+			menu.createAlliaceMenu.allianceInputField.text = "guild1";
+			menu.createAlliaceMenu.joinLevelInputField.text = "1";
+			Run.Taps.Do("CreateAllianceMenu.CreateAlliance");
+			Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu != null && Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
+			return menu;
+		}
+
 		[Fact]
 		public void AGuildMadeInItsMenuKeepsTheMenuOpenAndItsMasterChangesItsJoinLevel()
 		{
 			Play(server =>
 			{
-				OpenTheSocialMenus();
-				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
-				AllianceMenu menu = UIManager.s_Instance.m_AllianceMenu;
-				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 1");
-				menu.createAlliaceMenu.allianceInputField.text = "guild1";
-				menu.createAlliaceMenu.joinLevelInputField.text = "1";
-				Run.Taps.Do("CreateAllianceMenu.CreateAlliance");
-
 				// the guild's info with its member list: the maker, seen as its master, on this machine's clock
-				Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu != null && Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
+				AllianceMenu menu = MakeAGuild();
 				for (int i = 0; i < 10; i++)
 					EngineHost.RunFrame(0.1f);
 				Assert.True(menu.allianceInfoMenu.gameObject.activeInHierarchy);
@@ -186,14 +192,7 @@ namespace Game.Tests
 		{
 			Play(server =>
 			{
-				OpenTheSocialMenus();
-				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
-				AllianceMenu menu = UIManager.s_Instance.m_AllianceMenu;
-				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 1");
-				menu.createAlliaceMenu.allianceInputField.text = "guild1";
-				menu.createAlliaceMenu.joinLevelInputField.text = "1";
-				Run.Taps.Do("CreateAllianceMenu.CreateAlliance");
-				Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu != null && Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
+				AllianceMenu menu = MakeAGuild();
 
 				Run.Taps.Do("AllianceInfoMenu.ClickManaSpringBtn");
 				Assert.True(TestGame.RunUntil(() => menu.manaSpringPopup != null && menu.manaSpringPopup.giveManaButton.activeSelf));
