@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -209,6 +210,24 @@ namespace Game.Tests
 			TestGame.WithServers(server => play());
 		}
 
+		// what the engine stand-in writes to the error stream while play runs: an exception in a frame's message,
+		// coroutine or clip event is printed there ("Exception: ...") and the frame goes on
+		internal static string ErrorsOf(Action play)
+		{
+			TextWriter oldError = Console.Error;
+			StringWriter log = new StringWriter();
+			Console.SetError(log);
+			try
+			{
+				play();
+			}
+			finally
+			{
+				Console.SetError(oldError);
+			}
+			return log.ToString();
+		}
+
 		// The party fights stage 100101's monsters: each side finds the other, and the clips' hits kill every
 		// monster before the round's clock runs out. The result screen shows the win, and the server's answer keeps
 		// the stage cleared, which opens the next one.
@@ -275,7 +294,8 @@ namespace Game.Tests
 	
 		// The hero story's first stage, against the arena team of the other lord of Grant.txt: with the three heroes the
 		// GM menu adds (placed by hand, as they have no battle power before their first battle) the party wins, and the
-		// result screen shows the hero story's win with the stage cleared.
+		// result screen shows the hero story's win with the stage cleared (the battle's end skipping the party's empty
+		// slots).
 		[Fact]
 		public void AHeroStoryStageIsWonAgainstTheOtherLordsTeam()
 		{
@@ -315,7 +335,10 @@ namespace Game.Tests
 				}
 				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
 				BattleMgr battle = BattleMgr.s_Instance;
-				Assert.True(TestGame.RunUntil(() => battle.IsFinish() && battle.rewardUIMgr.gameObject.activeSelf && battle.rewardUIMgr.secondUI.activeSelf));
+				// the end's answer is handled in a coroutine, after the result screen is set: the party's empty slots
+				// raise no exception there
+				Assert.DoesNotContain("Exception:", ErrorsOf(() => Assert.True(TestGame.RunUntil(() => battle.IsFinish()
+					&& battle.rewardUIMgr.gameObject.activeSelf && battle.rewardUIMgr.secondUI.activeSelf))));
 				Assert.True(battle.IsClear());
 				Assert.True(battle.rewardUIMgr.hsWin.gameObject.activeSelf);
 				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[4001].stageElement[0].ClearCount);

@@ -291,6 +291,18 @@ namespace Game.Tests
 			UIManager.s_Instance.AllPopupHide();
 		}
 
+		// in the party popup: the automatic placing's three heroes (level 1), the GM menu's three by hand in the first row
+		static void PlaceSixHeroes()
+		{
+			Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+			for (int tab = 0; tab < 3; tab++)
+			{
+				Run.Taps.Do("NineUnitUserTab[" + tab + "].ClickUserTab");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
+			}
+		}
+
 		// A blank lord name is refused at the first start: the popup says so and sends nothing (a name sent closes it);
 		// a name is sent without its surrounding spaces.
 		[Fact]
@@ -332,14 +344,7 @@ namespace Game.Tests
 				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
 				Assert.All(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => Assert.Equal(0, vnum));
 
-				// the automatic placing's three heroes (level 1), the GM menu's three by hand in the first row
-				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
-				for (int tab = 0; tab < 3; tab++)
-				{
-					Run.Taps.Do("NineUnitUserTab[" + tab + "].ClickUserTab");
-					EngineHost.RunFrame(0.1f);
-					Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
-				}
+				PlaceSixHeroes();
 				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
 
 				ArenaMenu arena = UIManager.s_Instance.m_ArenaMenu;
@@ -347,6 +352,41 @@ namespace Game.Tests
 				Assert.Equal(6, Array.FindAll(EpicTales.s_Instance.m_ArenaDefenceCharVnum, vnum => vnum != 0).Length);
 				Assert.True(arena.entryParty[6].noSelect.activeSelf);
 				Assert.False(UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf);
+			});
+		}
+
+		// With the defence team saved, a match against the other lord started from the arena menu is fought to its
+		// result with no exception at its end (the party's empty slots skipped), and the result's replay button leads
+		// back to the arena menu.
+		[Fact]
+		public void AnArenaMatchIsFoughtToItsResultAndLeadsBackToTheArena()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				EndFirstTutorial();
+				SixHeroesAndTheArena();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				Run.Taps.Do("ArenaMenu.ClickHeroSelectList");
+				PlaceSixHeroes();
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+				ArenaMenu arena = UIManager.s_Instance.m_ArenaMenu;
+				Assert.True(TestGame.RunUntil(() => !arena.entryParty[5].noSelect.activeSelf && arena.battlePartnerStore[0].partnerNameText.text == "rival"));
+
+				// the match's own party, placed as the defence team
+				Run.Taps.Do("ArenaPartnerCell.StartArenaBattle");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf));
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				PlaceSixHeroes();
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				RewardUIMgr result = BattleMgr.s_Instance.rewardUIMgr;
+				Assert.DoesNotContain("Exception:", BattleTests.ErrorsOf(() => Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance.IsFinish()
+					&& result.gameObject.activeSelf && result.secondUI.activeSelf))));
+				Assert.True(result.winText.gameObject.activeInHierarchy || result.loseText.gameObject.activeInHierarchy);
+				Run.Taps.Do("RewardEndBtn[1].OnClick");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
+					&& UIManager.s_Instance.m_ArenaMenu != null && UIManager.s_Instance.m_ArenaMenu.gameObject.activeInHierarchy));
 			});
 		}
 
@@ -421,6 +461,8 @@ namespace Game.Tests
 				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
 				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
+				Assert.Equal("3/3", UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.todayChallenge.text);
+				int gold = EpicTales.s_Instance.m_iGold;
 				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
 				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
 				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
@@ -430,9 +472,13 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => result.gameObject.activeSelf && result.secondUI.activeSelf));
 				Assert.True(result.goldenIslandWin.gameObject.activeSelf);
 				Assert.False(result.trainingBtn.activeSelf);
+				// the play counted, as the server stand-in counts it
+				Assert.Equal("2/3", result.goldenIslandWin.leftChallengeText.text);
 				Run.Taps.Do("RewardEndBtn.OnClick");
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
 					&& UIManager.s_Instance.m_GoldenIslandMenu != null && UIManager.s_Instance.m_GoldenIslandMenu.gameObject.activeInHierarchy));
+				// the battle's end answers the kept gold
+				Assert.Equal(gold, EpicTales.s_Instance.m_iGold);
 			});
 		}
 	}
