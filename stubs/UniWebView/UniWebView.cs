@@ -1,6 +1,6 @@
 // Stands in for UniWebView, the native web view. A load fetches the page over HTTP as the engine's WWW does (to
-// this machine) and reports through OnLoadComplete whether it answered; nothing is drawn, so Show and Hide do
-// nothing.
+// this machine) and reports through OnLoadComplete whether it answered; nothing is drawn, so Show only prints the page shown and
+// Hide does nothing.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -34,6 +34,7 @@ public class UniWebView : MonoBehaviour
 	// cannot name, so it is taken as any enum.
 	public void Show(bool fade, Enum direction, float duration, Action finishAction)
 	{
+		Debug.Log("UniWebView shown: " + url);
 	}
 
 	public void Hide(bool fade, Enum direction, float duration, Action finishAction)
