@@ -131,6 +131,19 @@ namespace GameServer
 			get { return m_lords.Values; }
 		}
 
+		/// <summary>
+		/// The lord with the id, null where none has it.
+		/// </summary>
+		public Lord ById(long id)
+		{
+			foreach (Lord lord in m_lords.Values)
+			{
+				if (lord.Info.Id == id)
+					return lord;
+			}
+			return null;
+		}
+
 		public IEnumerable<Lord> Others
 		{
 			get { return m_others; }
@@ -720,7 +733,7 @@ namespace GameServer
 				{
 					// the stage's opponent with its heroes
 					SvrHeroStory stage = lord.HeroStory[(int)args[4] - 1];
-					Lord opponent = new List<Lord>(m_lords.Values).Find(x => x.Info.Id == stage.GroupNo);
+					Lord opponent = ById(stage.GroupNo);
 					return new object[] { new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>(), StoryOpponent(lord, opponent) };
 				}
 				case "sendEndHeroStoryOPR":

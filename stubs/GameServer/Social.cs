@@ -70,12 +70,8 @@ namespace GameServer
 
 		LordInfo LordOf(long id)
 		{
-			foreach (Lords.Lord lord in m_lords.All)
-			{
-				if (lord.Info.Id == id)
-					return lord.Info;
-			}
-			return null;
+			Lords.Lord lord = m_lords.ById(id);
+			return lord == null ? null : lord.Info;
 		}
 
 		/// <summary>
@@ -182,7 +178,7 @@ namespace GameServer
 					return new object[] { false, Rank(lord.Id) };
 				case "getOtherArenaOPR":
 					// the lord asked for, with its arena team
-					return new object[] { ArenaOf(new List<Lords.Lord>(m_lords.All).Find(x => x.Info.Id == (long)args[1])) };
+					return new object[] { ArenaOf(m_lords.ById((long)args[1])) };
 				case "sendEndArenaBattleOPR":
 				{
 					// the rank and gems as they are: the ranks stay in the order the lords were made
