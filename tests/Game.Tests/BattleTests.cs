@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -210,24 +209,6 @@ namespace Game.Tests
 			TestGame.WithServers(server => play());
 		}
 
-		// what the engine stand-in writes to the error stream while play runs: an exception in a frame's message,
-		// coroutine or clip event is printed there ("Exception: ...") and the frame goes on
-		internal static string ErrorsOf(Action play)
-		{
-			TextWriter oldError = Console.Error;
-			StringWriter log = new StringWriter();
-			Console.SetError(log);
-			try
-			{
-				play();
-			}
-			finally
-			{
-				Console.SetError(oldError);
-			}
-			return log.ToString();
-		}
-
 		// The party fights stage 100101's monsters: each side finds the other, and the clips' hits kill every
 		// monster before the round's clock runs out. The result screen shows the win, and the server's answer keeps
 		// the stage cleared, which opens the next one.
@@ -337,7 +318,7 @@ namespace Game.Tests
 				BattleMgr battle = BattleMgr.s_Instance;
 				// the end's answer is handled in a coroutine, after the result screen is set: the party's empty slots
 				// raise no exception there
-				Assert.DoesNotContain("Exception:", ErrorsOf(() => Assert.True(TestGame.RunUntil(() => battle.IsFinish()
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Assert.True(TestGame.RunUntil(() => battle.IsFinish()
 					&& battle.rewardUIMgr.gameObject.activeSelf && battle.rewardUIMgr.secondUI.activeSelf))));
 				Assert.True(battle.IsClear());
 				Assert.True(battle.rewardUIMgr.hsWin.gameObject.activeSelf);

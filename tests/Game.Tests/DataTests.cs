@@ -19,20 +19,7 @@ namespace Game.Tests
 		// stream, DBG.Log to the output).
 		static string LogOf(Func<sbyte, bool> check, sbyte code, bool expected)
 		{
-			TextWriter oldOut = Console.Out, oldError = Console.Error;
-			StringWriter log = new StringWriter();
-			Console.SetOut(log);
-			Console.SetError(log);
-			try
-			{
-				Assert.Equal(expected, check(code));
-			}
-			finally
-			{
-				Console.SetOut(oldOut);
-				Console.SetError(oldError);
-			}
-			return log.ToString();
+			return TestGame.ConsoleOf(() => Assert.Equal(expected, check(code)));
 		}
 
 		// The codes as the server sends them: the post and friend logs name each code's number, and

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -59,6 +60,27 @@ namespace Game.Tests
 		{
 			End();
 			Run.Host.Start(sceneName);
+		}
+
+		// what the program writes to the console while play runs: DBG.Log to the output, DBG.LogError and the engine
+		// stand-in's report of an exception in a frame's message, coroutine or clip event ("Exception: ...", after
+		// which the frame goes on) to the error stream
+		public static string ConsoleOf(Action play)
+		{
+			TextWriter oldOut = Console.Out, oldError = Console.Error;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			Console.SetError(log);
+			try
+			{
+				play();
+			}
+			finally
+			{
+				Console.SetOut(oldOut);
+				Console.SetError(oldError);
+			}
+			return log.ToString();
 		}
 
 		// frames of 0.1 s, about ten times faster than the clock (the game's slides and battles run on it), until

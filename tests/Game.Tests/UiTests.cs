@@ -381,7 +381,7 @@ namespace Game.Tests
 				Run.Taps.Do("BattleStartButton.StartBattle");
 				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
 				RewardUIMgr result = BattleMgr.s_Instance.rewardUIMgr;
-				Assert.DoesNotContain("Exception:", BattleTests.ErrorsOf(() => Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance.IsFinish()
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance.IsFinish()
 					&& result.gameObject.activeSelf && result.secondUI.activeSelf))));
 				Assert.True(result.winText.gameObject.activeInHierarchy || result.loseText.gameObject.activeInHierarchy);
 				Run.Taps.Do("RewardEndBtn[1].OnClick");
