@@ -400,10 +400,13 @@ namespace Run
 			{ "NineUnitHeroSelectPanel.heroPanelScoller", View.List("NineUnitPanelCell") },
 			// the hero panel shows only for a chosen slot (ClickUserTab, hidden again by HideHeroSelectPanel)
 			{ "NineUnitSelectPopup.heroSelectPanel", new View { Hidden = true } },
+			// labels that the code shows and hides through their parent
+			{ "NineUnitSelectPopup.remainCntText", View.At("remainCntBG/remainCntText") },
 			{ "NineUnitSupporterSelectPopup.supporterScroller", View.List("ProductionHeroCell") },
 			{ "NormalPortraitManager.cellScroller", View.List("ChangePortraitCell") },
 			{ "PartySkillInfoInPopup.scroller", View.List("PartySkillInfoCell") },
 			{ "PortExchangePopup.m_ReuseableScroller", View.List("PortExchangeItemCell") },
+			{ "PortExchangeItemCell.mt_SelectCount", View.At("mg_SelectItem/mt_SelectCount") },
 			{ "RankingListPopup.scroller", View.List("ArenaRankerCell") },
 			{ "RecruitmentMenu.receiveScroll", View.List("CooperativeRecruitmentCell") },
 			{ "RecruitmentMenu.recommendScroll", View.List("CooperativeRecruitmentCell") },
@@ -450,6 +453,10 @@ namespace Run
 			{ "BattleMgr.skillUIMgrList", View.Slots(9) },
 			{ "SkillUIMgr.skillBtn", View.Slots(2) },
 			{ "BattleMgr.nextBtn", new View { Scripts = new Type[] { typeof(NextStageBtn) }, Hidden = true } },
+			// the round panel with the round's title and the pause notice, hidden where the stage shows no rounds
+			{ "BattleMgr.roundInfo", View.At("roundInfo") },
+			{ "BattleMgr.mt_RoundText", View.At("roundInfo/mt_RoundText") },
+			{ "BattleMgr.mt_PauseMsg", View.At("roundInfo/mt_PauseMsg") },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },

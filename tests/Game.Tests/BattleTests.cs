@@ -348,6 +348,8 @@ namespace Game.Tests
 					UIManager.s_Instance.m_AbyssMenu.SettingMenu();
 					Run.Taps.Do("AbyssMonsterInfoCell.ClickEnterBtn");
 					Run.Taps.Do("AbyssReadyMenu.ClickChallBtn");
+					// the party popup shows no dungeon entry count for the abyss
+					Assert.False(UIManager.s_Instance.m_NineUnitSelectPopup.remainCntText.gameObject.activeInHierarchy);
 					return UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf;
 				});
 

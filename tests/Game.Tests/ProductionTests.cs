@@ -91,6 +91,8 @@ namespace Game.Tests
 				// the first row, the higher grade's item (60003), all ten of them
 				Assert.True(TestGame.RunUntil(() => !EpicTales.s_Instance.itemInven.ContainsKey(60003) || EpicTales.s_Instance.itemInven[60003].Count == 0));
 				Assert.Equal(10, EpicTales.s_Instance.itemInven[60002].Count);
+				// the list shows no chosen count after the exchange
+				Assert.DoesNotContain(UIManager.s_Instance.GetComponentsInChildren<PortExchangeItemCell>(false), cell => cell.mt_SelectCount.gameObject.activeInHierarchy);
 			});
 		}
 
