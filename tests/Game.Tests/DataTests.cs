@@ -163,6 +163,13 @@ namespace Game.Tests
 				Assert.NotEqual("", Translation.GetStr(first.dialogueDescID));
 				Assert.EndsWith("/Obj_Dason", et.m_protoDataMgr.heroElementDic[1].prefabPath);
 				Assert.Equal(et.m_protoDataMgr.heroElementDic[1].equipSlot1, et.baseObjDic[1].equipSlot[0].Vnum);
+				// each translation id that the code asks for by its number has words
+				string src = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "src");
+				foreach (string file in Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories))
+				{
+					foreach (System.Text.RegularExpressions.Match id in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), @"Translation\.GetStr\s*\(\s*(\d+)\s*\)"))
+						Assert.True(Translation.GetStr(int.Parse(id.Groups[1].Value)) != "", Path.GetFileName(file) + " asks for " + id.Groups[1].Value);
+				}
 			}
 			finally
 			{
