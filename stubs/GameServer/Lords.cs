@@ -481,6 +481,25 @@ namespace GameServer
 			return Math.Max(item.Cnt, 0);
 		}
 
+		// experience added to a hero as the client adds it (BaseObj.AddHeroExp): a level for each entry of the level
+		// table reached, up to the hero's real max level, where the experience stays at one level's worth
+		static void AddHeroExp(Lord lord, HeroInfo hero, int gain)
+		{
+			JsonElement levels = PlanData.Row("levelElementDic", 1).GetProperty("level");
+			int maxLevel = Math.Min(hero.GetRealMaxLevel(lord.Info.LordLevel), hero.GetTranscendencMaxLevel());
+			hero.HeroExp += gain;
+			while (hero.HeroLevel + 1 < levels.GetArrayLength() && hero.HeroExp >= levels[hero.HeroLevel + 1].GetInt32())
+			{
+				if (hero.HeroLevel >= maxLevel)
+				{
+					hero.HeroExp = levels[hero.HeroLevel + 1].GetInt32();
+					break;
+				}
+				hero.HeroExp -= levels[hero.HeroLevel + 1].GetInt32();
+				hero.HeroLevel++;
+			}
+		}
+
 		// achievement progress counted as the client counts it (EpicTales.AchievementUpdate): a gain, on an achievement
 		// of the client's table, up to its MaxValue
 		static void Count(Lord lord, int vnum, int gain)
@@ -629,12 +648,27 @@ namespace GameServer
 
 				// heroes
 				case "SendHeroGradeUp":
+				{
 					hero = lord.Hero((int)args[0]);
+					// the soul stones and gold that the client counts for it (HeroPlaceMenuManager.ClickHeroGradeUp): the
+					// next grade's, or for an awakening the stones of each grade to the hero's start grade and that grade's gold
+					JsonElement material = PlanData.Table("heroGradeMaterial");
+					int grade = hero.HeroGrade + 1;
+					int stones = material[grade].GetInt32();
 					// an awakening (from grade 0) is a hero taken, as the client counts it
 					if (hero.HeroGrade == 0)
+					{
 						Count(lord, ACHIEVEMENTTYPE.HeroTake, 1);
+						grade = PlanData.Row("heroElementDic", hero.HeroId).GetProperty("startGrade").GetInt32();
+						stones = 0;
+						for (int i = 0; i <= grade; i++)
+							stones += material[i].GetInt32();
+					}
+					hero.SoulStone -= stones;
+					info.Gold -= PlanData.Table("heroGradeGold")[grade].GetInt32();
 					hero.HeroGrade++;
 					return new object[] { hero.HeroGrade, info.Gold, hero.SoulStone };
+				}
 				case "SendAvatarReincarnation":
 					hero = lord.Hero((int)args[0]);
 					return new object[] { hero.SoulStone, info.Gold, hero.HeroGrade };
@@ -644,6 +678,8 @@ namespace GameServer
 					return new object[] { (short)hero.HeroUpGrade, info.Gold };
 				case "SendHeroExpUp":
 					hero = lord.Hero((int)args[2]);
+					// the food's experience: its row's Exp a piece
+					AddHeroExp(lord, hero, PlanData.Row("itemElementDic", (int)args[0]).GetProperty("Exp").GetInt32() * (int)args[1]);
 					return new object[] { hero.HeroLevel, hero.HeroExp, AddItem(lord, (int)args[0], -(int)args[1]) };
 				case "SendLevelUpSkill":
 				{
@@ -658,6 +694,8 @@ namespace GameServer
 						case 3: hero.HeroSkill3 = level; break;
 						case 4: hero.HeroSkill4 = level; break;
 					}
+					// the level's gold, the slot's row of the client's table (HeroPlaceSkillCell shows it)
+					info.Gold -= PlanData.Row("skillLevelElementDic", slot).GetProperty("skillGold")[level].GetInt32();
 					return new object[] { level, info.Gold, info.SkillGem, info.SkillGemTimePassed };
 				}
 

@@ -90,6 +90,8 @@ namespace Game.Tests
 
 				Assert.True(TestGame.RunUntil(() => hero.skillSlot[0].m_iLevel == 2));
 				Assert.Equal("2", UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSkill().m_HeroPlaceSkillCell[0].mt_SkillLevel.text);
+				// the level's gold shown on the cell (skillLevelElementDic) is taken
+				Assert.Equal(1000000 - 100, EpicTales.s_Instance.m_iGold);
 			});
 		}
 
@@ -137,7 +139,7 @@ namespace Game.Tests
 			{
 				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
 				Gm(gm => gm.inputSummonVNumText.text = "2001");
-				for (int stones = 1; stones <= 40; stones++)
+				for (int stones = 1; stones <= 60; stones++)
 				{
 					Run.Taps.Do("GMMenu.GMAddAvatar");
 					Assert.True(TestGame.RunUntil(() => hero.m_iSoulStone == stones));
@@ -150,7 +152,9 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => hero.m_iGrade == 2));
 				Run.Taps.Do("HeroPlaceMenuManager.ClickHeroGradeUp");
 				Assert.True(TestGame.RunUntil(() => hero.m_iGrade == 3));
-				Assert.Equal("40/80", UIManager.s_Instance.m_HeroPlaceMenu.mt_SoulStone.text);
+				// each grade's soul stones and gold taken (heroGradeMaterial 20 and 40, heroGradeGold 2000 and 4000)
+				Assert.Equal("0/80", UIManager.s_Instance.m_HeroPlaceMenu.mt_SoulStone.text);
+				Assert.Equal(1000000 - 2000 - 4000, EpicTales.s_Instance.m_iGold);
 			});
 		}
 
@@ -186,6 +190,35 @@ namespace Game.Tests
 				EngineHost.RunFrame(0.1f);
 				Run.Taps.Do("InventoryFoodItemCell.ClickEat");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == 9));
+			});
+		}
+
+		[Fact]
+		public void FoodGivenInTheHeroMenuRaisesTheHerosExperienceToTheNextLevel()
+		{
+			Play(() =>
+			{
+				// act 1's stage 8 cleared (food is locked until then)
+				Gm(gm =>
+				{
+					gm.inputActNum.text = "1";
+					gm.inputStageNum.text = "8";
+				});
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100108)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				// a meat (100 experience, the item table's) takes hero 1 past the 100 of level 1 (the level table's)
+				BaseObj hero = HeroMenu();
+				Assert.Equal("0/100", UIManager.s_Instance.m_HeroPlaceMenu.m_HeroPlaceBaseInfo.mt_HeroLevelExp.text);
+				Run.Taps.Do("HeroPlaceMenuManager.ClickLevelUp");
+				Run.Taps.Do("HeroPlaceFoodItemCell.PressEat");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("HeroPlaceFoodItemCell.ClickEat");
+
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == 9));
+				Assert.Equal(2, hero.m_iHeroLevel);
+				Assert.Equal("0/150", UIManager.s_Instance.m_HeroPlaceMenu.m_HeroPlaceBaseInfo.mt_HeroLevelExp.text);
 			});
 		}
 
