@@ -857,9 +857,12 @@ namespace GameServer
 					return new object[] { lord.Town };
 				}
 				case "SendPortExchangePoint":
-					// the items named leave the lord; their points are the real server's to count
+					// the items named leave the lord, each adding its points (its row's GetPoint a piece) to the port's
 					foreach (KeyValuePair<int, int> named in (Dictionary<int, int>)args[0])
+					{
 						AddItem(lord, named.Key, -named.Value);
+						lord.Port.Point += PlanData.Row("itemElementDic", named.Key).GetProperty("GetPoint").GetInt32() * named.Value;
+					}
 					return new object[] { lord.Port };
 				case "SendGetRockinItem":
 				{
@@ -885,6 +888,9 @@ namespace GameServer
 					entry.Vnum = lord.Port.ItemVnum[idx];
 					entry.Cnt = lord.Port.ItemCount[idx];
 					lord.Port.SoldOut[idx] = true;
+					// its price in points, as the client counts it (PortItemBuyPopup): 10 a piece in an open slot, the coins
+					// of its port table's entry in another
+					lord.Port.Point -= idx < c_PortOpenSlots ? 10 * entry.Cnt : PlanData.Row("productionPortElementDic", idx - 2).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0].GetProperty("ItemCoin").GetInt32();
 					return new object[] { lord.Port, Give(lord, entry) };
 				}
 				case "SendPortSlotBuy":
@@ -921,6 +927,15 @@ namespace GameServer
 				case "sendProductionFusionUpgrade":
 					return new object[] { lord.Fusion, info.Gold };
 				case "sendProductionFusionExchangePoint":
+					// the soul stones named leave the lord, each adding its tokens (the first point) as the client counts
+					// them (FusionSoulStoneInvenPopup.GetPoint: fusionExtractionDataElement by its quality, an entry a grade)
+					foreach (long serial in (List<long>)args[0])
+					{
+						SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == serial);
+						int quality = PlanData.Row("soulStoneElementDic", stone.Vnum).GetProperty("Quality").GetInt32();
+						lord.Fusion.Point[0] += PlanData.Row("fusionExtractionDataElement", quality).GetProperty("SoulStoneGradeDataList")[stone.Grade - 1].GetInt32();
+						lord.SoulStones.Remove(stone);
+					}
 					return new object[] { lord.Fusion };
 
 				// achievements

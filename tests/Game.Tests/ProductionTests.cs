@@ -88,9 +88,20 @@ namespace Game.Tests
 				Run.Taps.Do("ItemCountPopup.ClickOk");
 				Run.Taps.Do("PortExchangePopup.ClickOk");
 
-				// the first row, the higher grade's item (60003), all ten of them
+				// the first row, the higher grade's item (60003), all ten of them, each adding its points (GetPoint 10)
 				Assert.True(TestGame.RunUntil(() => !EpicTales.s_Instance.itemInven.ContainsKey(60003) || EpicTales.s_Instance.itemInven[60003].Count == 0));
 				Assert.Equal(10, EpicTales.s_Instance.itemInven[60002].Count);
+				ProductionPort port = EpicTales.s_Instance.m_ProductionPort;
+				Assert.Equal(100, port.mi_Point);
+
+				// the points then buy the first slot's ten meat (10 points a piece)
+				Run.Taps.Do("PortExchangePopup.ClickExit");
+				int meat = EpicTales.s_Instance.itemInven[60001].Count;
+				Run.Taps.Do("PortItemCell.Click");
+				Run.Taps.Do("PortItemBuyPopup.ClickBuy");
+				Assert.True(TestGame.RunUntil(() => port.mlst_SoldOut[0]));
+				Assert.Equal(0, port.mi_Point);
+				Assert.Equal(meat + 10, EpicTales.s_Instance.itemInven[60001].Count);
 			});
 		}
 
@@ -131,6 +142,26 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_FusionExtractionCompletePopup != null && UIManager.s_Instance.m_FusionExtractionCompletePopup.gameObject.activeSelf));
 				Assert.Equal(9, EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[1]);
 				Assert.Equal(stones + 1, EpicTales.s_Instance.soulStoneInven.Count);
+			});
+		}
+
+		[Fact]
+		public void AFusionExchangeTurnsTheSoulStoneIntoItsTokens()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				// the grant's soul stone (70001: quality 1, grade 1) is worth one token (fusionExtractionDataElement)
+				Run.Taps.Do("ProductionMenuManager.ClickFusion");
+				Run.Taps.Do("FusionMenuManager.ClickPointAdd");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("FusionSoulStoneCell.Click");
+				Assert.Equal("0 (+1)", UIManager.s_Instance.m_FusionSoulStoneInvenPopup.mt_Point.text);
+				Run.Taps.Do("FusionSoulStoneInvenPopup.ClickComplete");
+
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[0] == 1));
+				// the menu shows it once the exchange's effect is over
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_FusionMenuManager.mt_AttributeCount[0].text == "1"));
+				Assert.Empty(EpicTales.s_Instance.soulStoneInven);
 			});
 		}
 	}
