@@ -501,6 +501,8 @@ namespace Run
 			{ "LegendEquipMakeMenu.mi_MaterialIcon", View.Slots(4) },
 			{ "LegendEquipMakeMenu.mt_HaveMT", View.Slots(4) },
 			{ "LegendEquipMakeMenu.mt_NeedMT", View.Slots(4) },
+			// a made legend equipment's main stats (its two main options)
+			{ "LegendEquipItemGetPopup.mt_MainStat", View.Slots(2) },
 			// the fusion's five crystals (fusionElementDic 0-4) and six attributes (the lord's attribute points)
 			{ "FusionMenuManager.mt_CrystalCount", View.Slots(5) },
 			{ "FusionMenuManager.mt_AttributeCount", View.Slots(6) },

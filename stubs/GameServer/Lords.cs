@@ -262,6 +262,24 @@ namespace GameServer
 			return lord;
 		}
 
+		// the item of a legend equipment of grade 1 in the client's tables (equipElementDic, itemElementDic): the hero's,
+		// or the first one for hero 0
+		static int LegendEquipItem(int heroId)
+		{
+			foreach (JsonElement equip in PlanData.Table("equipElementDic").GetProperty("values").EnumerateArray())
+			{
+				if (equip.GetProperty("ItemType").GetString() != "LegendEquip" || equip.GetProperty("EquipGrade").GetInt32() != 1
+					|| (heroId != 0 && equip.GetProperty("EquipUseHero").GetInt32() != heroId))
+					continue;
+				foreach (JsonElement item in PlanData.Table("itemElementDic").GetProperty("values").EnumerateArray())
+				{
+					if (item.GetProperty("EquipId").GetInt32() == equip.GetProperty("EquipId").GetInt32())
+						return item.GetProperty("ItemId").GetInt32();
+				}
+			}
+			return 0;
+		}
+
 		static SvrCoinExchange NewCoinExchange(int type)
 		{
 			SvrCoinExchange exchange = (SvrCoinExchange)Server.PlainValue(typeof(SvrCoinExchange));
@@ -596,10 +614,64 @@ namespace GameServer
 					return new object[] { info.Gold };
 				case "sendHeroLegendEquip":
 				case "sendHeroLegendEquipKeep":
+				{
 					// the legend equipment item named, taken from the items to the hero's legend slot (3) or keep slot (4)
+					// as the equipment the item's row names
+					int equipId = PlanData.Row("itemElementDic", (int)args[1]).GetProperty("EquipId").GetInt32();
 					AddItem(lord, (int)args[1], -1);
-					Equip(lord, (short)args[0], (byte)(methodName == "sendHeroLegendEquip" ? 3 : 4), (int)args[1]);
-					return new object[] { (int)args[1], (int)args[1] };
+					Equip(lord, (short)args[0], (byte)(methodName == "sendHeroLegendEquip" ? 3 : 4), equipId);
+					return new object[] { (int)args[1], equipId };
+				}
+				case "sendLegendEquipMake":
+				{
+					// the make's gold (legendEquipProductGoodsElement) and the hero's materials
+					// (legendEquipProductMaterialElementDic) taken, refused when short; the item made is the hero's legend
+					// equipment of grade 1
+					int gold = PlanData.Table("legendEquipProductGoodsElement").GetProperty("Gold").GetInt32();
+					JsonElement materials = PlanData.Row("legendEquipProductMaterialElementDic", (int)args[0]).GetProperty("legendEquipProductMaterialDataList");
+					if (info.Gold < gold)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughGold;
+						return null;
+					}
+					foreach (JsonElement material in materials.EnumerateArray())
+					{
+						SvrItemInven held;
+						if (!info.itemInven.TryGetValue(material.GetProperty("ItemId").GetInt32(), out held) || held.Cnt < material.GetProperty("ItemCnt").GetInt32())
+						{
+							returnCode = (sbyte)ErrorCode.CantCreate;
+							return null;
+						}
+					}
+					info.Gold -= gold;
+					foreach (JsonElement material in materials.EnumerateArray())
+						AddItem(lord, material.GetProperty("ItemId").GetInt32(), -material.GetProperty("ItemCnt").GetInt32());
+					SvrRewardItem made = new SvrRewardItem();
+					made.Vnum = LegendEquipItem((int)args[0]);
+					made.Cnt = 1;
+					return new object[] { info.Gold, Give(lord, made) };
+				}
+				case "sendLegendEquipCashBuy":
+				{
+					// the count named, each for the gems of legendEquipProductGoodsElement, refused when short; each made is
+					// the first legend equipment of grade 1 in the client's table
+					int gem = PlanData.Table("legendEquipProductGoodsElement").GetProperty("Gem").GetInt32() * (int)args[0];
+					if (info.Gem < gem)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughGem;
+						return null;
+					}
+					info.Gem -= gem;
+					List<SvrRewardItem> made = new List<SvrRewardItem>();
+					for (int i = 0; i < (int)args[0]; i++)
+					{
+						SvrRewardItem entry = new SvrRewardItem();
+						entry.Vnum = LegendEquipItem(0);
+						entry.Cnt = 1;
+						made.Add(Give(lord, entry));
+					}
+					return new object[] { info.Gem, made };
+				}
 
 				case "SendBuySkillGem":
 					return new object[] { info.SkillGem, info.Gem, info.SkillGemExchangeCnt };
@@ -611,7 +683,6 @@ namespace GameServer
 					AddItem(lord, (int)args[0], 1);
 					return new object[] { 1, info.Gem };
 				case "sendResetChallengeCntOPR":
-				case "sendLegendEquipCashBuy":
 					return new object[] { info.Gem, new List<SvrRewardItem>() };
 				case "sendResetArenaChallCnt":
 					return new object[] { 0, (int)info.ArenaResetCnt, info.Gem };
@@ -764,7 +835,6 @@ namespace GameServer
 					if ((byte)args[0] == 0)
 						info.ShoesBuyCount5++;
 					return new object[] { info.Gem, info.BlackStone, info.ShoesBuyCount5, info.ShopMainHero };
-
 				// coin exchange
 				case "sendBuyCoinExchange":
 				{

@@ -99,11 +99,11 @@ namespace Game.Tests
 			Play(() =>
 			{
 				// two legend swords (hero 1's) from the GM menu
-				Gm(gm => gm.inputItemVNumText.text = "20101");
+				Gm(gm => gm.inputItemVNumText.text = "62101");
 				for (int count = 1; count <= 2; count++)
 				{
 					Run.Taps.Do("GMMenu.GMAddInvenItem");
-					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(20101) && EpicTales.s_Instance.itemInven[20101].Count == count));
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101) && EpicTales.s_Instance.itemInven[62101].Count == count));
 				}
 				Run.Taps.Do("OptionPopup.HidePopup");
 
@@ -123,7 +123,7 @@ namespace Game.Tests
 				Run.Taps.Do("LegendEquipInvenPopup.ClickEquip");
 				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
 				Assert.True(TestGame.RunUntil(() => hero.equipSlot[4].Vnum == 20101));
-				Assert.Equal(1, EpicTales.s_Instance.itemInven[20101].Count);
+				Assert.Equal(1, EpicTales.s_Instance.itemInven[62101].Count);
 				Run.Taps.Do("LegendEquipKeepCell.ClickEquip");
 				Run.Taps.Do("HeroEquipLegendEquip.ClickReinforce");
 				Assert.Equal(1, UIManager.s_Instance.m_LegendEquipReinforcePopup.m_ReuseableScroller.Count);
@@ -215,6 +215,50 @@ namespace Game.Tests
 			BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
 			UIManager.s_Instance.m_HeroSelectCanvas.SelectHero(true, hero.heroElement);
 			return hero;
+		}
+
+		[Fact]
+		public void ALegendEquipmentIsMadeForGoldAndAnotherForGems()
+		{
+			Play(() =>
+			{
+				// hero 1's sword made for the make's gold, in the items
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipMake");
+				Run.Taps.Do("LegendEquipMakeMenu.ClickMake");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGold == 990000));
+				Assert.Equal(1, EpicTales.s_Instance.itemInven[62101].Count);
+				Assert.Contains("+ 10", UIManager.s_Instance.m_LegendEquipItemGetPopup.mt_MainStat[0].text);
+
+				// another made for gems
+				Run.Taps.Do("LegendEquipItemGetPopup.HidePopup");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipCashMake 1");
+				Run.Taps.Do("LegendEquipCashMakeAskPopup.ClickBuy");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGem == 900));
+				Assert.Equal(2, EpicTales.s_Instance.itemInven[62101].Count);
+			});
+		}
+
+		[Fact]
+		public void ALegendEquipmentMakeShortOfMaterialsIsRefused()
+		{
+			Play(() =>
+			{
+				// the grant's ten iron ore and leather make two swords; the third is refused, its gold kept
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipMake");
+				foreach (int gold in new int[] { 990000, 980000 })
+				{
+					Run.Taps.Do("LegendEquipMakeMenu.ClickMake");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGold == gold));
+					Run.Taps.Do("LegendEquipItemGetPopup.HidePopup");
+				}
+				Run.Taps.Do("LegendEquipMakeMenu.ClickMake");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
+				Assert.Equal(Translation.GetStr(488), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Assert.Equal(980000, EpicTales.s_Instance.m_iGold);
+			});
 		}
 	}
 }
