@@ -71,6 +71,9 @@ namespace GameServer
 		// the port's six slots, the first three open (the port's lock costs: none for those)
 		const int c_PortSlots = 6;
 		const int c_PortOpenSlots = 3;
+		// the trophy shop's prices in trophies for each offer, a first purchase's and a later one's (ShopMenu.BuyConfirm)
+		static readonly int[] s_TrophyFirstPrices = { 5, 10, 100, 100, 500 };
+		static readonly int[] s_TrophyPrices = { 0, 10, 20, 20, 100 };
 		// the hero story's stages (three pages of four), and the slots of a stage's opponents
 		const int c_HeroStoryStages = 12;
 		const int c_HeroStorySlots = 9;
@@ -310,8 +313,8 @@ namespace GameServer
 			parties.partyInfo[slot] = party;
 		}
 
-		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used
-		// and the Golden Island's plays and score
+		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
+		// the trophy shop's first offer bought and the Golden Island's plays and score
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
@@ -320,6 +323,7 @@ namespace GameServer
 			foreach (SvrDungeon dungeon in lord.Dungeons)
 				dungeon.Count = 0;
 			lord.Info.AbyssTicket = 0;
+			lord.Info.TrophyShopItem1Count = 0;
 			lord.League.DailyReflesh();
 		}
 
@@ -835,6 +839,42 @@ namespace GameServer
 					if ((byte)args[0] == 0)
 						info.ShoesBuyCount5++;
 					return new object[] { info.Gem, info.BlackStone, info.ShoesBuyCount5, info.ShopMainHero };
+				case "sendShopBuyTrophy":
+				{
+					// the offer's price taken from the trophies (the coin of exchange list 1), refused when short; the hero
+					// offers (2, and 4 for the hero named) give a hero, the others an item, but the shoes bag (1), counted
+					byte idx = (byte)args[1];
+					SvrCoinExchange trophies = lord.CoinExchange[0];
+					int price = (info.TrophyShopFirstBuy & (1 << idx)) == 0 ? s_TrophyFirstPrices[idx] : s_TrophyPrices[idx];
+					if (trophies.ExchangeCoin < price)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughCount;
+						return null;
+					}
+					trophies.ExchangeCoin -= price;
+					if (idx != 1)
+						info.TrophyShopFirstBuy |= 1 << idx;
+					SvrRewardItem entry = Grant.First(eItemKind.Item);
+					if (idx == 2)
+						entry = Grant.First(eItemKind.Hero);
+					else if (idx == 4)
+					{
+						entry = new SvrRewardItem();
+						entry.Vnum = (int)args[0];
+						entry.Cnt = 1;
+					}
+					List<SvrRewardItem> bought = new List<SvrRewardItem>();
+					if (idx == 1)
+						info.TrophyShoesBagCount++;
+					else
+						bought.Add(Give(lord, entry));
+					// the day's purchase of the first offer
+					if (idx == 0)
+						info.TrophyShopItem1Count++;
+					float time = idx == 2 ? info.TrophyBuyTime3 : idx == 3 ? info.TrophyBuyTime4 : info.TrophyBuyTime5;
+					return new object[] { bought, trophies.ExchangeCoin, time, info.TrophyShoesBagCount, idx == 1 ? info.BlackStone : info.TrophyShopItem1Count };
+				}
+
 				// coin exchange
 				case "sendBuyCoinExchange":
 				{

@@ -113,5 +113,29 @@ namespace Game.Tests
 				Assert.False(UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf);
 			});
 		}
+
+		[Fact]
+		public void TwoTrophyShopOffersAreBoughtForTheirPrices()
+		{
+			// 10000 trophies (the coin of exchange list 1) from the GM menu
+			MainMenu.Play("GMMenu.GMAddCoins", () =>
+			{
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin == 10000));
+				Run.Taps.Do("OptionPopup.HidePopup");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickShopMenu");
+				Run.Taps.Do("ShopMenu.ChangeShop " + (int)ShopType.Trophy);
+
+				// the hero offer (2) and the item offer (3), 100 trophies each the first time
+				Run.Taps.Do("ShopCell[2].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin == 9900));
+				Assert.Equal(1, UIManager.s_Instance.m_ShopMenu.rewardList[0].Vnum);
+				Run.Taps.Do("ShopCell[3].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin == 9800));
+				Assert.Equal(20, EpicTales.s_Instance.itemInven[60001].Count);
+				Assert.Equal("9,800", UIManager.s_Instance.m_ShopMenu.trophyText.text);
+			});
+		}
 	}
 }
