@@ -71,6 +71,9 @@ namespace GameServer
 		// the port's six slots, the first three open (the port's lock costs: none for those)
 		const int c_PortSlots = 6;
 		const int c_PortOpenSlots = 3;
+		// the trophy shop's prices in trophies for each offer, a first purchase's and a later one's (ShopMenu.BuyConfirm)
+		static readonly int[] s_TrophyFirstPrices = { 5, 10, 100, 100, 500 };
+		static readonly int[] s_TrophyPrices = { 0, 10, 20, 20, 100 };
 		// the hero story's stages (three pages of four), and the slots of a stage's opponents
 		const int c_HeroStoryStages = 12;
 		const int c_HeroStorySlots = 9;
@@ -262,6 +265,24 @@ namespace GameServer
 			return lord;
 		}
 
+		// the item of a legend equipment of grade 1 in the client's tables (equipElementDic, itemElementDic): the hero's,
+		// or the first one for hero 0
+		static int LegendEquipItem(int heroId)
+		{
+			foreach (JsonElement equip in PlanData.Table("equipElementDic").GetProperty("values").EnumerateArray())
+			{
+				if (equip.GetProperty("ItemType").GetString() != "LegendEquip" || equip.GetProperty("EquipGrade").GetInt32() != 1
+					|| (heroId != 0 && equip.GetProperty("EquipUseHero").GetInt32() != heroId))
+					continue;
+				foreach (JsonElement item in PlanData.Table("itemElementDic").GetProperty("values").EnumerateArray())
+				{
+					if (item.GetProperty("EquipId").GetInt32() == equip.GetProperty("EquipId").GetInt32())
+						return item.GetProperty("ItemId").GetInt32();
+				}
+			}
+			return 0;
+		}
+
 		static SvrCoinExchange NewCoinExchange(int type)
 		{
 			SvrCoinExchange exchange = (SvrCoinExchange)Server.PlainValue(typeof(SvrCoinExchange));
@@ -292,8 +313,8 @@ namespace GameServer
 			parties.partyInfo[slot] = party;
 		}
 
-		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used
-		// and the Golden Island's plays and score
+		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
+		// the trophy shop's first offer bought and the Golden Island's plays and score
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
@@ -302,6 +323,7 @@ namespace GameServer
 			foreach (SvrDungeon dungeon in lord.Dungeons)
 				dungeon.Count = 0;
 			lord.Info.AbyssTicket = 0;
+			lord.Info.TrophyShopItem1Count = 0;
 			lord.League.DailyReflesh();
 		}
 
@@ -615,10 +637,64 @@ namespace GameServer
 					return new object[] { info.Gold };
 				case "sendHeroLegendEquip":
 				case "sendHeroLegendEquipKeep":
+				{
 					// the legend equipment item named, taken from the items to the hero's legend slot (3) or keep slot (4)
+					// as the equipment the item's row names
+					int equipId = PlanData.Row("itemElementDic", (int)args[1]).GetProperty("EquipId").GetInt32();
 					AddItem(lord, (int)args[1], -1);
-					Equip(lord, (short)args[0], (byte)(methodName == "sendHeroLegendEquip" ? 3 : 4), (int)args[1]);
-					return new object[] { (int)args[1], (int)args[1] };
+					Equip(lord, (short)args[0], (byte)(methodName == "sendHeroLegendEquip" ? 3 : 4), equipId);
+					return new object[] { (int)args[1], equipId };
+				}
+				case "sendLegendEquipMake":
+				{
+					// the make's gold (legendEquipProductGoodsElement) and the hero's materials
+					// (legendEquipProductMaterialElementDic) taken, refused when short; the item made is the hero's legend
+					// equipment of grade 1
+					int gold = PlanData.Table("legendEquipProductGoodsElement").GetProperty("Gold").GetInt32();
+					JsonElement materials = PlanData.Row("legendEquipProductMaterialElementDic", (int)args[0]).GetProperty("legendEquipProductMaterialDataList");
+					if (info.Gold < gold)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughGold;
+						return null;
+					}
+					foreach (JsonElement material in materials.EnumerateArray())
+					{
+						SvrItemInven held;
+						if (!info.itemInven.TryGetValue(material.GetProperty("ItemId").GetInt32(), out held) || held.Cnt < material.GetProperty("ItemCnt").GetInt32())
+						{
+							returnCode = (sbyte)ErrorCode.CantCreate;
+							return null;
+						}
+					}
+					info.Gold -= gold;
+					foreach (JsonElement material in materials.EnumerateArray())
+						AddItem(lord, material.GetProperty("ItemId").GetInt32(), -material.GetProperty("ItemCnt").GetInt32());
+					SvrRewardItem made = new SvrRewardItem();
+					made.Vnum = LegendEquipItem((int)args[0]);
+					made.Cnt = 1;
+					return new object[] { info.Gold, Give(lord, made) };
+				}
+				case "sendLegendEquipCashBuy":
+				{
+					// the count named, each for the gems of legendEquipProductGoodsElement, refused when short; each made is
+					// the first legend equipment of grade 1 in the client's table
+					int gem = PlanData.Table("legendEquipProductGoodsElement").GetProperty("Gem").GetInt32() * (int)args[0];
+					if (info.Gem < gem)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughGem;
+						return null;
+					}
+					info.Gem -= gem;
+					List<SvrRewardItem> made = new List<SvrRewardItem>();
+					for (int i = 0; i < (int)args[0]; i++)
+					{
+						SvrRewardItem entry = new SvrRewardItem();
+						entry.Vnum = LegendEquipItem(0);
+						entry.Cnt = 1;
+						made.Add(Give(lord, entry));
+					}
+					return new object[] { info.Gem, made };
+				}
 
 				case "SendBuySkillGem":
 					return new object[] { info.SkillGem, info.Gem, info.SkillGemExchangeCnt };
@@ -630,7 +706,6 @@ namespace GameServer
 					AddItem(lord, (int)args[0], 1);
 					return new object[] { 1, info.Gem };
 				case "sendResetChallengeCntOPR":
-				case "sendLegendEquipCashBuy":
 					return new object[] { info.Gem, new List<SvrRewardItem>() };
 				case "sendResetArenaChallCnt":
 					return new object[] { 0, (int)info.ArenaResetCnt, info.Gem };
@@ -802,6 +877,41 @@ namespace GameServer
 					if ((byte)args[0] == 0)
 						info.ShoesBuyCount5++;
 					return new object[] { info.Gem, info.BlackStone, info.ShoesBuyCount5, info.ShopMainHero };
+				case "sendShopBuyTrophy":
+				{
+					// the offer's price taken from the trophies (the coin of exchange list 1), refused when short; the hero
+					// offers (2, and 4 for the hero named) give a hero, the others an item, but the shoes bag (1), counted
+					byte idx = (byte)args[1];
+					SvrCoinExchange trophies = lord.CoinExchange[0];
+					int price = (info.TrophyShopFirstBuy & (1 << idx)) == 0 ? s_TrophyFirstPrices[idx] : s_TrophyPrices[idx];
+					if (trophies.ExchangeCoin < price)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughCount;
+						return null;
+					}
+					trophies.ExchangeCoin -= price;
+					if (idx != 1)
+						info.TrophyShopFirstBuy |= 1 << idx;
+					SvrRewardItem entry = Grant.First(eItemKind.Item);
+					if (idx == 2)
+						entry = Grant.First(eItemKind.Hero);
+					else if (idx == 4)
+					{
+						entry = new SvrRewardItem();
+						entry.Vnum = (int)args[0];
+						entry.Cnt = 1;
+					}
+					List<SvrRewardItem> bought = new List<SvrRewardItem>();
+					if (idx == 1)
+						info.TrophyShoesBagCount++;
+					else
+						bought.Add(Give(lord, entry));
+					// the day's purchase of the first offer
+					if (idx == 0)
+						info.TrophyShopItem1Count++;
+					float time = idx == 2 ? info.TrophyBuyTime3 : idx == 3 ? info.TrophyBuyTime4 : info.TrophyBuyTime5;
+					return new object[] { bought, trophies.ExchangeCoin, time, info.TrophyShoesBagCount, idx == 1 ? info.BlackStone : info.TrophyShopItem1Count };
+				}
 
 				// coin exchange
 				case "sendBuyCoinExchange":
