@@ -294,6 +294,7 @@ namespace Run
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
 			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
 			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
+			{ "TrainingTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
@@ -433,9 +434,10 @@ namespace Run
 			{ "ArenaMenu.entryParty", View.Slots(9) },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
 			// the training school's hero list, hidden until a slot picks a hero: one object that the school and its
-			// detail popup both show and hide
+			// detail popup both show and hide, the detail popup's own, so its list and select button show with the list
 			{ "TrainingSchoolPopup", new View { Children = new Dictionary<string, View> { { "heroSelectPopup", new View { Hidden = true } } } } },
 			{ "TrainingSchoolPopup.heroSelectPopup", View.At("heroSelectPopup") },
+			{ "TrainingSchoolPopup.detailPopup", new View { Path = "heroSelectPopup", Scripts = new Type[] { typeof(TrainingDetailPopup) } } },
 			{ "TrainingDetailPopup.heroSelectPopup", View.At("../heroSelectPopup") },
 			// the golden island's ticket count, in a box of its own that the menu hides (IntoSoloRank)
 			{ "GoldenIslandMenu.ticket", View.At("TicketBox/ticket") },

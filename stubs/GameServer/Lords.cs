@@ -71,6 +71,10 @@ namespace GameServer
 		// the port's six slots, the first three open (the port's lock costs: none for those)
 		const int c_PortSlots = 6;
 		const int c_PortOpenSlots = 3;
+		// the training school's six slots (TrainingSlotInfo's open levels), the first open, and the gems that open each
+		// (TrainingSlotInfo.needSlotOpenGemFee)
+		const int c_TrainingSlots = 6;
+		static readonly int[] s_TrainingOpenGems = { 1, 0, 100, 300, 500, 1000 };
 		// the hero story's stages (three pages of four), and the slots of a stage's opponents
 		const int c_HeroStoryStages = 12;
 		const int c_HeroStorySlots = 9;
@@ -256,6 +260,14 @@ namespace GameServer
 				lord.Port.ItemVnum.Add(stock.Vnum);
 				lord.Port.ItemCount.Add(stock.Cnt);
 				lord.Port.SoldOut.Add(false);
+			}
+			for (int i = 0; i < c_TrainingSlots; i++)
+			{
+				SvrProductionTraining slot = new SvrProductionTraining();
+				slot.Slot = i;
+				slot.Grade = 1;
+				slot.LockOpen = i == 0;
+				lord.Training.Add(slot);
 			}
 			// the level it starts at, counted as the client counts a level gained
 			Count(lord, ACHIEVEMENTTYPE.LordLevel, lord.Info.LordLevel);
@@ -502,6 +514,12 @@ namespace GameServer
 				lord.Achievements[vnum] = kept;
 			}
 			return kept;
+		}
+
+		// the training table's row of a point (five points a row)
+		static JsonElement TrainingRow(int point)
+		{
+			return PlanData.Table("trainingDataList")[point / 5];
 		}
 
 		static List<T> ListOf<T>(params T[] items)
@@ -884,6 +902,59 @@ namespace GameServer
 					return new object[] { lord.Fusion, info.Gold };
 				case "sendProductionFusionExchangePoint":
 					return new object[] { lord.Fusion };
+
+				// the training school, its points counted from the first as the client counts them (TrainingSlotInfo): a
+				// slot opened for its gems; a hero trained for the points' gold (TrainingDetailPopup: 500, each next point
+				// 1.08 times the last) and time (trainingDataList, a row each five points); done now for the gems of the
+				// points the clock has not done (the row's Gem); at its end the points added to the hero's training
+				case "sendOpenTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					slot.LockOpen = true;
+					info.Gem -= s_TrainingOpenGems[slot.Slot];
+					return new object[] { slot, info.Gem };
+				}
+				case "sendStartTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					slot.HeroId = (int)args[1];
+					slot.Point = (int)args[2];
+					slot.Status = 1;
+					slot.RemainTime = 0f;
+					for (int i = 0; i < slot.Point; i++)
+					{
+						slot.RemainTime += TrainingRow(i).GetProperty("Time").GetSingle();
+						info.Gold -= (int)(500 * MathF.Pow(1.08f, i));
+					}
+					slot.ProductionTime = DateTime.UtcNow.AddSeconds(slot.RemainTime);
+					return new object[] { slot, info.Gold };
+				}
+				case "sendNowTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					double left = (slot.ProductionTime - DateTime.UtcNow).TotalSeconds;
+					for (int i = slot.Point - 1; i >= 0 && left > 0; i--)
+					{
+						info.Gem -= TrainingRow(i).GetProperty("Gem").GetInt32();
+						left -= TrainingRow(i).GetProperty("Time").GetSingle();
+					}
+					slot.Status = 0;
+					slot.RemainTime = 0f;
+					slot.ProductionTime = DateTime.UtcNow;
+					return new object[] { slot, lord.Hero(slot.HeroId), info.Gem };
+				}
+				case "sendEndTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					hero = lord.Hero(slot.HeroId);
+					short points = (short)slot.Point;
+					hero.HeroTraining += points;
+					slot.HeroId = 0;
+					slot.Point = 0;
+					slot.Status = 0;
+					slot.RemainTime = 0f;
+					return new object[] { slot, hero, points };
+				}
 
 				// achievements
 				case "sendAchievenemt":

@@ -133,6 +133,42 @@ namespace Game.Tests
 				Assert.Equal(stones + 1, EpicTales.s_Instance.soulStoneInven.Count);
 			});
 		}
+
+		[Fact]
+		public void AHeroTrainedInTheSchoolToItsEndGainsItsPoints()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				// the school opens at act 1's third stage
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "1";
+				gm.inputStageNum.text = "3";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100103)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+				Run.Taps.Do("ProductionMenuManager.CllickTrainingSchool");
+				EngineHost.RunFrame(0.1f);
+
+				// the first slot's hero, one point (500 gold), done now (10 gems) and ended
+				Run.Taps.Do("TrainingSlotCell[0].SelectHero");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("TrainingHeroCell[0].Click");
+				Run.Taps.Do("TrainingDetailPopup.CompleteSelect");
+				Run.Taps.Do("TrainingDetailPopup.DoTraining");
+				ProductionTraining slot = EpicTales.s_Instance.trainingProductionDic[0];
+				Assert.True(TestGame.RunUntil(() => slot.Status == 1));
+				BaseObj hero = EpicTales.s_Instance.baseObjDic[slot.HeroID];
+				Assert.Equal(999500, EpicTales.s_Instance.m_iGold);
+				Run.Taps.Do("TrainingSlotCell[0].DoCompleteNow");
+				Run.Taps.Do("NowTrainingComletePopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGem == 990));
+				Run.Taps.Do("TrainingSlotCell[0].DoneTraining");
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Assert.True(TestGame.RunUntil(() => slot.HeroID == 0))));
+				Assert.Equal(1, hero.m_iTraining);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the
