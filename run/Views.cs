@@ -556,6 +556,9 @@ namespace Run
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
+			// the mine's all-open summary: an item and its count for each of the five rocks
+			{ "MineAllOpenPopup.m_ItemKindSetting", View.Slots(5) },
+			{ "MineAllOpenPopup.mt_ItemCount", View.Slots(5) },
 			// the port's six slots (portDataElement's lock costs)
 			{ "PortPopup.m_PortItemCell", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2), View.Value("mi_Index", 3), View.Value("mi_Index", 4), View.Value("mi_Index", 5)) },
 			// a slot's lock cost shows on its lock, which an open slot hides

@@ -71,6 +71,8 @@ namespace GameServer
 		// the port's six slots, the first three open (the port's lock costs: none for those)
 		const int c_PortSlots = 6;
 		const int c_PortOpenSlots = 3;
+		// the mine's resets a day (MinePopup: of 3)
+		const int c_MineResets = 3;
 		// the training school's six slots (TrainingSlotInfo's open levels), the first open, and the gems that open each
 		// (TrainingSlotInfo.needSlotOpenGemFee)
 		const int c_TrainingSlots = 6;
@@ -304,8 +306,8 @@ namespace GameServer
 			parties.partyInfo[slot] = party;
 		}
 
-		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used
-		// and the Golden Island's plays and score
+		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
+		// the mine's resets and the Golden Island's plays and score
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
@@ -314,6 +316,7 @@ namespace GameServer
 			foreach (SvrDungeon dungeon in lord.Dungeons)
 				dungeon.Count = 0;
 			lord.Info.AbyssTicket = 0;
+			lord.Mine.UseMineCount = 0;
 			lord.League.DailyReflesh();
 		}
 
@@ -857,6 +860,30 @@ namespace GameServer
 					lord.Mine.SlotOpen[idx] = idx;
 					lord.Mine.OpenCount++;
 					return new object[] { drawn, 0, lord.Mine };
+				}
+				case "SendResetMine":
+				case "SendAllResetMine":
+				{
+					// the rocks closed: a reset is one of the day's (refused past them), the test button's starts the day's anew
+					if (methodName == "SendResetMine")
+					{
+						if (lord.Mine.UseMineCount >= c_MineResets)
+						{
+							returnCode = (sbyte)e_Mine_Error.MINE_RESET_COUNT;
+							return null;
+						}
+						lord.Mine.UseMineCount++;
+					}
+					else
+						lord.Mine.UseMineCount = 0;
+					lord.Mine.OpenCount = 0;
+					for (int i = 0; i < lord.Mine.ItemVnum.Count; i++)
+					{
+						lord.Mine.SlotOpen[i] = 0;
+						lord.Mine.ItemVnum[i] = 0;
+						lord.Mine.ItemCount[i] = 0;
+					}
+					return new object[] { lord.Mine };
 				}
 				case "SendPortBuyItem":
 				{

@@ -169,6 +169,41 @@ namespace Game.Tests
 				Assert.Equal(1, hero.m_iTraining);
 			});
 		}
+
+		[Fact]
+		public void AMineResetClosesTheRocksAndCountsOneOfTheDaysThree()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				// the five rocks opened: the all-open summary shows their items and closes
+				Run.Taps.Do("ProductionMenuManager.ClickMine");
+				ProductionMine mine = EpicTales.s_Instance.m_ProductionMine;
+				for (int rock = 0; rock < 5; rock++)
+				{
+					for (int i = 0; i < 3; i++)
+						Run.Taps.Do("MinePopup.ClickRock " + rock);
+					Assert.True(TestGame.RunUntil(() => mine.mi_OpenCount == rock + 1));
+				}
+				Assert.True(TestGame.RunUntil(() => GameObject.FindObjectOfType<MineAllOpenPopup>() != null));
+				MineAllOpenPopup summary = GameObject.FindObjectOfType<MineAllOpenPopup>();
+				Assert.True(summary.m_ItemKindSetting[0].gameObject.activeSelf);
+				Assert.True(TestGame.RunUntil(() => !summary.gameObject.activeSelf, () => Run.Taps.Do("MinePopup.HidePopup")));
+
+				// a reset closes the rocks and counts one of the day's three; a fourth is refused
+				Run.Taps.Do("MineSubPopupCanvas.ClickResetMine");
+				Assert.True(TestGame.RunUntil(() => mine.mi_UseMineCount == 1));
+				Assert.Equal(0, mine.mi_OpenCount);
+				Assert.Equal(0, mine.mlst_ItemVnum[2]);
+				Assert.Equal("2/3", UIManager.s_Instance.m_MinePopup.mt_Count.text);
+				for (int reset = 2; reset <= 3; reset++)
+				{
+					Run.Taps.Do("MineSubPopupCanvas.ClickResetMine");
+					Assert.True(TestGame.RunUntil(() => mine.mi_UseMineCount == reset));
+				}
+				Run.Taps.Do("MineSubPopupCanvas.ClickResetMine");
+				Assert.Equal(Translation.GetStr(166), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the
