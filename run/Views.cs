@@ -294,6 +294,7 @@ namespace Run
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
 			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
 			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
+			{ "TrainingTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
 			// gold and treasure a monster drops, the final skill's cut
@@ -436,9 +437,10 @@ namespace Run
 			{ "ArenaMenu.entryParty", View.Slots(9) },
 			{ "ArenaPartenerCell", View.Of(typeof(ArenaPartnerCell)) },
 			// the training school's hero list, hidden until a slot picks a hero: one object that the school and its
-			// detail popup both show and hide
+			// detail popup both show and hide, the detail popup's own, so its list and select button show with the list
 			{ "TrainingSchoolPopup", new View { Children = new Dictionary<string, View> { { "heroSelectPopup", new View { Hidden = true } } } } },
 			{ "TrainingSchoolPopup.heroSelectPopup", View.At("heroSelectPopup") },
+			{ "TrainingSchoolPopup.detailPopup", new View { Path = "heroSelectPopup", Scripts = new Type[] { typeof(TrainingDetailPopup) } } },
 			{ "TrainingDetailPopup.heroSelectPopup", View.At("../heroSelectPopup") },
 			// the golden island's ticket count, in a box of its own that the menu hides (IntoSoloRank)
 			{ "GoldenIslandMenu.ticket", View.At("TicketBox/ticket") },
@@ -563,6 +565,9 @@ namespace Run
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
+			// the mine's all-open summary: an item and its count for each of the five rocks
+			{ "MineAllOpenPopup.m_ItemKindSetting", View.Slots(5) },
+			{ "MineAllOpenPopup.mt_ItemCount", View.Slots(5) },
 			// the port's six slots (portDataElement's lock costs)
 			{ "PortPopup.m_PortItemCell", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2), View.Value("mi_Index", 3), View.Value("mi_Index", 4), View.Value("mi_Index", 5)) },
 			// a slot's lock cost shows on its lock, which an open slot hides

@@ -74,6 +74,12 @@ namespace GameServer
 		// the trophy shop's prices in trophies for each offer, a first purchase's and a later one's (ShopMenu.BuyConfirm)
 		static readonly int[] s_TrophyFirstPrices = { 5, 10, 100, 100, 500 };
 		static readonly int[] s_TrophyPrices = { 0, 10, 20, 20, 100 };
+		// the mine's resets a day (MinePopup: of 3)
+		const int c_MineResets = 3;
+		// the training school's six slots (TrainingSlotInfo's open levels), the first open, and the gems that open each
+		// (TrainingSlotInfo.needSlotOpenGemFee)
+		const int c_TrainingSlots = 6;
+		static readonly int[] s_TrainingOpenGems = { 1, 0, 100, 300, 500, 1000 };
 		// the hero story's stages (three pages of four), and the slots of a stage's opponents
 		const int c_HeroStoryStages = 12;
 		const int c_HeroStorySlots = 9;
@@ -260,6 +266,14 @@ namespace GameServer
 				lord.Port.ItemCount.Add(stock.Cnt);
 				lord.Port.SoldOut.Add(false);
 			}
+			for (int i = 0; i < c_TrainingSlots; i++)
+			{
+				SvrProductionTraining slot = new SvrProductionTraining();
+				slot.Slot = i;
+				slot.Grade = 1;
+				slot.LockOpen = i == 0;
+				lord.Training.Add(slot);
+			}
 			// the level it starts at, counted as the client counts a level gained
 			Count(lord, ACHIEVEMENTTYPE.LordLevel, lord.Info.LordLevel);
 			return lord;
@@ -314,7 +328,7 @@ namespace GameServer
 		}
 
 		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
-		// the trophy shop's first offer bought and the Golden Island's plays and score
+		// the trophy shop's first offer bought, the mine's resets and the Golden Island's plays and score
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
@@ -324,6 +338,7 @@ namespace GameServer
 				dungeon.Count = 0;
 			lord.Info.AbyssTicket = 0;
 			lord.Info.TrophyShopItem1Count = 0;
+			lord.Mine.UseMineCount = 0;
 			lord.League.DailyReflesh();
 		}
 
@@ -543,6 +558,12 @@ namespace GameServer
 				lord.Achievements[vnum] = kept;
 			}
 			return kept;
+		}
+
+		// the training table's row of a point (five points a row)
+		static JsonElement TrainingRow(int point)
+		{
+			return PlanData.Table("trainingDataList")[point / 5];
 		}
 
 		static List<T> ListOf<T>(params T[] items)
@@ -991,6 +1012,25 @@ namespace GameServer
 					lord.Mine.OpenCount++;
 					return new object[] { drawn, 0, lord.Mine };
 				}
+				case "SendResetMine":
+				case "SendAllResetMine":
+				{
+					// the rocks closed: a reset is one of the day's (refused past them)
+					if (lord.Mine.UseMineCount >= c_MineResets)
+					{
+						returnCode = (sbyte)e_Mine_Error.MINE_RESET_COUNT;
+						return null;
+					}
+					lord.Mine.UseMineCount++;
+					lord.Mine.OpenCount = 0;
+					for (int i = 0; i < lord.Mine.ItemVnum.Count; i++)
+					{
+						lord.Mine.SlotOpen[i] = 0;
+						lord.Mine.ItemVnum[i] = 0;
+						lord.Mine.ItemCount[i] = 0;
+					}
+					return new object[] { lord.Mine };
+				}
 				case "SendPortBuyItem":
 				{
 					int idx = (int)args[0];
@@ -1047,6 +1087,59 @@ namespace GameServer
 						lord.SoulStones.Remove(stone);
 					}
 					return new object[] { lord.Fusion };
+
+				// the training school, its points counted from the first as the client counts them (TrainingSlotInfo): a
+				// slot opened for its gems; a hero trained for the points' gold (TrainingDetailPopup: 500, each next point
+				// 1.08 times the last) and time (trainingDataList, a row each five points); done now for the gems of the
+				// points the clock has not done (the row's Gem); at its end the points added to the hero's training
+				case "sendOpenTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					slot.LockOpen = true;
+					info.Gem -= s_TrainingOpenGems[slot.Slot];
+					return new object[] { slot, info.Gem };
+				}
+				case "sendStartTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					slot.HeroId = (int)args[1];
+					slot.Point = (int)args[2];
+					slot.Status = 1;
+					slot.RemainTime = 0f;
+					for (int i = 0; i < slot.Point; i++)
+					{
+						slot.RemainTime += TrainingRow(i).GetProperty("Time").GetSingle();
+						info.Gold -= (int)(500 * MathF.Pow(1.08f, i));
+					}
+					slot.ProductionTime = DateTime.UtcNow.AddSeconds(slot.RemainTime);
+					return new object[] { slot, info.Gold };
+				}
+				case "sendNowTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					double left = (slot.ProductionTime - DateTime.UtcNow).TotalSeconds;
+					for (int i = slot.Point - 1; i >= 0 && left > 0; i--)
+					{
+						info.Gem -= TrainingRow(i).GetProperty("Gem").GetInt32();
+						left -= TrainingRow(i).GetProperty("Time").GetSingle();
+					}
+					slot.Status = 0;
+					slot.RemainTime = 0f;
+					slot.ProductionTime = DateTime.UtcNow;
+					return new object[] { slot, lord.Hero(slot.HeroId), info.Gem };
+				}
+				case "sendEndTrainingOPR":
+				{
+					SvrProductionTraining slot = lord.Training[(byte)args[0]];
+					hero = lord.Hero(slot.HeroId);
+					short points = (short)slot.Point;
+					hero.HeroTraining += points;
+					slot.HeroId = 0;
+					slot.Point = 0;
+					slot.Status = 0;
+					slot.RemainTime = 0f;
+					return new object[] { slot, hero, points };
+				}
 
 				// achievements
 				case "sendAchievenemt":

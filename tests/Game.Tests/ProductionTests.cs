@@ -166,6 +166,77 @@ namespace Game.Tests
 				Assert.Empty(EpicTales.s_Instance.soulStoneInven);
 			});
 		}
+
+		[Fact]
+		public void AHeroTrainedInTheSchoolToItsEndGainsItsPoints()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				// the school opens at act 1's third stage
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "1";
+				gm.inputStageNum.text = "3";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100103)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+				Run.Taps.Do("ProductionMenuManager.CllickTrainingSchool");
+				EngineHost.RunFrame(0.1f);
+
+				// the first slot's hero, one point (500 gold), done now (10 gems) and ended
+				Run.Taps.Do("TrainingSlotCell[0].SelectHero");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("TrainingHeroCell[0].Click");
+				Run.Taps.Do("TrainingDetailPopup.CompleteSelect");
+				Run.Taps.Do("TrainingDetailPopup.DoTraining");
+				ProductionTraining slot = EpicTales.s_Instance.trainingProductionDic[0];
+				Assert.True(TestGame.RunUntil(() => slot.Status == 1));
+				BaseObj hero = EpicTales.s_Instance.baseObjDic[slot.HeroID];
+				Assert.Equal(999500, EpicTales.s_Instance.m_iGold);
+				Run.Taps.Do("TrainingSlotCell[0].DoCompleteNow");
+				Run.Taps.Do("NowTrainingComletePopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGem == 990));
+				Run.Taps.Do("TrainingSlotCell[0].DoneTraining");
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Assert.True(TestGame.RunUntil(() => slot.HeroID == 0))));
+				Assert.Equal(1, hero.m_iTraining);
+			});
+		}
+
+		[Fact]
+		public void AMineResetClosesTheRocksAndCountsOneOfTheDaysThree()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				// the five rocks opened: the all-open summary shows their items and closes
+				Run.Taps.Do("ProductionMenuManager.ClickMine");
+				ProductionMine mine = EpicTales.s_Instance.m_ProductionMine;
+				for (int rock = 0; rock < 5; rock++)
+				{
+					for (int i = 0; i < 3; i++)
+						Run.Taps.Do("MinePopup.ClickRock " + rock);
+					Assert.True(TestGame.RunUntil(() => mine.mi_OpenCount == rock + 1));
+				}
+				Assert.True(TestGame.RunUntil(() => GameObject.FindObjectOfType<MineAllOpenPopup>() != null));
+				MineAllOpenPopup summary = GameObject.FindObjectOfType<MineAllOpenPopup>();
+				Assert.True(summary.m_ItemKindSetting[0].gameObject.activeSelf);
+				Assert.True(TestGame.RunUntil(() => !summary.gameObject.activeSelf, () => Run.Taps.Do("MinePopup.HidePopup")));
+
+				// a reset closes the rocks and counts one of the day's three; a fourth is refused
+				Run.Taps.Do("MineSubPopupCanvas.ClickResetMine");
+				Assert.True(TestGame.RunUntil(() => mine.mi_UseMineCount == 1));
+				Assert.Equal(0, mine.mi_OpenCount);
+				Assert.Equal(0, mine.mlst_ItemVnum[2]);
+				Assert.Equal("2/3", UIManager.s_Instance.m_MinePopup.mt_Count.text);
+				for (int reset = 2; reset <= 3; reset++)
+				{
+					Run.Taps.Do("MineSubPopupCanvas.ClickResetMine");
+					Assert.True(TestGame.RunUntil(() => mine.mi_UseMineCount == reset));
+				}
+				Run.Taps.Do("MineSubPopupCanvas.ClickResetMine");
+				Assert.Equal(Translation.GetStr(166), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the
