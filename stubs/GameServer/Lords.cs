@@ -618,8 +618,15 @@ namespace GameServer
 				case "sendResetHeroStoryTicket":
 					return new object[] { info.HeroStoryTicket, (int)info.HeroStoryResetCnt, info.Gem };
 				case "sendAttendReward":
+				{
+					// the day's entry (the day the request names, from the first) of the month's row of the client's table
+					JsonElement day = PlanData.Row("attendRewardElementDic", info.AttendMonth).GetProperty("attendRewardDataList")[(int)args[0]];
+					SvrRewardItem entry = new SvrRewardItem();
+					entry.Vnum = day.GetProperty("ItemId").GetInt32();
+					entry.Cnt = day.GetProperty("ItemCnt").GetInt32();
 					info.AttendReward = true;
-					return new object[] { Give(lord, Grant.First(eItemKind.Item)), info.AttendReward };
+					return new object[] { Give(lord, entry), info.AttendReward };
+				}
 				case "SendSoulStoneReinforce":
 				{
 					SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == (long)args[1]);
@@ -753,13 +760,30 @@ namespace GameServer
 					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
 					// where the shop's are with the gold
 					byte idx = (byte)args[1];
+					// a friend shop offer costs the 50 friend points the client checks
+					if (idx == 6 || idx == 7)
+						info.FriendShip -= 50;
 					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, idx == 6 || idx == 7 ? info.FriendShip : info.Gold), 0f, (byte)0 };
 				}
 				case "sendShopBuyGold":
-					// the tiered purchase's step (ShopBuyResultPopup shows the one bought)
-					if ((byte)args[0] == 0)
+				{
+					// the offer's gems taken and its gold given as the shop's cells show them (ShopCell's gold, ShopMenu's
+					// prices); the tiered purchase's (0) from the client's table at its step, then the next step
+					// (ShopBuyResultPopup shows the one bought)
+					byte idx = (byte)args[0];
+					int[] prices = { 0, 88, 300, 500, 1760, 3520 };
+					int[] golds = { 0, 200000, 700000, 1200000, 1900000, 3800000 };
+					if (idx == 0)
+					{
+						JsonElement step = PlanData.Table("goldShopLimit")[info.GoldBuyCount5];
+						prices[0] = step.GetProperty("count").GetInt32();
+						golds[0] = step.GetProperty("amount").GetInt32();
 						info.GoldBuyCount5++;
+					}
+					info.Gem -= prices[idx];
+					info.Gold += golds[idx];
 					return new object[] { info.Gem, info.Gold, info.GoldBuyCount5, info.ShopMainHero };
+				}
 				case "sendShopBuyShoes":
 					if ((byte)args[0] == 0)
 						info.ShoesBuyCount5++;
@@ -776,6 +800,16 @@ namespace GameServer
 					entry.Cnt = exchange.Cnt[idx];
 					exchange.ExchangeCoin -= exchange.Coin[idx];
 					return new object[] { Give(lord, entry), exchange.ExchangeCoin };
+				}
+				case "sendCoinExchangeRefresh":
+				{
+					// the reshuffle's cost (the client's coinExchangeAmountElementDic) taken from the coins; the entries
+					// (the first of Grant.txt) stay, each on sale again
+					SvrCoinExchange exchange = lord.CoinExchange[(int)args[0] - 1];
+					exchange.ExchangeCoin -= PlanData.Row("coinExchangeAmountElementDic", (int)args[0]).GetInt32();
+					for (int i = 0; i < exchange.Reward.Count; i++)
+						exchange.Reward[i] = false;
+					return new object[] { exchange };
 				}
 
 				// production

@@ -317,6 +317,8 @@ namespace GameServer
 			guild.GId = ++m_lastGuildId;
 			m_guilds[guild.GId] = guild;
 			Join(lord, player, guild);
+			// the founding fee the client checks (Const.c_iCreateGuildGold)
+			lord.Gold -= Const.c_iCreateGuildGold;
 			return new object[] { guild, DateTime.UtcNow, lord.Gold };
 		}
 
@@ -552,6 +554,8 @@ namespace GameServer
 					gift.Id = other.Id;
 					otherPlayer.Gifts[lord.Id] = gift;
 					friend.sendTime = now;
+					// a gift sent adds a friend point, as the client counts it (CooperativeMemberMenu)
+					lord.FriendShip++;
 					return new object[] { friend, now };
 				}
 				case "takeGiftOPR":

@@ -57,6 +57,9 @@ namespace Game.Tests
 				Buy(ShopType.Gold);
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGoldBuyCount5 == 1));
 				Assert.True(UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf);
+				// the table's first step: 1000 gold for 10 gems
+				Assert.Equal(1001000, EpicTales.s_Instance.m_iGold);
+				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
 			});
 		}
 
@@ -72,7 +75,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AFriendShopPurchaseLeavesTheFriendPointsAsKept()
+		public void AFriendShopPurchaseTakesFiftyFriendPoints()
 		{
 			TestGame.WithServers(server =>
 			{
@@ -95,7 +98,7 @@ namespace Game.Tests
 				Run.Taps.Do("ShopCell[0].Click 0");
 				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf));
-				Assert.Equal(120, EpicTales.s_Instance.m_iFriendShip);
+				Assert.Equal(70, EpicTales.s_Instance.m_iFriendShip);
 				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
 			});
 		}
@@ -111,6 +114,39 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => !loading.activeSelf));
 				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
 				Assert.False(UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf);
+			});
+		}
+
+		// the first day's take gives what its cell shows: one of the month's first item (10 of it held from the start)
+		[Fact]
+		public void TheFirstDaysAttendanceGivesWhatItsCellShows()
+		{
+			MainMenu.Play("MainMenuBtnManager.ClickDayRewardPopup", () =>
+			{
+				Run.Taps.Do("DayRewardItem[0].ClickGetRewradItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_AttendReward));
+				Assert.Equal(11, EpicTales.s_Instance.itemInven[60001].Count);
+			});
+		}
+
+		// a reshuffle takes its cost (100 of the first coin) from the coins the GM menu adds, and the next purchase
+		// answers the lower count
+		[Fact]
+		public void ACoinExchangeReshuffleTakesItsCostAndTheNextPurchaseKeepsIt()
+		{
+			MainMenu.Play("GMMenu.GMAddCoins", () =>
+			{
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin == 10000));
+				Run.Taps.Do("UIManager.HidePopup OptionPopup");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCoinExchangeMenu");
+				Run.Taps.Do("CoinExchangeMenu.ClickRelocationBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin == 9900));
+				Run.Taps.Do("CoinExchangeMenuItemInfo[0].ClickItemCell");
+				Run.Taps.Do("CoinExchangeResultPopup.ClickBuyBtn");
+				CoinExchangeData entry = EpicTales.s_Instance.coinExchangeDic[1].exchangeDataList[0];
+				Assert.True(TestGame.RunUntil(() => entry.Reward));
+				Assert.Equal(9900, EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin);
 			});
 		}
 	}
