@@ -733,7 +733,11 @@ namespace GameServer
 				case "sendHeroStoryRefresh":
 					// the next page; from the first step, a new story
 					if (info.HeroStorySubPage == 0)
+					{
 						NewHeroStory(lord);
+						// a new story takes a ticket (HeroStoryMenu checks one)
+						info.HeroStoryTicket--;
+					}
 					info.HeroStorySubPage = (byte)args[1];
 					return new object[] { new List<SvrHeroStory>(lord.HeroStory), StoryOpponents(lord), info.HeroStoryTicket, info.HeroStorySubPage, SecondsToDailyReset() };
 				case "sendStartHeroStoryOPR":
@@ -751,6 +755,12 @@ namespace GameServer
 					if (!(bool)args[4])
 						stage.ClearCount++;
 					return new object[] { SecondsToDailyReset() };
+				}
+				case "sendRewardHeroStoryOPR":
+				{
+					// the stage's reward taken: a drop, the first item of Grant.txt; the page and sub-page as kept
+					lord.HeroStory[(int)args[0] - 1].Reward = true;
+					return new object[] { ListOf(Give(lord, Grant.First(eItemKind.Item))), info.HeroStoryPage, info.HeroStorySubPage };
 				}
 
 				// shop

@@ -276,7 +276,7 @@ namespace Game.Tests
 		// The hero story's first stage, against the arena team of the other lord of Grant.txt: with the three heroes the
 		// GM menu adds (placed by hand, as they have no battle power before their first battle) the party wins, and the
 		// result screen shows the hero story's win with the stage cleared (the battle's end skipping the party's empty
-		// slots).
+		// slots); its reward taken, the second stage is won.
 		[Fact]
 		public void AHeroStoryStageIsWonAgainstTheOtherLordsTeam()
 		{
@@ -323,6 +323,28 @@ namespace Game.Tests
 				Assert.True(battle.IsClear());
 				Assert.True(battle.rewardUIMgr.hsWin.gameObject.activeSelf);
 				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[4001].stageElement[0].ClearCount);
+
+				// back in the story's menu, the stage's reward taken keeps the story's page (its ticket taken), and the
+				// second stage is fought to its result
+				Run.Taps.Do("RewardEndBtn.OnClick");
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (SceneDefine.IsScene(SceneDefine.MAINSCENE) && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null && UIManager.s_Instance.mg_MainMenuBtnCanvas != null;
+				}));
+				UIManager.s_Instance.ShowMenu(MENUNAME_E.HeroStoryMenu);
+				UIManager.s_Instance.m_HeroStoryMenu.SettingMenu();
+				Run.Taps.Do("HeroStoryStageCell[0].ClickRewardBtn");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_AchievementRewardPopup != null && UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf));
+				Assert.Equal(1, EpicTales.s_Instance.m_iHeroStorySubPage);
+				Assert.Equal(0, EpicTales.s_Instance.m_iHeroStoryTicket);
+				BattleMgr second = PlayStage(() =>
+				{
+					Run.Taps.Do("HeroStoryStageCell[1].ClickBattleBtn");
+					return UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf;
+				});
+				Assert.True(second.rewardUIMgr.hsWin.gameObject.activeSelf);
 			});
 		}
 
