@@ -770,7 +770,15 @@ namespace GameServer
 					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
 					// where the shop's are with the gold
 					byte idx = (byte)args[1];
-					// a friend shop offer costs the 50 friend points the client checks
+					// a shop summon's price as ShopMenu checks it: gems for 0, 1 and 3, gold for 5 (2 and 4 are free, the
+					// answered time having run out); a friend shop offer costs the 50 friend points the client checks
+					int[] gemPrices = { 300, 1750, 0, 1300, 0, 0 };
+					int[] goldPrices = { 0, 0, 0, 0, 0, 98000 };
+					if (idx < 6)
+					{
+						info.Gem -= gemPrices[idx];
+						info.Gold -= goldPrices[idx];
+					}
 					if (idx == 6 || idx == 7)
 						info.FriendShip -= 50;
 					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, idx == 6 || idx == 7 ? info.FriendShip : info.Gold), 0f, (byte)0 };

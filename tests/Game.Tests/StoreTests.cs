@@ -71,6 +71,8 @@ namespace Game.Tests
 				Buy(ShopType.Summon);
 				Assert.True(TestGame.RunUntil(() => GameObject.FindObjectOfType<AnimationSummonEffect>() != null));
 				Assert.Equal(1, UIManager.s_Instance.m_ShopMenu.rewardList[0].Vnum);
+				// the first summon's 300 gems
+				Assert.Equal(700, EpicTales.s_Instance.m_iGem);
 			});
 		}
 
