@@ -733,8 +733,15 @@ namespace GameServer
 				case "sendResetHeroStoryTicket":
 					return new object[] { info.HeroStoryTicket, (int)info.HeroStoryResetCnt, info.Gem };
 				case "sendAttendReward":
+				{
+					// the day's entry (the day the request names, from the first) of the month's row of the client's table
+					JsonElement day = PlanData.Row("attendRewardElementDic", info.AttendMonth).GetProperty("attendRewardDataList")[(int)args[0]];
+					SvrRewardItem entry = new SvrRewardItem();
+					entry.Vnum = day.GetProperty("ItemId").GetInt32();
+					entry.Cnt = day.GetProperty("ItemCnt").GetInt32();
 					info.AttendReward = true;
-					return new object[] { Give(lord, Grant.First(eItemKind.Item)), info.AttendReward };
+					return new object[] { Give(lord, entry), info.AttendReward };
+				}
 				case "SendSoulStoneReinforce":
 				{
 					SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == (long)args[1]);
@@ -860,7 +867,11 @@ namespace GameServer
 				case "sendHeroStoryRefresh":
 					// the next page; from the first step, a new story
 					if (info.HeroStorySubPage == 0)
+					{
 						NewHeroStory(lord);
+						// a new story takes a ticket (HeroStoryMenu checks one)
+						info.HeroStoryTicket--;
+					}
 					info.HeroStorySubPage = (byte)args[1];
 					return new object[] { new List<SvrHeroStory>(lord.HeroStory), StoryOpponents(lord), info.HeroStoryTicket, info.HeroStorySubPage, SecondsToDailyReset() };
 				case "sendStartHeroStoryOPR":
@@ -879,6 +890,12 @@ namespace GameServer
 						stage.ClearCount++;
 					return new object[] { SecondsToDailyReset() };
 				}
+				case "sendRewardHeroStoryOPR":
+				{
+					// the stage's reward taken: a drop, the first item of Grant.txt; the page and sub-page as kept
+					lord.HeroStory[(int)args[0] - 1].Reward = true;
+					return new object[] { ListOf(Give(lord, Grant.First(eItemKind.Item))), info.HeroStoryPage, info.HeroStorySubPage };
+				}
 
 				// shop
 				case "sendShopBuySummon":
@@ -887,13 +904,38 @@ namespace GameServer
 					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
 					// where the shop's are with the gold
 					byte idx = (byte)args[1];
+					// a shop summon's price as ShopMenu checks it: gems for 0, 1 and 3, gold for 5 (2 and 4 are free, the
+					// answered time having run out); a friend shop offer costs the 50 friend points the client checks
+					int[] gemPrices = { 300, 1750, 0, 1300, 0, 0 };
+					int[] goldPrices = { 0, 0, 0, 0, 0, 98000 };
+					if (idx < 6)
+					{
+						info.Gem -= gemPrices[idx];
+						info.Gold -= goldPrices[idx];
+					}
+					if (idx == 6 || idx == 7)
+						info.FriendShip -= 50;
 					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, idx == 6 || idx == 7 ? info.FriendShip : info.Gold), 0f, (byte)0 };
 				}
 				case "sendShopBuyGold":
-					// the tiered purchase's step (ShopBuyResultPopup shows the one bought)
-					if ((byte)args[0] == 0)
+				{
+					// the offer's gems taken and its gold given as the shop's cells show them (ShopCell's gold, ShopMenu's
+					// prices); the tiered purchase's (0) from the client's table at its step, then the next step
+					// (ShopBuyResultPopup shows the one bought)
+					byte idx = (byte)args[0];
+					int[] prices = { 0, 88, 300, 500, 1760, 3520 };
+					int[] golds = { 0, 200000, 700000, 1200000, 1900000, 3800000 };
+					if (idx == 0)
+					{
+						JsonElement step = PlanData.Table("goldShopLimit")[info.GoldBuyCount5];
+						prices[0] = step.GetProperty("count").GetInt32();
+						golds[0] = step.GetProperty("amount").GetInt32();
 						info.GoldBuyCount5++;
+					}
+					info.Gem -= prices[idx];
+					info.Gold += golds[idx];
 					return new object[] { info.Gem, info.Gold, info.GoldBuyCount5, info.ShopMainHero };
+				}
 				case "sendShopBuyShoes":
 					if ((byte)args[0] == 0)
 						info.ShoesBuyCount5++;
@@ -945,6 +987,16 @@ namespace GameServer
 					entry.Cnt = exchange.Cnt[idx];
 					exchange.ExchangeCoin -= exchange.Coin[idx];
 					return new object[] { Give(lord, entry), exchange.ExchangeCoin };
+				}
+				case "sendCoinExchangeRefresh":
+				{
+					// the reshuffle's cost (the client's coinExchangeAmountElementDic) taken from the coins; the entries
+					// (the first of Grant.txt) stay, each on sale again
+					SvrCoinExchange exchange = lord.CoinExchange[(int)args[0] - 1];
+					exchange.ExchangeCoin -= PlanData.Row("coinExchangeAmountElementDic", (int)args[0]).GetInt32();
+					for (int i = 0; i < exchange.Reward.Count; i++)
+						exchange.Reward[i] = false;
+					return new object[] { exchange };
 				}
 
 				// production
