@@ -1,7 +1,7 @@
 // Stand-in for the real server's copy of the game's tables: the client's own data file
 // (Resources/PlanData/ProtoDataMgr.json beside the program, which src/ ships), read where the real server answers
-// with what a table names (an achievement step's reward, a port slot's cost kind and stock), so that the stand-in
-// has no such values of its own.
+// with what a table names (an achievement step's reward, a port slot's cost kind and stock, a price or gain), so that
+// the stand-in has no such values of its own.
 using System;
 using System.IO;
 using System.Text.Json;

@@ -4,7 +4,8 @@
 // syncs, takes (once) and deletes them. A player creates a guild (and is its master), joins one (at once where it
 // joins automatically, else as a request the master accepts or rejects), changes its notice and settings, hands it
 // over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
-// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes; the lords of Grant.txt have
+// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes (a gift sent adds a friend
+// point to the sender; founding a guild takes Const.c_iCreateGuildGold in gold); the lords of Grant.txt have
 // asked each new lord. The lords are the arena's rankers, ranked in the order they were made; those ranked above a
 // lord are its opponents, asked for with the arena team each one sent. A guild keeps its mana spring's attendees of
 // the day. A request whose target is missing or in
