@@ -117,6 +117,8 @@ namespace Game.Tests
 					EngineHost.RunFrame(0.1f);
 				Assert.True(menu.allianceInfoMenu.gameObject.activeInHierarchy);
 				Assert.Equal("tester", menu.allianceInfoMenu.masterNameText.text);
+				// the founding took the fee the client checks and shows (200,000 of the new lord's 1,000,000 gold)
+				Assert.Equal(800000, EpicTales.s_Instance.m_iGold);
 				Assert.True(Math.Abs((GuildMgr.s_Instance.ServerTime - DateTime.UtcNow).TotalMinutes) < 1);
 
 				// the master's administration tab: the join level changed
@@ -184,6 +186,12 @@ namespace Game.Tests
 				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
 				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
 				Assert.Equal("rival", Shown<CooperativeMemberCell>(friends)[0].nameText.text);
+
+				// a gift sent to it adds a friend point, kept for the next start
+				Run.Taps.Do("CooperativeMemberCell.ClickSupport");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iFriendShip == 1));
+				TestGame.StartAtMainMenu();
+				Assert.Equal(1, EpicTales.s_Instance.m_iFriendShip);
 			});
 		}
 
@@ -434,40 +442,6 @@ namespace Game.Tests
 			{
 				server.Stop();
 			}
-		}
-
-		// a gift sent to the other lord (its request accepted in the friends menu) adds a friend point, kept for the next
-		// start
-		[Fact]
-		public void AGiftSentToAFriendAddsAKeptFriendPoint()
-		{
-			Play(server =>
-			{
-				OpenTheSocialMenus();
-				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
-				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
-				RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
-				Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
-				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
-				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
-				Run.Taps.Do("CooperativeMemberCell.ClickSupport");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iFriendShip == 1));
-				TestGame.StartAtMainMenu();
-				Assert.Equal(1, EpicTales.s_Instance.m_iFriendShip);
-			});
-		}
-
-		// the guild's founding takes the fee the client checks and shows (200,000 of the new lord's 1,000,000 gold)
-		[Fact]
-		public void AGuildsFoundingTakesItsFee()
-		{
-			Play(server =>
-			{
-				MakeAGuild();
-				Assert.Equal(800000, EpicTales.s_Instance.m_iGold);
-			});
 		}
 	}
 }
