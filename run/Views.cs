@@ -473,6 +473,8 @@ namespace Run
 			{ "WorldMapBtnManager.mainCellList", View.Slots(WorldMapCell(eStageType.HeroStory), WorldMapCell(eStageType.Abyss),
 				WorldMapCell(eStageType.Dungeon), WorldMapCell(eStageType.Arena), WorldMapCell(eStageType.GoldenIslands)) },
 			{ "WorldMapMenu.focusXList", View.Slots(6) },
+			// the adventure's hero tier drop box: a button for each of the three hero steps
+			{ "AdventureHeroBtnDropBox.dropBoxList", View.Slots(3) },
 
 			// the sound tables, one blank clip a sound the code plays by number
 			{ "AudioBoxMgr.m_PathBgmClip", View.Slots(9) },

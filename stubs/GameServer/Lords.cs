@@ -673,6 +673,62 @@ namespace GameServer
 					if (!(bool)args[1])
 						Clear(lord, (int)args[2], (int)args[3], (byte)args[4]);
 					return new object[] { new List<SvrRewardItem>(), ListOf(info.BlackStone, 0, 0, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
+				case "sendAdventureCrownReward":
+				{
+					// a hero step's crown reward (the table's row of the step + 2, as AdventureCrownRewardPopup reads it),
+					// taken once: its bit kept as the client keeps it
+					int heroStep = (int)args[0];
+					int idx = (int)args[1];
+					long taken = heroStep == 0 ? info.AdventureCrownRewardRecv1 : heroStep == 1 ? info.AdventureCrownRewardRecv2 : info.AdventureCrownRewardRecv3;
+					if ((taken & (1L << idx)) != 0)
+					{
+						returnCode = (sbyte)ErrorCode.AlreadyExist;
+						return null;
+					}
+					taken |= 1L << idx;
+					if (heroStep == 0)
+						info.AdventureCrownRewardRecv1 = taken;
+					else if (heroStep == 1)
+						info.AdventureCrownRewardRecv2 = taken;
+					else
+						info.AdventureCrownRewardRecv3 = taken;
+					JsonElement row = PlanData.Row("adventureHeroCrownRewardElementDic", heroStep + 2).GetProperty("HeroCrownDataList")[idx];
+					SvrRewardItem entry = new SvrRewardItem();
+					entry.Vnum = row.GetProperty("ItemID").GetInt32();
+					entry.Cnt = row.GetProperty("ItemCnt").GetInt32();
+					return new object[] { ListOf(Give(lord, entry)) };
+				}
+				case "sendAdventureActCrownReward":
+				{
+					// an act's crown reward in a hero step, taken once: the act's row (AdventureMenu: the tiers are fifths
+					// of the acts in order, the hero steps from the third)
+					int heroStep = (int)args[0];
+					int act = (int)args[1];
+					int taken = heroStep == 0 ? info.AdventureActCrownRewardRecv1 : heroStep == 1 ? info.AdventureActCrownRewardRecv2 : info.AdventureActCrownRewardRecv3;
+					if ((taken & (1 << act)) != 0)
+					{
+						returnCode = (sbyte)ErrorCode.AlreadyExist;
+						return null;
+					}
+					taken |= 1 << act;
+					if (heroStep == 0)
+						info.AdventureActCrownRewardRecv1 = taken;
+					else if (heroStep == 1)
+						info.AdventureActCrownRewardRecv2 = taken;
+					else
+						info.AdventureActCrownRewardRecv3 = taken;
+					JsonElement acts = PlanData.Table("adventureElementDic").GetProperty("keys");
+					JsonElement row = PlanData.Row("adventureHeroActRewardElementDic", acts[acts.GetArrayLength() / 5 * (heroStep + 2) + act].GetInt32());
+					List<SvrRewardItem> rewards = new List<SvrRewardItem>();
+					for (int i = 0; i < row.GetProperty("ItemIDList").GetArrayLength(); i++)
+					{
+						SvrRewardItem entry = new SvrRewardItem();
+						entry.Vnum = row.GetProperty("ItemIDList")[i].GetInt32();
+						entry.Cnt = row.GetProperty("ItemCntList")[i].GetInt32();
+						rewards.Add(Give(lord, entry));
+					}
+					return new object[] { rewards };
+				}
 				case "sendStartDungeonOPR":
 				{
 					SvrParty party = (SvrParty)args[1];

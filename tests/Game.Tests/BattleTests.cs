@@ -356,5 +356,44 @@ namespace Game.Tests
 				Assert.True(battle.rewardUIMgr.abyssWin.gameObject.activeSelf);
 			});
 		}
+	
+
+		// The adventure's hero tier: with its acts' crowns opened by the GM menu, the first step's crown reward is taken in
+		// its popup and arrives in the inventory; a second tap before the answer is refused by the server (its notice
+		// shown), and the world map opened after leaving the hero tier raises no exception.
+		[Fact]
+		public void AHeroTierCrownRewardIsTakenOnceAndTheWorldMapOpensAfter()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "15";
+				gm.inputStageNum.text = "1";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1015, 101501)));
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureMenu.ClickHeroStageBtn");
+				Run.Taps.Do("AdventureDropBoxBtn[0].ClickBoxBtn");
+				Run.Taps.Do("AdventureMenu.ClickAdventureCrownRewardBtn");
+				Run.Taps.Do("AdventureCrownRewardCell.ClickRecvBtn");
+				Run.Taps.Do("AdventureCrownRewardCell.ClickRecvBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60001) == 11 && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
+				Assert.Equal(Translation.GetStr(10168), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Assert.False(EpicTales.s_Instance.IsAdventureCrownRewardRecv(0, 0));
+
+				UIManager.s_Instance.AllPopupHide();
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() =>
+				{
+					Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+					Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_WorldMapMenu.gameObject.activeInHierarchy));
+				}));
+			});
+		}
 	}
 }
