@@ -42,6 +42,8 @@ namespace GameServer
 			public readonly Dictionary<int, SvrAchievement> Achievements = new Dictionary<int, SvrAchievement>();
 			// the arena team: the hero in each slot, from the first
 			public readonly List<short> ArenaTeam = new List<short>();
+			// the arena matches it fought or was fought in, kept at each match's end
+			public readonly List<ArenaLog> ArenaLogs = new List<ArenaLog>();
 			// the Golden Island league's record: the day's plays and score, and the score in all
 			public readonly LeagueRankNow League = new LeagueRankNow();
 			// the hero story's stages, from the first
@@ -509,7 +511,7 @@ namespace GameServer
 			return new List<T>(items);
 		}
 
-		object[] Answer(Lord lord, string methodName, object[] args, out sbyte returnCode)
+		public object[] Answer(Lord lord, string methodName, object[] args, out sbyte returnCode)
 		{
 			returnCode = 0;
 			LordInfo info = lord.Info;
@@ -758,6 +760,18 @@ namespace GameServer
 					return new object[] { info.Gold };
 				case "sendGetTopRankListOPR":
 					return new object[] { LeagueRanking() };
+				case "sendGetLastWeekRankListOPR":
+				{
+					// last week's ranking: the kept standing, as no past week is kept
+					List<LeagueRankWeek> week = new List<LeagueRankWeek>();
+					foreach (LeagueRankNow record in LeagueRanking())
+					{
+						LeagueRankWeek entry = record.makeRankWeekFromRankNow();
+						entry.WeeklyRank = week.Count + 1;
+						week.Add(entry);
+					}
+					return new object[] { week };
+				}
 				case "sendNearRankAndTopRankOPR":
 				{
 					// the ranking, the lords ranked next above and below it, its record and its rank

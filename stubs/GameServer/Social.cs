@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using ArenaSystem;
 using FriendSystem;
 using GuildSystem;
+using LeagueSystem;
 using PostSystem;
 
 namespace GameServer
@@ -135,6 +136,28 @@ namespace GameServer
 					return found == null ? null : new object[] { found };
 				}
 
+				// the Golden Island's guild ranking; last week's is the kept standing, as no past week is kept
+				case "sendGetTopGuilRankListOPR":
+					return new object[] { GuildRanking() };
+				case "sendGetLastWeekGuildRankListOPR":
+				{
+					List<LeagueGuildRankWeek> week = new List<LeagueGuildRankWeek>();
+					foreach (LeagueGuildRankNow record in GuildRanking())
+					{
+						LeagueGuildRankWeek entry = record.makeGRankWeekFromRankNow();
+						entry.WeeklyRank = week.Count + 1;
+						week.Add(entry);
+					}
+					return new object[] { week };
+				}
+				case "sendNearRankAndTopGuildRankOPR":
+				{
+					// the lord's league answer (the lords near it, its record and rank) with the guilds' ranking first
+					object[] near = m_lords.Answer(signedIn, "sendNearRankAndTopRankOPR", args, out returnCode);
+					near[0] = GuildRanking();
+					return near;
+				}
+
 				case "getSyncInfoOPR":
 					return new object[] { Flag(player.Friends.Count), Flag(player.Requests.Count), Flag(player.Gifts.Count), now };
 				case "myFriendSyncOPR":
@@ -184,8 +207,24 @@ namespace GameServer
 					// the rank and gems as they are: the ranks stay in the order the lords were made
 					ArenaResultInfo result = new ArenaResultInfo();
 					result.resultMyRank = Rank(lord.Id);
+					// the match kept in both lords' logs: type 1 the attacker's win, 2 its loss (ArenaLogCell)
+					Lords.Lord defender = m_lords.ById((long)args[0]);
+					ArenaLog log = new ArenaLog();
+					log.LogType = (byte)((bool)args[1] ? 1 : 2);
+					log.AttId = lord.Id;
+					log.AttName = lord.PlayerName;
+					log.AttLevel = lord.LordLevel;
+					log.AttRank = Rank(lord.Id);
+					log.DefName = defender.Info.PlayerName;
+					log.DefLevel = defender.Info.LordLevel;
+					log.DefRank = Rank(defender.Info.Id);
+					log.LogTime = now;
+					signedIn.ArenaLogs.Add(log);
+					defender.ArenaLogs.Add(log);
 					return new object[] { result, now.Ticks, Rank(lord.Id), lord.Gem };
 				}
+				case "getArenaLogOPR":
+					return new object[] { new List<ArenaLog>(signedIn.ArenaLogs), now };
 				case "getMyArenaRankOPR":
 					return new object[] { false, Rank(lord.Id), now };
 				case "getArenaRankerListOPR":
@@ -241,6 +280,21 @@ namespace GameServer
 				arena.heroList.Add(arenaHero);
 			}
 			return arena;
+		}
+
+		// the guilds' Golden Island records, ranked by their score: the sum of their members' scores in all
+		List<LeagueGuildRankNow> GuildRanking()
+		{
+			List<LeagueGuildRankNow> ranking = new List<LeagueGuildRankNow>();
+			foreach (Guild guild in m_guilds.Values)
+			{
+				LeagueGuildRankNow record = new LeagueGuildRankNow(0, guild.GId, guild.GName, guild.GMark);
+				foreach (long member in guild.MemberDic.Keys)
+					record.GTopScore += m_lords.ById(member).League.TopScore;
+				ranking.Add(record);
+			}
+			ranking.Sort((x, y) => y.GTopScore.CompareTo(x.GTopScore));
+			return ranking;
 		}
 
 		// the arena rank: the order the lords were made in

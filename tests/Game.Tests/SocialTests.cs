@@ -435,5 +435,109 @@ namespace Game.Tests
 				server.Stop();
 			}
 		}
+	
+
+		// The Golden Island's rankings from the kept lords and guild: the ready popup's guild ranking lists the guild
+		// made, and at the popup's next opening its guild tab keeps the lord's rank (second, below the other lord) and
+		// the day's plays; last week's ranking lists both lords, then the guild.
+		[Fact]
+		public void TheGoldenIslandRankingsListTheKeptLordsAndGuild()
+		{
+			Play(server =>
+			{
+				MakeAGuild();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "6";
+				gm.inputStageNum.text = "6";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
+
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				GoldenIslandReadyPopup ready = UIManager.s_Instance.m_GoldenIslandReadyPopup;
+				Assert.True(TestGame.RunUntil(() => ready.MyLeagueLayout.gameObject.activeSelf));
+				Run.Taps.Do("GoldenIslandLeagueLayout.ToggleGuildRank");
+				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(ready).Length == 1));
+				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(ready)[0].rankerNickname.text);
+				Run.Taps.Do("GoldenIslandReadyPopup.HidePopup");
+				EpicTales.s_Instance.m_goldenIslandLeagueRank = 0;
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				Assert.True(TestGame.RunUntil(() => ready.MyLeagueLayout.gameObject.activeSelf));
+				Assert.Equal(2, EpicTales.s_Instance.m_goldenIslandLeagueRank);
+				Assert.Equal("3/3", ready.MyLeagueLayout.todayChallenge.text);
+				Run.Taps.Do("GoldenIslandReadyPopup.HidePopup");
+
+				Run.Taps.Do("GoldenIslandMenu.ClickBeforeRanking");
+				GoldenIslandBeforeRankingPopup before = UIManager.s_Instance.m_GoldenIslandBeforeRankingPopup;
+				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 2));
+				Assert.Equal("rival", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
+				Assert.Equal("tester", Shown<GoldenIslandRankCell>(before)[1].rankerNickname.text);
+				Run.Taps.Do("GoldenIslandBeforeRankingPopup.ToggleGuildBtn");
+				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 1));
+				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
+			});
+		}
+
+		// An arena match against the other lord, fought from the arena menu with a team of six, is kept at its end: the
+		// arena log lists it with the other lord's name.
+		[Fact]
+		public void TheArenaLogListsAMatchFoughtAgainstTheOtherLord()
+		{
+			Play(server =>
+			{
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return !EpicTales.IsTutorial(0);
+				}));
+				OpenTheSocialMenus();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				foreach (int vnum in new[] { 101, 107, 201 })
+				{
+					UIManager.s_Instance.m_OptionPopup.gmMenuPopup.inputHeroVNumText.text = vnum.ToString();
+					Run.Taps.Do("GMMenu.GMAddHero");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[vnum].m_iGrade == 1));
+				}
+				UIManager.s_Instance.AllPopupHide();
+				// the party popup's six: the automatic placing's three, the GM menu's three by hand
+				Action placeSix = () =>
+				{
+					Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+					for (int tab = 0; tab < 3; tab++)
+					{
+						Run.Taps.Do("NineUnitUserTab[" + tab + "].ClickUserTab");
+						EngineHost.RunFrame(0.1f);
+						Run.Taps.Do("NineUnitPanelCell[0].ClickCell");
+					}
+				};
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				Run.Taps.Do("ArenaMenu.ClickHeroSelectList");
+				placeSix();
+				Run.Taps.Do("NineUnitSelectPopup.SetStageParty true");
+				ArenaMenu arena = UIManager.s_Instance.m_ArenaMenu;
+				Assert.True(TestGame.RunUntil(() => !arena.entryParty[5].noSelect.activeSelf && arena.battlePartnerStore[0].partnerNameText.text == "rival"));
+				Run.Taps.Do("ArenaPartnerCell.StartArenaBattle");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf));
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				placeSix();
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsFinish()
+					&& BattleMgr.s_Instance.rewardUIMgr.gameObject.activeSelf && BattleMgr.s_Instance.rewardUIMgr.secondUI.activeSelf));
+				Run.Taps.Do("RewardEndBtn[1].OnClick");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
+					&& UIManager.s_Instance.m_ArenaMenu != null && UIManager.s_Instance.m_ArenaMenu.gameObject.activeInHierarchy));
+
+				Run.Taps.Do("ArenaMenu.ShowHistory");
+				Assert.True(TestGame.RunUntil(() => Shown<ArenaLogCell>(UIManager.s_Instance.m_ArenaLogListPopup).Length == 1));
+				Assert.Equal("rival", Shown<ArenaLogCell>(UIManager.s_Instance.m_ArenaLogListPopup)[0].nickNameText.text);
+			});
+		}
 	}
 }
