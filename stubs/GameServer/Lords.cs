@@ -1,22 +1,23 @@
-// Stand-in for the game server's lord (account) service and the requests that act on a lord: the lords it makes,
-// kept while it runs, one for each user (the sign-in service's id that the client sends as UserInfo.UserName), and
-// what the client reads back of each (the lord with its items, equipment and parties, heroes, soul stones,
-// adventure clears, coin-exchange entries, production). A user with no lord gets NotExist, which sends the client to
-// make one; a lord is made with the name the player gives (a name in use gets AlreadyExistName) and the entries of
-// Grant.txt. The link a lord signs in on is that lord's. A value that the client sets from an answer is the kept
-// one, changed only by what the request names; no price, chance, reward or timer is the stand-in's own: where the
-// client's own table or code names one, the answer applies it, else a gold or gem count stays as it is where the real
-// server would charge or pay. So applied: a day's attendance entry (attendRewardElementDic); a coin-exchange
-// reshuffle's cost (coinExchangeAmountElementDic), which puts the entries on sale again; a gold offer's gems and
-// gold, a summon's gems or gold (the timed ones free), a friend-shop purchase's 50 friend points, a trophy shop
-// offer's trophies; a hero story stage's reward (kept as taken) and a new story's ticket; food's experience and the
-// levels it reaches, a grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and
-// spent), the fusion tokens of soul stones exchanged; a legend equipment make's gold or gems and materials; the
-// training school's gems, gold, points and times. Where the real server draws something, the first entry of that
-// kind in Grant.txt is given (and kept). The other lords of Grant.txt are held from the start. The day's dungeon
-// entries, abyss tickets, mine resets, trophy shop first offer and Golden Island plays are counted, anew on each day
-// of this machine's clock; the hero story keeps its page and stages, each against another lord's arena team, whose
-// heroes' hit points and attack are their first level's in the client's table. Times are this machine's clock.
+// Stand-in for the game server's lord (account) service and the requests that act on a lord: the lords it makes, kept
+// while it runs, one for each user (the sign-in service's id that the client sends as UserInfo.UserName), and what the
+// client reads back of each (the lord with its items, equipment and parties, heroes, soul stones, adventure clears,
+// coin-exchange entries, production). A user with no lord gets NotExist, which sends the client to make one; a lord is
+// made with the name the player gives (a name in use gets AlreadyExistName) and the entries of Grant.txt. The link a
+// lord signs in on is that lord's. A value that the client sets from an answer is the kept one, changed only by what
+// the request names; no price, chance, reward or timer is the stand-in's own: where the client's own table or code
+// names one, the answer applies it, else a gold or gem count stays as it is where the real server would charge or pay.
+// So applied: a day's attendance entry (attendRewardElementDic); a coin-exchange reshuffle's cost
+// (coinExchangeAmountElementDic), which puts the entries on sale again; a gold offer's gems and gold, a summon's gems
+// or gold (the timed ones free), a friend-shop purchase's 50 friend points, a trophy shop offer's trophies; a hero
+// story stage's reward (kept as taken) and a new story's ticket; food's experience and the levels it reaches, a
+// grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and spent), the fusion tokens of
+// soul stones exchanged; a legend equipment make's gold or gems and materials; the training school's gems, gold, points
+// and times; a hero step's and an act's crown rewards (the table's rows, each taken once). Last week's league ranking
+// is the kept standing. Where the real server draws something, the first entry of that kind in Grant.txt is given (and
+// kept). The other lords of Grant.txt are held from the start. The day's dungeon entries, abyss tickets, mine resets,
+// trophy shop first offer and Golden Island plays are counted, anew on each day of this machine's clock; the hero story
+// keeps its page and stages, each against another lord's arena team, whose heroes' hit points and attack are their
+// first level's in the client's table. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;

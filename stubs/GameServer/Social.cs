@@ -7,8 +7,9 @@
 // asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes (a gift sent adds a friend
 // point to the sender; founding a guild takes Const.c_iCreateGuildGold in gold); the lords of Grant.txt have
 // asked each new lord. The lords are the arena's rankers, ranked in the order they were made; those ranked above a
-// lord are its opponents, asked for with the arena team each one sent. A guild keeps its mana spring's attendees of
-// the day. A request whose target is missing or in
+// lord are its opponents, asked for with the arena team each one sent; a match is kept in both lords' logs at its
+// end. A guild keeps its mana spring's attendees of the day; the guilds rank on the Golden Island by their members'
+// league scores summed. A request whose target is missing or in
 // the wrong state gets the error code the client reads; every other request is left to the plain answer. Times are
 // this machine's clock.
 using System;
