@@ -387,6 +387,11 @@ namespace Game.Tests
 				Run.Taps.Do("RewardEndBtn[1].OnClick");
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
 					&& UIManager.s_Instance.m_ArenaMenu != null && UIManager.s_Instance.m_ArenaMenu.gameObject.activeInHierarchy));
+
+				// the match, kept at its end, is listed in the arena log with the other lord's name
+				Run.Taps.Do("ArenaMenu.ShowHistory");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ArenaLogListPopup.GetComponentsInChildren<ArenaLogCell>(false).Length == 1));
+				Assert.Equal("rival", UIManager.s_Instance.m_ArenaLogListPopup.GetComponentsInChildren<ArenaLogCell>(false)[0].nickNameText.text);
 			});
 		}
 
