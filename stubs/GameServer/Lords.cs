@@ -716,11 +716,12 @@ namespace GameServer
 						return null;
 					}
 					info.Gem -= gem;
+					int vnum = LegendEquipItem(0);
 					List<SvrRewardItem> made = new List<SvrRewardItem>();
 					for (int i = 0; i < (int)args[0]; i++)
 					{
 						SvrRewardItem entry = new SvrRewardItem();
-						entry.Vnum = LegendEquipItem(0);
+						entry.Vnum = vnum;
 						entry.Cnt = 1;
 						made.Add(Give(lord, entry));
 					}

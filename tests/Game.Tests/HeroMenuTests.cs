@@ -163,15 +163,7 @@ namespace Game.Tests
 		{
 			Play(() =>
 			{
-				// act 1's stage 8 cleared (food is locked until then)
-				Gm(gm =>
-				{
-					gm.inputActNum.text = "1";
-					gm.inputStageNum.text = "8";
-				});
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100108)));
-				Run.Taps.Do("OptionPopup.HidePopup");
+				OpenFood();
 
 				// one of the materials shown first sold
 				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
@@ -198,15 +190,7 @@ namespace Game.Tests
 		{
 			Play(() =>
 			{
-				// act 1's stage 8 cleared (food is locked until then)
-				Gm(gm =>
-				{
-					gm.inputActNum.text = "1";
-					gm.inputStageNum.text = "8";
-				});
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100108)));
-				Run.Taps.Do("OptionPopup.HidePopup");
+				OpenFood();
 
 				// a meat (100 experience, the item table's) takes hero 1 past the 100 of level 1 (the level table's)
 				BaseObj hero = HeroMenu();
@@ -228,6 +212,19 @@ namespace Game.Tests
 			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 			Run.Taps.Do("OptionPopup.ShowGMMenu");
 			inputs(Object.FindObjectOfType<GMMenu>());
+		}
+
+		// act 1's stage 8 cleared by the GM menu (food is locked until then)
+		static void OpenFood()
+		{
+			Gm(gm =>
+			{
+				gm.inputActNum.text = "1";
+				gm.inputStageNum.text = "8";
+			});
+			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100108)));
+			Run.Taps.Do("OptionPopup.HidePopup");
 		}
 
 		// the servers up, a new lord, then the next start to the main menu, where the job is played
