@@ -95,5 +95,44 @@ namespace Game.Tests
 				Assert.Equal(2, EpicTales.s_Instance.m_iLordLevel);
 			});
 		}
+
+		// Japanese, one step back from Korean in the options: the options, a blank name's notice and the sign-in screen
+		// after signing out show its texts, and the guest who signs in again finds it kept
+		[Fact]
+		public void JapaneseChosenInTheOptionsIsShownAndKeptOverASignOut()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.RefreshLaguage -1");
+				Assert.Equal("日本語", UIManager.s_Instance.m_OptionPopup.languageText.text);
+				Run.Taps.Do("OptionPopup.HidePopup");
+				Run.Taps.Do("MainUserInfo.ClickUserInfo");
+				Run.Taps.Do("UserInfoPopup.ClickChangeUserNameBtn");
+				UIManager.s_Instance.m_ChangeUserNamePopup.nameInputField.text = "";
+				Run.Taps.Do("ChangeUserNamePopup.ClickChangeBtn");
+				Assert.Equal("名前を入力してください。", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ClickLogOutBtn");
+				Run.Taps.Do("OptionChoosePopup.ClickOkBtn");
+				Assert.True(TestGame.RunUntil(() => TestGame.Step<LoginManager>() != null && TestGame.Step<LoginManager>().mg_GuestLoginBtn.activeSelf));
+				Assert.Equal("ログイン方法を選んでください。", TestGame.Step<LoginManager>().mt_LoginInfoText.text);
+				TestGame.SignInToServerList();
+				Run.Taps.Do("ServerSelectManager.ClickGameStart");
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					if (EpicTales.s_Instance != null && EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+						Run.Taps.Do("TutorialPanelMgr.Click");
+					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
+				}));
+				Assert.Equal(eLocalizationType.JAPANESE_JP_2, Translation.s_Instance.m_LocalizationType);
+				// one step on is Korean again (the loaded table keeps the language for the next test)
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.RefreshLaguage 1");
+				Assert.Equal("한국어", UIManager.s_Instance.m_OptionPopup.languageText.text);
+			});
+		}
 	}
 }
