@@ -419,5 +419,46 @@ namespace Game.Tests
 				}));
 			});
 		}
+
+		// Every act holds its twelve stages: with the stages opened by the GM menu, the party popup shows the stage's
+		// enemy power, the first hero step's first act shows 36/36 crowns and its act crown reward is taken once (a second
+		// tap refused in words), and act 16 shows its name when the world map opens it from the hero step.
+		[Fact]
+		public void AHeroStepActHoldsItsCrownsAndItsRewardIsTakenOnce()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.ShowGMMenu");
+				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+				gm.inputActNum.text = "16";
+				gm.inputStageNum.text = "1";
+				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1016, 101601)));
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
+				Assert.Equal(Translation.GetStr(4035) + " 91", UIManager.s_Instance.m_NineUnitSelectPopup.fiveEnemyTabManager.battlePowerText.text);
+				Run.Taps.Do("NineUnitSelectPopup.HidePopup");
+				Run.Taps.Do("AdventureMenu.ClickHeroStageBtn");
+				Run.Taps.Do("AdventureDropBoxBtn[0].ClickBoxBtn");
+				Assert.Equal("36/36", UIManager.s_Instance.m_AdventureMenu.actHeroCrownNumText.text);
+				Run.Taps.Do("AdventureMenu.ClickActCrownRewardBtn");
+				Run.Taps.Do("ActCrownRewardPopup.ClickRecvBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60001) == 12));
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("AdventureMenu.ClickActCrownRewardBtn");
+				Assert.Equal(Translation.GetStr(10168), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_WorldMapMenu.gameObject.activeInHierarchy));
+				Run.Taps.Do("WorldMapActCell[7].ClickAct");
+				Assert.Equal("16막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
+			});
+		}
 	}
 }

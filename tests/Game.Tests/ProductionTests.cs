@@ -126,6 +126,12 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => port.mi_OpenCount == 5));
 				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
 				Assert.Equal(1000000, EpicTales.s_Instance.m_iGold);
+
+				// an opened slot's item prices itself from the port tables 1-7 and shows its own count and price
+				Run.Taps.Do("PortItemCell[4].Click");
+				PortItemBuyPopup ask = UIManager.s_Instance.GetComponentInChildren<PortItemBuyPopup>();
+				Assert.Equal("x1", ask.mt_Count.text);
+				Assert.Equal("10", ask.mt_Point.text);
 			});
 		}
 
