@@ -308,6 +308,8 @@ public partial class EpicTales : MonoBehaviour
         curBase.m_iTranscendenceStone = heroInfo.TranscendenceStone;
         curBase.m_iTraining = heroInfo.HeroTraining;
         curBase.m_iTrainingPt = heroInfo.TrainingPt;
+        curBase.m_iCurrentDoneTraininCount = heroInfo.HeroTraining;
+        curBase.m_iMaxTrainingCount = m_protoDataMgr.trainingDataList.Count * 5;
         curBase.m_HeroStoryHp = heroInfo.HeroHp;
         curBase.m_HeroStoryMp = heroInfo.HeroMp;
         // The tutorial override comes after the server values, so during the dungeon tutorial this

@@ -857,6 +857,7 @@ public class TrainingSchoolPopup : UIPopup
         TrainingSlotInfo info = new TrainingSlotInfo(EpicTales.s_Instance.trainingProductionDic[recvArg.Slot]);
         info.baseObj.m_iTrainingPt = recvHero.TrainingPt;
         info.baseObj.m_iTraining = recvHero.HeroTraining;
+        info.baseObj.m_iCurrentDoneTraininCount = recvHero.HeroTraining;
         info.doneBtnActivate = true;
         DBG.Log("inc training count: " + trainingCount);
         info.SetProductInfo(recvArg);

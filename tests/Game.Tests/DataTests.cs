@@ -163,12 +163,21 @@ namespace Game.Tests
 				Assert.NotEqual("", Translation.GetStr(first.dialogueDescID));
 				Assert.EndsWith("/Obj_Dason", et.m_protoDataMgr.heroElementDic[1].prefabPath);
 				Assert.Equal(et.m_protoDataMgr.heroElementDic[1].equipSlot1, et.baseObjDic[1].equipSlot[0].Vnum);
-				// each translation id that the code asks for by its number has words
+				// no dialogue line or lord memory name is a numbered placeholder ("안내 90")
+				foreach (DialogueElement dialogue in et.m_protoDialogueMgr.dialogueElementDic.Values)
+					Assert.DoesNotMatch(@" \d+$", Translation.GetStr(dialogue.dialogueDataList[0].dialogueDescID));
+				foreach (MemoryElement memory in et.m_protoLordMemoryMgr.lordMemoryElementDic.Values)
+					Assert.All(memory.memoryDataList, data => Assert.DoesNotMatch(@" \d+$", Translation.GetStr(data.dialogueNameID)));
+				// each translation id that the code asks for by its number has words, also where the number is
+				// handed to NowTrainingComletePopup.SettingPopup, which passes its last parameter to GetStr
 				string src = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "src");
 				foreach (string file in Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories))
 				{
-					foreach (System.Text.RegularExpressions.Match id in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), @"Translation\.GetStr\s*\(\s*(\d+)\s*\)"))
-						Assert.True(Translation.GetStr(int.Parse(id.Groups[1].Value)) != "", Path.GetFileName(file) + " asks for " + id.Groups[1].Value);
+					foreach (System.Text.RegularExpressions.Match id in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), @"Translation\.\s*GetStr\s*\(\s*(\d+)\s*\)|SettingPopup\s*\([^,()]+,[^,()]+,\s*(\d+)\s*\)"))
+					{
+						string number = id.Groups[1].Success ? id.Groups[1].Value : id.Groups[2].Value;
+						Assert.True(Translation.GetStr(int.Parse(number)) != "", Path.GetFileName(file) + " asks for " + number);
+					}
 				}
 			}
 			finally

@@ -195,6 +195,10 @@ namespace Game.Tests
 				// a meat (100 experience, the item table's) takes hero 1 past the 100 of level 1 (the level table's)
 				BaseObj hero = HeroMenu();
 				Assert.Equal("0/100", UIManager.s_Instance.m_HeroPlaceMenu.m_HeroPlaceBaseInfo.mt_HeroLevelExp.text);
+				// its detail tells its story, and its skills have names
+				Assert.NotEqual("\n", UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceInfo().mt_HeroStory.text);
+				Assert.All(hero.skillSlot, skill => Assert.NotEqual("", Translation.GetStr(skill.m_iSkillNameID)));
+				Assert.Equal("전투력 213", UIManager.s_Instance.m_HeroPlaceMenu.mt_HeroPower.text);
 				Run.Taps.Do("HeroPlaceMenuManager.ClickLevelUp");
 				Run.Taps.Do("HeroPlaceFoodItemCell.PressEat");
 				EngineHost.RunFrame(0.1f);
@@ -203,6 +207,8 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == 9));
 				Assert.Equal(2, hero.m_iHeroLevel);
 				Assert.Equal("0/150", UIManager.s_Instance.m_HeroPlaceMenu.m_HeroPlaceBaseInfo.mt_HeroLevelExp.text);
+				// the level gained adds its grade's growth to the stats
+				Assert.Equal("전투력 222", UIManager.s_Instance.m_HeroPlaceMenu.mt_HeroPower.text);
 			});
 		}
 

@@ -187,6 +187,8 @@ namespace Game.Tests
 				// the first slot's hero, one point (500 gold), done now (10 gems) and ended
 				Run.Taps.Do("TrainingSlotCell[0].SelectHero");
 				EngineHost.RunFrame(0.1f);
+				// the picker shows each hero's training done of the cap (the table's ten steps of five)
+				Assert.Equal("0/50", UnityEngine.Object.FindObjectOfType<TrainingHeroCell>().mt_training.text);
 				Run.Taps.Do("TrainingHeroCell[0].Click");
 				Run.Taps.Do("TrainingDetailPopup.CompleteSelect");
 				Run.Taps.Do("TrainingDetailPopup.DoTraining");
@@ -200,6 +202,9 @@ namespace Game.Tests
 				Run.Taps.Do("TrainingSlotCell[0].DoneTraining");
 				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Assert.True(TestGame.RunUntil(() => slot.HeroID == 0))));
 				Assert.Equal(1, hero.m_iTraining);
+				Run.Taps.Do("TrainingSlotCell[0].SelectHero");
+				EngineHost.RunFrame(0.1f);
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<TrainingHeroCell>(), cell => cell.mt_training.text == "1/50");
 			});
 		}
 

@@ -208,6 +208,9 @@ namespace Game.Tests
 				Run.Taps.Do("ManaSpringMenu.ClickGiveManaButton");
 				Assert.True(TestGame.RunUntil(() => menu.myGuildRecv.AttendCount == 1));
 				Assert.EndsWith(" 1/30", menu.manaSpringPopup.manaGaugeText.text);
+				// the guild chat tells of the gift
+				ChatConnObj chat = EpicTales.s_Instance.chatCanvas.chatConn;
+				Assert.True(TestGame.RunUntil(() => chat.ChatTextCount > 0 && chat.GetMsgElement(chat.ChatTextCount - 1).msg == "tester님이 마나의 샘에 마나를 바쳤습니다."));
 
 				// the second check-in of the day: the code's own check shows its notice, and the count stays
 				Run.Taps.Do("ManaSpringMenu.ClickGiveManaButton");
