@@ -124,8 +124,9 @@ namespace Run
 			};
 		}
 
-		// a shop tab: its scroll view (child 0) holds the grid (its child 0) of the tab's offers, one ShopCell each
-		static View ShopTab(ShopType type, int first, int count)
+		// a shop tab: its scroll view (child 0) holds the grid (its child 0) of the tab's offers, one ShopCell each, with
+		// the price its label shows (prices: one an offer, null where the code sets it)
+		static View ShopTab(ShopType type, int first, int count, params string[] prices)
 		{
 			Dictionary<string, View> children = new Dictionary<string, View>
 			{
@@ -138,6 +139,7 @@ namespace Run
 				{
 					Scripts = new Type[] { typeof(ShopCell) },
 					Values = new Dictionary<string, object> { { "shopType", type }, { "iIdx", i } },
+					Fields = prices.Length > 0 && prices[i - first] != null ? new Dictionary<string, View> { { "PriceText", View.Value("text", prices[i - first]) } } : null,
 				});
 			}
 			return new View { Children = children };
@@ -155,10 +157,10 @@ namespace Run
 				Fields = new Dictionary<string, View> { { "m_HeroPlaceSolidarity", View.At("..") } } };
 		}
 
-		static View AchievementTab(AchievementType_E type)
+		static View AchievementTab(AchievementType_E type, string name)
 		{
 			return new View { Values = new Dictionary<string, object> { { "m_InitType", type } },
-				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") } } };
+				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") }, { "nameText", View.Value("text", name) } } };
 		}
 
 		static View MakeItem()
@@ -415,7 +417,7 @@ namespace Run
 			{ "SelectGuildMarkPopup.markScoller", View.List("GuildMarkCell") },
 			{ "SelectHeroSummonPopup.scroller", View.List("SelectHeroSummonCell") },
 			{ "ServerList.serverScroller", View.List("ServerCell") },
-			{ "SoulStoneSellPopup.m_ReuseableScroller", View.List("SoulStoneCell") },
+			{ "SoulStoneSellPopup.m_ReuseableScroller", View.List("FusionSoulStoneCell") },
 			{ "TownSelectHero.m_ReuseableScroller", View.List("ProductionHeroCell") },
 			{ "TrainingDetailPopup.heroSelectScroll", View.List("TrainingHeroCell") },
 			{ "TrainingSchoolPopup.scroller", View.List("TrainingSlotCell") },
@@ -455,10 +457,14 @@ namespace Run
 			{ "BattleMgr.skillUIMgrList", View.Slots(9) },
 			{ "SkillUIMgr.skillBtn", View.Slots(2) },
 			{ "BattleMgr.nextBtn", new View { Scripts = new Type[] { typeof(NextStageBtn) }, Hidden = true } },
-			// the round panel with the round's title and the pause notice, hidden where the stage shows no rounds
+			// the round panel with the round's title, hidden where the stage shows no rounds
 			{ "BattleMgr.roundInfo", View.At("roundInfo") },
 			{ "BattleMgr.mt_RoundText", View.At("roundInfo/mt_RoundText") },
-			{ "BattleMgr.mt_PauseMsg", View.At("roundInfo/mt_PauseMsg") },
+			// the pause panel with the pause notice, shown by the pause button
+			{ "BattleMgr.pausePanel", new View { Hidden = true } },
+			{ "BattleMgr.mt_PauseMsg", View.At("pausePanel/mt_PauseMsg") },
+			// the simple final skill's panel, shown by the skill (InitMaxFinal) until its end
+			{ "BattleMgr.simpleFinalMgr", new View { Hidden = true } },
 			{ "BannerBuyPopup.cinemaBg1", View.Value("bTop", true) },
 			// the popup effect camera and the size it was made for
 			{ "UIManager.m_UIPopupEff", View.Of(typeof(OrthoRatioScaler)) },
@@ -471,10 +477,11 @@ namespace Run
 			{ "GameStory.m_NarrationClip", View.Slots(1) },
 			{ "GameStory.ms_AfterStoryMsg", View.Slots(1) },
 
-			// the shop's tabs and their offers (ShopCell.OnEnable and Click tell them by shopType and iIdx)
-			{ "SummonMenu", ShopTab(ShopType.Summon, 0, 7) },
-			{ "GoldMenu", ShopTab(ShopType.Gold, 0, 6) },
-			{ "GemMenu", ShopTab(ShopType.Gem, 0, 7) },
+			// the shop's tabs and their offers (ShopCell.OnEnable and Click tell them by shopType and iIdx), with the prices
+			// that the confirm popup (ShopBuyResultPopup.ItemSetting) shows
+			{ "SummonMenu", ShopTab(ShopType.Summon, 0, 7, "300", "1,750", "130", "1,300", "9,800", "98,000", "100") },
+			{ "GoldMenu", ShopTab(ShopType.Gold, 0, 6, null, "88", "300", "500", "1,760", "3,520") },
+			{ "GemMenu", ShopTab(ShopType.Gem, 0, 7, "5,500", "3,300", "5,500", "11,000", "33,000", "55,000", "110,000") },
 			{ "TrophyMenu", ShopTab(ShopType.Trophy, 0, 5) },
 			{ "FriendShopMenu", ShopTab(ShopType.Friend, 6, 2) },
 			// the world map: a cell for each act of a page (15), one for each side mode, the focus points of the map
@@ -534,11 +541,13 @@ namespace Run
 			{ "MainMenuScrollManager.topImageTrans", View.Slots(View.Of(typeof(UnityEngine.UI.Image))) },
 			{ "MainMenuScrollManager.midImageTrans", View.Slots(1) },
 			{ "MainMenuScrollManager.botImageTrans", View.Slots(1) },
-			// the achievements' two tabs, each opening its list in the menu it sits in (the missions', the daily ones')
-			{ "AchievementMenu.tabBtn", View.Slots(AchievementTab(AchievementType_E.Mission), AchievementTab(AchievementType_E.Daily)) },
+			// the achievements' two tabs, each opening its list in the menu it sits in (the missions', the daily ones'), with
+			// its name
+			{ "AchievementMenu.tabBtn", View.Slots(AchievementTab(AchievementType_E.Mission, "업적"), AchievementTab(AchievementType_E.Daily, "일일 업적")) },
 			{ "MailDetailPopup.btnObj", View.Slots(2) },
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
+			{ "ActCrownRewardPopup.itemList", View.Slots(3) },
 			{ "TutorialRewardPopup.rewardItem", View.Slots(5) },
 			{ "CoinExchangeMenu.btnImageList", View.Slots(5) },
 			// the guild menu's tab buttons in AllianceMenuKind_E order, by the names SwitchButton shows them by
@@ -602,6 +611,13 @@ namespace Run
 			{ "HeroPlaceSolidarity.mt_SetAbility", InBoxes("mt_SetAbility", 4) },
 			{ "HeroPlaceSolidarity.mt_SetText", InBoxes("mt_SetText", 4) },
 			{ "HeroPlaceSkill.m_HeroPlaceSkillCell", View.Slots(5) },
+			// a skill's detail, shown by a tap on its cell, with its texts
+			{ "HeroPlaceSkill.mg_SkillInfoPopup", new View { Hidden = true } },
+			{ "HeroPlaceSkill.mt_SkillInfo", View.At("mg_SkillInfoPopup/mt_SkillInfo") },
+			{ "HeroPlaceSkill.mt_SkillRealInfo", View.At("mg_SkillInfoPopup/mt_SkillRealInfo") },
+			// a hero's detail: a frame and an icon for each of its five skills
+			{ "HeroSummonPopup.mi_SkillFrame", View.Slots(5) },
+			{ "HeroSummonPopup.mi_SkillIcon", View.Slots(5) },
 			// a magic society row's six items (MakeItemCell.ItemSetting: each one's EventTrigger)
 			{ "MakeItemCell.m_Items", View.Slots(MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem()) },
 			{ "MakeItemCell.mg_Select", View.Slots(6) },
@@ -643,6 +659,12 @@ namespace Run
 			{ "HeroPlaceOptionAbilityInfo.mt_Power", InBox("mt_Power") },
 			{ "OptionPopup.localPushBg", InBox("localPushBg") },
 			{ "BattleMgr.mt_BoxCntText", InBox("mt_BoxCntText") },
+			{ "ItemCell.mt_EquipGrade", View.At("mg_EquipGrade/mt_EquipGrade") },
+			{ "MenuBackBtnCanvas.mt_MenuName", View.At("mg_Obj/mt_MenuName") },
+			{ "MineSubPopupCanvas.mt_Time", View.At("mg_Time/mt_Time") },
+			{ "LogoSceneManager.mt_CheckStateText", View.At("mg_CheckUI/mt_CheckStateText") },
+			{ "HeroStoryStageCell.rewardText", View.At("rewardBtnImage/rewardText") },
+			{ "HeroStoryStageCell.battleText", View.At("battleBtnImage/battleText") },
 
 			// the abyss boss's rage bar starts empty
 			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },

@@ -339,6 +339,10 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_AchievementRewardPopup != null && UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf));
 				Assert.Equal(1, EpicTales.s_Instance.m_iHeroStorySubPage);
 				Assert.Equal(0, EpicTales.s_Instance.m_iHeroStoryTicket);
+				// the taken reward's cell shows neither the reward's label nor the battle's
+				HeroStoryStageCell taken = UIManager.s_Instance.m_HeroStoryMenu.secondStep.stageCellList[0];
+				Assert.False(taken.rewardText.gameObject.activeInHierarchy);
+				Assert.False(taken.battleText.gameObject.activeInHierarchy);
 				BattleMgr second = PlayStage(() =>
 				{
 					Run.Taps.Do("HeroStoryStageCell[1].ClickBattleBtn");
@@ -410,13 +414,42 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60001) == 11 && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
 				Assert.Equal(Translation.GetStr(10168), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 				Assert.False(EpicTales.s_Instance.IsAdventureCrownRewardRecv(0, 0));
+				UIManager.s_Instance.AllPopupHide();
 
+				// the act's crown reward popup, opened as the act's button opens it, lists the act's reward item
+				UIManager.s_Instance.ShowPopup(POPUPNAME_E.ActCrownRewardPopup, false);
+				UIManager.s_Instance.m_ActCrownRewardPopup.SettingPopup();
+				AchievementRewardItem item = UIManager.s_Instance.m_ActCrownRewardPopup.itemList[0];
+				Assert.True(item.gameObject.activeSelf);
+				Assert.Equal(60001, item.itemVNum);
 				UIManager.s_Instance.AllPopupHide();
 				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() =>
 				{
 					Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 					Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_WorldMapMenu.gameObject.activeInHierarchy));
 				}));
+			});
+		}
+
+		// The gold dungeon's pause notice shows only while the pause button holds the battle.
+		[Fact]
+		public void ThePauseNoticeShowsOnlyWhileTheBattleIsPaused()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Assert.True(UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				BattleMgr battle = BattleMgr.s_Instance;
+				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+
+				Run.Taps.Do("PauseBtn.OnClick");
+				Assert.True(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+				Run.Taps.Do("PauseBtn.HideClick");
+				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
 			});
 		}
 	}

@@ -167,6 +167,7 @@ namespace Game.Tests
 
 				// one of the materials shown first sold
 				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Assert.False(UIManager.s_Instance.m_InventoryMenu.GetComponentInChildren<ItemCell>().mt_EquipGrade.gameObject.activeInHierarchy);
 				Run.Taps.Do("InventoryMaterialItem.ClickSell");
 				Run.Taps.Do("ItemSellPopup.ClickSell");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60002].Count + EpicTales.s_Instance.itemInven[60003].Count == 19));
@@ -288,6 +289,54 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
 				Assert.Equal(Translation.GetStr(488), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 				Assert.Equal(980000, EpicTales.s_Instance.m_iGold);
+			});
+		}
+
+		// Mika's detail, opened from the hero list before summoning, fills its five skills and closes; hero 1's first
+		// skill shows its detail
+		[Fact]
+		public void AnUnsummonedHerosDetailOpensAndASkillsDetailShowsItsText()
+		{
+			Play(() =>
+			{
+				Run.Taps.Do("GoodsCanvas.ClickHeroHolyPlace");
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() =>
+				{
+					UIManager.s_Instance.ShowPopup(POPUPNAME_E.HeroSummonPopup, false);
+					UIManager.s_Instance.m_HeroSummonPopup.SettingPopup(EpicTales.s_Instance.baseObjDic[101]);
+					EngineHost.RunFrame(0.1f);
+				}));
+				Assert.Equal(Translation.GetStr(EpicTales.s_Instance.baseObjDic[101].heroElement.heroNameID), UIManager.s_Instance.m_HeroSummonPopup.mt_HeroNameSub.text);
+				Run.Taps.Do("HeroSummonPopup.HidePopup");
+				Assert.False(UIManager.s_Instance.m_HeroSummonPopup.gameObject.activeSelf);
+
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Skill");
+				Run.Taps.Do("HeroPlaceSkillCell.ShowSkillInfo");
+				HeroPlaceSkill skill = UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSkill();
+				Assert.True(skill.mg_SkillInfoPopup.activeSelf);
+				Assert.True(skill.mt_SkillInfo.gameObject.activeInHierarchy);
+				Assert.NotEqual(string.Empty, skill.mt_SkillInfo.text);
+			});
+		}
+
+		// The soul stone sale refuses an empty choice; the grant's stone, chosen by a tap on its cell, is sold
+		[Fact]
+		public void ASoulStoneIsChosenForSaleByTappingItsCellAndSold()
+		{
+			Play(() =>
+			{
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Solidarity");
+				Run.Taps.Do("HeroPlaceSolidarity.ClickShowSellPopup");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("SoulStoneSellPopup.ClickSell");
+				Assert.Equal(Translation.GetStr(499), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				Run.Taps.Do("FusionSoulStoneCell.Click");
+				Assert.NotEqual("0", UIManager.s_Instance.m_SoulStoneSellPopup.mt_Gold.text);
+				Run.Taps.Do("SoulStoneSellPopup.ClickSell");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
 			});
 		}
 	}

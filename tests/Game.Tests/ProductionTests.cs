@@ -39,6 +39,7 @@ namespace Game.Tests
 			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
 			{
 				Run.Taps.Do("ProductionMenuManager.ClickMine");
+				Assert.False(GameObject.FindObjectOfType<MineSubPopupCanvas>().mt_Time.gameObject.activeInHierarchy);
 				for (int i = 0; i < 3; i++)
 					Run.Taps.Do("MinePopup.ClickRock 2");
 

@@ -58,6 +58,7 @@ namespace Game.Tests
 			{
 				TestGame.Start();
 				ServerSelectManager serverSelect = TestGame.SignInToServerList();
+				Assert.False(LogoSceneManager.s_Instance.mt_CheckStateText.gameObject.activeInHierarchy);
 				Run.Taps.Do("ServerSelectManager.ClickServerList");
 				EngineHost.RunFrame(0.1f);
 				ServerCell[] rows = serverSelect.m_ServerList.GetComponentsInChildren<ServerCell>();

@@ -60,6 +60,10 @@ namespace Game.Tests
 				// the table's first step: 1000 gold for 10 gems
 				Assert.Equal(1001000, EpicTales.s_Instance.m_iGold);
 				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
+				// the next offer's cell shows the price that its confirm popup shows
+				Run.Taps.Do("ShopCell[1].Click 0");
+				Assert.Equal(UIManager.s_Instance.m_ShopBuyResultPopup.confirmMgr.Title2.text,
+					UIManager.s_Instance.m_ShopMenu.goldMenu.GetComponentsInChildren<ShopCell>()[1].PriceText.text);
 			});
 		}
 
@@ -71,8 +75,10 @@ namespace Game.Tests
 				Buy(ShopType.Summon);
 				Assert.True(TestGame.RunUntil(() => GameObject.FindObjectOfType<AnimationSummonEffect>() != null));
 				Assert.Equal(1, UIManager.s_Instance.m_ShopMenu.rewardList[0].Vnum);
-				// the first summon's 300 gems
+				// the first summon's 300 gems, the price that its cell and its confirm popup show
 				Assert.Equal(700, EpicTales.s_Instance.m_iGem);
+				Assert.Equal("300", UIManager.s_Instance.m_ShopBuyResultPopup.confirmMgr.Title2.text);
+				Assert.Equal("300", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[0].PriceText.text);
 			});
 		}
 
@@ -116,6 +122,9 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => !loading.activeSelf));
 				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
 				Assert.False(UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf);
+				// the offer's cell shows the price that its confirm popup showed
+				Assert.Equal(UIManager.s_Instance.m_ShopBuyResultPopup.confirmMgr.Title2.text,
+					UIManager.s_Instance.m_ShopMenu.gemMenu.GetComponentsInChildren<ShopCell>()[0].PriceText.text);
 			});
 		}
 

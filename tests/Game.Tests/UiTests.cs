@@ -435,6 +435,8 @@ namespace Game.Tests
 				TestGame.NewLordAtMainMenu();
 				Run.Taps.Do("MainMenuLowBtnManager.ClickMissionPopup");
 				ReuseableScroller list = UIManager.s_Instance.m_AchievementMenu.m_ReuseableScroller;
+				Assert.Equal("업적", UIManager.s_Instance.m_AchievementMenu.tabBtn[0].nameText.text);
+				Assert.Equal("일일 업적", UIManager.s_Instance.m_AchievementMenu.tabBtn[1].nameText.text);
 
 				Run.Taps.Do("AchievementTabBtn[1].Click");
 				Assert.NotEqual(0, list.Count);
@@ -445,6 +447,10 @@ namespace Game.Tests
 				Assert.NotEqual(0, list.Count);
 				for (int i = 0; i < list.Count; i++)
 					Assert.Equal(AchievementType_E.Mission, ((AchievementElement)list[i]).MissionType);
+
+				// closed, the menu takes the back button's title with it
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Assert.False(MenuBackBtnCanvas.s_Instance.mt_MenuName.gameObject.activeInHierarchy);
 			});
 		}
 
