@@ -1,6 +1,7 @@
 // Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
 // this program), which a new lord gets, and of which a draw gives the first of the kind drawn; and its mails, which a
-// new lord finds in its mailbox; and its other lords, which the stand-in holds from its start.
+// new lord finds in its mailbox (each with the form of the client's mail table it names); and its other lords, which
+// the stand-in holds from its start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,6 +51,7 @@ namespace GameServer
 						attach.data0 = int.Parse(parts[2]);
 						mail.postAttachList.Add(attach);
 						mail.endTime = DateTime.UtcNow.AddDays(int.Parse(parts[3]));
+						mail.formNo = int.Parse(parts[4]);
 						Mails.Add(mail);
 						continue;
 					}

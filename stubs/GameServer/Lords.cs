@@ -12,12 +12,17 @@
 // story stage's reward (kept as taken) and a new story's ticket; food's experience and the levels it reaches, a
 // grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and spent), the fusion tokens of
 // soul stones exchanged; a legend equipment make's gold or gems and materials; the training school's gems, gold, points
-// and times; a hero step's and an act's crown rewards (the table's rows, each taken once). Last week's league ranking
-// is the kept standing. Where the real server draws something, the first entry of that kind in Grant.txt is given (and
-// kept). The other lords of Grant.txt are held from the start. The day's dungeon entries, abyss tickets, mine resets,
-// trophy shop first offer and Golden Island plays are counted, anew on each day of this machine's clock; the hero story
-// keeps its page and stages, each against another lord's arena team, whose heroes' hit points and attack are their
-// first level's in the client's table. Times are this machine's clock.
+// and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won stage's hero
+// experience (to the adventure party's heroes) and gold (its row's Reward); an item's, equipment's and soul stone's
+// sell price (their rows'); a fusion extraction's gold, a port slot's gold or gems, a magic society make's gold (its
+// grade's row); a name change's 100 gems (ChangeUserNamePopup); a Golden Island battle's score as gold; the friend
+// shop's offer of 20 shoes; the attendance's month (this machine's), moved on from a day taken on a new day; an
+// abyss step won, kept as cleared. Last week's league ranking is the kept standing. Where the real server draws
+// something, the first entry of that kind in Grant.txt is given (and kept). The other lords of Grant.txt are held from
+// the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop first offer and Golden Island plays
+// are counted, anew on each day of this machine's clock; the hero story keeps its page and stages, each against
+// another lord's arena team, whose heroes' hit points and attack are their first level's in the client's table. Times
+// are this machine's clock.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -86,6 +91,10 @@ namespace GameServer
 		static readonly int[] s_TrophyPrices = { 0, 10, 20, 20, 100 };
 		// the mine's resets a day (MinePopup: of 3)
 		const int c_MineResets = 3;
+		// a name change's gems (ChangeUserNamePopup checks 100), and the shoes of the friend shop's offer 6
+		// (FriendShopMenu shows 20)
+		const int c_NameChangeGems = 100;
+		const int c_FriendShopShoes = 20;
 		// the training school's six slots (TrainingSlotInfo's open levels), the first open, and the gems that open each
 		// (TrainingSlotInfo.needSlotOpenGemFee)
 		const int c_TrainingSlots = 6;
@@ -235,6 +244,7 @@ namespace GameServer
 			lord.Info.LordLevel = 1;
 			lord.Info.LordIcon = 1;
 			lord.Info.CreateDate = DateTime.Now;
+			lord.Info.AttendMonth = (byte)DateTime.Today.Month;
 			List<short> party = new List<short>();
 			foreach (SvrRewardItem entry in Grant.Entries)
 			{
@@ -307,6 +317,23 @@ namespace GameServer
 			return 0;
 		}
 
+		// the magic society's grade of an item made, as the client counts it (MagicsocietyPopup.GoodsSetting)
+		static int SpellAcademyGrade(int vnum)
+		{
+			switch (TYPE_COMMON.FindType(vnum))
+			{
+				case eItemKind.Gem:
+					return 1;
+				case eItemKind.SoulStone:
+					return PlanData.Row("soulStoneElementDic", vnum).GetProperty("Quality").GetInt32();
+				case eItemKind.Hero:
+					return PlanData.Row("heroElementDic", vnum).GetProperty("startGrade").GetInt32();
+				case eItemKind.Avatar:
+					return PlanData.Row("heroElementDic", vnum).GetProperty("startGrade").GetInt32() + 6;
+			}
+			return PlanData.Row("itemElementDic", vnum).GetProperty("ItemGrade").GetInt32();
+		}
+
 		static SvrCoinExchange NewCoinExchange(int type)
 		{
 			SvrCoinExchange exchange = (SvrCoinExchange)Server.PlainValue(typeof(SvrCoinExchange));
@@ -338,12 +365,19 @@ namespace GameServer
 		}
 
 		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
-		// the trophy shop's first offer bought, the mine's resets and the Golden Island's plays and score
+		// the trophy shop's first offer bought, the mine's resets and the Golden Island's plays and score; the attendance
+		// moves on from a day taken to the next (DayRewardItem), in this machine's month
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
 				return;
 			lord.Day = DateTime.Today;
+			if (lord.Info.AttendReward)
+			{
+				lord.Info.AttendCount++;
+				lord.Info.AttendReward = false;
+			}
+			lord.Info.AttendMonth = (byte)DateTime.Today.Month;
 			foreach (SvrDungeon dungeon in lord.Dungeons)
 				dungeon.Count = 0;
 			lord.Info.AbyssTicket = 0;
@@ -450,6 +484,9 @@ namespace GameServer
 					break;
 				case eItemKind.SkillGem:
 					lord.Info.SkillGem += entry.Cnt;
+					break;
+				case eItemKind.Shoes:
+					lord.Info.BlackStone += entry.Cnt;
 					break;
 				case eItemKind.Hero:
 					if (lord.Hero(entry.Vnum) == null)
@@ -619,6 +656,7 @@ namespace GameServer
 						return null;
 					}
 					info.PlayerName = (string)args[0];
+					info.Gem -= c_NameChangeGems;
 					return new object[] { info.PlayerName, info.Gem };
 				case "sendLordIconVNum":
 					info.LordIcon = (int)args[0];
@@ -638,6 +676,11 @@ namespace GameServer
 
 				// items and gold
 				case "SendItemSell":
+					// the price the client shows: an item's row's Sell a piece, an equipment's EquipSellMoney
+					if (TYPE_COMMON.FindType((int)args[0]) == eItemKind.Equip)
+						info.Gold += PlanData.Row("equipElementDic", (int)args[0]).GetProperty("EquipSellMoney").GetInt32();
+					else
+						info.Gold += PlanData.Row("itemElementDic", (int)args[0]).GetProperty("Sell").GetInt32() * (int)args[1];
 					AddItem(lord, (int)args[0], -(int)args[1]);
 					// an equipment sold from a hero: the one the slot key (its serial) names leaves its slot empty (a slot
 					// the answer leaves out keeps the hero table's equipment on the client)
@@ -658,8 +701,13 @@ namespace GameServer
 				case "SendMaterialCompose":
 					return new object[] { AddItem(lord, (int)args[0], 1), info.Gold };
 				case "SendSoulStoneSell":
+					// each stone's row's Sell (SoulStoneSellPopup adds them up)
 					foreach (long serial in (List<long>)args[0])
-						lord.SoulStones.RemoveAll(x => x.SerNum == serial);
+					{
+						SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == serial);
+						info.Gold += PlanData.Row("soulStoneElementDic", stone.Vnum).GetProperty("Sell").GetInt32();
+						lord.SoulStones.Remove(stone);
+					}
 					return new object[] { info.Gold };
 				case "SendEquipSoulStone":
 					lord.SoulStones.Find(x => x.SerNum == (long)args[1]).HeroId = (short)(int)args[0];
@@ -822,9 +870,30 @@ namespace GameServer
 					return new object[] { 0, info.BlackStone, info.BlackStoneTimePassed, new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>() };
 				}
 				case "sendEndAdventureOPR":
+				{
+					// a win: the stage's row's hero experience (to each hero of the adventure party played) and gold
+					int heroExp = 0;
+					int gold = 0;
 					if (!(bool)args[1])
+					{
 						Clear(lord, (int)args[2], (int)args[3], (byte)args[4]);
-					return new object[] { new List<SvrRewardItem>(), ListOf(info.BlackStone, 0, 0, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
+						foreach (JsonElement stage in PlanData.Row("adventureElementDic", (int)args[2]).GetProperty("stageElement").EnumerateArray())
+						{
+							if (stage.GetProperty("StageNum").GetInt32() != (int)args[3])
+								continue;
+							heroExp = stage.GetProperty("Reward").GetProperty("RewardHeroExp").GetInt32();
+							gold = stage.GetProperty("Reward").GetProperty("RewardGold").GetInt32();
+						}
+						info.Gold += gold;
+						foreach (short heroId in info.partyInven[(byte)eStageType.Adventure].partyInfo[Convert.ToByte(args[5])].HeroId)
+						{
+							hero = lord.Hero(heroId);
+							if (hero != null)
+								AddHeroExp(lord, hero, heroExp);
+						}
+					}
+					return new object[] { new List<SvrRewardItem>(), ListOf(info.BlackStone, heroExp, gold, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
+				}
 				case "sendAdventureCrownReward":
 				{
 					// a hero step's crown reward (the table's row of the step + 2, as AdventureCrownRewardPopup reads it),
@@ -895,8 +964,11 @@ namespace GameServer
 					return new object[] { new List<SvrRewardItem>(), info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)dungeon.Count };
 				}
 				case "sendEndAbyssOPR":
-					// an entry uses one of the day's tickets
+					// an entry uses one of the day's tickets; a win keeps its step (the stage's number within the map, as
+					// the client counts it) as cleared
 					info.AbyssTicket++;
+					if (!(bool)args[1])
+						lord.Abyss.ClearStep = (short)Math.Max(lord.Abyss.ClearStep, (int)args[3] % ((int)args[2] * 10000));
 					return new object[] { new List<SvrRewardItem>(), SecondsToDailyReset(), lord.Abyss.ClearStep, info.AbyssTicket };
 
 				// the Golden Island: a battle is one of the day's plays, and its kill points add to the day's score and the
@@ -907,6 +979,8 @@ namespace GameServer
 				case "sendEndGoldenIslandBattleOPR":
 					lord.League.TodayScore += (int)args[3];
 					lord.League.TopScore += (int)args[3];
+					// the score won as gold (RewardGoldenIsland shows it)
+					info.Gold += (int)args[3];
 					return new object[] { info.Gold };
 				case "sendGetTopRankListOPR":
 					return new object[] { LeagueRanking() };
@@ -979,10 +1053,17 @@ namespace GameServer
 				// shop
 				case "sendShopBuySummon":
 				{
-					SvrRewardItem drawn = Give(lord, Grant.First(eItemKind.Hero));
 					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
-					// where the shop's are with the gold
+					// where the shop's are with the gold; its offer 6 gives its shoes
 					byte idx = (byte)args[1];
+					SvrRewardItem drawn = Grant.First(eItemKind.Hero);
+					if (idx == 6)
+					{
+						drawn = new SvrRewardItem();
+						drawn.Vnum = -3;
+						drawn.Cnt = c_FriendShopShoes;
+					}
+					Give(lord, drawn);
 					// a shop summon's price as ShopMenu checks it: gems for 0, 1 and 3, gold for 5 (2 and 4 are free, the
 					// answered time having run out); a friend shop offer costs the 50 friend points the client checks
 					int[] gemPrices = { 300, 1750, 0, 1300, 0, 0 };
@@ -1080,6 +1161,8 @@ namespace GameServer
 
 				// production
 				case "SendMakeNormal":
+					// the grade's gold (MagicsocietyPopup.GoodsSetting: spellAcademyDataList's row of the item's grade)
+					info.Gold -= PlanData.Table("SpellAcademyDataElement").GetProperty("spellAcademyDataList")[SpellAcademyGrade((int)args[0]) - 1].GetProperty("Gold").GetInt32();
 					lord.MagicSociety.ItemVnum = (int)args[0];
 					lord.MagicSociety.UseMakeCount--;
 					return new object[] { lord.MagicSociety, info.Gold };
@@ -1176,12 +1259,14 @@ namespace GameServer
 				}
 				case "SendPortSlotBuy":
 				{
-					// the slot named opens, and the balance answered is the one of the slot's cost kind (PortPopup:
-					// gems where the client's port row names some, else gold)
+					// the slot named opens for its port row's gold and gems, and the balance answered is the one of the
+					// slot's cost kind (PortPopup: gems where the row names some, else gold)
 					int idx = (int)args[0];
 					lord.Port.OpenCount = Math.Max(lord.Port.OpenCount, idx + 1);
-					bool gem = PlanData.Table("portDataElement").GetProperty("portDataList")[idx].GetProperty("Gem").GetInt32() > 0;
-					return new object[] { lord.Port, gem ? info.Gem : info.Gold };
+					JsonElement cost = PlanData.Table("portDataElement").GetProperty("portDataList")[idx];
+					info.Gem -= cost.GetProperty("Gem").GetInt32();
+					info.Gold -= cost.GetProperty("Gold").GetInt32();
+					return new object[] { lord.Port, cost.GetProperty("Gem").GetInt32() > 0 ? info.Gem : info.Gold };
 				}
 				case "sendProductionFusionExtraction":
 				{
@@ -1189,6 +1274,8 @@ namespace GameServer
 					int idx = (int)args[0];
 					int count = (int)args[1];
 					lord.Fusion.Point[idx] -= count;
+					// the attribute's ExtractionGold each (fusionElementDic, FusionExtractionPopup)
+					info.Gold -= PlanData.Row("fusionElementDic", idx).GetProperty("ExtractionGold").GetInt32() * count;
 					List<SvrRewardItem> drawn = new List<SvrRewardItem>();
 					for (int i = 0; i < count; i++)
 					{

@@ -58,6 +58,7 @@ namespace GameServer
 					Post copy = new Post();
 					copy.postNo = ++m_lastPostNo;
 					copy.endTime = mail.endTime;
+					copy.formNo = mail.formNo;
 					copy.postAttachList = new List<PostAttach>(mail.postAttachList);
 					player.Posts.Add(copy);
 				}

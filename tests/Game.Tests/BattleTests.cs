@@ -226,6 +226,9 @@ namespace Game.Tests
 				Assert.True(battle.fRoundTime > 0f);
 				Assert.True(battle.rewardUIMgr.winUI.activeSelf);
 				Assert.NotEqual(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
+				// the stage row's hero experience and gold, shown and kept
+				Assert.Equal(30, battle.rewardUIMgr.iRewardHeroExp);
+				Assert.Equal(1000100, EpicTales.s_Instance.m_iGold);
 			});
 		}
 
@@ -378,6 +381,8 @@ namespace Game.Tests
 				Assert.True(SceneDefine.IsScene("AbyssScene"));
 				Assert.True(battle.IsClear());
 				Assert.True(battle.rewardUIMgr.abyssWin.gameObject.activeSelf);
+				// the step won is kept
+				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].ClearStep);
 			});
 		}
 	

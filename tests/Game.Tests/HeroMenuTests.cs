@@ -73,6 +73,8 @@ namespace Game.Tests
 				Run.Taps.Do("SoulStoneInvenPopup.ClickSell");
 				Run.Taps.Do("ChoosePopup.ClickOK");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
+				// its row's price (Sell)
+				Assert.Equal(1000010, EpicTales.s_Instance.m_iGold);
 				Assert.False(tab.mt_SetInCount[1].transform.parent.gameObject.activeSelf);
 				Assert.True(tab.gameObject.activeInHierarchy);
 			});
@@ -170,6 +172,8 @@ namespace Game.Tests
 				Run.Taps.Do("InventoryMaterialItem.ClickSell");
 				Run.Taps.Do("ItemSellPopup.ClickSell");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60002].Count + EpicTales.s_Instance.itemInven[60003].Count == 19));
+				// its row's price (Sell)
+				Assert.Equal(1000010, EpicTales.s_Instance.m_iGold);
 
 				// a meat given to a hero picked in the list (the row the popup's index names)
 				Run.Taps.Do("InventoryMenu.ClickKindBtn 3");

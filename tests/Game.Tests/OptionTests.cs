@@ -27,6 +27,7 @@ namespace Game.Tests
 				UIManager.s_Instance.m_ChangeUserNamePopup.nameInputField.text = "lord2";
 				Run.Taps.Do("ChangeUserNamePopup.ClickChangeBtn");
 				Assert.True(TestGame.RunUntil(() => MainUserInfo.sInstance.mt_UserName.text == "lord2"));
+				Assert.Equal(900, EpicTales.s_Instance.m_iGem);
 				Run.Taps.Do("MainUserInfo.ClickUserInfo");
 				Run.Taps.Do("UserInfoPopup.ClickChangeIconBtn");
 				EngineHost.RunFrame(0.1f);

@@ -68,6 +68,8 @@ namespace Game.Tests
 				ProductionMagicSociety society = EpicTales.s_Instance.m_ProductionMagicSociety;
 				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 60002));
 				Assert.Equal(4, society.mi_UseMakeCount);
+				// the item's grade's gold (spellAcademyDataList)
+				Assert.Equal(999000, EpicTales.s_Instance.m_iGold);
 				int count = EpicTales.s_Instance.itemInven[60002].Count;
 				Run.Taps.Do("MagicsocietyPopup.ClickGetItem");
 				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 0));
@@ -108,24 +110,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void APortSlotBoughtOpensAndTheBalanceOfItsCostKindIsTheOneAnswered()
+		public void APortSlotBoughtOpensAndTakesItsCost()
 		{
 			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
 			{
 				Run.Taps.Do("ProductionMenuManager.ClickPort");
 				ProductionPort port = EpicTales.s_Instance.m_ProductionPort;
-				// the fourth slot costs gold, the fifth gems (portDataElement); no price is taken here
+				// the fourth slot costs 1000 gold, the fifth 50 gems (portDataElement)
 				Run.Taps.Do("PortItemCell[3].Click");
 				Run.Taps.Do("PortSlotBuyPopup.ClickBuy");
 				Assert.True(TestGame.RunUntil(() => port.mi_OpenCount == 4));
-				Assert.Equal(1000000, EpicTales.s_Instance.m_iGold);
+				Assert.Equal(999000, EpicTales.s_Instance.m_iGold);
 				Assert.False(UIManager.s_Instance.m_PortPopup.m_PortItemCell[3].mg_Lock.activeSelf);
 
 				Run.Taps.Do("PortItemCell[4].Click");
 				Run.Taps.Do("PortSlotBuyPopup.ClickBuy");
 				Assert.True(TestGame.RunUntil(() => port.mi_OpenCount == 5));
-				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
-				Assert.Equal(1000000, EpicTales.s_Instance.m_iGold);
+				Assert.Equal(950, EpicTales.s_Instance.m_iGem);
+				Assert.Equal(999000, EpicTales.s_Instance.m_iGold);
 			});
 		}
 
@@ -144,6 +146,8 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_FusionExtractionCompletePopup != null && UIManager.s_Instance.m_FusionExtractionCompletePopup.gameObject.activeSelf));
 				Assert.Equal(9, EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[1]);
 				Assert.Equal(stones + 1, EpicTales.s_Instance.soulStoneInven.Count);
+				// its gold: the attribute's ExtractionGold (fusionElementDic)
+				Assert.Equal(999900, EpicTales.s_Instance.m_iGold);
 			});
 		}
 

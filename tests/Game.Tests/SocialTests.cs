@@ -142,6 +142,8 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => Shown<MailCell>(menu).Length == 1));
 				Assert.Equal(0, EpicTales.s_Instance.GetInvenItemCount(60004));
 				Run.Taps.Do("MailCell.Click");
+				// its form's title (formListElementDic 1)
+				Assert.Equal("선물", UIManager.s_Instance.m_MailDetailPopup.mt_Title.text);
 				Run.Taps.Do("MailDetailPopup.GetMail");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60004) == 5));
 				Assert.True(UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf);

@@ -102,6 +102,8 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf));
 				Assert.Equal(70, EpicTales.s_Instance.m_iFriendShip);
 				Assert.Equal(1000, EpicTales.s_Instance.m_iGem);
+				// the offer's 20 shoes
+				Assert.Equal(20, EpicTales.s_Instance.m_iBlackStone);
 			});
 		}
 
@@ -149,6 +151,8 @@ namespace Game.Tests
 		{
 			MainMenu.Play("MainMenuBtnManager.ClickDayRewardPopup", () =>
 			{
+				// the title names this machine's month
+				Assert.Equal(string.Format(Translation.GetStr(4174), DateTime.Today.Month), UIManager.s_Instance.m_DayRewardPopup.titleText.text);
 				Run.Taps.Do("DayRewardItem[0].ClickGetRewradItem");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_AttendReward));
 				Assert.Equal(11, EpicTales.s_Instance.itemInven[60001].Count);
@@ -173,6 +177,27 @@ namespace Game.Tests
 				CoinExchangeData entry = EpicTales.s_Instance.coinExchangeDic[1].exchangeDataList[0];
 				Assert.True(TestGame.RunUntil(() => entry.Reward));
 				Assert.Equal(9900, EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin);
+			});
+		}
+
+		// a day taken, then the kept lord's day of counts moved back one (the clock's next day): the next start offers
+		// the second day, not yet taken
+		[Fact]
+		public void OnTheNextDayTheAttendanceMovesOnFromTheDayTaken()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("MainMenuBtnManager.ClickDayRewardPopup");
+				Run.Taps.Do("DayRewardItem[0].ClickGetRewradItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_AttendReward));
+				GameServer.Lords lords = (GameServer.Lords)typeof(GameServer.Social).GetField("m_lords", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.Social);
+				foreach (GameServer.Lords.Lord lord in lords.All)
+					lord.Day = DateTime.Today.AddDays(-1);
+
+				TestGame.StartAtMainMenu();
+				Assert.Equal(1, EpicTales.s_Instance.m_AttendCount);
+				Assert.False(EpicTales.s_Instance.m_AttendReward);
 			});
 		}
 	}
