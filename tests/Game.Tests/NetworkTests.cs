@@ -91,11 +91,11 @@ namespace Game.Tests
 			{
 				LordInfo lord;
 				NetConnection connection = SignIn(server, "tester", out lord);
-				// a sale names no price here: the gold stays; the items sold go
-				Assert.Equal(1000000, Ask<int>(connection, "SendItemSell", 60001, 3, 0L));
+				// a sale adds the item row's price (Sell, 10 a piece) and the items sold go; a name change takes 100 gems
+				Assert.Equal(1000030, Ask<int>(connection, "SendItemSell", 60001, 3, 0L));
 				Response<string, int> renamed = connection.SendOPREncrypted<string, int>("sendChangePlayerNameOPR", "renamed");
 				Wait(renamed, 10f);
-				Assert.Equal(1000, renamed.Result2);
+				Assert.Equal(900, renamed.Result2);
 				Assert.Equal(2, Ask<int>(connection, "sendLordIconVNum", 2));
 				Assert.Equal(2, Ask<int>(connection, "sendGMChangeLordLevelOPR", 1));
 				Assert.Equal(5, Ask<int>(connection, "sendGMAddHeroOPR", 5));
@@ -104,8 +104,8 @@ namespace Game.Tests
 				// the next start finds all of it
 				connection = SignIn(server, null, out lord);
 				Assert.Equal("renamed", lord.PlayerName);
-				Assert.Equal(1000000, lord.Gold);
-				Assert.Equal(1000, lord.Gem);
+				Assert.Equal(1000030, lord.Gold);
+				Assert.Equal(900, lord.Gem);
 				Assert.Equal(2, lord.LordLevel);
 				Assert.Equal(2, lord.LordIcon);
 				Assert.Equal(7, lord.itemInven[60001].Cnt);

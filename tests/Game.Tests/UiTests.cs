@@ -479,11 +479,13 @@ namespace Game.Tests
 				Assert.False(result.trainingBtn.activeSelf);
 				// the play counted, as the server stand-in counts it
 				Assert.Equal("2/3", result.goldenIslandWin.leftChallengeText.text);
+				int score = BattleMgr.s_Instance.ResultKillPoint;
+				Assert.NotEqual(0, score);
 				Run.Taps.Do("RewardEndBtn.OnClick");
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
 					&& UIManager.s_Instance.m_GoldenIslandMenu != null && UIManager.s_Instance.m_GoldenIslandMenu.gameObject.activeInHierarchy));
-				// the battle's end answers the kept gold
-				Assert.Equal(gold, EpicTales.s_Instance.m_iGold);
+				// the battle's end adds its score to the kept gold
+				Assert.Equal(gold + score, EpicTales.s_Instance.m_iGold);
 			});
 		}
 	}
