@@ -129,10 +129,6 @@ namespace Game.Tests
 					return GoodsCanvas.s_Instance != null && GoodsCanvas.s_Instance.gameObject.activeInHierarchy;
 				}));
 				Assert.Equal(eLocalizationType.JAPANESE_JP_2, Translation.s_Instance.m_LocalizationType);
-				// one step on is Korean again (the loaded table keeps the language for the next test)
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.RefreshLaguage 1");
-				Assert.Equal("한국어", UIManager.s_Instance.m_OptionPopup.languageText.text);
 			});
 		}
 	}

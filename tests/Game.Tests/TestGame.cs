@@ -19,6 +19,9 @@ namespace Game.Tests
 		{
 			TestGame.End();
 			PlayerPrefs.DeleteAll();
+			// the loaded texts keep the language a test chose: a new device's is the prefab's own, Korean
+			if (Translation.s_Instance != null)
+				Translation.s_Instance.m_LocalizationType = eLocalizationType.KOREAN_0;
 		}
 
 		public override void After(MethodInfo methodUnderTest)
