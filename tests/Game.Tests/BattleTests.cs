@@ -400,13 +400,7 @@ namespace Game.Tests
 			WithServer(() =>
 			{
 				TestGame.NewLordAtMainMenu();
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-				gm.inputActNum.text = "15";
-				gm.inputStageNum.text = "1";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1015, 101501)));
+				TestGame.OpenStages(15, 1);
 				UIManager.s_Instance.AllPopupHide();
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
@@ -445,13 +439,7 @@ namespace Game.Tests
 			WithServer(() =>
 			{
 				TestGame.NewLordAtMainMenu();
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-				gm.inputActNum.text = "16";
-				gm.inputStageNum.text = "1";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1016, 101601)));
+				TestGame.OpenStages(16, 1);
 				UIManager.s_Instance.AllPopupHide();
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");

@@ -54,13 +54,7 @@ namespace Game.Tests
 				Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
 				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
 				Assert.False(EpicTales.s_Instance.equipedSoulStone.ContainsKey((short)hero.m_iVnum));
-				Gm(gm =>
-				{
-					gm.inputActNum.text = "1";
-					gm.inputStageNum.text = "5";
-				});
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100105)));
+				TestGame.OpenStages(1, 5);
 				Run.Taps.Do("OptionPopup.HidePopup");
 
 				Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
@@ -228,13 +222,7 @@ namespace Game.Tests
 		// act 1's stage 8 cleared by the GM menu (food is locked until then)
 		static void OpenFood()
 		{
-			Gm(gm =>
-			{
-				gm.inputActNum.text = "1";
-				gm.inputStageNum.text = "8";
-			});
-			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100108)));
+			TestGame.OpenStages(1, 8);
 			Run.Taps.Do("OptionPopup.HidePopup");
 		}
 

@@ -184,13 +184,7 @@ namespace Game.Tests
 			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
 			{
 				// the school opens at act 1's third stage
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-				gm.inputActNum.text = "1";
-				gm.inputStageNum.text = "3";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100103)));
+				TestGame.OpenStages(1, 3);
 				Run.Taps.Do("OptionPopup.HidePopup");
 				Run.Taps.Do("ProductionMenuManager.CllickTrainingSchool");
 				EngineHost.RunFrame(0.1f);
@@ -264,13 +258,7 @@ namespace Game.Tests
 			TestGame.WithServers(server =>
 			{
 				TestGame.NewLordAtMainMenu();
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-				gm.inputActNum.text = "4";
-				gm.inputStageNum.text = "12";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1004, 100412)));
+				TestGame.OpenStages(4, 12);
 				Run.Taps.Do(menu);
 				job();
 			});

@@ -71,13 +71,7 @@ namespace Game.Tests
 		// raises the lord to level 10 (the guild's)
 		static void OpenTheSocialMenus()
 		{
-			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-			Run.Taps.Do("OptionPopup.ShowGMMenu");
-			GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-			gm.inputActNum.text = "3";
-			gm.inputStageNum.text = "6";
-			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1003, 100306)));
+			TestGame.OpenStages(3, 6);
 			while (EpicTales.s_Instance.m_iLordLevel < 10)
 			{
 				int level = EpicTales.s_Instance.m_iLordLevel;
@@ -459,13 +453,7 @@ namespace Game.Tests
 			Play(server =>
 			{
 				MakeAGuild();
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-				gm.inputActNum.text = "6";
-				gm.inputStageNum.text = "6";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
+				TestGame.OpenStages(6, 6);
 				UIManager.s_Instance.AllPopupHide();
 				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");

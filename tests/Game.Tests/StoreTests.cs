@@ -89,13 +89,7 @@ namespace Game.Tests
 			{
 				// act 1's stage 4 cleared (the friends' menu opens then) and 120 friend points, from the GM menu
 				TestGame.NewLordAtMainMenu();
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-				gm.inputActNum.text = "1";
-				gm.inputStageNum.text = "4";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1001, 100104)));
+				GMMenu gm = TestGame.OpenStages(1, 4);
 				gm.inputAddFriendShipText.text = "120";
 				Run.Taps.Do("GMMenu.GMAddFriendShip");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iFriendShip == 120));

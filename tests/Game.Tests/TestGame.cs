@@ -86,6 +86,19 @@ namespace Game.Tests
 			return log.ToString();
 		}
 
+		// the GM menu, opened from the options, opens the stages up to the act's stage named; it stays open
+		public static GMMenu OpenStages(int act, int stage)
+		{
+			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+			Run.Taps.Do("OptionPopup.ShowGMMenu");
+			GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
+			gm.inputActNum.text = act.ToString();
+			gm.inputStageNum.text = stage.ToString();
+			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
+			Assert.True(RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1000 + act, (1000 + act) * 100 + stage)));
+			return gm;
+		}
+
 		// frames of 0.1 s, about ten times faster than the clock (the game's slides and battles run on it), until
 		// done, at most 120 s
 		public static bool RunUntil(Func<bool> done, Action eachFrame = null)

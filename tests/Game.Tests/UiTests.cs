@@ -190,12 +190,7 @@ namespace Game.Tests
 				TestGame.NewLordAtMainMenu();
 
 				UIManager uim = UIManager.s_Instance;
-				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-				Run.Taps.Do("OptionPopup.ShowGMMenu");
-				uim.m_OptionPopup.gmMenuPopup.inputActNum.text = "6";
-				uim.m_OptionPopup.gmMenuPopup.inputStageNum.text = "6";
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
+				TestGame.OpenStages(6, 6);
 				uim.AllPopupHide();
 
 				Func<Component>[] menus =
@@ -463,9 +458,7 @@ namespace Game.Tests
 			{
 				TestGame.NewLordAtMainMenu();
 				EndFirstTutorial();
-				Gm(g => { g.inputActNum.text = "6"; g.inputStageNum.text = "6"; });
-				Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1006, 100606)));
+				TestGame.OpenStages(6, 6);
 				UIManager.s_Instance.AllPopupHide();
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
