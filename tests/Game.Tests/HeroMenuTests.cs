@@ -34,7 +34,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				// a second soul stone 70001 (sets 1 and 2) beside the grant's
-				Gm(gm =>
+				TestGame.Gm(gm =>
 				{
 					gm.inputSoulStoneVNumText.text = "70001";
 					gm.inputSoulStoneGradeText.text = "1";
@@ -97,7 +97,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				// two legend swords (hero 1's) from the GM menu
-				Gm(gm => gm.inputItemVNumText.text = "62101");
+				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
 				for (int count = 1; count <= 2; count++)
 				{
 					Run.Taps.Do("GMMenu.GMAddInvenItem");
@@ -134,7 +134,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
-				Gm(gm => gm.inputSummonVNumText.text = "2001");
+				TestGame.Gm(gm => gm.inputSummonVNumText.text = "2001");
 				for (int stones = 1; stones <= 60; stones++)
 				{
 					Run.Taps.Do("GMMenu.GMAddAvatar");
@@ -209,14 +209,6 @@ namespace Game.Tests
 				// the level gained adds its grade's growth to the stats
 				Assert.Equal("전투력 222", UIManager.s_Instance.m_HeroPlaceMenu.mt_HeroPower.text);
 			});
-		}
-
-		// the GM menu open, its inputs set
-		static void Gm(System.Action<GMMenu> inputs)
-		{
-			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-			Run.Taps.Do("OptionPopup.ShowGMMenu");
-			inputs(Object.FindObjectOfType<GMMenu>());
 		}
 
 		// act 1's stage 8 cleared by the GM menu (food is locked until then)

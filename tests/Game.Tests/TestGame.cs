@@ -86,14 +86,20 @@ namespace Game.Tests
 			return log.ToString();
 		}
 
-		// the GM menu, opened from the options, opens the stages up to the act's stage named; it stays open
-		public static GMMenu OpenStages(int act, int stage)
+		// the GM menu open, its inputs set
+		public static GMMenu Gm(Action<GMMenu> inputs)
 		{
 			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
 			Run.Taps.Do("OptionPopup.ShowGMMenu");
 			GMMenu gm = UIManager.s_Instance.m_OptionPopup.gmMenuPopup;
-			gm.inputActNum.text = act.ToString();
-			gm.inputStageNum.text = stage.ToString();
+			inputs(gm);
+			return gm;
+		}
+
+		// the GM menu opens the stages up to the act's stage named; it stays open
+		public static GMMenu OpenStages(int act, int stage)
+		{
+			GMMenu gm = Gm(g => { g.inputActNum.text = act.ToString(); g.inputStageNum.text = stage.ToString(); });
 			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
 			Assert.True(RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1000 + act, (1000 + act) * 100 + stage)));
 			return gm;

@@ -249,16 +249,6 @@ namespace Game.Tests
 			});
 		}
 
-		// the GM menu open, its inputs set
-		static GMMenu Gm(Action<GMMenu> inputs)
-		{
-			Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
-			Run.Taps.Do("OptionPopup.ShowGMMenu");
-			GMMenu gm = UnityEngine.Object.FindObjectOfType<GMMenu>();
-			inputs(gm);
-			return gm;
-		}
-
 		// the first tutorial's dialogues tapped away, as the README's first start does: the main scene's next loads
 		// then wait for no dialogue
 		static void EndFirstTutorial()
@@ -274,7 +264,7 @@ namespace Game.Tests
 		// heroes 101, 107 and 201 added by the GM menu to a new lord's 1, 2 and 3, and act 2 stage 6 opened
 		static void SixHeroesAndTheArena()
 		{
-			GMMenu gm = Gm(g => { g.inputActNum.text = "2"; g.inputStageNum.text = "6"; });
+			GMMenu gm = TestGame.Gm(g => { g.inputActNum.text = "2"; g.inputStageNum.text = "6"; });
 			foreach (int vnum in new int[] { 101, 107, 201 })
 			{
 				gm.inputHeroVNumText.text = vnum.ToString();
