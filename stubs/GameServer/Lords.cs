@@ -1500,9 +1500,18 @@ namespace GameServer
 			return null;
 		}
 
-		// a won stage (or one the GM menu opens) is kept as cleared, with the best stars
+		// a won stage (or one the GM menu opens) is kept as cleared, with the best stars; the last stage of the current
+		// hero step's fourteenth act (the last that the menu's "next" reaches; AdventureMenu: the tiers are fifths of the
+		// acts in order, the hero steps from the third) raises the hero step by one, to 2 at most
 		static void Clear(Lord lord, int map, int stageNum, byte star)
 		{
+			JsonElement acts = PlanData.Table("adventureElementDic").GetProperty("keys");
+			if (lord.Info.AdventureHeroStep < 2 && map == acts[acts.GetArrayLength() / 5 * (lord.Info.AdventureHeroStep + 2) + 13].GetInt32())
+			{
+				JsonElement stageList = PlanData.Row("adventureElementDic", map).GetProperty("stageElement");
+				if (stageNum == stageList[stageList.GetArrayLength() - 1].GetProperty("StageNum").GetInt32())
+					lord.Info.AdventureHeroStep++;
+			}
 			DicAdventure stages;
 			if (!lord.Adventure.TryGetValue(map, out stages))
 			{
