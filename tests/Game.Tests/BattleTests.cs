@@ -391,16 +391,16 @@ namespace Game.Tests
 		}
 	
 
-		// The adventure's hero tier: with its acts' crowns opened by the GM menu, the first step's crown reward is taken in
-		// its popup and arrives in the inventory; a second tap before the answer is refused by the server (its notice
-		// shown), and the world map opened after leaving the hero tier raises no exception.
+		// The adventure's hero tier: with its first act's crowns opened by the GM menu, the first step's crown reward is
+		// taken in its popup and arrives in the inventory; a second tap before the answer is refused by the server (its
+		// notice shown), and the world map opened after leaving the hero tier raises no exception.
 		[Fact]
 		public void AHeroTierCrownRewardIsTakenOnceAndTheWorldMapOpensAfter()
 		{
 			WithServer(() =>
 			{
 				TestGame.NewLordAtMainMenu();
-				TestGame.OpenStages(15, 1);
+				TestGame.OpenStages(31, 12);
 				UIManager.s_Instance.AllPopupHide();
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
@@ -432,14 +432,14 @@ namespace Game.Tests
 
 		// Every act holds its twelve stages: with the stages opened by the GM menu, the party popup shows the stage's
 		// enemy power, the first hero step's first act shows 36/36 crowns and its act crown reward is taken once (a second
-		// tap refused in words), and act 16 shows its name when the world map opens it from the hero step.
+		// tap refused in words), and the world map's eighth act opened from the hero step is the step's eighth.
 		[Fact]
 		public void AHeroStepActHoldsItsCrownsAndItsRewardIsTakenOnce()
 		{
 			WithServer(() =>
 			{
 				TestGame.NewLordAtMainMenu();
-				TestGame.OpenStages(16, 1);
+				TestGame.OpenStages(32, 1, 3);
 				UIManager.s_Instance.AllPopupHide();
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
@@ -461,7 +461,7 @@ namespace Game.Tests
 				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_WorldMapMenu.gameObject.activeInHierarchy));
 				Run.Taps.Do("WorldMapActCell[7].ClickAct");
-				Assert.Equal("16막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
+				Assert.Equal("영웅 1단계 8막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
 			});
 		}
 
@@ -484,6 +484,73 @@ namespace Game.Tests
 				Assert.True(battle.mt_PauseMsg.gameObject.activeInHierarchy);
 				Run.Taps.Do("PauseBtn.HideClick");
 				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+			});
+		}
+
+		// The acts' five tiers of fifteen: with act 14 opened by the GM menu, the normal tier's pages run from act 1 to
+		// act 14, whose "next" shows the last act's notice, the soul stone mark shows the pouch's quality as a range, and
+		// elite act 1, opened by normal act 1's twelve stages, is the elite button's page, whose first stage opens.
+		[Fact]
+		public void TheNormalTierRunsToActFourteenAndEliteActOneOpensAfterActOne()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(14, 1);
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				AdventureMenu menu = UIManager.s_Instance.m_AdventureMenu;
+				Assert.Equal("1~", menu.soulStoneQText1.text);
+				Assert.Equal("3", menu.soulStoneQText2.text);
+				Run.Taps.Do("AdventureMenu.ClickEliteStageBtn");
+				Assert.Equal("정예 1막", menu.mapPanelTitle.text);
+				Run.Taps.Do("AdventureEliteStageCell[0].ClickStageCellBtn");
+				Assert.True(UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf);
+				Run.Taps.Do("NineUnitSelectPopup.HidePopup");
+
+				Run.Taps.Do("AdventureMenu.ClickNormalStageBtn");
+				for (int i = 0; i < 13; i++)
+					Run.Taps.Do("AdventureMenu.ClickNextPageBtn");
+				Assert.Equal("14막", menu.mapPanelTitle.text);
+				Run.Taps.Do("AdventureMenu.ClickNextPageBtn");
+				Assert.Equal("14막", menu.mapPanelTitle.text);
+				Assert.Equal(Translation.GetStr(119), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
+
+		// The hero steps open one by one: the GM menu's opening of the last stage of hero step 1's fourteenth act raises
+		// the step (the server's answer), so the drop box's step 2 opens on its acts, whose act crown reward lists its
+		// items and is taken once; step 3 stays locked, in 4300's words.
+		[Fact]
+		public void AHeroStepsFourteenthActOpensTheNextStep()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(44, 12);
+				Assert.Equal(1, EpicTales.s_Instance.m_iAdventureHeroStep);
+				TestGame.OpenStages(47, 1, 3);
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureMenu.ClickHeroStageBtn");
+				Run.Taps.Do("AdventureDropBoxBtn[1].ClickBoxBtn");
+				Assert.Equal("영웅 2단계 1막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
+				Run.Taps.Do("AdventureMenu.ClickActCrownRewardBtn");
+				Assert.Equal(60001, UIManager.s_Instance.m_ActCrownRewardPopup.itemList[0].itemVNum);
+				int meat = EpicTales.s_Instance.GetInvenItemCount(60001);
+				Run.Taps.Do("ActCrownRewardPopup.ClickRecvBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60001) == meat + 2));
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("AdventureMenu.ClickActCrownRewardBtn");
+				Assert.Equal(Translation.GetStr(10168), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				Run.Taps.Do("AdventureMenu.ClickHeroStageBtn");
+				Run.Taps.Do("AdventureDropBoxBtn[2].ClickBoxBtn");
+				Assert.Equal("아직 열리지 않은 영웅 단계입니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 			});
 		}
 	}

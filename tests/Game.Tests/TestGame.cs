@@ -96,12 +96,15 @@ namespace Game.Tests
 			return gm;
 		}
 
-		// the GM menu opens the stages up to the act's stage named; it stays open
-		public static GMMenu OpenStages(int act, int stage)
+		// the GM menu opens the stages up to the act's stage named (the act by its place in the acts' order, as the menu
+		// takes it; the hero tiers' stages with the stars given, else the menu's 1); it stays open
+		public static GMMenu OpenStages(int act, int stage, int stars = 1)
 		{
-			GMMenu gm = Gm(g => { g.inputActNum.text = act.ToString(); g.inputStageNum.text = stage.ToString(); });
+			GMMenu gm = Gm(g => { g.inputActNum.text = act.ToString(); g.inputStageNum.text = stage.ToString(); g.inputHeroStarNum.text = stars.ToString(); });
 			Run.Taps.Do("GMMenu.GMOpenAdventureStage");
-			Assert.True(RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(1000 + act, (1000 + act) * 100 + stage)));
+			System.Collections.Generic.List<int> keys = new System.Collections.Generic.List<int>(EpicTales.s_Instance.m_protoDataMgr.adventureElementDic.Keys);
+			keys.Sort();
+			Assert.True(RunUntil(() => EpicTales.s_Instance.GetNormalAdventureClear(keys[act - 1], keys[act - 1] * 100 + stage)));
 			return gm;
 		}
 
