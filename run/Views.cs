@@ -157,10 +157,12 @@ namespace Run
 				Fields = new Dictionary<string, View> { { "m_HeroPlaceSolidarity", View.At("..") } } };
 		}
 
-		static View AchievementTab(AchievementType_E type, string name)
+		static View AchievementTab(AchievementType_E type, int nameId)
 		{
 			return new View { Values = new Dictionary<string, object> { { "m_InitType", type } },
-				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") }, { "nameText", View.Value("text", name) } } };
+				Children = new Dictionary<string, View> { { "nameText", new View { Scripts = new Type[] { typeof(LocalizedText) },
+					Values = new Dictionary<string, object> { { "m_StringTableId", nameId } } } } },
+				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") }, { "nameText", View.At("nameText") } } };
 		}
 
 		static View MakeItem()
@@ -195,6 +197,13 @@ namespace Run
 			for (int i = 0; i < count; i++)
 				items[i] = View.At(row + i + (label != null ? "/" + label + i : ""));
 			return View.Slots(items);
+		}
+
+		// a view at the named child's place (a list in the part the code hides)
+		static View At(string path, View view)
+		{
+			view.Path = path;
+			return view;
 		}
 
 		// a step of the logo scene: hidden until LogoSceneManager.Process shows it
@@ -371,7 +380,9 @@ namespace Run
 			{ "AutoBattleRewardPopup.rewardScroller", View.List("AutoBattleRewardCell") },
 			{ "ChangePortraitPopup.iconScroller", View.List("UserPortraitCell") },
 			{ "CharacterGetStagePopup.m_ReuseableScroller", View.List("HeroGetStageCell") },
-			{ "ChatCanvas.textScroller", View.List("ChatTextCell") },
+			// the chat window's lines and channel field, in its content that ChatCanvas.Start hides
+			{ "ChatCanvas.textScroller", At("chatContent/textScroller", View.List("ChatTextCell")) },
+			{ "ChatCanvas.channelInputField", View.At("chatContent/channelInputField") },
 			{ "CooperativeMemberMenu.friendListScroller", View.List("CooperativeMemberCell") },
 			{ "DialogueTestPopup.dialogueScroller", View.List("DialogueTestCell") },
 			{ "DinnerMenu.joinScroller", View.List("GuildEventJoinerCell") },
@@ -405,6 +416,8 @@ namespace Run
 			{ "NineUnitSelectPopup.heroSelectPanel", new View { Hidden = true } },
 			// labels that the code shows and hides through their parent
 			{ "NineUnitSelectPopup.remainCntText", View.At("remainCntBG/remainCntText") },
+			{ "NineUnitSelectPopup.repeatBattleText", View.At("adventrueDedcatedTrans/repeatBattleText") },
+			{ "NineUnitSelectPopup.hsJoinInfoText", View.At("hsJoinInfoTrans/hsJoinInfoText") },
 			{ "NineUnitSupporterSelectPopup.supporterScroller", View.List("ProductionHeroCell") },
 			{ "NormalPortraitManager.cellScroller", View.List("ChangePortraitCell") },
 			{ "PartySkillInfoInPopup.scroller", View.List("PartySkillInfoCell") },
@@ -483,7 +496,7 @@ namespace Run
 			{ "GoldMenu", ShopTab(ShopType.Gold, 0, 6, null, "88", "300", "500", "1,760", "3,520") },
 			{ "GemMenu", ShopTab(ShopType.Gem, 0, 7, "5,500", "3,300", "5,500", "11,000", "33,000", "55,000", "110,000") },
 			{ "TrophyMenu", ShopTab(ShopType.Trophy, 0, 5) },
-			{ "FriendShopMenu", ShopTab(ShopType.Friend, 6, 2) },
+			{ "FriendShopMenu", ShopTab(ShopType.Friend, 6, 2, "50", "50") },
 			// the world map: a cell for each act of a page (15), one for each side mode, the focus points of the map
 			{ "WorldMapBtnManager.actCellList", View.Slots(15) },
 			{ "WorldMapBtnManager.mainCellList", View.Slots(WorldMapCell(eStageType.HeroStory), WorldMapCell(eStageType.Abyss),
@@ -542,8 +555,8 @@ namespace Run
 			{ "MainMenuScrollManager.midImageTrans", View.Slots(1) },
 			{ "MainMenuScrollManager.botImageTrans", View.Slots(1) },
 			// the achievements' two tabs, each opening its list in the menu it sits in (the missions', the daily ones'), with
-			// its name
-			{ "AchievementMenu.tabBtn", View.Slots(AchievementTab(AchievementType_E.Mission, "업적"), AchievementTab(AchievementType_E.Daily, "일일 업적")) },
+			// its name, a LocalizedText of its translation row
+			{ "AchievementMenu.tabBtn", View.Slots(AchievementTab(AchievementType_E.Mission, 15), AchievementTab(AchievementType_E.Daily, 4191)) },
 			{ "MailDetailPopup.btnObj", View.Slots(2) },
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
@@ -618,6 +631,9 @@ namespace Run
 			// a hero's detail: a frame and an icon for each of its five skills
 			{ "HeroSummonPopup.mi_SkillFrame", View.Slots(5) },
 			{ "HeroSummonPopup.mi_SkillIcon", View.Slots(5) },
+			// its skill's detail, shown by a press on the skill, with its texts
+			{ "HeroSummonPopup.mt_SkillInfo", View.At("mg_SkillInfoPopup/mt_SkillInfo") },
+			{ "HeroSummonPopup.mt_SkillRealInfo", View.At("mg_SkillInfoPopup/mt_SkillRealInfo") },
 			// a magic society row's six items (MakeItemCell.ItemSetting: each one's EventTrigger)
 			{ "MakeItemCell.m_Items", View.Slots(MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem(), MakeItem()) },
 			{ "MakeItemCell.mg_Select", View.Slots(6) },
@@ -665,6 +681,21 @@ namespace Run
 			{ "LogoSceneManager.mt_CheckStateText", View.At("mg_CheckUI/mt_CheckStateText") },
 			{ "HeroStoryStageCell.rewardText", View.At("rewardBtnImage/rewardText") },
 			{ "HeroStoryStageCell.battleText", View.At("battleBtnImage/battleText") },
+			// a hero list cell's name in its base info, its tab's title in its tab and its soul stones in the avatar's info
+			{ "SoulTowerHeroCell.mt_Title", View.At("mg_NotHaveTab/mt_Title") },
+			{ "SoulTowerHeroCell.mt_HeroName", View.At("mg_BaseInfo/mt_HeroName") },
+			{ "SoulTowerHeroCell.mg_NotHaveTab", View.At("mg_NotHaveTab") },
+			{ "SoulTowerHeroCell.mg_BaseInfo", View.At("mg_BaseInfo") },
+			{ "SoulTowerHeroCell.mt_StoneCount", View.At("mg_SubInfoAvatar/mt_StoneCount") },
+			// a training slot's open price on its open button, its finish fee on its finish button, its hero's grade by its icon
+			{ "TrainingSlotCell.gradeText", View.At("heroIconObj/gradeText") },
+			{ "TrainingSlotCell.slotOpenBtnLabel", View.At("slotOpenBtn/slotOpenBtnLabel") },
+			{ "TrainingSlotCell.slotOpenBtn", View.At("slotOpenBtn") },
+			{ "TrainingSlotCell.nowCompleteLabel", View.At("nowCompleteBtn/nowCompleteLabel") },
+			// the adventure's hero crowns, shown on the hero pages only
+			{ "AdventureMenu.heroCrownNumText", View.At("heroCrownObj/heroCrownNumText") },
+			{ "AdventureMenu.actHeroTitleName", View.At("actHeroCrownObj/actHeroTitleName") },
+			{ "AdventureMenu.actHeroCrownNumText", View.At("actHeroCrownObj/actHeroCrownNumText") },
 
 			// the abyss boss's rage bar starts empty
 			{ "AbyssGageMgr.rageBar", new View { Values = new Dictionary<string, object> { { "Value", 0f }, { "NewValue", 0f } } } },

@@ -462,6 +462,11 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_WorldMapMenu.gameObject.activeInHierarchy));
 				Run.Taps.Do("WorldMapActCell[7].ClickAct");
 				Assert.Equal("16막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
+				// the elite page shows none of the hero step's crowns
+				Run.Taps.Do("AdventureMenu.ClickEliteStageBtn");
+				Assert.False(UIManager.s_Instance.m_AdventureMenu.heroCrownNumText.gameObject.activeInHierarchy);
+				Assert.False(UIManager.s_Instance.m_AdventureMenu.actHeroTitleName.gameObject.activeInHierarchy);
+				Assert.False(UIManager.s_Instance.m_AdventureMenu.actHeroCrownNumText.gameObject.activeInHierarchy);
 			});
 		}
 

@@ -297,6 +297,10 @@ namespace Game.Tests
 					EngineHost.RunFrame(0.1f);
 				}));
 				Assert.Equal(Translation.GetStr(EpicTales.s_Instance.baseObjDic[101].heroElement.heroNameID), UIManager.s_Instance.m_HeroSummonPopup.mt_HeroNameSub.text);
+				// a skill's tooltip shows only while the skill is pressed
+				Assert.False(UIManager.s_Instance.m_HeroSummonPopup.mt_SkillInfo.gameObject.activeInHierarchy);
+				Run.Taps.Do("HeroSummonPopup.PressSkill 0");
+				Assert.True(UIManager.s_Instance.m_HeroSummonPopup.mt_SkillRealInfo.gameObject.activeInHierarchy);
 				Run.Taps.Do("HeroSummonPopup.HidePopup");
 				Assert.False(UIManager.s_Instance.m_HeroSummonPopup.gameObject.activeSelf);
 
@@ -327,6 +331,25 @@ namespace Game.Tests
 				Assert.NotEqual("0", UIManager.s_Instance.m_SoulStoneSellPopup.mt_Gold.text);
 				Run.Taps.Do("SoulStoneSellPopup.ClickSell");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
+			});
+		}
+
+		// The hero list filtered to a race that no hero has: its cells, reused from the heroes', show no hero's name or
+		// soul stones; filtered back to all, only its three tabs show their titles
+		[Fact]
+		public void TheHeroListFilteredToARaceNoHeroHasShowsNoHerosName()
+		{
+			Play(() =>
+			{
+				Run.Taps.Do("GoodsCanvas.ClickHeroHolyPlace");
+				EngineHost.RunFrame(0.1f);
+				HeroSelectCanvas list = UIManager.s_Instance.m_HeroSelectCanvas;
+				Run.Taps.Do("HeroSelectCanvas.FilterBtn Devil");
+				EngineHost.RunFrame(0.1f);
+				Assert.DoesNotContain(list.GetComponentsInChildren<SoulTowerHeroCell>(), cell => cell.mt_HeroName.gameObject.activeInHierarchy || cell.mt_StoneCount.gameObject.activeInHierarchy);
+				Run.Taps.Do("HeroSelectCanvas.FilterBtn None");
+				EngineHost.RunFrame(0.1f);
+				Assert.Equal(3, System.Array.FindAll(list.GetComponentsInChildren<SoulTowerHeroCell>(), cell => cell.mt_Title.gameObject.activeInHierarchy).Length);
 			});
 		}
 	}

@@ -207,6 +207,11 @@ namespace Game.Tests
 				Run.Taps.Do("TrainingSlotCell[0].DoneTraining");
 				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Assert.True(TestGame.RunUntil(() => slot.HeroID == 0))));
 				Assert.Equal(1, hero.m_iTraining);
+				// the emptied open slot shows no grade, finish fee or open price
+				TrainingSlotCell cell = UIManager.s_Instance.m_TrainingShcoolPopup.GetComponentInChildren<TrainingSlotCell>();
+				Assert.False(cell.gradeText.gameObject.activeInHierarchy);
+				Assert.False(cell.nowCompleteLabel.gameObject.activeInHierarchy);
+				Assert.False(cell.slotOpenBtnLabel.gameObject.activeInHierarchy);
 				Run.Taps.Do("TrainingSlotCell[0].SelectHero");
 				EngineHost.RunFrame(0.1f);
 				Assert.Contains(UnityEngine.Object.FindObjectsOfType<TrainingHeroCell>(), cell => cell.mt_training.text == "1/50");

@@ -250,6 +250,9 @@ namespace Game.Tests
 				// notice line)
 				ChatCanvas chat = EpicTales.s_Instance.chatCanvas;
 				Assert.True(TestGame.RunUntil(() => chat.chatConn != null && chat.chatConn.ChatTextCount > 0));
+				// closed, the window shows neither its lines nor its channel
+				Assert.False(chat.textScroller.gameObject.activeInHierarchy);
+				Assert.False(chat.channelInputField.gameObject.activeInHierarchy);
 				Run.Taps.Do("GoodsCanvas.ClickShowChatWindow");
 				chat.bodyInputField.text = "hello channel";
 				Run.Taps.Do("ChatCanvas.SendTestText");

@@ -97,6 +97,8 @@ namespace Game.Tests
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
 				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 2");
+				// each offer's cell shows its 50 friend points
+				Assert.All(UIManager.s_Instance.m_CooperativeMenu.friendShopMenu.GetComponentsInChildren<ShopCell>(), cell => Assert.Equal("50", cell.PriceText.text));
 				Run.Taps.Do("ShopCell[0].Click 0");
 				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf));

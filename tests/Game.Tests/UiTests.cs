@@ -361,7 +361,12 @@ namespace Game.Tests
 				// the match's own party, placed as the defence team
 				Run.Taps.Do("ArenaPartnerCell.StartArenaBattle");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf));
+				// the match's popup shows its heroes' count, not the adventure's repeat line; the hero panel hides the count
+				NineUnitSelectPopup popup = UIManager.s_Instance.m_NineUnitSelectPopup;
+				Assert.False(popup.repeatBattleText.gameObject.activeInHierarchy);
+				Assert.True(popup.hsJoinInfoText.gameObject.activeInHierarchy);
 				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Assert.False(popup.hsJoinInfoText.gameObject.activeInHierarchy);
 				PlaceSixHeroes();
 				Run.Taps.Do("BattleStartButton.StartBattle");
 				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
@@ -436,6 +441,14 @@ namespace Game.Tests
 				// closed, the menu takes the back button's title with it
 				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 				Assert.False(MenuBackBtnCanvas.s_Instance.mt_MenuName.gameObject.activeInHierarchy);
+
+				// in English, the tabs read their rows in English
+				Run.Taps.Do("GoodsCanvas.ClickOptionPopup");
+				Run.Taps.Do("OptionPopup.RefreshLaguage 1");
+				Run.Taps.Do("OptionPopup.HidePopup");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickMissionPopup");
+				Assert.Equal("Achievements", UIManager.s_Instance.m_AchievementMenu.tabBtn[0].nameText.text);
+				Assert.Equal("Daily achievements", UIManager.s_Instance.m_AchievementMenu.tabBtn[1].nameText.text);
 			});
 		}
 
