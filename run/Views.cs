@@ -376,6 +376,7 @@ namespace Run
 			{ "DialogueTestPopup.dialogueScroller", View.List("DialogueTestCell") },
 			{ "DinnerMenu.joinScroller", View.List("GuildEventJoinerCell") },
 			{ "FoodShopPopup.m_ReuseableScroller", View.List("FoodShopCell") },
+			{ "FoodShopBuyAskPopup.m_FoodShopPopup", View.At("..") },
 			{ "FusionSoulStoneInvenPopup.m_ReuseableScroller", View.List("FusionSoulStoneCell") },
 			{ "GiveGuildReaderPopup.alliancePeopleScroll", View.List("GiveGuildReaderCell") },
 			{ "GoldenIslandBeforeRankingPopup.scroller", View.List("GoldenIslandRankCell") },
