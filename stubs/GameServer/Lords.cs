@@ -7,22 +7,24 @@
 // the request names; no price, chance, reward or timer is the stand-in's own: where the client's own table or code
 // names one, the answer applies it, else a gold or gem count stays as it is where the real server would charge or pay.
 // So applied: a day's attendance entry (attendRewardElementDic); a coin-exchange reshuffle's cost
-// (coinExchangeAmountElementDic), which puts the entries on sale again; a gold offer's gems and gold, a summon's gems
-// or gold (the timed ones free), a friend-shop purchase's 50 friend points, a trophy shop offer's trophies; a hero
+// (coinExchangeAmountElementDic), which puts the entries on sale again, and an entry's coins (the first of its type's
+// row of coinExchangeDropElementDic); a gold offer's gems and gold, a summon's gems or gold (the timed ones free, the
+// normal one for the day's first five), ten drawn for a ten summon, a friend-shop purchase's 50 friend points (the
+// friend shop told by its box id), a trophy shop offer's trophies, a food's gems and count (its row's); a hero
 // story stage's reward (kept as taken) and a new story's ticket; food's experience and the levels it reaches, a
 // grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and spent), the fusion tokens of
 // soul stones exchanged; a legend equipment make's gold or gems and materials; the training school's gems, gold, points
 // and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won stage's hero
 // experience (to the adventure party's heroes) and gold (its row's Reward); an item's, equipment's and soul stone's
-// sell price (their rows'); a fusion extraction's gold, a port slot's gold or gems, a magic society make's gold (its
-// grade's row); a name change's 100 gems (ChangeUserNamePopup); a Golden Island battle's score as gold; the friend
-// shop's offer of 20 shoes; the attendance's month (this machine's), moved on from a day taken on a new day; an
-// abyss step won, kept as cleared. Last week's league ranking is the kept standing. Where the real server draws
-// something, the first entry of that kind in Grant.txt is given (and kept). The other lords of Grant.txt are held from
-// the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop first offer and Golden Island plays
-// are counted, anew on each day of this machine's clock; the hero story keeps its page and stages, each against
-// another lord's arena team, whose heroes' hit points and attack are their first level's in the client's table. Times
-// are this machine's clock.
+// sell price (their rows'); a fusion extraction's gold, a port slot's gold or gems, a magic society make's gold, or
+// gems made now (its grade's row); a name change's 100 gems (ChangeUserNamePopup); a Golden Island battle's score
+// as gold; the friend shop's offer of 20 shoes; the attendance's month (this machine's), moved on from a day taken
+// on a new day; an abyss step won, kept as cleared. Last week's league ranking is the kept standing. Where the real
+// server draws something, the first entry of that kind in Grant.txt is given (and kept). The other lords of Grant.txt
+// are held from the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop first offer, normal
+// summon's free pulls and Golden Island plays are counted, anew on each day of this machine's clock; the hero story
+// keeps its page and stages, each against another lord's arena team, whose heroes' hit points and attack are their
+// first level's in the client's table. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -338,12 +340,13 @@ namespace GameServer
 		{
 			SvrCoinExchange exchange = (SvrCoinExchange)Server.PlainValue(typeof(SvrCoinExchange));
 			exchange.ExchangeType = type;
-			SvrRewardItem entry = Grant.First(eItemKind.Item);
+			// each entry the first of its type's row (coinExchangeDropElementDic), as a port table is drawn
+			JsonElement entry = PlanData.Row("coinExchangeDropElementDic", type).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0];
 			for (int i = 0; i < c_CoinExchangeEntries; i++)
 			{
-				exchange.Vnum.Add(entry.Vnum);
-				exchange.Cnt.Add(entry.Cnt);
-				exchange.Coin.Add(0);
+				exchange.Vnum.Add(entry.GetProperty("ItemID").GetInt32());
+				exchange.Cnt.Add(entry.GetProperty("ItemCnt").GetInt32());
+				exchange.Coin.Add(entry.GetProperty("ItemCoin").GetInt32());
 				exchange.Reward.Add(false);
 			}
 			return exchange;
@@ -365,8 +368,8 @@ namespace GameServer
 		}
 
 		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
-		// the trophy shop's first offer bought, the mine's resets and the Golden Island's plays and score; the attendance
-		// moves on from a day taken to the next (DayRewardItem), in this machine's month
+		// the trophy shop's first offer bought, the normal summon's free pulls, the mine's resets and the Golden Island's
+		// plays and score; the attendance moves on from a day taken to the next (DayRewardItem), in this machine's month
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
@@ -382,6 +385,7 @@ namespace GameServer
 				dungeon.Count = 0;
 			lord.Info.AbyssTicket = 0;
 			lord.Info.TrophyShopItem1Count = 0;
+			lord.Info.SummonBuyCount5 = 0;
 			lord.Mine.UseMineCount = 0;
 			lord.League.DailyReflesh();
 		}
@@ -783,8 +787,14 @@ namespace GameServer
 					AddItem(lord, 60700, 100);
 					return new object[] { info.Gem };
 				case "sendFoodShopBuy":
-					AddItem(lord, (int)args[0], 1);
-					return new object[] { 1, info.Gem };
+				{
+					// the food's row (itemElementDic): its Quality added, its Grade in gems taken; the count answered is
+					// the one added, which the client adds to its own (FoodShopPopup: EpicTales.SetInvenItem)
+					JsonElement food = PlanData.Row("itemElementDic", (int)args[0]);
+					info.Gem -= food.GetProperty("Grade").GetInt32();
+					AddItem(lord, (int)args[0], food.GetProperty("Quality").GetInt32());
+					return new object[] { food.GetProperty("Quality").GetInt32(), info.Gem };
+				}
 				case "sendResetChallengeCntOPR":
 					return new object[] { info.Gem, new List<SvrRewardItem>() };
 				case "sendResetArenaChallCnt":
@@ -1053,29 +1063,42 @@ namespace GameServer
 				// shop
 				case "sendShopBuySummon":
 				{
-					// the friend shop's offers (its slots 6 and 7, FriendShopMenu) are answered with the friend points
-					// where the shop's are with the gold; its offer 6 gives its shoes
+					// the friend shop's offers (its slots 6 and 7, FriendShopMenu), its cells tapped with box id 6
+					// (ShopType.Friend), are answered with the friend points where the shop's are with the gold; its offer 6
+					// gives its shoes; the shop's ten summons (3 and 5) draw ten
+					bool friend = (int)args[0] == (int)ShopType.Friend;
 					byte idx = (byte)args[1];
-					SvrRewardItem drawn = Grant.First(eItemKind.Hero);
-					if (idx == 6)
+					List<SvrRewardItem> drawn = new List<SvrRewardItem>();
+					for (int i = 0; i < (!friend && (idx == 3 || idx == 5) ? 10 : 1); i++)
 					{
-						drawn = new SvrRewardItem();
-						drawn.Vnum = -3;
-						drawn.Cnt = c_FriendShopShoes;
+						SvrRewardItem entry = Grant.First(eItemKind.Hero);
+						if (friend && idx == 6)
+						{
+							entry = new SvrRewardItem();
+							entry.Vnum = -3;
+							entry.Cnt = c_FriendShopShoes;
+						}
+						drawn.Add(Give(lord, entry));
 					}
-					Give(lord, drawn);
-					// a shop summon's price as ShopMenu checks it: gems for 0, 1 and 3, gold for 5 (2 and 4 are free, the
-					// answered time having run out); a friend shop offer costs the 50 friend points the client checks
-					int[] gemPrices = { 300, 1750, 0, 1300, 0, 0 };
-					int[] goldPrices = { 0, 0, 0, 0, 0, 98000 };
-					if (idx < 6)
+					// a shop summon's price as ShopMenu checks it: gems for 0, 1, 3 and 6, gold for 5, 2 free (the answered
+					// time having run out) and 4 free for the day's first five (Const.c_iMaxSummonBuyCount, counted),
+					// then its gold, the next free one at the day's end; a friend shop offer costs the 50 friend points the
+					// client checks
+					int[] gemPrices = { 300, 1750, 0, 1300, 0, 0, 100 };
+					int[] goldPrices = { 0, 0, 0, 0, 9800, 98000, 0 };
+					float time = 0f;
+					if (friend)
+						info.FriendShip -= 50;
+					else if (idx == 4 && info.SummonBuyCount5 < Const.c_iMaxSummonBuyCount)
+						info.SummonBuyCount5++;
+					else if (idx < gemPrices.Length)
 					{
 						info.Gem -= gemPrices[idx];
 						info.Gold -= goldPrices[idx];
 					}
-					if (idx == 6 || idx == 7)
-						info.FriendShip -= 50;
-					return new object[] { ListOf(drawn), info.ShopMainHero, ListOf(info.Gem, idx == 6 || idx == 7 ? info.FriendShip : info.Gold), 0f, (byte)0 };
+					if (idx == 4 && info.SummonBuyCount5 >= Const.c_iMaxSummonBuyCount)
+						time = SecondsToDailyReset();
+					return new object[] { drawn, info.ShopMainHero, ListOf(info.Gem, friend ? info.FriendShip : info.Gold), time, info.SummonBuyCount5 };
 				}
 				case "sendShopBuyGold":
 				{
@@ -1151,7 +1174,7 @@ namespace GameServer
 				case "sendCoinExchangeRefresh":
 				{
 					// the reshuffle's cost (the client's coinExchangeAmountElementDic) taken from the coins; the entries
-					// (the first of Grant.txt) stay, each on sale again
+					// (each the first of its row) stay, each on sale again
 					SvrCoinExchange exchange = lord.CoinExchange[(int)args[0] - 1];
 					exchange.ExchangeCoin -= PlanData.Row("coinExchangeAmountElementDic", (int)args[0]).GetInt32();
 					for (int i = 0; i < exchange.Reward.Count; i++)
@@ -1168,6 +1191,8 @@ namespace GameServer
 					return new object[] { lord.MagicSociety, info.Gold };
 				case "SendMakeNow":
 				{
+					// the grade's gems (MagicsocietyPopup.GoodsSetting: spellAcademyDataList's row of the item's grade)
+					info.Gem -= PlanData.Table("SpellAcademyDataElement").GetProperty("spellAcademyDataList")[SpellAcademyGrade((int)args[0]) - 1].GetProperty("Gem").GetInt32();
 					SvrRewardItem made = new SvrRewardItem();
 					made.Vnum = (int)args[0];
 					made.Cnt = 1;

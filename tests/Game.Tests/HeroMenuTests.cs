@@ -329,5 +329,31 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
 			});
 		}
+
+		// the food shop's meat (its row: 10 for 400 gems) bought twice, each adding its count and taking its gems; a
+		// third, with 200 gems left, is refused
+		[Fact]
+		public void TwoMeatsAreBoughtForTheirGemsAndAThirdIsRefused()
+		{
+			Play(() =>
+			{
+				OpenFood();
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.ClickLevelUp");
+				Run.Taps.Do("HeroPlaceFoodPopup.ClickFoodShop");
+				EngineHost.RunFrame(0.1f);
+				for (int meat = 20; meat <= 30; meat += 10)
+				{
+					Run.Taps.Do("FoodShopCell.ClickBuy");
+					Run.Taps.Do("FoodShopBuyAskPopup.ClickBuy");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == meat));
+				}
+				Assert.Equal(200, EpicTales.s_Instance.m_iGem);
+				Run.Taps.Do("FoodShopCell.ClickBuy");
+				Run.Taps.Do("FoodShopBuyAskPopup.ClickBuy");
+				Assert.True(UIManager.s_Instance.m_TermsNotSatisfyPopup.gameObject.activeSelf);
+				Assert.Equal(200, EpicTales.s_Instance.m_iGem);
+			});
+		}
 	}
 }

@@ -247,6 +247,23 @@ namespace Game.Tests
 				Assert.Equal(Translation.GetStr(166), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 			});
 		}
+
+		// a make finished now takes its grade's gems (spellAcademyDataList's 10)
+		[Fact]
+		public void AMagicSocietyMakeFinishedNowTakesItsGems()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickMagicSociety");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("MakeItemCell.ClickItem 0");
+				int count = EpicTales.s_Instance.itemInven[60002].Count;
+				Run.Taps.Do("MagicsocietyPopup.ClickMakeNow");
+				Run.Taps.Do("MagicSocityMakeNowPopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60002].Count == count + 1));
+				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the

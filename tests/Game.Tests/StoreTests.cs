@@ -97,7 +97,8 @@ namespace Game.Tests
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
 				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 2");
-				Run.Taps.Do("ShopCell[0].Click 0");
+				// the friend shop's cells are tapped with its box id (ShopType.Friend)
+				Run.Taps.Do("ShopCell[0].Click " + (int)ShopType.Friend);
 				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ShopBuyResultPopup.otherItemMgr.gameObject.activeSelf));
 				Assert.Equal(70, EpicTales.s_Instance.m_iFriendShip);
@@ -163,9 +164,9 @@ namespace Game.Tests
 		}
 
 		// a reshuffle takes its cost (100 of the first coin) from the coins the GM menu adds, and the next purchase
-		// answers the lower count
+		// takes its entry's price (10, its row of coinExchangeDropElementDic)
 		[Fact]
-		public void ACoinExchangeReshuffleTakesItsCostAndTheNextPurchaseKeepsIt()
+		public void ACoinExchangeReshuffleTakesItsCostAndTheNextPurchaseItsPrice()
 		{
 			MainMenu.Play("GMMenu.GMAddCoins", () =>
 			{
@@ -179,7 +180,7 @@ namespace Game.Tests
 				Run.Taps.Do("CoinExchangeResultPopup.ClickBuyBtn");
 				CoinExchangeData entry = EpicTales.s_Instance.coinExchangeDic[1].exchangeDataList[0];
 				Assert.True(TestGame.RunUntil(() => entry.Reward));
-				Assert.Equal(9900, EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin);
+				Assert.Equal(9890, EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin);
 			});
 		}
 
@@ -201,6 +202,32 @@ namespace Game.Tests
 				TestGame.StartAtMainMenu();
 				Assert.Equal(1, EpicTales.s_Instance.m_AttendCount);
 				Assert.False(EpicTales.s_Instance.m_AttendReward);
+			});
+		}
+
+		// the shop's seventh summon (100 gems) draws a hero, a ten summon (98000 gold) ten, and the free normal summon
+		// counts the day's free pulls
+		[Fact]
+		public void TheShopsSummonsTakeTheirPricesDrawTenAndCountTheFreePulls()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
+			{
+				Run.Taps.Do("ShopMenu.ChangeShop " + (int)ShopType.Summon);
+				Run.Taps.Do("ShopCell[6].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGem == 900));
+				Assert.Equal(1, UIManager.s_Instance.m_ShopMenu.rewardList[0].Vnum);
+
+				Run.Taps.Do("ShopCell[5].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGold == 902000));
+				Assert.Equal(10, UIManager.s_Instance.m_ShopMenu.rewardList.Count);
+
+				Run.Taps.Do("ShopCell[4].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iSummonBuyCount5 == 1));
+				EngineHost.RunFrame(0.1f);
+				Assert.Equal("4/5", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[4].Count.text);
 			});
 		}
 	}
