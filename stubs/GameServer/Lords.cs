@@ -12,17 +12,17 @@
 // story stage's reward (kept as taken) and a new story's ticket; food's experience and the levels it reaches, a
 // grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and spent), the fusion tokens of
 // soul stones exchanged; a legend equipment make's gold or gems and materials; the training school's gems, gold, points
-// and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won stage's hero
-// experience (to the adventure party's heroes) and gold (its row's Reward); an item's, equipment's and soul stone's
+// and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won stage's lord and hero
+// experience (to the lord and the adventure party's heroes) and gold (its row's Reward); an item's, equipment's and soul stone's
 // sell price (their rows'); a fusion extraction's gold, a port slot's gold or gems, a magic society make's gold (its
 // grade's row); a name change's 100 gems (ChangeUserNamePopup); a Golden Island battle's score as gold; the friend
 // shop's offer of 20 shoes; the attendance's month (this machine's), moved on from a day taken on a new day; an
 // abyss step won, kept as cleared. Last week's league ranking is the kept standing. Where the real server draws
 // something, the first entry of that kind in Grant.txt is given (and kept). The other lords of Grant.txt are held from
 // the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop first offer and Golden Island plays
-// are counted, anew on each day of this machine's clock; the hero story keeps its page and stages, each against
-// another lord's arena team, whose heroes' hit points and attack are their first level's in the client's table. Times
-// are this machine's clock.
+// are counted, anew on each day of this machine's clock; the hero story keeps its page (moved on by a reward taken) and
+// stages, each against another lord's arena team, whose heroes' hit points and attack are their first level's in the
+// client's table, and their power the client's formula's. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -55,6 +55,9 @@ namespace GameServer
 			public readonly Dictionary<int, SvrAchievement> Achievements = new Dictionary<int, SvrAchievement>();
 			// the arena team: the hero in each slot, from the first
 			public readonly List<short> ArenaTeam = new List<short>();
+			// the arena's order, the least first: the order the lords were made in, a win over a lord ranked above
+			// swapping the two
+			public long ArenaOrder;
 			// the arena matches it fought or was fought in, kept at each match's end
 			public readonly List<ArenaLog> ArenaLogs = new List<ArenaLog>();
 			// the Golden Island league's record: the day's plays and score, and the score in all
@@ -117,6 +120,30 @@ namespace GameServer
 		static float HeroInitData(int heroId, string ability)
 		{
 			return PlanData.Row("heroElementDic", heroId).GetProperty("heroInitData").GetProperty(ability).GetSingle();
+		}
+
+		// an arena or hero story opponent's hero's power, by the client's formula (BaseObj.GetBattlePower) on its stats
+		// at its level and grade (BaseObj.SetUpdateCharStat: the row's first level's, and its grade's growth for each
+		// level past the first)
+		static readonly string[] s_PowerStats = { "HitPoint", "AttackDamage", "AbilityPower", "Armor", "Resistance", "CriticalChance",
+			"CriticalDamage", "ArmorPenetration", "ResistReduction", "Dodge", "Hit" };
+		static readonly float[] s_PowerWeights = { 0.08f, 0.9f, 0.7f, 0.8f, 0.6f, 0.4f, 0.2f, 0.4f, 0.35f, 0.3f, 0.3f };
+
+		public static int ArenaHeroPower(HeroInfo hero)
+		{
+			JsonElement row = PlanData.Row("heroElementDic", hero.HeroId);
+			JsonElement grow = row.GetProperty("heroGrowData");
+			JsonElement growth = grow[Math.Clamp((int)hero.HeroGrade, 0, grow.GetArrayLength() - 1)];
+			float power = 0f;
+			for (int i = 0; i < s_PowerStats.Length; i++)
+				power += (Stat(row.GetProperty("heroInitData"), s_PowerStats[i]) + Stat(growth, s_PowerStats[i]) * (hero.HeroLevel - 1)) * s_PowerWeights[i];
+			return (int)Math.Round(power);
+		}
+
+		static float Stat(JsonElement stats, string name)
+		{
+			JsonElement value;
+			return stats.TryGetProperty(name, out value) ? value.GetSingle() : 0f;
 		}
 
 		readonly Dictionary<string, Lord> m_lords = new Dictionary<string, Lord>();
@@ -242,6 +269,7 @@ namespace GameServer
 			lord.Info.Id = ++m_lastId;
 			lord.Info.PlayerName = name;
 			lord.Info.LordLevel = 1;
+			lord.ArenaOrder = lord.Info.Id;
 			lord.Info.LordIcon = 1;
 			lord.Info.CreateDate = DateTime.Now;
 			lord.Info.AttendMonth = (byte)DateTime.Today.Month;
@@ -428,6 +456,8 @@ namespace GameServer
 				storyHero.HeroLevel = hero.HeroLevel;
 				storyHero.HitPoint = ArenaHeroHitPoint(hero.HeroId);
 				storyHero.AttackDamage = ArenaHeroAttack(hero.HeroId);
+				storyHero.BattlePower = ArenaHeroPower(hero);
+				story.BattlePower += storyHero.BattlePower;
 				story.heroListTarget.Add(storyHero);
 			}
 			return story;
@@ -582,6 +612,24 @@ namespace GameServer
 				hero.HeroExp -= levels[hero.HeroLevel + 1].GetInt32();
 				hero.HeroLevel++;
 			}
+		}
+
+		// experience added to the lord as the client adds it (EpicTales.AddLordExp): a level for each entry of the lord's
+		// level table reached, up to the max level, where the experience is 0; the levels gained counted as the client
+		// counts them
+		static void AddLordExp(Lord lord, int gain)
+		{
+			JsonElement levels = PlanData.Row("levelElementDic", 0).GetProperty("level");
+			int level = lord.Info.LordLevel;
+			lord.Info.LordExp += gain;
+			while (lord.Info.LordLevel < Const.c_iMaxLordLevel && lord.Info.LordExp >= levels[lord.Info.LordLevel + 1].GetInt32())
+			{
+				lord.Info.LordExp -= levels[lord.Info.LordLevel + 1].GetInt32();
+				lord.Info.LordLevel++;
+			}
+			if (lord.Info.LordLevel == Const.c_iMaxLordLevel)
+				lord.Info.LordExp = 0;
+			Count(lord, ACHIEVEMENTTYPE.LordLevel, lord.Info.LordLevel - level);
 		}
 
 		// achievement progress counted as the client counts it (EpicTales.AchievementUpdate): a gain, on an achievement
@@ -871,7 +919,9 @@ namespace GameServer
 				}
 				case "sendEndAdventureOPR":
 				{
-					// a win: the stage's row's hero experience (to each hero of the adventure party played) and gold
+					// a win: the stage's row's lord experience, hero experience (to each hero of the adventure party played)
+					// and gold
+					int lordExp = 0;
 					int heroExp = 0;
 					int gold = 0;
 					if (!(bool)args[1])
@@ -881,10 +931,12 @@ namespace GameServer
 						{
 							if (stage.GetProperty("StageNum").GetInt32() != (int)args[3])
 								continue;
+							lordExp = stage.GetProperty("Reward").GetProperty("RewardLordExp").GetInt32();
 							heroExp = stage.GetProperty("Reward").GetProperty("RewardHeroExp").GetInt32();
 							gold = stage.GetProperty("Reward").GetProperty("RewardGold").GetInt32();
 						}
 						info.Gold += gold;
+						AddLordExp(lord, lordExp);
 						foreach (short heroId in info.partyInven[(byte)eStageType.Adventure].partyInfo[Convert.ToByte(args[5])].HeroId)
 						{
 							hero = lord.Hero(heroId);
@@ -1045,8 +1097,10 @@ namespace GameServer
 				}
 				case "sendRewardHeroStoryOPR":
 				{
-					// the stage's reward taken: a drop, the first item of Grant.txt; the page and sub-page as kept
+					// the stage's reward taken: a drop, the first item of Grant.txt; the page (the stages cleared, as the
+					// client counts it) moved on by one, the sub-page as kept
 					lord.HeroStory[(int)args[0] - 1].Reward = true;
+					info.HeroStoryPage++;
 					return new object[] { ListOf(Give(lord, Grant.First(eItemKind.Item))), info.HeroStoryPage, info.HeroStorySubPage };
 				}
 

@@ -6,12 +6,12 @@
 // over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
 // asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes (a gift sent adds a friend
 // point to the sender; founding a guild takes Const.c_iCreateGuildGold in gold); the lords of Grant.txt have
-// asked each new lord. The lords are the arena's rankers, ranked in the order they were made; those ranked above a
-// lord are its opponents, asked for with the arena team each one sent; a match is kept in both lords' logs at its
-// end. A guild keeps its mana spring's attendees of the day; the guilds rank on the Golden Island by their members'
-// league scores summed. A request whose target is missing or in
-// the wrong state gets the error code the client reads; every other request is left to the plain answer. Times are
-// this machine's clock.
+// asked each new lord. The lords are the arena's rankers, ranked in the order they were made, a win over a lord ranked
+// above swapping the two; those ranked above a lord are its opponents, asked for with the arena team each one sent
+// and its power; a match is kept in both lords' logs at its end. A guild's founding starts its mana spring's day; it
+// keeps its mana spring's attendees of the day; the guilds rank on the Golden Island by their members' league scores
+// summed. A request whose target is missing or in the wrong state gets the error code the client reads; every other
+// request is left to the plain answer. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
 using ArenaSystem;
@@ -207,11 +207,19 @@ namespace GameServer
 					return new object[] { ArenaOf(m_lords.ById((long)args[1])) };
 				case "sendEndArenaBattleOPR":
 				{
-					// the rank and gems as they are: the ranks stay in the order the lords were made
+					// a win over a lord ranked above swaps the two ranks; the gems as they are
+					Lords.Lord defender = m_lords.ById((long)args[0]);
+					int before = Rank(lord.Id);
+					if ((bool)args[1] && defender.ArenaOrder < signedIn.ArenaOrder)
+					{
+						long order = defender.ArenaOrder;
+						defender.ArenaOrder = signedIn.ArenaOrder;
+						signedIn.ArenaOrder = order;
+					}
 					ArenaResultInfo result = new ArenaResultInfo();
 					result.resultMyRank = Rank(lord.Id);
-					// the match kept in both lords' logs: type 1 the attacker's win, 2 its loss (ArenaLogCell)
-					Lords.Lord defender = m_lords.ById((long)args[0]);
+					// the match kept in both lords' logs, with their ranks after it: type 1 the attacker's win, 2 its loss
+					// (ArenaLogCell)
 					ArenaLog log = new ArenaLog();
 					log.LogType = (byte)((bool)args[1] ? 1 : 2);
 					log.AttId = lord.Id;
@@ -224,7 +232,7 @@ namespace GameServer
 					log.LogTime = now;
 					signedIn.ArenaLogs.Add(log);
 					defender.ArenaLogs.Add(log);
-					return new object[] { result, now.Ticks, Rank(lord.Id), lord.Gem };
+					return new object[] { result, now.Ticks, before, lord.Gem };
 				}
 				case "getArenaLogOPR":
 					return new object[] { new List<ArenaLog>(signedIn.ArenaLogs), now };
@@ -251,6 +259,7 @@ namespace GameServer
 						target.LordLevel = other.Info.LordLevel;
 						target.LordIcon = other.Info.LordIcon;
 						target.Rank = Rank(other.Info.Id);
+						target.BattlePower = ArenaOf(other).BattlePower;
 						targets.Add(target);
 					}
 					return new object[] { targets };
@@ -264,7 +273,7 @@ namespace GameServer
 			return count > 0 ? eSyncFlagGlobal.Added : eSyncFlagGlobal.None;
 		}
 
-		// the lord's arena entry, with its arena team in its slots
+		// the lord's arena entry, with its arena team in its slots and their power summed
 		Arena ArenaOf(Lords.Lord lord)
 		{
 			Arena arena = new Arena();
@@ -280,6 +289,8 @@ namespace GameServer
 				arenaHero.LocNo = (byte)slot;
 				arenaHero.HitPoint = Lords.ArenaHeroHitPoint(hero.HeroId);
 				arenaHero.AttackDamage = Lords.ArenaHeroAttack(hero.HeroId);
+				arenaHero.BattlePower = Lords.ArenaHeroPower(hero);
+				arena.BattlePower += arenaHero.BattlePower;
 				arena.heroList.Add(arenaHero);
 			}
 			return arena;
@@ -300,13 +311,14 @@ namespace GameServer
 			return ranking;
 		}
 
-		// the arena rank: the order the lords were made in
+		// the arena rank: the lords' arena order (the order they were made in, a won match swapping two)
 		int Rank(long id)
 		{
+			long order = m_lords.ById(id).ArenaOrder;
 			int rank = 1;
 			foreach (Lords.Lord other in m_lords.All)
 			{
-				if (other.Info.Id < id)
+				if (other.ArenaOrder < order)
 					rank++;
 			}
 			return rank;
@@ -374,6 +386,8 @@ namespace GameServer
 			guild.GId = ++m_lastGuildId;
 			m_guilds[guild.GId] = guild;
 			Join(lord, player, guild);
+			// the mana spring's day, which ends at the next midnight of this machine's clock (as getAttendPlayerListOPR)
+			guild.AttendTime = DateTime.Today.AddDays(1).ToUniversalTime();
 			// the founding fee the client checks (Const.c_iCreateGuildGold)
 			lord.Gold -= Const.c_iCreateGuildGold;
 			return new object[] { guild, DateTime.UtcNow, lord.Gold };
