@@ -226,9 +226,12 @@ namespace Game.Tests
 				Assert.True(battle.fRoundTime > 0f);
 				Assert.True(battle.rewardUIMgr.winUI.activeSelf);
 				Assert.NotEqual(eAdventureClear.NotClear, EpicTales.s_Instance.GetAdventureClear(1001, 100102));
-				// the stage row's hero experience and gold, shown and kept
+				// the stage row's hero experience and gold, shown and kept; its lord experience kept for the next start
 				Assert.Equal(30, battle.rewardUIMgr.iRewardHeroExp);
 				Assert.Equal(1000100, EpicTales.s_Instance.m_iGold);
+				StartToServer();
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+				Assert.Equal(50, EpicTales.s_Instance.m_iLordExp);
 			});
 		}
 
@@ -308,6 +311,8 @@ namespace Game.Tests
 				Run.Taps.Do("ChoosePopup.ClickOK");
 				HeroStoryMenu menu = UIManager.s_Instance.m_HeroStoryMenu;
 				Assert.True(TestGame.RunUntil(() => menu.secondStep != null && menu.secondStep.gameObject.activeSelf));
+				// the opponent's power: its three heroes' at their first level, by the game's formula
+				Assert.Equal(551, menu.secondStep.stageCellList[0].GetHeroStoryBattlePower());
 				// each tap a few frames after the last, as a player taps
 				foreach (string tap in new[] { "HeroStoryStageCell.ClickBattleBtn", "NineUnitUserTab.ClickUserTab", "NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn",
 					"NineUnitUserTab[0].ClickUserTab", "NineUnitPanelCell[0].ClickCell", "NineUnitUserTab[1].ClickUserTab", "NineUnitPanelCell[0].ClickCell",
@@ -327,8 +332,8 @@ namespace Game.Tests
 				Assert.True(battle.rewardUIMgr.hsWin.gameObject.activeSelf);
 				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[4001].stageElement[0].ClearCount);
 
-				// back in the story's menu, the stage's reward taken keeps the story's page (its ticket taken), and the
-				// second stage is fought to its result
+				// back in the story's menu, the stage's reward taken moves the story's page on by one (its ticket taken),
+				// and the second stage is fought to its result
 				Run.Taps.Do("RewardEndBtn.OnClick");
 				Assert.True(TestGame.RunUntil(() =>
 				{
@@ -341,6 +346,7 @@ namespace Game.Tests
 				Run.Taps.Do("HeroStoryStageCell[0].ClickRewardBtn");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_AchievementRewardPopup != null && UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf));
 				Assert.Equal(1, EpicTales.s_Instance.m_iHeroStorySubPage);
+				Assert.Equal(1, EpicTales.s_Instance.m_iHeroStoryPage);
 				Assert.Equal(0, EpicTales.s_Instance.m_iHeroStoryTicket);
 				// the taken reward's cell shows neither the reward's label nor the battle's
 				HeroStoryStageCell taken = UIManager.s_Instance.m_HeroStoryMenu.secondStep.stageCellList[0];

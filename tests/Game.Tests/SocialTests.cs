@@ -114,6 +114,8 @@ namespace Game.Tests
 				// the founding took the fee the client checks and shows (200,000 of the new lord's 1,000,000 gold)
 				Assert.Equal(800000, EpicTales.s_Instance.m_iGold);
 				Assert.True(Math.Abs((GuildMgr.s_Instance.ServerTime - DateTime.UtcNow).TotalMinutes) < 1);
+				// its mana spring open for the day
+				Assert.Equal(Translation.GetStr(10132), menu.allianceInfoMenu.manaJoinInfoText.text);
 
 				// the master's administration tab: the join level changed
 				Assert.True(menu.menuButtonList[(int)AllianceMenuKind_E.Admin].gameObject.activeSelf);
@@ -138,6 +140,7 @@ namespace Game.Tests
 				Run.Taps.Do("MailCell.Click");
 				// its form's title (formListElementDic 1)
 				Assert.Equal("선물", UIManager.s_Instance.m_MailDetailPopup.mt_Title.text);
+				Assert.Equal("선물이 도착했습니다.", UIManager.s_Instance.m_MailDetailPopup.mt_Body.text);
 				Run.Taps.Do("MailDetailPopup.GetMail");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60004) == 5));
 				Assert.True(UIManager.s_Instance.m_AchievementRewardPopup.gameObject.activeSelf);
@@ -154,6 +157,8 @@ namespace Game.Tests
 				ArenaMenu menu = UIManager.s_Instance.m_ArenaMenu;
 				Assert.True(TestGame.RunUntil(() => menu.battlePartnerStore[0].gameObject.activeSelf && menu.battlePartnerStore[0].partnerNameText.text == "rival"));
 				Assert.Equal("1", menu.battlePartnerStore[0].rankingText.text);
+				// its team's power: its three heroes' at their first level, by the game's formula
+				Assert.Equal("551", menu.battlePartnerStore[0].battlePowerText.text);
 
 				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
 				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;

@@ -342,7 +342,7 @@ namespace Game.Tests
 
 		// With the defence team saved, a match against the other lord started from the arena menu is fought to its
 		// result with no exception at its end (the party's empty slots skipped), and the result's replay button leads
-		// back to the arena menu.
+		// back to the arena menu, where the win has moved the lord to the first rank.
 		[Fact]
 		public void AnArenaMatchIsFoughtToItsResultAndLeadsBackToTheArena()
 		{
@@ -372,6 +372,8 @@ namespace Game.Tests
 				Run.Taps.Do("RewardEndBtn[1].OnClick");
 				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
 					&& UIManager.s_Instance.m_ArenaMenu != null && UIManager.s_Instance.m_ArenaMenu.gameObject.activeInHierarchy));
+				// the win over the lord ranked above swaps the two ranks
+				Assert.Equal(1, EpicTales.s_Instance.m_MyArenaRank);
 
 				// the match, kept at its end, is listed in the arena log with the other lord's name
 				Run.Taps.Do("ArenaMenu.ShowHistory");
