@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 영웅/몬스터 한명의 데이터. Built from the hero table row of its vnum: race, class, range, the
 /// skill slots and the equipment slots. SetUpdateCharStat and SetUpdateMonsterStat work out its
-/// stats from grade, level, training and equipment.
+/// stats from grade, level, training, equipment and soul stones.
 /// </summary>
 [System.Serializable]
 public class BaseObj
@@ -157,7 +157,8 @@ public class BaseObj
 
 	/// <summary>
 	/// 영웅 능력치 계산: the table's start stats, the growth of the current grade for every level
-	/// past 1 and the training bonus make the origin; equipment makes the addition.
+	/// past 1 and the training bonus make the origin; equipment and the equipped soul stones make
+	/// the addition.
 	/// </summary>
 	public void SetUpdateCharStat()
 	{
@@ -179,6 +180,22 @@ public class BaseObj
 			equipStatus = equipStatus + equipSlot[i].equipMainStatus;
 			equipStatus = equipStatus + equipSlot[i].equipSubStatus;
 			equipStatus = equipStatus + equipSlot[i].equipOptionStatus;
+		}
+
+		// 장착한 영혼석: 고정 수치와 기본 능력치의 퍼센트
+		SoulStoneElementDic soulStones;
+		if (EpicTales.s_Instance.equipedSoulStone.TryGetValue((short)m_iVnum, out soulStones))
+		{
+			foreach (ProtoSoulStone soulStone in soulStones.Values)
+			{
+				ProtoOptionAbility main = soulStone.mainStatus;
+				equipStatus = equipStatus + soulStone.subStatus;
+				equipStatus.HitPoint += main.HitPoint + heroOriginStatus.HitPoint * main.HitPointPer / 100f;
+				equipStatus.AttackDamage += main.AttackDamage + heroOriginStatus.AttackDamage * main.AttackDamagePer / 100f;
+				equipStatus.AbilityPower += main.AbilityPower + heroOriginStatus.AbilityPower * main.AbilityPowerPer / 100f;
+				equipStatus.Armor += main.Armor + heroOriginStatus.Armor * main.ArmorPer / 100f;
+				equipStatus.Resistance += main.Resistance + heroOriginStatus.Resistance * main.ResistancePer / 100f;
+			}
 		}
 		heroAddStatus = ToStatData(equipStatus);
 

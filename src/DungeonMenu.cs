@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The dungeon menu. SettingMenu is handed the dungeon the lobby chose, or DungeonType.None to
 /// open with none chosen; the stages of the chosen dungeon are its entries, and choosing one opens
-/// the unit select popup for that stage when it can be played now. The back button bar names it,
+/// the unit select popup for that stage when it can be played now (else notice 508). The back button bar names it,
 /// since MenuBackBtnCanvas sets no title for it.
 /// </summary>
 public class DungeonMenu : UIMenu
@@ -50,7 +50,11 @@ public class DungeonMenu : UIMenu
 		if (m_DungeonElement == null)
 			return;
 
-		UIManager.s_Instance.DoPlayDungeonCheck(m_DungeonElement.MapNum, m_DungeonElement.stageElement[index].StageNum);
+		if (!UIManager.s_Instance.DoPlayDungeonCheck(m_DungeonElement.MapNum, m_DungeonElement.stageElement[index].StageNum))
+		{
+			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
+			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(508));
+		}
 	}
 
 	public void setName()
