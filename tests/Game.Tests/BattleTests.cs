@@ -304,6 +304,8 @@ namespace Game.Tests
 
 				UIManager.s_Instance.ShowMenu(MENUNAME_E.HeroStoryMenu);
 				UIManager.s_Instance.m_HeroStoryMenu.SettingMenu();
+				// no battle done yet
+				Assert.Equal("0회", UIManager.s_Instance.m_HeroStoryMenu.firstStep.battleEndCntText.text);
 				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
 				Run.Taps.Do("ChoosePopup.ClickOK");
 				HeroStoryMenu menu = UIManager.s_Instance.m_HeroStoryMenu;
@@ -484,6 +486,25 @@ namespace Game.Tests
 				Assert.True(battle.mt_PauseMsg.gameObject.activeInHierarchy);
 				Run.Taps.Do("PauseBtn.HideClick");
 				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+			});
+		}
+
+		// A dungeon entry past the day's three, tapped in the dungeon menu, is refused with its notice
+		[Fact]
+		public void ADungeonEntryPastTheDaysThreeIsRefusedWithItsNotice()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(2, 1);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickDungeon");
+				Run.Taps.Do("DungeonLobbyMenu.SelectDungeon 0");
+				// the day's three entries used, as the server's answer to a third battle's end sets them
+				EpicTales.s_Instance.m_protoDataMgr.dungeonElementDic[2001].enterCount = 3;
+				Run.Taps.Do("DungeonMenu.SelectStage 1");
+				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
+				Assert.Equal("오늘은 더 입장할 수 없습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 			});
 		}
 	}

@@ -329,5 +329,34 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
 			});
 		}
+
+		// The grant's soul stone (공격력 + 10%) equipped on hero 1 adds a tenth of its origin attack, which its power
+		// shows; taken off, both fall back
+		[Fact]
+		public void ASoulStoneRaisesTheHerosAttackAndPowerAndTakenOffLowersThem()
+		{
+			Play(() =>
+			{
+				TestGame.OpenStages(1, 5);
+				Run.Taps.Do("OptionPopup.HidePopup");
+				BaseObj hero = HeroMenu();
+				float attack = hero.heroStatus.AttackDamage;
+				int power = hero.GetBattlePower();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Solidarity");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("SoulStoneCell.Click");
+				Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
+				Assert.Equal(attack + hero.heroOriginStatus.AttackDamage / 10, hero.heroStatus.AttackDamage, 3);
+				Assert.True(hero.GetBattlePower() > power);
+
+				Run.Taps.Do("HeroPlaceSolidaritySlotBtn.Click");
+				Run.Taps.Do("EquipSoulStonePopup.ClickEquipOut");
+				Run.Taps.Do("SoulStoneEquipOutPopup.ClickSoulStoneEquipOut");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 1));
+				Assert.Equal(attack, hero.heroStatus.AttackDamage);
+				Assert.Equal(power, hero.GetBattlePower());
+			});
+		}
 	}
 }

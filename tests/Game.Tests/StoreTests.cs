@@ -79,6 +79,8 @@ namespace Game.Tests
 				Assert.Equal(700, EpicTales.s_Instance.m_iGem);
 				Assert.Equal("300", UIManager.s_Instance.m_ShopBuyResultPopup.confirmMgr.Title2.text);
 				Assert.Equal("300", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[0].PriceText.text);
+				// its subtitle tells what it gives
+				Assert.Equal("보석으로 영웅을 1회 소환합니다.", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[0].Title2.text);
 			});
 		}
 

@@ -462,6 +462,8 @@ namespace Game.Tests
 				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
 				Run.Taps.Do("BattleStartButton.StartBattle");
 				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsFinish()));
+				// its round title, the stage row's name
+				Assert.Equal("황금섬 1", BattleMgr.s_Instance.mt_RoundText.text);
 				RewardUIMgr result = BattleMgr.s_Instance.rewardUIMgr;
 				Assert.True(TestGame.RunUntil(() => result.gameObject.activeSelf && result.secondUI.activeSelf));
 				Assert.True(result.goldenIslandWin.gameObject.activeSelf);
