@@ -4,6 +4,7 @@
 //   Type.Method [argument]     a tap on the first shown object (hierarchy order) that carries the script Type
 //   Type[N].Method [argument]  the same on the N-th (from 0) shown object with that script: a list's rows
 //   wait N                     N frames pass before the next line
+//   release                    the finger is lifted: Input.GetMouseButtonUp(0) is true during the next frame
 //   screen                     prints each shown object's text (Text, InputField; empty ones left out) with its
 //                              path, then the open popups and menus
 // Blank lines and lines starting with # are skipped. The argument is the rest of the line, converted to the
@@ -59,6 +60,11 @@ namespace Run
 			if (line == "screen")
 			{
 				Screen();
+				return;
+			}
+			if (line == "release")
+			{
+				EngineHost.ReleaseMouseButton(0);
 				return;
 			}
 			int space = line.IndexOf(' ');

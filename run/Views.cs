@@ -460,8 +460,9 @@ namespace Run
 			// the round panel with the round's title, hidden where the stage shows no rounds
 			{ "BattleMgr.roundInfo", View.At("roundInfo") },
 			{ "BattleMgr.mt_RoundText", View.At("roundInfo/mt_RoundText") },
-			// the pause panel with the pause notice, shown by the pause button
-			{ "BattleMgr.pausePanel", new View { Hidden = true } },
+			// the pause panel with the pause notice and its buttons (continue, give up), shown by the pause button
+			{ "BattleMgr.pausePanel", new View { Hidden = true, Children = new Dictionary<string, View>
+				{ { "ContinueBtn", View.Of(typeof(ContinueBtn)) }, { "GiveupBtn", View.Of(typeof(GiveupBtn)) } } } },
 			{ "BattleMgr.mt_PauseMsg", View.At("pausePanel/mt_PauseMsg") },
 			// the simple final skill's panel, shown by the skill (InitMaxFinal) until its end
 			{ "BattleMgr.simpleFinalMgr", new View { Hidden = true } },
@@ -548,6 +549,8 @@ namespace Run
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
 			{ "ActCrownRewardPopup.itemList", View.Slots(3) },
+			// the feature-open popup's cells: two for the unlock that opens two features (LordLevelUpRewardCell.iIdx)
+			{ "FuncOpenInfo.rewardCellList", View.Slots(View.Value("iIdx", 0), View.Value("iIdx", 1)) },
 			{ "TutorialRewardPopup.rewardItem", View.Slots(5) },
 			{ "CoinExchangeMenu.btnImageList", View.Slots(5) },
 			// the guild menu's tab buttons in AllianceMenuKind_E order, by the names SwitchButton shows them by
@@ -585,6 +588,8 @@ namespace Run
 			{ "PortItemCell.mt_LockOpenCost", View.At("mg_Lock/mt_LockOpenCost") },
 			// the port exchange's count popup hands the count back to the exchange popup it sits in
 			{ "ItemCountPopup.m_PortExchangePopup", View.At("..") },
+			// the food shop's buy popup hands the buy back to the food shop it sits in
+			{ "FoodShopBuyAskPopup.m_FoodShopPopup", View.At("..") },
 			{ "GoldenIslandMenu.rewardInfoPopupBtns", View.Slots(2) },
 			{ "HeroSelectCanvas.mg_HeroBtnTab", View.Slots(2) },
 			{ "HeroSelectCanvas.m_SoulTowerSortBtn", View.Slots(5) },

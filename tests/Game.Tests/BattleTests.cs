@@ -486,5 +486,53 @@ namespace Game.Tests
 				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
 			});
 		}
+
+		// The gold dungeon's battle paused is continued by the pause panel's continue button, then paused again and
+		// given up by its give-up button, back to the main scene (the adventure's first stages hide the pause button
+		// until their tutorials end)
+		[Fact]
+		public void APausedBattleIsContinuedThenGivenUpBackToTheMenu()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Assert.True(UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				BattleMgr battle = BattleMgr.s_Instance;
+
+				Run.Taps.Do("PauseBtn.OnClick");
+				Assert.Equal(0f, Time.timeScale);
+				Run.Taps.Do("ContinueBtn.OnClick");
+				Assert.False(battle.pausePanel.activeSelf);
+				Assert.NotEqual(0f, Time.timeScale);
+
+				Run.Taps.Do("PauseBtn.OnClick");
+				Run.Taps.Do("GiveupBtn.OnClick");
+				Assert.True(battle.IsFinish());
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+			});
+		}
+
+		// Stage 1-3 won opens the factory: back in the main scene, the feature-open popup names it
+		[Fact]
+		public void TheFeatureOpenPopupAfterStage13NamesTheFeature()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(1, 2);
+				Run.Taps.Do("OptionPopup.HidePopup");
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.CallStageByNumber(1001, 100103));
+				Assert.True(TestGame.RunUntil(() => battle.rewardUIMgr.worldMapBtn.activeInHierarchy));
+				Run.Taps.Do("RewardEndBtn[1].OnClick");
+
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance != null && UIManager.s_Instance.m_LordLevelUpPopup != null
+					&& UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.gameObject.activeInHierarchy));
+				Assert.Equal(Translation.GetStr(4), UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.rewardCellList[0].funcNameText.text);
+			});
+		}
 	}
 }

@@ -329,5 +329,44 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 0));
 			});
 		}
+
+		// A meat bought in the food shop that the hero's food popup opens: the buy is sent, and the notice names it
+		[Fact]
+		public void AMeatIsBoughtInTheFoodShop()
+		{
+			Play(() =>
+			{
+				OpenFood();
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.ClickLevelUp");
+				Run.Taps.Do("HeroPlaceFoodPopup.ClickFoodShop");
+				Run.Taps.Do("FoodShopCell.ClickBuy");
+				Run.Taps.Do("FoodShopBuyAskPopup.ClickBuy");
+
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count > 10));
+				ItemElement meat = EpicTales.s_Instance.m_protoDataMgr.itemElementDic[60001];
+				Assert.Equal(string.Format(Translation.GetStr(513), Translation.GetStr(meat.ItemNameID), meat.Quality), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
+
+		// A skill's detail closes when the finger is lifted (release), so the next skill's detail opens with its own text
+		[Fact]
+		public void TwoSkillsDetailsOpenOneAfterTheOtherWithTheirOwnTexts()
+		{
+			Play(() =>
+			{
+				BaseObj hero = HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Skill");
+				HeroPlaceSkill skill = UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSkill();
+				for (int slot = 0; slot < 2; slot++)
+				{
+					Run.Taps.Do("HeroPlaceSkillCell[" + slot + "].ShowSkillInfo");
+					Assert.StartsWith("<size=28>" + Translation.GetStr(hero.skillSlot[slot].m_iSkillNameID) + "</size>", skill.mt_SkillInfo.text);
+					Run.Taps.Do("release");
+					EngineHost.RunFrame(0.1f);
+					Assert.False(skill.mg_SkillInfoPopup.activeSelf);
+				}
+			});
+		}
 	}
 }

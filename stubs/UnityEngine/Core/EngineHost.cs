@@ -14,6 +14,8 @@
 //       of the asked type that it does not add is added after it.
 //   EngineHost.QuitRequested
 //       true once Application.Quit was called.
+//   EngineHost.ReleaseMouseButton(button);
+//       the mouse button (a finger) is lifted: Input.GetMouseButtonUp(button) is true during the next frame.
 using System;
 
 namespace UnityEngine
@@ -32,6 +34,12 @@ namespace UnityEngine
 		public static void RunFrame(float deltaTime)
 		{
 			PlayerLoop.RunFrame(deltaTime);
+		}
+
+		public static void ReleaseMouseButton(int button)
+		{
+			Input.s_ReleasedButton = button;
+			Input.s_ReleaseFrame = Time.frameCount + 1;
 		}
 
 		// a blank prefab of that name, outside the scene, filled by the host

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: UnityEngine.Input. No device is attached: no key or button is ever down.
+// Stand-in for the Unity engine: UnityEngine.Input. No device is attached: no key or button is ever down; a mouse
+// button that the host lifts (EngineHost.ReleaseMouseButton, a finger lifted) is released during the next frame.
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -10,6 +11,10 @@ namespace UnityEngine
 	public sealed class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
+
+		// the button lifted and the frame it is released in
+		internal static int s_ReleasedButton = -1;
+		internal static int s_ReleaseFrame;
 
 		public static int touchCount
 		{
@@ -33,7 +38,7 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return false;
+			return button == s_ReleasedButton && Time.frameCount == s_ReleaseFrame;
 		}
 	}
 }
