@@ -478,28 +478,6 @@ namespace Game.Tests
 			});
 		}
 
-		// The gold dungeon's pause notice shows only while the pause button holds the battle.
-		[Fact]
-		public void ThePauseNoticeShowsOnlyWhileTheBattleIsPaused()
-		{
-			WithServer(() =>
-			{
-				NewLordInMainScene();
-				Assert.True(UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
-				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
-				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
-				Run.Taps.Do("BattleStartButton.StartBattle");
-				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
-				BattleMgr battle = BattleMgr.s_Instance;
-				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
-
-				Run.Taps.Do("PauseBtn.OnClick");
-				Assert.True(battle.mt_PauseMsg.gameObject.activeInHierarchy);
-				Run.Taps.Do("PauseBtn.HideClick");
-				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
-			});
-		}
-
 		// The acts' five tiers of fifteen: with act 14 opened by the GM menu, the normal tier's pages run from act 1 to
 		// act 14, whose "next" shows the last act's notice, the soul stone mark shows the pouch's quality as a range, and
 		// elite act 1, opened by normal act 1's twelve stages, is the elite button's page, whose first stage opens.
@@ -583,6 +561,56 @@ namespace Game.Tests
 				Run.Taps.Do("DungeonMenu.SelectStage 1");
 				Assert.True(UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf);
 				Assert.Equal("오늘은 더 입장할 수 없습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
+
+		// The gold dungeon's battle paused shows its notice, is continued by the pause panel's continue button (the notice
+		// gone with its panel), then paused again and given up by its give-up button, back to the main scene (the
+		// adventure's first stages hide the pause button until their tutorials end)
+		[Fact]
+		public void APausedBattleIsContinuedThenGivenUpBackToTheMenu()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Assert.True(UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				BattleMgr battle = BattleMgr.s_Instance;
+				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+
+				Run.Taps.Do("PauseBtn.OnClick");
+				Assert.Equal(0f, Time.timeScale);
+				Assert.True(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+				Run.Taps.Do("ContinueBtn.OnClick");
+				Assert.False(battle.mt_PauseMsg.gameObject.activeInHierarchy);
+				Assert.NotEqual(0f, Time.timeScale);
+
+				Run.Taps.Do("PauseBtn.OnClick");
+				Run.Taps.Do("GiveupBtn.OnClick");
+				Assert.True(battle.IsFinish());
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+			});
+		}
+
+		// Stage 1-3 won opens the factory: back in the main scene, the feature-open popup names it
+		[Fact]
+		public void TheFeatureOpenPopupAfterStage13NamesTheFeature()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(1, 2);
+				Run.Taps.Do("OptionPopup.HidePopup");
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.CallStageByNumber(1001, 100103));
+				Assert.True(TestGame.RunUntil(() => battle.rewardUIMgr.worldMapBtn.activeInHierarchy));
+				Run.Taps.Do("RewardEndBtn[1].OnClick");
+
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance != null && UIManager.s_Instance.m_LordLevelUpPopup != null
+					&& UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.gameObject.activeInHierarchy));
+				Assert.Equal(Translation.GetStr(4), UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.rewardCellList[0].funcNameText.text);
 			});
 		}
 	}

@@ -407,5 +407,25 @@ namespace Game.Tests
 				Assert.Equal(power, hero.GetBattlePower());
 			});
 		}
+
+		// A skill's detail closes when the finger is lifted (release), so the next skill's detail opens with its own text
+		[Fact]
+		public void TwoSkillsDetailsOpenOneAfterTheOtherWithTheirOwnTexts()
+		{
+			Play(() =>
+			{
+				BaseObj hero = HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Skill");
+				HeroPlaceSkill skill = UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSkill();
+				for (int slot = 0; slot < 2; slot++)
+				{
+					Run.Taps.Do("HeroPlaceSkillCell[" + slot + "].ShowSkillInfo");
+					Assert.StartsWith("<size=28>" + Translation.GetStr(hero.skillSlot[slot].m_iSkillNameID) + "</size>", skill.mt_SkillInfo.text);
+					Run.Taps.Do("release");
+					EngineHost.RunFrame(0.1f);
+					Assert.False(skill.mg_SkillInfoPopup.activeSelf);
+				}
+			});
+		}
 	}
 }
