@@ -125,28 +125,20 @@ namespace GameServer
 			return PlanData.Row("heroElementDic", heroId).GetProperty("heroInitData").GetProperty(ability).GetSingle();
 		}
 
-		// an arena or hero story opponent's hero's power, by the client's formula (BaseObj.GetBattlePower) on its stats
-		// at its level and grade (BaseObj.SetUpdateCharStat: the row's first level's, and its grade's growth for each
-		// level past the first)
-		static readonly string[] s_PowerStats = { "HitPoint", "AttackDamage", "AbilityPower", "Armor", "Resistance", "CriticalChance",
-			"CriticalDamage", "ArmorPenetration", "ResistReduction", "Dodge", "Hit" };
-		static readonly float[] s_PowerWeights = { 0.08f, 0.9f, 0.7f, 0.8f, 0.6f, 0.4f, 0.2f, 0.4f, 0.35f, 0.3f, 0.3f };
+		// an arena or hero story opponent's hero's power: the client's formula (BaseObj.GetBattlePower) on its stats at its
+		// level and grade (BaseObj.SetUpdateCharStat: the row's first level's, and its grade's growth for each level past
+		// the first), the row's stats read as the client's StatData
+		static readonly JsonSerializerOptions s_StatFields = new JsonSerializerOptions { IncludeFields = true };
 
 		public static int ArenaHeroPower(HeroInfo hero)
 		{
 			JsonElement row = PlanData.Row("heroElementDic", hero.HeroId);
 			JsonElement grow = row.GetProperty("heroGrowData");
 			JsonElement growth = grow[Math.Clamp((int)hero.HeroGrade, 0, grow.GetArrayLength() - 1)];
-			float power = 0f;
-			for (int i = 0; i < s_PowerStats.Length; i++)
-				power += (Stat(row.GetProperty("heroInitData"), s_PowerStats[i]) + Stat(growth, s_PowerStats[i]) * (hero.HeroLevel - 1)) * s_PowerWeights[i];
-			return (int)Math.Round(power);
-		}
-
-		static float Stat(JsonElement stats, string name)
-		{
-			JsonElement value;
-			return stats.TryGetProperty(name, out value) ? value.GetSingle() : 0f;
+			BaseObj stats = new BaseObj();
+			stats.heroStatus = JsonSerializer.Deserialize<StatData>(row.GetProperty("heroInitData"), s_StatFields)
+				+ JsonSerializer.Deserialize<StatData>(growth, s_StatFields) * (hero.HeroLevel - 1);
+			return stats.GetBattlePower();
 		}
 
 		readonly Dictionary<string, Lord> m_lords = new Dictionary<string, Lord>();
@@ -308,7 +300,7 @@ namespace GameServer
 				// a slot past the open ones sells the first entry of its port table (PortItemCell reads table i - 2)
 				if (i >= c_PortOpenSlots)
 				{
-					JsonElement entry = PlanData.Row("productionPortElementDic", i - 2).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0];
+					JsonElement entry = FirstDrop("productionPortElementDic", i - 2);
 					stock = new SvrRewardItem();
 					stock.Vnum = entry.GetProperty("ItemID").GetInt32();
 					stock.Cnt = entry.GetProperty("ItemCnt").GetInt32();
@@ -365,12 +357,18 @@ namespace GameServer
 			return PlanData.Row("itemElementDic", vnum).GetProperty("ItemGrade").GetInt32();
 		}
 
+		// the first entry of a drop table's row (a port table, an exchange type's), where the real server draws one
+		static JsonElement FirstDrop(string table, int key)
+		{
+			return PlanData.Row(table, key).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0];
+		}
+
 		static SvrCoinExchange NewCoinExchange(int type)
 		{
 			SvrCoinExchange exchange = (SvrCoinExchange)Server.PlainValue(typeof(SvrCoinExchange));
 			exchange.ExchangeType = type;
 			// each entry the first of its type's row (coinExchangeDropElementDic), as a port table is drawn
-			JsonElement entry = PlanData.Row("coinExchangeDropElementDic", type).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0];
+			JsonElement entry = FirstDrop("coinExchangeDropElementDic", type);
 			for (int i = 0; i < c_CoinExchangeEntries; i++)
 			{
 				exchange.Vnum.Add(entry.GetProperty("ItemID").GetInt32());
@@ -1334,7 +1332,7 @@ namespace GameServer
 					lord.Port.SoldOut[idx] = true;
 					// its price in points, as the client counts it (PortItemBuyPopup): 10 a piece in an open slot, the coins
 					// of its port table's entry in another
-					lord.Port.Point -= idx < c_PortOpenSlots ? 10 * entry.Cnt : PlanData.Row("productionPortElementDic", idx - 2).GetProperty("coinExchangeDataList")[0].GetProperty("coinProbDataList")[0].GetProperty("ItemCoin").GetInt32();
+					lord.Port.Point -= idx < c_PortOpenSlots ? 10 * entry.Cnt : FirstDrop("productionPortElementDic", idx - 2).GetProperty("ItemCoin").GetInt32();
 					return new object[] { lord.Port, Give(lord, entry) };
 				}
 				case "SendPortSlotBuy":
