@@ -562,6 +562,16 @@ namespace Run
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
 			{ "ActCrownRewardPopup.itemList", View.Slots(3) },
+			// the items a reward shows: a won stage's or dungeon's (its row's Reward names one), an abyss win's and the
+			// abyss reward list row's (a step's first-clear rewards name two), a sweep row's (its battle's one), the step
+			// reward's (its crown's one), the hero story's last reward (one drawn) and an extraction's (ten at once)
+			{ "RewardUIMgr.itemInfo", View.Slots(1) },
+			{ "RewardAbyssWin.rewardItems", View.Slots(2) },
+			{ "AbyssRewardCell.itemList", View.Slots(2) },
+			{ "AutoBattleRewardCell.itemList", View.Slots(1) },
+			{ "PopupInRewardPopup.rewardItemList", View.Slots(1) },
+			{ "HeroStoryLastRewardPopup.rewardItem", View.Slots(1) },
+			{ "FusionExtractionCompletePopup.m_ItemKindSetting", View.Slots(10) },
 			// the feature-open popup's cells: two for the unlock that opens two features (LordLevelUpRewardCell.iIdx)
 			{ "FuncOpenInfo.rewardCellList", View.Slots(View.Value("iIdx", 0), View.Value("iIdx", 1)) },
 			{ "TutorialRewardPopup.rewardItem", View.Slots(5) },
@@ -683,6 +693,11 @@ namespace Run
 			{ "ItemCell.mt_EquipGrade", View.At("mg_EquipGrade/mt_EquipGrade") },
 			{ "MenuBackBtnCanvas.mt_MenuName", View.At("mg_Obj/mt_MenuName") },
 			{ "MineSubPopupCanvas.mt_Time", View.At("mg_Time/mt_Time") },
+			// a sweep row's battle number, lord experience and gold, which its closing row hides
+			{ "AutoBattleRewardCell.numObj", View.At("numObj") },
+			{ "AutoBattleRewardCell.numText", View.At("numObj/numText") },
+			{ "AutoBattleRewardCell.expText", View.At("expObj/expText") },
+			{ "AutoBattleRewardCell.lordGoldText", View.At("lordGoldObj/lordGoldText") },
 			{ "LogoSceneManager.mt_CheckStateText", View.At("mg_CheckUI/mt_CheckStateText") },
 			{ "HeroStoryStageCell.rewardText", View.At("rewardBtnImage/rewardText") },
 			{ "HeroStoryStageCell.battleText", View.At("battleBtnImage/battleText") },

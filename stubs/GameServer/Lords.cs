@@ -544,6 +544,32 @@ namespace GameServer
 			return entry;
 		}
 
+		// the items that a row's two lists name (their ids and counts, as a stage's Reward names them), each given to the
+		// lord
+		List<SvrRewardItem> GiveAll(Lord lord, JsonElement ids, JsonElement counts)
+		{
+			List<SvrRewardItem> given = new List<SvrRewardItem>();
+			for (int i = 0; i < ids.GetArrayLength(); i++)
+			{
+				SvrRewardItem entry = new SvrRewardItem();
+				entry.Vnum = ids[i].GetInt32();
+				entry.Cnt = counts[i].GetInt32();
+				given.Add(Give(lord, entry));
+			}
+			return given;
+		}
+
+		// a map's stage row in a table of maps (its stageElement of that StageNum)
+		static JsonElement StageRow(string table, int map, int stageNum)
+		{
+			foreach (JsonElement stage in PlanData.Row(table, map).GetProperty("stageElement").EnumerateArray())
+			{
+				if (stage.GetProperty("StageNum").GetInt32() == stageNum)
+					return stage;
+			}
+			throw new ArgumentException(table + " " + map + " has no stage " + stageNum);
+		}
+
 		void Equip(Lord lord, short heroId, byte slot, int vnum)
 		{
 			DicEquiped equiped;
@@ -928,11 +954,12 @@ namespace GameServer
 				}
 				case "sendEndAdventureOPR":
 				{
-					// a win: the stage's row's lord experience, hero experience (to each hero of the adventure party played)
-					// and gold
+					// a win: the stage's row's lord experience, hero experience (to each hero of the adventure party played),
+					// gold and items
 					int lordExp = 0;
 					int heroExp = 0;
 					int gold = 0;
+					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
 					{
 						Clear(lord, (int)args[2], (int)args[3], (byte)args[4]);
@@ -943,6 +970,7 @@ namespace GameServer
 							lordExp = stage.GetProperty("Reward").GetProperty("RewardLordExp").GetInt32();
 							heroExp = stage.GetProperty("Reward").GetProperty("RewardHeroExp").GetInt32();
 							gold = stage.GetProperty("Reward").GetProperty("RewardGold").GetInt32();
+							items = GiveAll(lord, stage.GetProperty("Reward").GetProperty("ItemIDList"), stage.GetProperty("Reward").GetProperty("ItemCntList"));
 						}
 						info.Gold += gold;
 						AddLordExp(lord, lordExp);
@@ -953,7 +981,7 @@ namespace GameServer
 								AddHeroExp(lord, hero, heroExp);
 						}
 					}
-					return new object[] { new List<SvrRewardItem>(), ListOf(info.BlackStone, heroExp, gold, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
+					return new object[] { items, ListOf(info.BlackStone, heroExp, gold, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
 				}
 				case "sendAdventureCrownReward":
 				{
@@ -1019,18 +1047,34 @@ namespace GameServer
 				}
 				case "sendEndDungeonOPR":
 				{
-					// an entry of the day
+					// an entry of the day; a win gives the stage's row's items
 					SvrDungeon dungeon = lord.Dungeons.Find(x => x.Map == (int)args[2]);
 					dungeon.Count++;
-					return new object[] { new List<SvrRewardItem>(), info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)dungeon.Count };
+					List<SvrRewardItem> items = new List<SvrRewardItem>();
+					if (!(bool)args[1])
+					{
+						JsonElement reward = StageRow("dungeonElementDic", (int)args[2], (int)args[3]).GetProperty("Reward");
+						items = GiveAll(lord, reward.GetProperty("ItemIDList"), reward.GetProperty("ItemCntList"));
+					}
+					return new object[] { items, info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)dungeon.Count };
 				}
 				case "sendEndAbyssOPR":
+				{
 					// an entry uses one of the day's tickets; a win keeps its step (the stage's number within the map, as
-					// the client counts it) as cleared
+					// the client counts it) as cleared and gives the step's abyssReward: its first-clear items for a step
+					// past the one cleared, else its repeat items
 					info.AbyssTicket++;
+					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
-						lord.Abyss.ClearStep = (short)Math.Max(lord.Abyss.ClearStep, (int)args[3] % ((int)args[2] * 10000));
-					return new object[] { new List<SvrRewardItem>(), SecondsToDailyReset(), lord.Abyss.ClearStep, info.AbyssTicket };
+					{
+						int step = (int)args[3] % ((int)args[2] * 10000);
+						JsonElement reward = StageRow("abyssElementDic", (int)args[2], (int)args[3]).GetProperty("abyssReward");
+						string kind = step > lord.Abyss.ClearStep ? "First" : "Repeat";
+						items = GiveAll(lord, reward.GetProperty(kind + "ItemIDList"), reward.GetProperty(kind + "ItemCntList"));
+						lord.Abyss.ClearStep = (short)Math.Max(lord.Abyss.ClearStep, step);
+					}
+					return new object[] { items, SecondsToDailyReset(), lord.Abyss.ClearStep, info.AbyssTicket };
+				}
 
 				// the Golden Island: a battle is one of the day's plays, and its kill points add to the day's score and the
 				// score in all
