@@ -613,5 +613,174 @@ namespace Game.Tests
 				Assert.Equal(Translation.GetStr(4), UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.rewardCellList[0].funcNameText.text);
 			});
 		}
+
+		// Stage 1-1 won gives its row's item (Reward: 60002, one): the result screen shows it, and the next start's
+		// inventory holds it, as the server keeps it
+		[Fact]
+		public void AWonStageShowsItsRowsItemAndTheNextStartHoldsIt()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.CallStageByNumber(1001, 100101));
+
+				RewardItemInfo item = battle.rewardUIMgr.itemInfo[0];
+				Assert.True(item.gameObject.activeSelf);
+				Assert.Equal(60002, item.iVnum);
+				Assert.Equal("x1", item.itemCnt.text);
+				StartToServer();
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+				Assert.Equal(11, EpicTales.s_Instance.GetInvenItemCount(60002));
+			});
+		}
+
+		// The dungeon's first stage won gives its row's item, shown on the result screen and added to the inventory
+		[Fact]
+		public void AWonDungeonStageShowsItsRowsItem()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+
+				BattleMgr battle = PlayStage(() => UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
+
+				Assert.True(battle.IsClear());
+				Assert.True(battle.rewardUIMgr.itemInfo[0].gameObject.activeSelf);
+				Assert.Equal(60002, battle.rewardUIMgr.itemInfo[0].iVnum);
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60002) == 11));
+			});
+		}
+
+		// Stage 1-1 (three stars by the GM menu) swept with two tickets: each battle's row lists the row's item under
+		// its battle number, lord experience and gold; the closing row shows none of those three labels
+		[Fact]
+		public void ASweepsRowsListTheirItemsAndItsClosingRowNoBattleLabels()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(1, 1);
+				TestGame.Gm(g => g.inputAutoTicketText.text = "2");
+				Run.Taps.Do("GMMenu.GMAddAutoBattleTicket");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60700) == 2));
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
+				Run.Taps.Do("NineUnitSelectPopup.ClickAutoBattleBtn");
+				Run.Taps.Do("AutoBattleRewardPopup.ClickRetryTenBtn");
+				AutoBattleRewardPopup popup = UIManager.s_Instance.m_AutoBattleRewardPopup;
+				Assert.True(TestGame.RunUntil(() => popup.bAnimEndList.Count == 3 && popup.bAnimEndList.TrueForAll(done => done)));
+
+				AutoBattleRewardCell[] rows = popup.rewardScroller.GetComponentsInChildren<AutoBattleRewardCell>();
+				Assert.Equal(3, rows.Length);
+				for (int i = 0; i < 2; i++)
+				{
+					Assert.Equal(60002, rows[i].itemList[0].iVnum);
+					Assert.True(rows[i].itemList[0].gameObject.activeInHierarchy);
+					Assert.Equal((i + 1) + "번째 전투", rows[i].numText.text);
+					Assert.True(rows[i].numText.gameObject.activeInHierarchy);
+				}
+				Assert.False(rows[2].numText.gameObject.activeInHierarchy);
+				Assert.False(rows[2].expText.gameObject.activeInHierarchy);
+				Assert.False(rows[2].lordGoldText.gameObject.activeInHierarchy);
+				Assert.Equal(12, EpicTales.s_Instance.GetInvenItemCount(60002));
+			});
+		}
+
+		// The abyss's first step won twice: the first win gives and shows the step's first-clear rewards (abyssReward:
+		// 60003 x2, 60001 x1), the second its repeat reward (60002 x1) with the second slot hidden
+		[Fact]
+		public void AnAbyssStepGivesItsFirstClearRewardsThenItsRepeatReward()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Func<bool> enter = () =>
+				{
+					Assert.True(TestGame.RunUntil(() =>
+					{
+						if (EpicTales.s_Instance.tutorialMgr.gameObject.activeInHierarchy)
+							Run.Taps.Do("TutorialPanelMgr.Click");
+						return UIManager.s_Instance != null && UIManager.s_Instance.mg_MainMenuBtnCanvas != null;
+					}));
+					UIManager.s_Instance.ShowMenu(MENUNAME_E.AbyssMenu);
+					UIManager.s_Instance.m_AbyssMenu.SettingMenu();
+					Run.Taps.Do("AbyssMonsterInfoCell.ClickEnterBtn");
+					Run.Taps.Do("AbyssReadyMenu.ClickChallBtn");
+					return UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf;
+				};
+
+				BattleMgr battle = PlayStage(enter);
+				RewardItemInfo[] items = battle.rewardUIMgr.abyssWin.rewardItems;
+				Assert.Equal(new[] { 60003, 60001 }, new[] { items[0].iVnum, items[1].iVnum });
+				Assert.Equal("x2", items[0].itemCnt.text);
+				Assert.True(items[1].gameObject.activeSelf);
+				Assert.Equal(12, EpicTales.s_Instance.GetInvenItemCount(60003));
+
+				Run.Taps.Do("RewardEndBtn.OnClick");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+				battle = PlayStage(enter);
+				items = battle.rewardUIMgr.abyssWin.rewardItems;
+				Assert.Equal(60002, items[0].iVnum);
+				Assert.Equal("x1", items[0].itemCnt.text);
+				Assert.False(items[1].gameObject.activeSelf);
+				Assert.Equal(12, EpicTales.s_Instance.GetInvenItemCount(60003));
+				Assert.Equal(11, EpicTales.s_Instance.GetInvenItemCount(60002));
+			});
+		}
+
+		// The abyss reward list shows each step's first-clear rewards, and on its repeat tab each step's repeat reward
+		[Fact]
+		public void TheAbyssRewardListShowsEachStepsItems()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(5, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAbyssMenu");
+				Run.Taps.Do("AbyssMenu.ClickAllRewardList");
+				AbyssRewardListPopup list = UIManager.s_Instance.m_AbyssRewardListPopup;
+
+				Assert.True(TestGame.RunUntil(() => list.cellScroller.GetComponentsInChildren<AbyssRewardCell>().Length == 2));
+				AbyssRewardCell[] rows = list.cellScroller.GetComponentsInChildren<AbyssRewardCell>();
+				Assert.Equal(new[] { 60003, 60001 }, new[] { rows[1].itemList[0].iVnum, rows[1].itemList[1].iVnum });
+				Assert.Equal(new[] { "x3", "x2" }, new[] { rows[1].itemList[0].itemCnt.text, rows[1].itemList[1].itemCnt.text });
+				Run.Taps.Do("AbyssRewardListPopup.ClickRetryBtn");
+				EngineHost.RunFrame(0.1f);
+				rows = list.cellScroller.GetComponentsInChildren<AbyssRewardCell>();
+				Assert.Equal("x2", rows[1].itemList[0].itemCnt.text);
+				Assert.Equal(60002, rows[1].itemList[0].iVnum);
+				Assert.False(rows[1].itemList[1].gameObject.activeSelf);
+			});
+		}
+
+		// The hero tier's first step reward, taken in its popup, is listed in the popup's inner reward popup
+		[Fact]
+		public void AStepRewardTakenIsListedInItsInnerPopup()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(31, 12);
+				UIManager.s_Instance.AllPopupHide();
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureMenu.ClickHeroStageBtn");
+				Run.Taps.Do("AdventureDropBoxBtn[0].ClickBoxBtn");
+				Run.Taps.Do("AdventureMenu.ClickAdventureCrownRewardBtn");
+				Run.Taps.Do("AdventureCrownRewardCell.ClickRecvBtn");
+				AdventureCrownRewardPopup popup = UIManager.s_Instance.m_AdventureCrownRewardPopup;
+				Assert.True(TestGame.RunUntil(() => popup.rewardPopup != null && popup.rewardPopup.gameObject.activeSelf));
+				AchievementRewardItem item = popup.rewardPopup.rewardItemList[0];
+				Assert.True(item.gameObject.activeSelf);
+				Assert.Equal(60001, item.itemVNum);
+				Assert.Equal("x1", item.count.text);
+			});
+		}
 	}
 }

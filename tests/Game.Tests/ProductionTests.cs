@@ -269,6 +269,24 @@ namespace Game.Tests
 				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
 			});
 		}
+
+		// ten extractions at once: the result popup lists the ten soul stones drawn
+		[Fact]
+		public void TenFusionExtractionsListTheirTenSoulStones()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickFusion");
+				Run.Taps.Do("FusionMenuManager.ClickTest");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[0] == 10));
+				Run.Taps.Do("FusionMenuManager.ClickExtraction 0");
+				Run.Taps.Do("FusionExtractionPopup.ClickExtraction 10");
+
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_FusionExtractionCompletePopup != null && UIManager.s_Instance.m_FusionExtractionCompletePopup.gameObject.activeSelf));
+				ItemKindSetting[] items = UIManager.s_Instance.m_FusionExtractionCompletePopup.m_ItemKindSetting;
+				Assert.Equal(10, Array.FindAll(items, item => item.gameObject.activeSelf && item.getKind() == eItemKind.SoulStone).Length);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the
