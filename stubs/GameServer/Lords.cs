@@ -15,11 +15,13 @@
 // grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and spent), the fusion tokens of
 // soul stones exchanged; a legend equipment make's gold or gems and materials; the training school's gems, gold, points
 // and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won stage's lord and hero
-// experience (to the lord and the adventure party's heroes) and gold (its row's Reward); an item's, equipment's and
+// experience (to the lord and the adventure party's heroes), gold and items (its row's Reward), a won dungeon stage's
+// items (its row's Reward); an item's, equipment's and
 // soul stone's sell price (their rows'); a fusion extraction's gold, a port slot's gold or gems, a magic society make's
 // gold, or gems made now (its grade's row); a name change's 100 gems (ChangeUserNamePopup); a Golden Island battle's
 // score as gold; the friend shop's offer of 20 shoes; the attendance's month (this machine's), moved on from a day
-// taken on a new day; an abyss step won, kept as cleared. Last week's league ranking is the kept standing. Where the
+// taken on a new day; an abyss step won, kept as cleared, with its first-clear items, or its repeat items once cleared
+// (its row's abyssReward). Last week's league ranking is the kept standing. Where the
 // real server draws something, the first entry of that kind in Grant.txt is given (and kept). The other lords of
 // Grant.txt are held from the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop first offer,
 // normal summon's free pulls and Golden Island plays are counted, anew on each day of this machine's clock; the hero
