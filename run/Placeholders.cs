@@ -63,8 +63,8 @@ namespace Run
 			}
 			if (view.Values != null)
 			{
-				// the object's own scripts and engine components (a Text's text)
-				foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+				// the object's own scripts and engine components (a Text's text, an Animator's controller)
+				foreach (Behaviour mb in go.GetComponentsInChildren<Behaviour>(true))
 				{
 					if (mb.gameObject != go)
 						continue;

@@ -165,6 +165,49 @@ namespace Run
 				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") }, { "nameText", View.At("nameText") } } };
 		}
 
+		// an effect whose script plays it, with an animator of one blank clip
+		static View AnimatorEffect()
+		{
+			return new View { Scripts = new Type[] { typeof(Animation_Play_Effect), typeof(Animator) },
+				Values = new Dictionary<string, object> { { "runtimeAnimatorController", new RuntimeAnimatorController { animationClips = new AnimationClip[] { new AnimationClip() } } } } };
+		}
+
+		// the gold tab's five shoe offers, beside its gold offers in its grid, with the prices that their confirm popup
+		// shows (the first: the code sets it)
+		static View ShoeOffers(View goldTab)
+		{
+			string[] prices = { null, "135", "180", "225", "270" };
+			for (int i = 0; i < prices.Length; i++)
+			{
+				goldTab.Children.Add("Scroll/Grid/ShoesCell" + i, new View
+				{
+					Scripts = new Type[] { typeof(ShopCell) },
+					Values = new Dictionary<string, object> { { "shopType", ShopType.Shoes }, { "iIdx", i } },
+					Fields = prices[i] != null ? new Dictionary<string, View> { { "PriceText", View.Value("text", prices[i]) } } : null,
+				});
+			}
+			return goldTab;
+		}
+
+		// the package tab's six offers (PackageType.Normal, iIdx 0-5), in its grid
+		static View PackageOffers()
+		{
+			View[] items = new View[6];
+			for (int i = 0; i < items.Length; i++)
+				items[i] = new View { Path = "packageLayout/PackageCell" + i, Scripts = new Type[] { typeof(PackageCell) },
+					Values = new Dictionary<string, object> { { "shopType", ShopType.Package }, { "packageType", PackageType.Normal }, { "iIdx", i } } };
+			return View.Slots(items);
+		}
+
+		// the production menu's six tiles, one of each kind (ProductionSubMenuKind_E)
+		static View ProductionTiles()
+		{
+			View[] items = new View[6];
+			for (int i = 0; i < items.Length; i++)
+				items[i] = View.Value("m_isMenuKind", (ProductionSubMenuKind_E)i);
+			return View.Slots(items);
+		}
+
 		static View MakeItem()
 		{
 			return View.Of(typeof(ItemKindSetting), typeof(UnityEngine.EventSystems.EventTrigger));
@@ -197,6 +240,14 @@ namespace Run
 			for (int i = 0; i < count; i++)
 				items[i] = View.At(row + i + (label != null ? "/" + label + i : ""));
 			return View.Slots(items);
+		}
+
+		// labels each under a parent of its own, in the named child (a tab the code hides)
+		static View InTab(string tab, View labels)
+		{
+			foreach (View label in labels.Items)
+				label.Path = tab + "/" + label.Path;
+			return labels;
 		}
 
 		// a view at the named child's place (a list in the part the code hides)
@@ -265,13 +316,15 @@ namespace Run
 				} } },
 			{ "MainMenuBtnCanvas", View.Of(typeof(MainMenuBtnManager), typeof(MainUserInfo)) },
 			{ "MainMenuLowBtnCanvas", View.Of(typeof(MainMenuLowBtnManager)) },
-			{ "GoodsCanvas", View.Of(typeof(GoodsCanvas), typeof(GoodsBtnControlManager)) },
+			// with the goods bar's shortcuts into the shop's tabs
+			{ "GoodsCanvas", View.Of(typeof(GoodsCanvas), typeof(GoodsBtnControlManager), typeof(GoodsBtnsManager)) },
 			{ "HeroPlaceMenu", View.Of(typeof(HeroPlaceMenuManager)) },
 			{ "HeroStorySecondStepMenu", View.Of(typeof(HeroStorySecondStep)) },
 			{ "HeroStoryFirstStepMenu", View.Of(typeof(HeroStoryFirstStep)) },
 			{ "ItemInfo", View.Of(typeof(SubInfoTooltip)) },
 			{ "GMMenuPopup", View.Of(typeof(GMMenu)) },
 			{ "ProductionMenu", View.Of(typeof(ProductionMenuManager)) },
+			{ "ProductionMenuManager.m_SubMenus", ProductionTiles() },
 			{ "FusionMenu", View.Of(typeof(FusionMenuManager)) },
 			{ "GoldenIslandSoloLeagueMenu", View.Of(typeof(GoldenIslandMenu)) },
 			{ "GoldenIslandGuildLeagueMenu", View.Of(typeof(GoldenIslandMenu)) },
@@ -303,8 +356,9 @@ namespace Run
 			{ "FusionMenuEff", View.Of(typeof(FusionMenuEff)) },
 			{ "EquipComposeEff", View.Of(typeof(EquipComposeEff)) },
 			{ "MineSubPopupCanvas", View.Of(typeof(MineSubPopupCanvas)) },
-			{ "SoulStoneReinforceEff", View.Of(typeof(Animation_Play_Effect)) },
-			{ "SoulStoneSucessEff", View.Of(typeof(Animation_Play_Effect)) },
+			// the soul stone reinforcement's effects wait for their animator's clip (blank: no length)
+			{ "SoulStoneReinforceEff", AnimatorEffect() },
+			{ "SoulStoneSucessEff", AnimatorEffect() },
 			{ "TrainingTextEff", View.Of(typeof(AbilityTextEff), typeof(UnityEngine.UI.Outline)) },
 
 			// the battle's: the characters (the vnum each prefab holds), a monster's ring (drawn by its first child), the
@@ -359,6 +413,7 @@ namespace Run
 			{ "EpicTales.nineUnitSelectPopup", View.Prefab("NineUnitSelectPopup") },
 			{ "EpicTales.ItemInfo", View.Prefab("ItemInfo") },
 			{ "PackageMenu.packageCell", View.Prefab("PackageCell") },
+			{ "PackageMenu.packageCellList", PackageOffers() },
 			{ "FusionMenuManager.mg_FusionMenuEffPrefab", View.Prefab("FusionMenuEff") },
 			{ "UIManager.mg_EquipComposeEffPrefab", View.Prefab("EquipComposeEff") },
 			{ "MinePopup.mg_SubPopupCanvasPrefab", View.Prefab("MineSubPopupCanvas") },
@@ -494,7 +549,7 @@ namespace Run
 			// the shop's tabs and their offers (ShopCell.OnEnable and Click tell them by shopType and iIdx), with the prices
 			// that the confirm popup (ShopBuyResultPopup.ItemSetting) shows
 			{ "SummonMenu", ShopTab(ShopType.Summon, 0, 7, "300", "1,750", "130", "1,300", "9,800", "98,000", "100") },
-			{ "GoldMenu", ShopTab(ShopType.Gold, 0, 6, null, "88", "300", "500", "1,760", "3,520") },
+			{ "GoldMenu", ShoeOffers(ShopTab(ShopType.Gold, 0, 6, null, "88", "300", "500", "1,760", "3,520")) },
 			{ "GemMenu", ShopTab(ShopType.Gem, 0, 7, "5,500", "3,300", "5,500", "11,000", "33,000", "55,000", "110,000") },
 			{ "TrophyMenu", ShopTab(ShopType.Trophy, 0, 5) },
 			{ "FriendShopMenu", ShopTab(ShopType.Friend, 6, 2, "50", "50") },
@@ -582,6 +637,8 @@ namespace Run
 			{ "HeroPlaceEquip.mt_SellCount", View.At("mg_Equip/mt_SellCount") },
 			{ "HeroPlaceEquip.mt_MainStat", View.Slots(View.At("mg_Equip/mt_MainStat0"), View.At("mg_Equip/mt_MainStat1")) },
 			{ "HeroPlaceEquip.mt_SubStat", View.At("mg_Equip/mt_SubStat") },
+			// an equipment's main stats in the reinforcement popup (as many as the equipment panel's)
+			{ "EquipUpgradeInfo.mt_MainStat", View.Slots(2) },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(
@@ -624,8 +681,11 @@ namespace Run
 			{ "HeroPlaceSolidarity.mt_SlideSetInCount", InBoxes("mt_SlideSetInCount", 9) },
 			{ "HeroPlaceSolidarity.mg_SelectSlotBtn", View.Slots(4) },
 			{ "HeroPlaceSolidarity.mi_SlotBtns", View.Slots(4) },
-			{ "HeroPlaceSolidarity.mt_SlotInCount", InBoxes("mt_SlotInCount", 4) },
-			{ "HeroPlaceSolidarity.mt_SlideSlotInCount", InBoxes("mt_SlideSlotInCount", 4) },
+			// the slot counts in the slot tabs (the side panel's and the slide bar's), hidden while the set tabs show
+			{ "HeroPlaceSolidarity.mg_LeftSlotTab", new View { Hidden = true } },
+			{ "HeroPlaceSolidarity.mg_SlotTab", new View { Hidden = true } },
+			{ "HeroPlaceSolidarity.mt_SlotInCount", InTab("mg_LeftSlotTab", InBoxes("mt_SlotInCount", 4)) },
+			{ "HeroPlaceSolidarity.mt_SlideSlotInCount", InTab("mg_SlotTab", InBoxes("mt_SlideSlotInCount", 4)) },
 			{ "HeroPlaceSolidarity.mt_SetAbility", InBoxes("mt_SetAbility", 4) },
 			{ "HeroPlaceSolidarity.mt_SetText", InBoxes("mt_SetText", 4) },
 			{ "HeroPlaceSkill.m_HeroPlaceSkillCell", View.Slots(5) },
@@ -656,6 +716,8 @@ namespace Run
 			{ "SoulStoneInvenPopup.mi_SetIcon", View.Slots(2) },
 			{ "SoulStoneInvenPopup.mt_SetName", InBoxes("mt_SetName", 2) },
 			// a soul stone's four sub options (ProtoSoulStone.subOption), a row each with its label
+			// the reinforcement's sub option lines, and the one after them that tells of the next grade's new option
+			{ "SoulStoneReinforcePopup.mt_SubOption", View.Slots(5) },
 			{ "SoulStoneInvenPopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
 			{ "SoulStoneInvenPopup.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
 			{ "EquipSoulStonePopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },

@@ -583,6 +583,12 @@ namespace GameServer
 			return stone;
 		}
 
+		// the stone that the hero holds in the slot (its row's SoulStoneSlot), if any
+		static SvrSoulStone EquipedSoulStone(Lord lord, short heroId, int slot)
+		{
+			return lord.SoulStones.Find(x => x.HeroId == heroId && PlanData.Row("soulStoneElementDic", x.Vnum).GetProperty("SoulStoneSlot").GetInt32() == slot);
+		}
+
 		// a count of the item added (taken, for a negative count; none left, it goes), returning what is left
 		static int AddItem(Lord lord, int vnum, int count)
 		{
@@ -761,10 +767,30 @@ namespace GameServer
 					}
 					return new object[] { info.Gold };
 				case "SendEquipSoulStone":
-					lord.SoulStones.Find(x => x.SerNum == (long)args[1]).HeroId = (short)(int)args[0];
+				{
+					// a stone that the hero holds in the new one's slot goes back to the bag
+					SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == (long)args[1]);
+					SvrSoulStone old = EquipedSoulStone(lord, (short)(int)args[0], PlanData.Row("soulStoneElementDic", stone.Vnum).GetProperty("SoulStoneSlot").GetInt32());
+					if (old != null)
+						old.HeroId = 0;
+					stone.HeroId = (short)(int)args[0];
 					return new object[] { true };
+				}
 				case "SendEquipOutSoulStone":
+				{
+					// the hero's stone in the slot named back to the bag, for the fee that the popup shows
+					// (soulStoneClearGoldElementDic by its quality, an entry a grade), refused when short
+					SvrSoulStone stone = EquipedSoulStone(lord, (short)(int)args[0], (int)args[1]);
+					int gold = PlanData.Row("soulStoneClearGoldElementDic", PlanData.Row("soulStoneElementDic", stone.Vnum).GetProperty("Quality").GetInt32()).GetProperty("GoldList")[stone.Grade].GetInt32();
+					if (info.Gold < gold)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughGold;
+						return null;
+					}
+					info.Gold -= gold;
+					stone.HeroId = 0;
 					return new object[] { info.Gold };
+				}
 				case "sendHeroLegendEquip":
 				case "sendHeroLegendEquipKeep":
 				{
@@ -828,10 +854,15 @@ namespace GameServer
 				}
 
 				case "SendBuySkillGem":
+					// the buy's gems (skillGemBuyGem, an entry for each buy made) for a stone, counted
+					info.Gem -= PlanData.Table("skillGemBuyGem")[info.SkillGemExchangeCnt].GetInt32();
+					info.SkillGem++;
+					info.SkillGemExchangeCnt++;
 					return new object[] { info.SkillGem, info.Gem, info.SkillGemExchangeCnt };
 				case "sendBuyAutoBattleTicketOPR":
-					// the client adds 100 tickets (item 60700) of its own
+					// the client adds 100 tickets (item 60700) of its own, for the 120 gems that it checks
 					AddItem(lord, 60700, 100);
+					info.Gem -= 120;
 					return new object[] { info.Gem };
 				case "sendFoodShopBuy":
 				{
@@ -861,7 +892,9 @@ namespace GameServer
 				case "SendSoulStoneReinforce":
 				{
 					SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == (long)args[1]);
+					// the next level's gold for the stone's quality (soulStoneReinforceElementDic), as the popup shows it
 					stone.Reinforce++;
+					info.Gold -= PlanData.Row("soulStoneReinforceElementDic", stone.Reinforce).GetProperty("GoldList")[PlanData.Row("soulStoneElementDic", stone.Vnum).GetProperty("Quality").GetInt32()].GetInt32();
 					return new object[] { stone, info.Gold, true };
 				}
 
@@ -915,6 +948,8 @@ namespace GameServer
 					}
 					// the level's gold, the slot's row of the client's table (HeroPlaceSkillCell shows it)
 					info.Gold -= PlanData.Row("skillLevelElementDic", slot).GetProperty("skillGold")[level].GetInt32();
+					// and one skill stone
+					info.SkillGem--;
 					return new object[] { level, info.Gold, info.SkillGem, info.SkillGemTimePassed };
 				}
 
@@ -1173,9 +1208,23 @@ namespace GameServer
 					return new object[] { info.Gem, info.Gold, info.GoldBuyCount5, info.ShopMainHero };
 				}
 				case "sendShopBuyShoes":
-					if ((byte)args[0] == 0)
+				{
+					// the offer's gems and shoes, as its cell shows them: the first the next step of shoesShopLimit (counted), the
+					// others ShopBuyResultPopup's
+					byte idx = (byte)args[0];
+					int[] prices = { 0, 135, 180, 225, 270 };
+					int[] shoes = { 0, 95, 125, 155, 190 };
+					if (idx == 0)
+					{
+						JsonElement step = PlanData.Table("shoesShopLimit")[info.ShoesBuyCount5];
+						prices[0] = step.GetProperty("count").GetInt32();
+						shoes[0] = step.GetProperty("amount").GetInt32();
 						info.ShoesBuyCount5++;
+					}
+					info.Gem -= prices[idx];
+					info.BlackStone += shoes[idx];
 					return new object[] { info.Gem, info.BlackStone, info.ShoesBuyCount5, info.ShopMainHero };
+				}
 				case "sendShopBuyTrophy":
 				{
 					// the offer's price taken from the trophies (the coin of exchange list 1), refused when short; the hero
@@ -1371,7 +1420,18 @@ namespace GameServer
 						lord.Fusion.Point[i] += 10;
 					return new object[] { lord.Fusion };
 				case "sendProductionFusionUpgrade":
+				{
+					// the count named, each for the attribute's points, crystals and gold (fusionElementDic), adding one to
+					// the next attribute's points
+					int idx = (int)args[0];
+					int count = (int)args[1];
+					JsonElement row = PlanData.Row("fusionElementDic", idx);
+					lord.Fusion.Point[idx] -= row.GetProperty("UpgradeNeedPoint").GetInt32() * count;
+					lord.Fusion.Point[idx + 1] += count;
+					AddItem(lord, row.GetProperty("UpgradeNeedCrystalVnum").GetInt32(), -row.GetProperty("UpgradeNeedCrystal").GetInt32() * count);
+					info.Gold -= row.GetProperty("UpgradeGold").GetInt32() * count;
 					return new object[] { lord.Fusion, info.Gold };
+				}
 				case "sendProductionFusionExchangePoint":
 					// the soul stones named leave the lord, each adding its tokens (the first point) as the client counts
 					// them (FusionSoulStoneInvenPopup.GetPoint: fusionExtractionDataElement by its quality, an entry a grade)
