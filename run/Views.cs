@@ -199,13 +199,13 @@ namespace Run
 			return View.Slots(items);
 		}
 
-		// the production menu's six tiles, one of each kind (ProductionSubMenuKind_E)
-		static View ProductionTiles()
+		// the production menu with its six tiles, shown, one of each kind (ProductionSubMenuKind_E)
+		static View ProductionMenu()
 		{
-			View[] items = new View[6];
-			for (int i = 0; i < items.Length; i++)
-				items[i] = View.Value("m_isMenuKind", (ProductionSubMenuKind_E)i);
-			return View.Slots(items);
+			Dictionary<string, View> tiles = new Dictionary<string, View>();
+			for (int i = 0; i < 6; i++)
+				tiles.Add("SubMenu" + i, new View { Scripts = new Type[] { typeof(ProductionSubMenu) }, Values = new Dictionary<string, object> { { "m_isMenuKind", (ProductionSubMenuKind_E)i } } });
+			return new View { Scripts = new Type[] { typeof(ProductionMenuManager) }, Children = tiles };
 		}
 
 		static View MakeItem()
@@ -323,8 +323,8 @@ namespace Run
 			{ "HeroStoryFirstStepMenu", View.Of(typeof(HeroStoryFirstStep)) },
 			{ "ItemInfo", View.Of(typeof(SubInfoTooltip)) },
 			{ "GMMenuPopup", View.Of(typeof(GMMenu)) },
-			{ "ProductionMenu", View.Of(typeof(ProductionMenuManager)) },
-			{ "ProductionMenuManager.m_SubMenus", ProductionTiles() },
+			{ "ProductionMenu", ProductionMenu() },
+			{ "ProductionMenuManager.m_SubMenus", View.Slots(View.At("SubMenu0"), View.At("SubMenu1"), View.At("SubMenu2"), View.At("SubMenu3"), View.At("SubMenu4"), View.At("SubMenu5")) },
 			{ "FusionMenu", View.Of(typeof(FusionMenuManager)) },
 			{ "GoldenIslandSoloLeagueMenu", View.Of(typeof(GoldenIslandMenu)) },
 			{ "GoldenIslandGuildLeagueMenu", View.Of(typeof(GoldenIslandMenu)) },

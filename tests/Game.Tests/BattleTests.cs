@@ -613,5 +613,20 @@ namespace Game.Tests
 				Assert.Equal(Translation.GetStr(4), UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.rewardCellList[0].funcNameText.text);
 			});
 		}
+
+		// A swept stage with no ticket offers the tickets: the buy takes its 120 gems and gives 100 tickets
+		[Fact]
+		public void AnAutoBattleTicketBuyTakesItsGems()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickAdventureMenu", () =>
+			{
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
+				Run.Taps.Do("NineUnitSelectPopup.ClickAutoBattleBtn");
+				Run.Taps.Do("BuyAutoBattleTicketPopup.ClickBuyBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60700) == 100));
+				Assert.Equal(1000 - 120, EpicTales.s_Instance.m_iGem);
+			});
+		}
 	}
 }

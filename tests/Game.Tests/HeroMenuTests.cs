@@ -427,5 +427,118 @@ namespace Game.Tests
 				}
 			});
 		}
+
+		// The granted soul stone taken off hero 1 takes its fee (soulStoneClearGoldElementDic: 200 for its grade 1) and,
+		// signed in again, is still in the bag
+		[Fact]
+		public void ASoulStoneTakenOffTakesItsFeeAndStaysOffAfterSigningInAgain()
+		{
+			Play(() =>
+			{
+				EquipTheGrantedSoulStone(5);
+				Run.Taps.Do("HeroPlaceSolidaritySlotBtn.Click");
+				Run.Taps.Do("EquipSoulStonePopup.ClickEquipOut");
+				Run.Taps.Do("SoulStoneEquipOutPopup.ClickSoulStoneEquipOut");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 1));
+				Assert.Equal(1000000 - 200, EpicTales.s_Instance.m_iGold);
+
+				TestGame.StartAtMainMenu();
+				Assert.Equal(1000000 - 200, EpicTales.s_Instance.m_iGold);
+				Assert.Single(EpicTales.s_Instance.soulStoneInven);
+				Assert.False(EpicTales.s_Instance.equipedSoulStone.ContainsKey(1));
+			});
+		}
+
+		// The equipped stone's reinforcement popup shows its price, reinforces for it (soulStoneReinforceElementDic:
+		// 100, then 200) with its effects, then shows the line of the next grade's new sub option, and closes
+		[Fact]
+		public void ASoulStoneReinforcedTwiceTakesItsGoldAndThePopupCloses()
+		{
+			Play(() =>
+			{
+				EquipTheGrantedSoulStone(9);
+				Run.Taps.Do("HeroPlaceSolidaritySlotBtn.Click");
+				string console = TestGame.ConsoleOf(() =>
+				{
+					Run.Taps.Do("EquipSoulStonePopup.ClickReinforce");
+					SoulStoneReinforcePopup popup = UIManager.s_Instance.m_SoulStoneReinforcePopup;
+					for (int level = 1; level <= 2; level++)
+					{
+						Assert.Equal((level * 100).ToString(), popup.mt_ReincarnationGold.text);
+						Run.Taps.Do("SoulStoneReinforcePopup.ClickReinforce");
+						Assert.True(TestGame.RunUntil(() => popup.mt_SoulStoneReinforce.text == level.ToString()));
+					}
+					Assert.Equal(1000000 - 100 - 200, EpicTales.s_Instance.m_iGold);
+					Assert.True(popup.mt_SubOption[0].gameObject.activeSelf);
+					Assert.Equal(Translation.GetStr(96), popup.mt_SubOption[0].text);
+					Run.Taps.Do("SoulStoneReinforcePopup.ClickClose");
+					Assert.False(popup.gameObject.activeSelf);
+				});
+				Assert.DoesNotContain("Exception", console);
+			});
+		}
+
+		// A stone equipped into the slot that holds another sends that one back to the bag, as the kept lord shows at
+		// the next sign-in
+		[Fact]
+		public void ASoulStoneEquippedIntoAnOccupiedSlotSendsTheOtherBackToTheBag()
+		{
+			Play(() =>
+			{
+				TestGame.Gm(gm =>
+				{
+					gm.inputSoulStoneVNumText.text = "70001";
+					gm.inputSoulStoneGradeText.text = "1";
+				});
+				Run.Taps.Do("GMMenu.GMAddSoulStone");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.soulStoneInven.Count == 2));
+				EquipTheGrantedSoulStone(5);
+				long first = EpicTales.s_Instance.equipedSoulStone[1][1].slotKey;
+				Run.Taps.Do("SoulStoneCell.Click");
+				Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
+				Run.Taps.Do("SoulStoneChangePopup.ClickEquip");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.equipedSoulStone[1][1].slotKey != first));
+
+				TestGame.StartAtMainMenu();
+				Assert.Equal(first, Assert.Single(EpicTales.s_Instance.soulStoneInven).Key);
+				Assert.NotEqual(first, EpicTales.s_Instance.equipedSoulStone[1][1].slotKey);
+			});
+		}
+
+		// A skill stone bought for its gems (skillGemBuyGem: 10 for the first buy), the buys counted; a skill level takes
+		// one stone
+		[Fact]
+		public void ASkillStoneBoughtTakesItsGemsAndALevelUpTakesAStone()
+		{
+			Play(() =>
+			{
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Skill");
+				Run.Taps.Do("HeroPlaceSkill.ClickBuySkill");
+				Assert.Equal("보석 10개로 스킬 보석을 사시겠습니까? (남은 횟수 20/20)", UIManager.s_Instance.m_SkillGemBuyPopup.mt_Msg.text);
+				Run.Taps.Do("SkillGemBuyPopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iSkillGemExchangeCnt == 1));
+				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
+				Assert.Equal(11, EpicTales.s_Instance.m_iSkillPoint);
+
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Skill");
+				Run.Taps.Do("HeroPlaceSkillCell.ClickSkillUp");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iSkillPoint == 10));
+			});
+		}
+
+		// hero 1's soul stone tab, with act 1 opened to the stage named, the granted stone equipped
+		static void EquipTheGrantedSoulStone(int stage)
+		{
+			TestGame.OpenStages(1, stage);
+			Run.Taps.Do("OptionPopup.HidePopup");
+			HeroMenu();
+			Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Solidarity");
+			EngineHost.RunFrame(0.1f);
+			Run.Taps.Do("SoulStoneCell.Click");
+			Run.Taps.Do("SoulStoneInvenPopup.ClickEquip");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.equipedSoulStone.ContainsKey(1) && EpicTales.s_Instance.equipedSoulStone[1].ContainsKey(1)));
+		}
 	}
 }

@@ -269,6 +269,46 @@ namespace Game.Tests
 				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
 			});
 		}
+
+		// A fusion upgrade of the first attribute (fusionElementDic: 10 points, 5 crystals and 1,000 gold each) adds one
+		// to the next attribute
+		[Fact]
+		public void AFusionUpgradeTakesItsPointsAndGold()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickFusion");
+				Run.Taps.Do("FusionMenuManager.ClickTest");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[1] == 10));
+				Run.Taps.Do("FusionMenuManager.ClickUpgrade 0");
+				Run.Taps.Do("FusionExchangePopup.ClickExchange");
+
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[0] == 0));
+				Assert.Equal(11, EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[1]);
+				Assert.Equal(1000000 - 1000, EpicTales.s_Instance.m_iGold);
+				Assert.Equal(5, EpicTales.s_Instance.GetInvenItemCount(63001));
+			});
+		}
+
+		// With act 1's stage 3 cleared, the production menu holds its six tiles, the training school's open and the others
+		// locked; a locked tile tapped names the stage that opens it
+		[Fact]
+		public void TheProductionTilesAreLockedUntilTheirStageAndATapNamesIt()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(1, 3);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickProduction");
+				ProductionSubMenu[] tiles = UIManager.s_Instance.m_ProductionMenuManager.m_SubMenus;
+				Assert.Equal(6, tiles.Length);
+				for (int i = 0; i < tiles.Length; i++)
+					Assert.Equal(i != (int)ProductionSubMenuKind_E.TrainingSchool, tiles[i].mg_Lock.activeSelf);
+				Run.Taps.Do("ProductionSubMenu[1].ClickLock");
+				Assert.Equal("4막 12 스테이지를 클리어하면 열립니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the

@@ -234,5 +234,51 @@ namespace Game.Tests
 				Assert.Equal("4/5", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[4].Count.text);
 			});
 		}
+
+		// The goods bar's shortcuts open the shop's tabs, the shoes' the gold tab with its five shoe offers; the first
+		// offer takes its step's gems and adds its shoes (shoesShopLimit: 1,000 for 10), the second its own (95 for 135)
+		[Fact]
+		public void TheGoodsBarOpensTheShopTabsAndAShoeOfferAddsItsShoes()
+		{
+			MainMenu.Play("GoodsBtnsManager.ClickBuyGemPupup", () =>
+			{
+				ShopMenu shop = UIManager.s_Instance.m_ShopMenu;
+				Assert.True(shop.gemMenu.activeInHierarchy);
+				Run.Taps.Do("GoodsBtnsManager.ClickGoldExchangePopup");
+				Assert.True(shop.goldMenu.activeInHierarchy);
+				Assert.False(shop.gemMenu.activeInHierarchy);
+				Run.Taps.Do("GoodsBtnsManager.ClickBlackStoneExchangePopup");
+				Assert.True(shop.goldMenu.activeInHierarchy);
+				ShopCell[] shoes = Array.FindAll(shop.goldMenu.GetComponentsInChildren<ShopCell>(), cell => cell.shopType == ShopType.Shoes);
+				Assert.Equal(5, shoes.Length);
+				Assert.Equal("신발 1,000개", shoes[0].Title1.text);
+				Assert.Equal("10", shoes[0].PriceText.text);
+
+				Run.Taps.Do("ShopCell[6].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iShoesBuyCount5 == 1));
+				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
+				Assert.Equal(1000, EpicTales.s_Instance.m_iBlackStone);
+				Run.Taps.Do("ShopBuyResultPopup.HidePopup");
+				Run.Taps.Do("ShopCell[7].Click 0");
+				Run.Taps.Do("ShopBuyResultPopup.BuyClick");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iBlackStone == 1095));
+				Assert.Equal(990 - 135, EpicTales.s_Instance.m_iGem);
+			});
+		}
+
+		// The package tab lists its six offers; one tapped opens its banner
+		[Fact]
+		public void ThePackageTabListsItsSixOffersAndOneOpensItsBanner()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
+			{
+				Run.Taps.Do("ShopMenu.ChangeShop " + (int)ShopType.Package);
+				PackageCell[] offers = Array.FindAll(UIManager.s_Instance.m_ShopMenu.packageMenu.GetComponentsInChildren<PackageCell>(), cell => cell.packageType == PackageType.Normal);
+				Assert.Equal(6, offers.Length);
+				Run.Taps.Do("PackageCell[0].Click 0");
+				Assert.True(EpicTales.s_Instance.m_BannerPopupMgr != null && EpicTales.s_Instance.m_BannerPopupMgr.gameObject.activeInHierarchy);
+			});
+		}
 	}
 }
