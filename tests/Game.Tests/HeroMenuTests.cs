@@ -528,6 +528,40 @@ namespace Game.Tests
 			});
 		}
 
+		// Hero 1's sword (20001) in its equipment menu: the reinforcement popup shows its main stat now and after
+		[Fact]
+		public void TheEquipmentReinforcementPopupShowsTheStatLines()
+		{
+			Play(() =>
+			{
+				Run.Taps.Do("GoodsCanvas.ClickHeroHolyPlace");
+				EngineHost.RunFrame(0.1f);
+				UIManager.s_Instance.m_HeroSelectCanvas.SelectEquip(true, EpicTales.s_Instance.baseObjDic[1].heroElement, 0);
+				Run.Taps.Do("HeroEquipMenu.ClickReinforce");
+				HeroEquipReinforcePopup popup = UIManager.s_Instance.m_HeroEquipReinforcePopup;
+				Assert.Equal("공격력<color=red> + 10 </color>", popup.m_NowEquipInfo.mt_MainStat[0].text);
+				Assert.Equal("공격력<color=red> + 30 </color>", popup.m_NextEquipInfo.mt_MainStat[0].text);
+			});
+		}
+
+		// The soul stone tab's slot counts show in the slot tab and hide with it
+		[Fact]
+		public void TheSoulStoneSlotCountsHideWithTheirTab()
+		{
+			Play(() =>
+			{
+				HeroMenu();
+				Run.Taps.Do("HeroPlaceMenuManager.RightSubMenu Solidarity");
+				HeroPlaceSolidarity tab = UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSolidarity();
+				Assert.False(tab.mt_SlideSlotInCount[0].gameObject.activeInHierarchy);
+				Run.Taps.Do("HeroPlaceSolidarity.ClickSoulStoneSlot false");
+				Assert.True(tab.mt_SlideSlotInCount[0].gameObject.activeInHierarchy);
+				Assert.Equal("1", tab.mt_SlideSlotInCount[0].text);
+				Run.Taps.Do("HeroPlaceSolidarity.ClickSoulStoneAttribute false");
+				Assert.False(tab.mt_SlideSlotInCount[0].gameObject.activeInHierarchy);
+			});
+		}
+
 		// hero 1's soul stone tab, with act 1 opened to the stage named, the granted stone equipped
 		static void EquipTheGrantedSoulStone(int stage)
 		{
