@@ -715,9 +715,9 @@ namespace Run
 			{ "SoulStoneInfo.mt_SetName", InBoxes("mt_SetName", 2) },
 			{ "SoulStoneInvenPopup.mi_SetIcon", View.Slots(2) },
 			{ "SoulStoneInvenPopup.mt_SetName", InBoxes("mt_SetName", 2) },
-			// a soul stone's four sub options (ProtoSoulStone.subOption), a row each with its label
 			// the reinforcement's sub option lines, and the one after them that tells of the next grade's new option
 			{ "SoulStoneReinforcePopup.mt_SubOption", View.Slots(5) },
+			// a soul stone's four sub options (ProtoSoulStone.subOption), a row each with its label
 			{ "SoulStoneInvenPopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
 			{ "SoulStoneInvenPopup.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
 			{ "EquipSoulStonePopup.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
