@@ -67,6 +67,8 @@ namespace GameServer
 			public readonly LeagueRankNow League = new LeagueRankNow();
 			// the hero story's stages, from the first
 			public readonly List<SvrHeroStory> HeroStory = new List<SvrHeroStory>();
+			// the friends deleted in the day (counted anew each day)
+			public short FriendDeletes;
 			// the day (this machine's clock) of the day's counts
 			public DateTime Day = DateTime.Today;
 
@@ -414,6 +416,7 @@ namespace GameServer
 			lord.Info.TrophyShopItem1Count = 0;
 			lord.Info.SummonBuyCount5 = 0;
 			lord.Mine.UseMineCount = 0;
+			lord.FriendDeletes = 0;
 			lord.League.DailyReflesh();
 		}
 

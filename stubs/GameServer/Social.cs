@@ -4,9 +4,10 @@
 // syncs, takes (once) and deletes them. A player creates a guild (and is its master), joins one (at once where it
 // joins automatically, else as a request the master accepts or rejects), changes its notice and settings, hands it
 // over, kicks a member, leaves it and deletes it; the last one out deletes it. The other lords are found by name,
-// asked as friends, accepted or rejected, deleted, and sent gifts that the friend takes (a gift sent adds a friend
-// point to the sender; founding a guild takes Const.c_iCreateGuildGold in gold); the lords of Grant.txt have
-// asked each new lord. The lords are the arena's rankers, ranked in the order they were made, a win over a lord ranked
+// asked as friends, accepted or rejected, deleted (ten a day), and sent gifts that the friend takes (a gift sent adds
+// a friend point to the sender, the next to that friend going after the daily reset, and a gift taken one to the taker;
+// founding a guild takes Const.c_iCreateGuildGold in gold); the lords of Grant.txt have asked each new lord, and send
+// one that accepts a gift. The lords are the arena's rankers, ranked in the order they were made, a win over a lord ranked
 // above swapping the two; those ranked above a lord are its opponents, asked for with the arena team each one sent
 // and its power; a match is kept in both lords' logs at its end. A guild's founding starts its mana spring's day; it
 // keeps its mana spring's attendees of the day; the guilds rank on the Golden Island by their members' league scores
@@ -34,6 +35,9 @@ namespace GameServer
 			// the gifts to this player, by the giving lord's id
 			public readonly Dictionary<long, FriendGift> Gifts = new Dictionary<long, FriendGift>();
 		}
+
+		// the gift a friend sends (CooperativeMemberMenu.SendSupportFriend: 10)
+		const int c_Gift = 10;
 
 		readonly Lords m_lords;
 		readonly Dictionary<long, Player> m_players = new Dictionary<long, Player>();
@@ -164,7 +168,9 @@ namespace GameServer
 				case "getSyncInfoOPR":
 					return new object[] { Flag(player.Friends.Count), Flag(player.Requests.Count), Flag(player.Gifts.Count), now };
 				case "myFriendSyncOPR":
-					return new object[] { new List<MyFriend>(player.Friends.Values), (short)0, now, now, eSyncReqType.AllSync };
+					// the deletions left today and their reset, the stand-in's daily one
+					return new object[] { new List<MyFriend>(player.Friends.Values), (short)(Const.c_iMaxDeleteFriendCount - signedIn.FriendDeletes),
+						DailyReset(), now, eSyncReqType.AllSync };
 				case "reqFriendSyncOPR":
 					return new object[] { new List<ReqFriend>(player.Requests.Values), now, eSyncReqType.AllSync };
 				case "friendGiftSyncOPR":
@@ -555,6 +561,12 @@ namespace GameServer
 				m_guilds.Remove(guild.GId);
 		}
 
+		// the stand-in's daily reset: the next midnight of this machine's clock
+		static DateTime DailyReset()
+		{
+			return DateTime.Today.AddDays(1).ToUniversalTime();
+		}
+
 		// the other lord as one of this lord's friend entries
 		static T Friend<T>(long id, LordInfo other) where T : FriendBase, new()
 		{
@@ -599,6 +611,17 @@ namespace GameServer
 					otherPlayer.Requests.Remove(lord.Id);
 					otherPlayer.Friends[lord.Id] = Friend<MyFriend>(other.Id, lord);
 					player.Friends[other.Id] = Friend<MyFriend>(lord.Id, other);
+					// a lord of Grant.txt sends its new friend a gift, the client's own
+					foreach (Lords.Lord grant in m_lords.Others)
+					{
+						if (grant.Info.Id == other.Id)
+						{
+							FriendGift gift = new FriendGift(lord.Id, other.Id, c_Gift);
+							other.SyncMyInfoToFriendGift(gift);
+							gift.Id = lord.Id;
+							player.Gifts[other.Id] = gift;
+						}
+					}
 					return new object[] { player.Friends[other.Id] };
 				case "deleteFriendOPR":
 				{
@@ -610,7 +633,9 @@ namespace GameServer
 					}
 					player.Friends.Remove(other.Id);
 					otherPlayer.Friends.Remove(lord.Id);
-					return new object[] { friend, (short)0, now, now };
+					// the deletions left today (the client refuses one at none left)
+					signedIn.FriendDeletes++;
+					return new object[] { friend, (short)(Const.c_iMaxDeleteFriendCount - signedIn.FriendDeletes), DailyReset(), now };
 				}
 				case "sendGiftOPR":
 				{
@@ -624,7 +649,8 @@ namespace GameServer
 					lord.SyncMyInfoToFriendGift(gift);
 					gift.Id = other.Id;
 					otherPlayer.Gifts[lord.Id] = gift;
-					friend.sendTime = now;
+					// the next gift to that friend goes after the daily reset
+					friend.sendTime = DailyReset();
 					// a gift sent adds a friend point, as the client counts it (CooperativeMemberMenu)
 					lord.FriendShip++;
 					return new object[] { friend, now };
@@ -638,10 +664,8 @@ namespace GameServer
 						return null;
 					}
 					player.Gifts.Remove(other.Id);
-					SvrRewardItem item = new SvrRewardItem();
-					item.Vnum = gift.giftVnum;
-					item.Cnt = 1;
-					m_lords.Give(signedIn, item);
+					// a gift taken adds a friend point, as the client counts it (CooperativeMemberMenu.takeGiftOPRDelegate)
+					lord.FriendShip++;
 					return new object[] { gift };
 				}
 			}
