@@ -172,7 +172,7 @@ namespace Run
 			}
 			GameObject go;
 			if (view.Path != null)
-				go = Named(owner, view.Path, !IsShownByGame(type));
+				go = Named(owner, view.Path, !view.Hidden && !IsShownByGame(type));
 			else
 				go = NewChild(name, owner, !view.Hidden && !IsShownByGame(type) && (view.Scripts == null || Array.TrueForAll(view.Scripts, s => !IsShownByGame(s))));
 			if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && !type.IsAbstract && go.GetComponent(type) == null)

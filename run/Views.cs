@@ -383,6 +383,10 @@ namespace Run
 			// the chat window's lines and channel field, in its content that ChatCanvas.Start hides
 			{ "ChatCanvas.textScroller", At("chatContent/textScroller", View.List("ChatTextCell")) },
 			{ "ChatCanvas.channelInputField", View.At("chatContent/channelInputField") },
+			// its body field, its channel's label and the channel field that ShowChangeChanel shows, in its content too
+			{ "ChatCanvas.bodyInputField", View.At("chatContent/bodyInputField") },
+			{ "ChatCanvas.ChannelLabel", View.Slots(View.At("chatContent/ChannelLabel")) },
+			{ "ChatCanvas.channelChanger", new View { Path = "chatContent/channelChanger", Hidden = true } },
 			{ "CooperativeMemberMenu.friendListScroller", View.List("CooperativeMemberCell") },
 			{ "DialogueTestPopup.dialogueScroller", View.List("DialogueTestCell") },
 			{ "DinnerMenu.joinScroller", View.List("GuildEventJoinerCell") },
@@ -424,6 +428,10 @@ namespace Run
 			{ "PortExchangePopup.m_ReuseableScroller", View.List("PortExchangeItemCell") },
 			{ "PortExchangeItemCell.mt_SelectCount", View.At("mg_SelectItem/mt_SelectCount") },
 			{ "RankingListPopup.scroller", View.List("ArenaRankerCell") },
+			// a ranker's team detail: a cell for each of an arena team's five heroes, in the detail that it shows
+			{ "RankingListPopup.detailHeroList", View.Slots(At("detailInfoToolTip/detailHero0", View.Of(typeof(ArenaEnemyCell))),
+				At("detailInfoToolTip/detailHero1", View.Of(typeof(ArenaEnemyCell))), At("detailInfoToolTip/detailHero2", View.Of(typeof(ArenaEnemyCell))),
+				At("detailInfoToolTip/detailHero3", View.Of(typeof(ArenaEnemyCell))), At("detailInfoToolTip/detailHero4", View.Of(typeof(ArenaEnemyCell)))) },
 			{ "RecruitmentMenu.receiveScroll", View.List("CooperativeRecruitmentCell") },
 			{ "RecruitmentMenu.recommendScroll", View.List("CooperativeRecruitmentCell") },
 			{ "RewardBattleLog.scroller", View.List("RewardBattleLogCell") },

@@ -1,7 +1,7 @@
 // Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
 // this program), which a new lord gets, and of which a draw gives the first of the kind drawn; and its mails, which a
 // new lord finds in its mailbox (each with the form of the client's mail table it names); and its other lords, which
-// the stand-in holds from its start.
+// the stand-in holds from its start, and their chat lines.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,8 @@ namespace GameServer
 		public static readonly List<Post> Mails = new List<Post>();
 		// the other lords: each one's name and heroes
 		public static readonly List<KeyValuePair<string, List<short>>> Lords = new List<KeyValuePair<string, List<short>>>();
+		// the chat lines: each one's lord and text
+		public static readonly List<KeyValuePair<string, string>> Lines = new List<KeyValuePair<string, string>>();
 		public static readonly List<SvrRewardItem> Entries = Read();
 
 		/// <summary>
@@ -61,6 +63,11 @@ namespace GameServer
 						for (int i = 2; i < parts.Length; i++)
 							heroes.Add(short.Parse(parts[i]));
 						Lords.Add(new KeyValuePair<string, List<short>>(parts[1], heroes));
+						continue;
+					}
+					if (parts[0] == "say")
+					{
+						Lines.Add(new KeyValuePair<string, string>(parts[1], string.Join(" ", parts, 2, parts.Length - 2)));
 						continue;
 					}
 					SvrRewardItem entry = new SvrRewardItem();

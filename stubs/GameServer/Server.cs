@@ -5,7 +5,8 @@
 // request names (empty, zero, or this machine's clock for a time). The chat server puts a user in the channel and
 // the guild room that it joins or changes to, and sends a chat message published there, from the user that joined
 // on that link, to the users of the guild room for a guild line, of the channel for a normal one, to every user for
-// any other. It pushes nothing else.
+// any other. To a user that joins a channel or changes to one, it sends the chat lines of Grant.txt's lords. It pushes
+// nothing else.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -148,6 +149,18 @@ namespace GameServer
 				NetSerializers.Write(resultTypes[i], results != null ? results[i] : PlainValue(resultTypes[i]), reply);
 			reply.Encrypt((NetAESEncryption)connection.Tag);
 			connection.SendMessage(reply);
+			// the lords of Grant.txt say their lines to the user that joined a channel or changed to one
+			if (peer == m_chatPeer && results != null)
+			{
+				foreach (KeyValuePair<string, string> line in Grant.Lines)
+				{
+					foreach (Lords.Lord other in m_lords.Others)
+					{
+						if (other.Info.PlayerName == line.Key)
+							Push(connection, other.Info.Id, (sbyte)eChatType.Normal, line.Key + " : " + line.Value);
+					}
+				}
+			}
 		}
 
 		// joinRoomOPR (worldCode, channel, guildCode, the user) and changeRoomOPR (worldCode, channel, guildCode): the
@@ -188,17 +201,23 @@ namespace GameServer
 					NetConnection listener = pair.Key;
 					if ((chatType == eChatType.Guild && pair.Value.Guild != sender.Guild) || (chatType == eChatType.Normal && pair.Value.Channel != sender.Channel))
 						continue;
-					NetOutgoingMessage push = m_chatPeer.CreateMessage();
-					push.Write((byte)NetMessageKind.RPC);
-					push.Write("OnRoomMessage");
-					push.Write((byte)3);
-					NetSerializers.WriteObject(sender.Id, push);
-					NetSerializers.WriteObject(args[0], push);
-					NetSerializers.WriteObject(args[1], push);
-					push.Encrypt((NetAESEncryption)listener.Tag);
-					listener.SendMessage(push);
+					Push(listener, sender.Id, args[0], args[1]);
 				}
 			}
+		}
+
+		// a chat line (the sender's id, its type, its text) to the user on the link
+		void Push(NetConnection listener, long senderId, object chatType, object message)
+		{
+			NetOutgoingMessage push = m_chatPeer.CreateMessage();
+			push.Write((byte)NetMessageKind.RPC);
+			push.Write("OnRoomMessage");
+			push.Write((byte)3);
+			NetSerializers.WriteObject(senderId, push);
+			NetSerializers.WriteObject(chatType, push);
+			NetSerializers.WriteObject(message, push);
+			push.Encrypt((NetAESEncryption)listener.Tag);
+			listener.SendMessage(push);
 		}
 
 		static object[] ReadArgs(NetIncomingMessage msg)

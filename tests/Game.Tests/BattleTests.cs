@@ -313,8 +313,8 @@ namespace Game.Tests
 				Run.Taps.Do("ChoosePopup.ClickOK");
 				HeroStoryMenu menu = UIManager.s_Instance.m_HeroStoryMenu;
 				Assert.True(TestGame.RunUntil(() => menu.secondStep != null && menu.secondStep.gameObject.activeSelf));
-				// the opponent's power: its three heroes' at their first level, by the game's formula
-				Assert.Equal(551, menu.secondStep.stageCellList[0].GetHeroStoryBattlePower());
+				// the opponent's power: its five heroes' at their first level, by the game's formula
+				Assert.Equal(906, menu.secondStep.stageCellList[0].GetHeroStoryBattlePower());
 				// each tap a few frames after the last, as a player taps
 				foreach (string tap in new[] { "HeroStoryStageCell.ClickBattleBtn", "NineUnitUserTab.ClickUserTab", "NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn",
 					"NineUnitUserTab[0].ClickUserTab", "NineUnitPanelCell[0].ClickCell", "NineUnitUserTab[1].ClickUserTab", "NineUnitPanelCell[0].ClickCell",

@@ -157,8 +157,8 @@ namespace Game.Tests
 				ArenaMenu menu = UIManager.s_Instance.m_ArenaMenu;
 				Assert.True(TestGame.RunUntil(() => menu.battlePartnerStore[0].gameObject.activeSelf && menu.battlePartnerStore[0].partnerNameText.text == "rival"));
 				Assert.Equal("1", menu.battlePartnerStore[0].rankingText.text);
-				// its team's power: its three heroes' at their first level, by the game's formula
-				Assert.Equal("551", menu.battlePartnerStore[0].battlePowerText.text);
+				// its team's power: its five heroes' at their first level, by the game's formula
+				Assert.Equal("906", menu.battlePartnerStore[0].battlePowerText.text);
 
 				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
 				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;
@@ -490,6 +490,188 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 1));
 				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
 			});
+		}
+
+		// the other lord's request accepted in the friends menu, its row listed
+		static CooperativeMemberMenu AcceptTheOtherLord()
+		{
+			TestGame.OpenStages(3, 6);
+			Run.Taps.Do("UIManager.HidePopup OptionPopup");
+			Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+			Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
+			RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
+			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
+			Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
+			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 0));
+			Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
+			CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
+			Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
+			return friends;
+		}
+
+		// The other lord of Grant.txt, once a friend, has sent a gift: its row shows it, and take-all takes it (a friend
+		// point). A gift sent to it then waits for the daily reset: its button off, with the countdown, and send-all
+		// skips it; the points are kept for the next start.
+		[Fact]
+		public void TheOtherLordsGiftIsTakenAndAGiftSentToItWaitsForTheDailyReset()
+		{
+			Play(server =>
+			{
+				CooperativeMemberMenu friends = AcceptTheOtherLord();
+				CooperativeMemberCell cell = Shown<CooperativeMemberCell>(friends)[0];
+				Assert.True(cell.laborAcceptBG.gameObject.activeSelf);
+				Run.Taps.Do("CooperativeMemberMenu.GetAllItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iFriendShip == 1 && !cell.laborAcceptBG.gameObject.activeSelf));
+
+				Run.Taps.Do("CooperativeMemberCell.ClickSupport");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iFriendShip == 2));
+				EngineHost.RunFrame(0.1f);
+				Assert.False(cell.laborSendBtn.interactable);
+				Assert.True(cell.laborSendTimeText.gameObject.activeSelf);
+				Assert.Equal(EpicTales.s_Instance.RemainTimeToString((int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds), cell.laborSendTimeText.text);
+				Run.Taps.Do("CooperativeMemberMenu.SendAllSupport");
+				for (int i = 0; i < 10; i++)
+					EngineHost.RunFrame(0.1f);
+				Assert.Equal(2, EpicTales.s_Instance.m_iFriendShip);
+
+				TestGame.StartAtMainMenu();
+				Assert.Equal(2, EpicTales.s_Instance.m_iFriendShip);
+			});
+		}
+
+		// A friend deleted in the friends menu leaves the list, and the day's deletions count it (of ten).
+		[Fact]
+		public void AFriendIsDeletedAndTheDaysDeletionsCountIt()
+		{
+			Play(server =>
+			{
+				CooperativeMemberMenu friends = AcceptTheOtherLord();
+				Assert.Equal(Translation.GetStr(4107) + " 0/10", friends.deleteFriendCntText.text);
+				Run.Taps.Do("CooperativeMemberCell.ClickDel");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 0));
+				Assert.Equal("0/50", friends.friendCntText.text);
+				Assert.Equal(Translation.GetStr(4107) + " 1/10", friends.deleteFriendCntText.text);
+			});
+		}
+
+		// The chat window shows its channel's label; changed to channel 2, the other lord of Grant.txt says its line
+		// there, whose user popup opens on a tap and asks the lord as a friend (the notice worded for it). A tap on the
+		// lord's own line opens nothing.
+		[Fact]
+		public void TheOtherLordsChatLineOpensItsUserPopupAndAsksItAsAFriend()
+		{
+			Play(server =>
+			{
+				ChatCanvas chat = EpicTales.s_Instance.chatCanvas;
+				Assert.True(TestGame.RunUntil(() => chat.chatConn != null && chat.chatConn.ChatTextCount > 0));
+				Run.Taps.Do("GoodsCanvas.ClickShowChatWindow");
+				Assert.Equal("채널 1", chat.ChannelLabel[0].text);
+				Assert.True(chat.ChannelLabel[0].gameObject.activeInHierarchy);
+				Run.Taps.Do("ChatCanvas.ShowChangeChanel");
+				chat.channelInputField.text = "2";
+				Run.Taps.Do("ChatCanvas.InputChangeChannel");
+				Assert.True(TestGame.RunUntil(() => Array.Exists(Shown<ChatTextCell>(chat.textScroller), x => x.msgText.text == "안녕하세요!")));
+				Assert.Equal("채널 2", chat.ChannelLabel[0].text);
+
+				chat.bodyInputField.text = "hello";
+				Run.Taps.Do("ChatCanvas.SendTestText");
+				Assert.True(TestGame.RunUntil(() => Array.Exists(Shown<ChatTextCell>(chat.textScroller), x => x.msgText.text == "hello")));
+				Array.Find(Shown<ChatTextCell>(chat.textScroller), x => x.msgText.text == "hello").OnClickID();
+				for (int i = 0; i < 10; i++)
+					EngineHost.RunFrame(0.1f);
+				Assert.False(chat.focusUserPopup.activeSelf);
+
+				Array.Find(Shown<ChatTextCell>(chat.textScroller), x => x.msgText.text == "안녕하세요!").OnClickID();
+				Assert.True(TestGame.RunUntil(() => chat.focusUserPopup.activeSelf));
+				Assert.Equal("rival", chat.focusUserNickname.text);
+				Run.Taps.Do("ChatCanvas.RequireMakeFriendMessage");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
+				Assert.Equal("친구 요청을 보냈습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
+
+		// The arena ranking's first ranker, the other lord of Grant.txt, opens its team's detail: a cell for each of
+		// its five heroes.
+		[Fact]
+		public void ARankersTeamDetailShowsItsFiveHeroes()
+		{
+			Play(server =>
+			{
+				TestGame.OpenStages(3, 6);
+				Run.Taps.Do("UIManager.HidePopup OptionPopup");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ArenaMenu != null && UIManager.s_Instance.m_ArenaMenu.gameObject.activeSelf));
+				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
+				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;
+				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 2));
+				Run.Taps.Do("ArenaRankerCell[0].ShowDetailPartyInfo");
+				Assert.True(ranking.detailInfoToolTip.activeSelf);
+				ArenaEnemyCell[] cells = Shown<ArenaEnemyCell>(ranking);
+				Assert.Equal(5, cells.Length);
+				Assert.All(cells, x => Assert.Equal("1", x.gradeText.text));
+			});
+		}
+
+		// The friend requests' and gifts' rules the friends menu rests on: a new lord may delete ten friends today,
+		// until the daily reset; the other lord's gift is there once it is a friend, taken once (a second take refused);
+		// a gift sent waits for the daily reset; a friend deleted counts one deletion, and a lord no longer a friend
+		// can't be deleted again.
+		[Fact]
+		public void TheFriendsDeletionsAndGiftsFollowTheDailyReset()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			try
+			{
+				Manager<FriendMgr>();
+				long id;
+				FriendMgr.SetNetConnection(SignIn(server, "player", out id));
+				short deletions = -1;
+				TimeSpan reset = TimeSpan.Zero;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.myFriendSyncOPR(eSyncReqType.AllSync, (code, list, count, remain, updated) => { deletions = count; reset = remain; }));
+				Assert.True(TestGame.RunUntil(() => deletions != -1));
+				Assert.Equal(Const.c_iMaxDeleteFriendCount, deletions);
+				Assert.True(Math.Abs((reset - (DateTime.Today.AddDays(1) - DateTime.Now)).TotalMinutes) < 1);
+
+				List<FriendSystem.ReqFriend> requests = null;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.reqFriendSyncOPR(eSyncReqType.AllSync, (code, list, count) => requests = list));
+				Assert.True(TestGame.RunUntil(() => requests != null));
+				long rival = requests[0].fId;
+				FriendSystem.MyFriend accepted = null;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.acceptFriendOPR(rival, (code, friend, reqList, friendList) => accepted = friend));
+				Assert.True(TestGame.RunUntil(() => accepted != null));
+				List<FriendSystem.FriendGift> gifts = null;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.friendGiftSyncOPR(eSyncReqType.AllSync, (code, list, count) => gifts = list));
+				Assert.True(TestGame.RunUntil(() => gifts != null));
+				Assert.Equal(rival, Assert.Single(gifts).fId);
+				sbyte takeCode = -1;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.takeGiftOPR(rival, (code, gift, list) => takeCode = code));
+				Assert.True(TestGame.RunUntil(() => takeCode != -1));
+				Assert.Equal(0, takeCode);
+				takeCode = -1;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.takeGiftOPR(rival, (code, gift, list) => takeCode = code));
+				Assert.True(TestGame.RunUntil(() => takeCode != -1));
+				Assert.Equal((sbyte)FriendSystem.FriendErrorCode.NotExistGift, takeCode);
+
+				FriendSystem.MyFriend sent = null;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.sendGiftOPR(rival, 10, (code, friend) => sent = friend));
+				Assert.True(TestGame.RunUntil(() => sent != null));
+				Assert.True(Math.Abs((FriendMgr.s_Instance.GetRemainTime(sent.sendTime) - (DateTime.Today.AddDays(1) - DateTime.Now)).TotalMinutes) < 1);
+
+				deletions = -1;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.deleteFriendOPR(rival, (code, friend, count, remain, list) => deletions = count));
+				Assert.True(TestGame.RunUntil(() => deletions != -1));
+				Assert.Equal(Const.c_iMaxDeleteFriendCount - 1, deletions);
+				sbyte deleteCode = -1;
+				FriendMgr.s_Instance.StartCoroutine(FriendMgr.s_Instance.deleteFriendOPR(rival, (code, friend, count, remain, list) => deleteCode = code));
+				Assert.True(TestGame.RunUntil(() => deleteCode != -1));
+				Assert.Equal((sbyte)FriendSystem.FriendErrorCode.NotFriend, deleteCode);
+			}
+			finally
+			{
+				server.Stop();
+			}
 		}
 	}
 }
