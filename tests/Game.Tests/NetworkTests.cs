@@ -266,6 +266,10 @@ namespace Game.Tests
 				chatMgr.StartCoroutine(chatMgr.ConnectServer(null, "127.0.0.1", server.ChatPort, 111, 1, 0, new ChatUserInfo(42, "device", "kr", "player")));
 				TestGame.RunUntil(() => joined != null);
 				Assert.True(joined.IsSucceeded);
+				// the lord of Grant.txt says its line to the user that joined
+				TestGame.RunUntil(() => message != null);
+				Assert.Equal("rival : 안녕하세요!", message);
+				message = null;
 
 				Assert.True(chatMgr.PublishMessage(eChatType.Normal, "player : hello"));
 				TestGame.RunUntil(() => message != null);
