@@ -1,7 +1,7 @@
 // Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
 // this program), which a new lord gets, and of which a draw gives the first of the kind drawn; and its mails, which a
 // new lord finds in its mailbox (each with the form of the client's mail table it names); and its other lords, which
-// the stand-in holds from its start.
+// the stand-in holds from its start, the guilds they hold and ask to join, and a new guild's points.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,12 @@ namespace GameServer
 		public static readonly List<Post> Mails = new List<Post>();
 		// the other lords: each one's name and heroes
 		public static readonly List<KeyValuePair<string, List<short>>> Lords = new List<KeyValuePair<string, List<short>>>();
+		// the guilds that other lords hold: each one's name and its master's name
+		public static readonly List<KeyValuePair<string, string>> Guilds = new List<KeyValuePair<string, string>>();
+		// the other lords that ask to join each new guild
+		public static readonly List<string> GuildAskers = new List<string>();
+		// the guild points a new guild starts with
+		public static int GuildPoint;
 		public static readonly List<SvrRewardItem> Entries = Read();
 
 		/// <summary>
@@ -61,6 +67,21 @@ namespace GameServer
 						for (int i = 2; i < parts.Length; i++)
 							heroes.Add(short.Parse(parts[i]));
 						Lords.Add(new KeyValuePair<string, List<short>>(parts[1], heroes));
+						continue;
+					}
+					if (parts[0] == "guild")
+					{
+						Guilds.Add(new KeyValuePair<string, string>(parts[1], parts[2]));
+						continue;
+					}
+					if (parts[0] == "guildasker")
+					{
+						GuildAskers.Add(parts[1]);
+						continue;
+					}
+					if (parts[0] == "guildpoint")
+					{
+						GuildPoint = int.Parse(parts[1]);
 						continue;
 					}
 					SvrRewardItem entry = new SvrRewardItem();

@@ -10,10 +10,13 @@
 // above swapping the two; those ranked above a lord are its opponents, asked for with the arena team each one sent
 // and its power; a match is kept in both lords' logs at its end. A guild's founding starts its mana spring's day; it
 // keeps its mana spring's attendees of the day; the guilds rank on the Golden Island by their members' league scores
-// summed. A request whose target is missing or in the wrong state gets the error code the client reads; every other
+// summed. A lord of Grant.txt holds its guild line's guild (asking approval), another has asked to join each new guild,
+// and a new guild starts with Grant.txt's guild points; its master opens a dinner with them (to the day's end), which
+// each member joins once for the first reward of the client's guildMeetingRewardList. A request whose target is missing or in the wrong state gets the error code the client reads; every other
 // request is left to the plain answer. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 using ArenaSystem;
 using FriendSystem;
 using GuildSystem;
@@ -44,6 +47,26 @@ namespace GameServer
 		public Social(Lords lords)
 		{
 			m_lords = lords;
+			// the guilds that the other lords of Grant.txt hold, each asking approval of a join
+			foreach (KeyValuePair<string, string> held in Grant.Guilds)
+			{
+				LordInfo master = Named(held.Value);
+				Guild guild = new Guild(held.Key, 1, false, 1, master.Id);
+				guild.GId = ++m_lastGuildId;
+				m_guilds[guild.GId] = guild;
+				Join(master, Of(master), guild);
+			}
+		}
+
+		// the other lord of Grant.txt of that name
+		LordInfo Named(string name)
+		{
+			foreach (Lords.Lord other in m_lords.Others)
+			{
+				if (other.Info.PlayerName == name)
+					return other.Info;
+			}
+			return null;
 		}
 
 		Player Of(LordInfo lord)
@@ -126,6 +149,9 @@ namespace GameServer
 				case "leaveGuildOPR":
 				case "getAttendPlayerListOPR":
 				case "attendGuildOPR":
+				case "openGuildMeetingOPR":
+				case "getMeetingPlayerListOPR":
+				case "joinGuildMeetingOPR":
 					return GuildRequest(lord, player, methodName, args, out returnCode);
 				case "getRecommandGuildListOPR":
 					return new object[] { new List<Guild>(m_guilds.Values).FindAll(x => x != player.Guild), now };
@@ -386,6 +412,10 @@ namespace GameServer
 			guild.GId = ++m_lastGuildId;
 			m_guilds[guild.GId] = guild;
 			Join(lord, player, guild);
+			// the lords of Grant.txt's guildasker lines have asked to join it; it starts with Grant.txt's guild points
+			foreach (string asker in Grant.GuildAskers)
+				Ask(Named(asker), guild);
+			guild.GPoint = Grant.GuildPoint;
 			// the mana spring's day, which ends at the next midnight of this machine's clock (as getAttendPlayerListOPR)
 			guild.AttendTime = DateTime.Today.AddDays(1).ToUniversalTime();
 			// the founding fee the client checks (Const.c_iCreateGuildGold)
@@ -413,12 +443,17 @@ namespace GameServer
 			}
 			else
 			{
-				GuildUserInfo requester = new GuildUserInfo();
-				lord.SyncMyInfoToGuild(requester);
-				requester.GId = gId;
-				guild.ReqMemberDic[lord.Id] = requester;
+				Ask(lord, guild);
 			}
 			return new object[] { guild.AutoJoin, DateTime.UtcNow };
+		}
+
+		void Ask(LordInfo lord, Guild guild)
+		{
+			GuildUserInfo requester = new GuildUserInfo();
+			lord.SyncMyInfoToGuild(requester);
+			requester.GId = guild.GId;
+			guild.ReqMemberDic[lord.Id] = requester;
 		}
 
 		// the requests on one guild (args[0]): the guild must be there; changing it is its master's, a target
@@ -476,6 +511,32 @@ namespace GameServer
 					guild.AttendCount = (byte)guild.AttendPlayer.Count;
 					return new object[] { end, now, new List<GuildUserInfoDTO>(guild.AttendPlayer) };
 				}
+				case "getMeetingPlayerListOPR":
+					return new object[] { guild.MeetingTime, now, new List<GuildUserInfoDTO>(guild.MeetingPlayer) };
+				case "joinGuildMeetingOPR":
+				{
+					// a member joins the open dinner once, given the first entry of the client's guildMeetingRewardList
+					// (its Min)
+					if (guild.MeetingTime <= now)
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.CANNNT_JOIN_EVENT;
+					else if (!guild.IsGuildMember(lord.Id))
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.NOT_MEMBER;
+					else if (guild.GetStateJoinMeeting(lord.Id) == 1)
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.ALREADY_EVENT_JOIN;
+					if (returnCode != 0)
+						return null;
+					guild.MemberDic[lord.Id].MeetingTime = guild.MeetingTime;
+					guild.AddMeetingPlayer(guild.MemberDic[lord.Id]);
+					JsonElement first = PlanData.Table("guildMeetingRewardList")[0];
+					SvrRewardItem item = new SvrRewardItem();
+					item.Vnum = first.GetProperty("ItemId").GetInt32();
+					item.Cnt = first.GetProperty("Min").GetInt32();
+					m_lords.Give(m_lords.ById(lord.Id), item);
+					GuildReward reward = new GuildReward();
+					reward.itemVnum = item.Vnum;
+					reward.itemCnt = item.Cnt;
+					return new object[] { guild.MeetingTime, now, reward, new List<GuildUserInfoDTO>(guild.MeetingPlayer) };
+				}
 			}
 
 			if (!master)
@@ -485,6 +546,17 @@ namespace GameServer
 			}
 			switch (methodName)
 			{
+				case "openGuildMeetingOPR":
+					// the dinner takes its points (Const.c_iGuildMeetingPt) and lasts to the day's end, as the mana spring's day
+					if (guild.GPoint < Const.c_iGuildMeetingPt)
+					{
+						returnCode = (sbyte)GUILD_ERROR_CODE_E.INSUFFICIENT_FUNDS;
+						return null;
+					}
+					guild.GPoint -= Const.c_iGuildMeetingPt;
+					guild.MeetingTime = DateTime.Today.AddDays(1).ToUniversalTime();
+					guild.ClearMeetingPlayer();
+					return new object[] { guild.MeetingTime, now, guild.GPoint };
 				case "updateGuildNoticeOPR":
 					guild.Notice = (string)args[1];
 					return new object[] { now };
