@@ -595,6 +595,10 @@ namespace Run
 			// the mine's all-open summary: an item and its count for each of the five rocks
 			{ "MineAllOpenPopup.m_ItemKindSetting", View.Slots(5) },
 			{ "MineAllOpenPopup.mt_ItemCount", View.Slots(5) },
+			// the guild dinner's rewards, one cell for each guildMeetingRewardList entry; the mana spring's five milestones
+			{ "GuildDinnerPopup.rewardItemList", View.Slots(2) },
+			{ "DinnerMenu.rewardItemList", View.Slots(2) },
+			{ "ManaSpringMenu.rewardItemList", View.Slots(5) },
 			// the port's six slots (portDataElement's lock costs)
 			{ "PortPopup.m_PortItemCell", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2), View.Value("mi_Index", 3), View.Value("mi_Index", 4), View.Value("mi_Index", 5)) },
 			// a slot's lock cost shows on its lock, which an open slot hides
@@ -682,6 +686,11 @@ namespace Run
 			{ "BattleMgr.mt_BoxCntText", InBox("mt_BoxCntText") },
 			{ "ItemCell.mt_EquipGrade", View.At("mg_EquipGrade/mt_EquipGrade") },
 			{ "MenuBackBtnCanvas.mt_MenuName", View.At("mg_Obj/mt_MenuName") },
+			{ "AllianceMenu.notiObj", View.At("notiObj") },
+			{ "AllianceMenu.notiText", View.At("notiObj/notiText") },
+			{ "AllianceMenu.notiInputField", View.At("notiObj/notiInputField") },
+			{ "AllianceMenu.liveNotiInputField", View.At("notiObj/liveNotiInputField") },
+			{ "AllianceMenu.notiBtn", View.At("notiObj/notiBtn") },
 			{ "MineSubPopupCanvas.mt_Time", View.At("mg_Time/mt_Time") },
 			{ "LogoSceneManager.mt_CheckStateText", View.At("mg_CheckUI/mt_CheckStateText") },
 			{ "HeroStoryStageCell.rewardText", View.At("rewardBtnImage/rewardText") },
