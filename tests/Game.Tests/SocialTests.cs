@@ -162,11 +162,11 @@ namespace Game.Tests
 
 				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
 				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;
-				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 2));
+				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 3));
 				ArenaRankerCell[] rankers = Shown<ArenaRankerCell>(ranking);
 				Assert.Equal("rival", rankers[0].rankerNickname.text);
-				Assert.Equal("2", rankers[1].rank.text);
-				Assert.Equal("tester", rankers[1].rankerNickname.text);
+				Assert.Equal("3", rankers[2].rank.text);
+				Assert.Equal("tester", rankers[2].rankerNickname.text);
 			});
 		}
 
@@ -179,9 +179,9 @@ namespace Game.Tests
 				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
 				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
 				RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 2));
 				Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 0));
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
 
 				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
 				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
@@ -236,8 +236,8 @@ namespace Game.Tests
 				menu.inputField.text = "other";
 				Run.Taps.Do("RecruitmentMenu.InsertFriendName");
 				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(menu.recommendScroll).Length == 1));
-				// the found lord's row comes after the other lord of Grant.txt's request
-				Run.Taps.Do("CooperativeRecruitmentCell[1].ClickRequest");
+				// the found lord's row comes after the other lords of Grant.txt's requests
+				Run.Taps.Do("CooperativeRecruitmentCell[2].ClickRequest");
 				// the asked lord leaves the list once the request is answered; the other lord sees it
 				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(menu.recommendScroll).Length == 0));
 				Response<List<FriendSystem.ReqFriend>, DateTime, eSyncReqType> requests = other.SendOPREncrypted<List<FriendSystem.ReqFriend>, DateTime, eSyncReqType>("reqFriendSyncOPR", eSyncReqType.AllSync);
@@ -452,9 +452,9 @@ namespace Game.Tests
 		}
 	
 
-		// The Golden Island's rankings from the kept lords and guild: the ready popup's guild ranking lists the guild
-		// made, and at the popup's next opening its guild tab keeps the lord's rank (second, below the other lord) and
-		// the day's plays; last week's ranking lists both lords, then the guild.
+		// The Golden Island's rankings from the kept lords and guilds: the ready popup's guild ranking lists the guild
+		// made, and at the popup's next opening its guild tab keeps the lord's rank (third, below the other lords) and
+		// the day's plays; last week's ranking lists the lords, then the guilds.
 		[Fact]
 		public void TheGoldenIslandRankingsListTheKeptLordsAndGuild()
 		{
@@ -471,25 +471,194 @@ namespace Game.Tests
 				GoldenIslandReadyPopup ready = UIManager.s_Instance.m_GoldenIslandReadyPopup;
 				Assert.True(TestGame.RunUntil(() => ready.MyLeagueLayout.gameObject.activeSelf));
 				Run.Taps.Do("GoldenIslandLeagueLayout.ToggleGuildRank");
-				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(ready).Length == 1));
-				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(ready)[0].rankerNickname.text);
+				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(ready).Length == 2));
+				Assert.Contains(Shown<GoldenIslandRankCell>(ready), x => x.rankerNickname.text == "guild1");
 				Run.Taps.Do("GoldenIslandReadyPopup.HidePopup");
 				EpicTales.s_Instance.m_goldenIslandLeagueRank = 0;
 				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
 				Assert.True(TestGame.RunUntil(() => ready.MyLeagueLayout.gameObject.activeSelf));
-				Assert.Equal(2, EpicTales.s_Instance.m_goldenIslandLeagueRank);
+				Assert.Equal(3, EpicTales.s_Instance.m_goldenIslandLeagueRank);
 				Assert.Equal("3/3", ready.MyLeagueLayout.todayChallenge.text);
 				Run.Taps.Do("GoldenIslandReadyPopup.HidePopup");
 
 				Run.Taps.Do("GoldenIslandMenu.ClickBeforeRanking");
 				GoldenIslandBeforeRankingPopup before = UIManager.s_Instance.m_GoldenIslandBeforeRankingPopup;
-				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 2));
+				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 3));
 				Assert.Equal("rival", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
-				Assert.Equal("tester", Shown<GoldenIslandRankCell>(before)[1].rankerNickname.text);
+				Assert.Equal("tester", Shown<GoldenIslandRankCell>(before)[2].rankerNickname.text);
 				Run.Taps.Do("GoldenIslandBeforeRankingPopup.ToggleGuildBtn");
-				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 1));
-				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
+				Assert.True(TestGame.RunUntil(() => Shown<GoldenIslandRankCell>(before).Length == 2));
+				Assert.Contains(Shown<GoldenIslandRankCell>(before), x => x.rankerNickname.text == "guild1");
 			});
+		}
+
+		// the guild menu of a lord without a guild: its recommended list holds the other lord's guild
+		static AllianceListMenu TheGuildList()
+		{
+			OpenTheSocialMenus();
+			Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
+			AllianceListMenu list = UIManager.s_Instance.m_AllianceMenu.allianceListMenu;
+			Assert.True(TestGame.RunUntil(() => Shown<AllianceCell>(list).Length == 1));
+			return list;
+		}
+
+		[Fact]
+		public void ALordWithoutAGuildFindsTheOtherLordsGuildByNameAsksToJoinAndWithdrawsTheRequest()
+		{
+			Play(server =>
+			{
+				AllianceListMenu list = TheGuildList();
+				list.searchGuildInputField.text = "keepers";
+				Run.Taps.Do("AllianceListMenu.InsertGuildName");
+				Assert.True(TestGame.RunUntil(() => Shown<AllianceCell>(list).Length == 1 && Shown<AllianceCell>(list)[0].allianceNameText.text == "keepers"));
+				Assert.Equal("rival", Shown<AllianceCell>(list)[0].masterNameText.text);
+				// it asks approval: the request is listed and the guild leaves the recommended list
+				Run.Taps.Do("AllianceCell.ClickRequestButton");
+				Assert.True(TestGame.RunUntil(() => Shown<RequestAllianceCell>(list).Length == 1 && Shown<AllianceCell>(list).Length == 0));
+				Run.Taps.Do("RequestAllianceCell.DeleteRequestAllainceCell");
+				Assert.True(TestGame.RunUntil(() => Shown<RequestAllianceCell>(list).Length == 0 && Shown<AllianceCell>(list).Length == 1));
+			});
+		}
+
+		[Fact]
+		public void TheOtherLordsRequestToANewGuildIsAcceptedItIsHandedTheGuildAndTheMakerLeaves()
+		{
+			Play(server =>
+			{
+				AllianceMenu menu = MakeAGuild();
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 5");
+				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 1));
+				Run.Taps.Do("RequestAlliancePeopleCell.AcceptRequest");
+				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 0));
+
+				Run.Taps.Do("AllianceAdministrationMenu.ShowGiveAllianceReaderPopup");
+				GiveGuildReaderPopup give = UIManager.s_Instance.m_GiveGuildReaderPopup;
+				Assert.True(TestGame.RunUntil(() => Shown<GiveGuildReaderCell>(give).Length == 1));
+				Assert.Equal("seeker", Shown<GiveGuildReaderCell>(give)[0].nameText.text);
+				Run.Taps.Do("GiveGuildReaderCell.ClickGiveBtn");
+				Run.Taps.Do("GiveGuildReaderPopup.GiveMaster");
+				Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu.gameObject.activeInHierarchy && menu.allianceInfoMenu.masterNameText.text == "seeker"));
+
+				// a plain member now, the maker leaves: the list holds both guilds
+				Run.Taps.Do("AllianceInfoMenu.ClickWithdrawalBtn");
+				Run.Taps.Do("GuildWithdrawalPopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => menu.allianceListMenu != null && Shown<AllianceCell>(menu.allianceListMenu).Length == 2));
+			});
+		}
+
+		[Fact]
+		public void ANewGuildsDinnerOpensWithItsPointsAndItsMasterJoinsItOnceForItsReward()
+		{
+			Play(server =>
+			{
+				AllianceMenu menu = MakeAGuild();
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 5");
+				Assert.True(TestGame.RunUntil(() => menu.adminMenu.alliancePointText.text == "30,000"));
+				Run.Taps.Do("AllianceAdministrationMenu.ShowAllianceDiningPopup");
+				GuildDinnerPopup popup = UIManager.s_Instance.m_GuildDinnerPopup;
+				// a reward cell for each guildMeetingRewardList entry
+				Assert.Equal(new int[] { 60001, 60002 }, Array.ConvertAll(popup.rewardItemList, x => x.itemVNum));
+				Run.Taps.Do("GuildDinnerPopup.ClickStartDinner");
+				Assert.True(TestGame.RunUntil(() => menu.adminMenu.alliancePointText.text == "0"));
+
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 2");
+				Assert.True(TestGame.RunUntil(() => menu.allianceInfoMenu.dinnerJoinInfoText.text == Translation.GetStr(10132)));
+				Run.Taps.Do("AllianceInfoMenu.ClickDinnerBtn");
+				DinnerMenu dinner = menu.diningPopup;
+				Assert.Equal(new int[] { 60001, 60002 }, Array.ConvertAll(dinner.rewardItemList, x => x.itemVNum));
+				int held = EpicTales.s_Instance.GetInvenItemCount(60001);
+				Run.Taps.Do("DinnerMenu.ClickJoinDiningButton");
+				Assert.True(TestGame.RunUntil(() => Shown<GuildEventJoinerCell>(dinner).Length == 1));
+				Assert.Equal(held + 1, EpicTales.s_Instance.GetInvenItemCount(60001));
+				Run.Taps.Do("AchievementRewardPopup.HidePopup");
+				Run.Taps.Do("DinnerMenu.ClickJoinDiningButton");
+				Assert.Equal("이미 만찬에 참여했습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
+
+		[Fact]
+		public void TheManaSpringShowsItsFiveMilestonesAndTheGuildNoticeHidesWithItsPanel()
+		{
+			Play(server =>
+			{
+				AllianceMenu menu = MakeAGuild();
+				Assert.True(menu.notiText.gameObject.activeInHierarchy);
+				Run.Taps.Do("AllianceInfoMenu.ClickManaSpringBtn");
+				Assert.True(TestGame.RunUntil(() => menu.manaSpringPopup != null && menu.manaSpringPopup.giveManaButton.activeSelf));
+				Assert.False(menu.notiText.gameObject.activeInHierarchy);
+				Assert.False(menu.liveNotiInputField.gameObject.activeInHierarchy);
+				Assert.False(menu.notiBtn.activeInHierarchy);
+				// a milestone for each guildAttendRewardElement entry; the first tapped before the offerings reach it
+				ManaSpringRewardItem[] milestones = Shown<ManaSpringRewardItem>(menu.manaSpringPopup);
+				Assert.Equal(new string[] { "5", "10", "15", "20", "30" }, Array.ConvertAll(milestones, x => x.manaNumText.text));
+				Assert.Equal(60003, milestones[2].rewardItem.itemVNum);
+				Run.Taps.Do("ManaSpringRewardItem.ClickGetRewardItem");
+				Assert.Equal("출석 인원이 부족합니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
+
+		// The dinner's rules: none is joined before it opens, an opening takes the guild's points (a second, short of
+		// them, is refused), a lord outside the guild can't join, and a member joins once
+		[Fact]
+		public void ADinnerOpensOnlyWithItsPointsAndIsJoinedOnceByAMemberWhileOpen()
+		{
+			GameServer.Server server = new GameServer.Server(0, 0);
+			server.Start();
+			try
+			{
+				Manager<GuildMgr>();
+				long masterId, otherId;
+				NetConnection master = SignIn(server, "master", out masterId);
+				NetConnection other = SignIn(server, "other", out otherId);
+				Guild created = null;
+				GuildMgr.SetNetConnection(master);
+				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.createGuildOPR("guild1", 2, true, 1, (code, guild, gold) => created = guild));
+				Assert.True(TestGame.RunUntil(() => created != null));
+				Assert.Equal(30000, created.GPoint);
+
+				sbyte joinCode = -1;
+				GuildReward reward = null;
+				List<GuildUserInfoDTO> joined = null;
+				Action join = () =>
+				{
+					joinCode = -1;
+					GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.joinGuildMeetingOPR(created.GId, masterId, (code, end, r, list) => { joinCode = code; reward = r; joined = list; }));
+					Assert.True(TestGame.RunUntil(() => joinCode != -1));
+				};
+				join();
+				Assert.Equal((sbyte)GUILD_ERROR_CODE_E.CANNNT_JOIN_EVENT, joinCode);
+
+				sbyte openCode = -1;
+				int points = -1;
+				Action open = () =>
+				{
+					openCode = -1;
+					GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.openGuildMeetingOPR(created.GId, (code, end, point) => { openCode = code; points = point; }));
+					Assert.True(TestGame.RunUntil(() => openCode != -1));
+				};
+				open();
+				Assert.Equal(0, openCode);
+				Assert.Equal(0, points);
+				open();
+				Assert.Equal((sbyte)GUILD_ERROR_CODE_E.INSUFFICIENT_FUNDS, openCode);
+
+				GuildMgr.SetNetConnection(other);
+				join();
+				Assert.Equal((sbyte)GUILD_ERROR_CODE_E.NOT_MEMBER, joinCode);
+
+				GuildMgr.SetNetConnection(master);
+				join();
+				Assert.Equal(0, joinCode);
+				Assert.Equal(60001, reward.itemVnum);
+				Assert.Equal(1, reward.itemCnt);
+				Assert.Equal("master", joined[0].PlayerName);
+				join();
+				Assert.Equal((sbyte)GUILD_ERROR_CODE_E.ALREADY_EVENT_JOIN, joinCode);
+			}
+			finally
+			{
+				server.Stop();
+			}
 		}
 	}
 }
