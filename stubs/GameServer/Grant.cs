@@ -1,7 +1,7 @@
 // Stand-in for the real game server's starting grant and draws: the entries of the plain file Grant.txt (built into
 // this program), which a new lord gets, and of which a draw gives the first of the kind drawn; and its mails, which a
 // new lord finds in its mailbox (each with the form of the client's mail table it names); and its other lords, which
-// the stand-in holds from its start, and their chat lines.
+// the stand-in holds from its start, their chat lines, the guilds they hold and ask to join, and a new guild's points.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +16,12 @@ namespace GameServer
 		public static readonly List<KeyValuePair<string, List<short>>> Lords = new List<KeyValuePair<string, List<short>>>();
 		// the chat lines: each one's lord and text
 		public static readonly List<KeyValuePair<string, string>> Lines = new List<KeyValuePair<string, string>>();
+		// the guilds that other lords hold: each one's name and its master's name
+		public static readonly List<KeyValuePair<string, string>> Guilds = new List<KeyValuePair<string, string>>();
+		// the other lords that ask to join each new guild
+		public static readonly List<string> GuildAskers = new List<string>();
+		// the guild points a new guild starts with
+		public static int GuildPoint;
 		public static readonly List<SvrRewardItem> Entries = Read();
 
 		/// <summary>
@@ -68,6 +74,21 @@ namespace GameServer
 					if (parts[0] == "say")
 					{
 						Lines.Add(new KeyValuePair<string, string>(parts[1], string.Join(" ", parts, 2, parts.Length - 2)));
+						continue;
+					}
+					if (parts[0] == "guild")
+					{
+						Guilds.Add(new KeyValuePair<string, string>(parts[1], parts[2]));
+						continue;
+					}
+					if (parts[0] == "guildasker")
+					{
+						GuildAskers.Add(parts[1]);
+						continue;
+					}
+					if (parts[0] == "guildpoint")
+					{
+						GuildPoint = int.Parse(parts[1]);
 						continue;
 					}
 					SvrRewardItem entry = new SvrRewardItem();
