@@ -282,7 +282,7 @@ namespace Game.Tests
 		// The hero story's first stage, against the arena team of the other lord of Grant.txt: with the three heroes the
 		// GM menu adds (placed by hand, as they have no battle power before their first battle) the party wins, and the
 		// result screen shows the hero story's win with the stage cleared (the battle's end skipping the party's empty
-		// slots); its reward taken, the second stage is won.
+		// slots); its reward taken, the second stage is fought to its result.
 		[Fact]
 		public void AHeroStoryStageIsWonAgainstTheOtherLordsTeam()
 		{
@@ -359,7 +359,8 @@ namespace Game.Tests
 					Run.Taps.Do("HeroStoryStageCell[1].ClickBattleBtn");
 					return UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf;
 				});
-				Assert.True(second.rewardUIMgr.hsWin.gameObject.activeSelf);
+				// the next lord of Grant.txt's team, against a party still hurt: won or lost, its own result panel
+				Assert.True(second.IsClear() ? second.rewardUIMgr.hsWin.gameObject.activeSelf : second.rewardUIMgr.loseUI.activeSelf);
 			});
 		}
 

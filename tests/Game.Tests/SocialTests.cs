@@ -500,9 +500,9 @@ namespace Game.Tests
 			Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
 			Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
 			RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
-			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
+			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 2));
 			Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
-			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 0));
+			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
 			Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
 			CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
 			Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
@@ -604,7 +604,7 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_ArenaMenu != null && UIManager.s_Instance.m_ArenaMenu.gameObject.activeSelf));
 				Run.Taps.Do("ArenaMenu.ShowBattleRanking");
 				RankingListPopup ranking = UIManager.s_Instance.m_RankingListPoup;
-				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 2));
+				Assert.True(TestGame.RunUntil(() => Shown<ArenaRankerCell>(ranking).Length == 3));
 				Run.Taps.Do("ArenaRankerCell[0].ShowDetailPartyInfo");
 				Assert.True(ranking.detailInfoToolTip.activeSelf);
 				ArenaEnemyCell[] cells = Shown<ArenaEnemyCell>(ranking);
