@@ -475,7 +475,7 @@ namespace Run
 			{ "BattleMgr.mt_RoundText", View.At("roundInfo/mt_RoundText") },
 			// the pause panel with the pause notice and its buttons (continue, give up), shown by the pause button
 			{ "BattleMgr.pausePanel", new View { Hidden = true, Children = new Dictionary<string, View>
-				{ { "ContinueBtn", View.Of(typeof(ContinueBtn)) }, { "GiveupBtn", View.Of(typeof(GiveupBtn)) } } } },
+				{ { "ContinueBtn", View.Of(typeof(ContinueBtn)) }, { "GiveupBtn", View.Of(typeof(GiveupBtn)) }, { "RepeatBtn", View.Of(typeof(RepeatBtn)) } } } },
 			{ "BattleMgr.mt_PauseMsg", View.At("pausePanel/mt_PauseMsg") },
 			// the simple final skill's panel, shown by the skill (InitMaxFinal) until its end
 			{ "BattleMgr.simpleFinalMgr", new View { Hidden = true } },
@@ -583,6 +583,12 @@ namespace Run
 			{ "HeroPlaceEquip.mt_MainStat", View.Slots(View.At("mg_Equip/mt_MainStat0"), View.At("mg_Equip/mt_MainStat1")) },
 			{ "HeroPlaceEquip.mt_SubStat", View.At("mg_Equip/mt_SubStat") },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
+			// the rebirth button's name, and the hero story's name and text, sit in the objects that the code hides
+			{ "HeroPlaceMenuManager.mg_ReincarnationBtn", View.At("mg_ReincarnationBtn") },
+			{ "HeroPlaceMenuManager.mt_ReincarnationName", View.At("mg_ReincarnationBtn/mt_ReincarnationName") },
+			{ "HeroPlaceHeroInfo.mg_HeroStory", View.At("mg_HeroStory") },
+			{ "HeroPlaceHeroInfo.mt_HeroStoryName", View.At("mg_HeroStory/mt_HeroStoryName") },
+			{ "HeroPlaceHeroInfo.mt_HeroStory", View.At("mg_HeroStory/mt_HeroStory") },
 			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(
 				new View { Scripts = new Type[] { typeof(InventoryMaterialItem) }, Fields = new Dictionary<string, View>
@@ -663,8 +669,8 @@ namespace Run
 			{ "SoulStoneInfo.mt_SubOptionObj", Rows("mt_SubOptionObj", null, 4) },
 			{ "SoulStoneInfo.mt_SubOption", Rows("mt_SubOptionObj", "mt_SubOption", 4) },
 			{ "HeroViewPopup.mg_Backs", View.Slots(2) },
-			{ "HeroViewPopup.mg_Views", View.Slots(2) },
-			{ "HeroViewPopup.mt_Name", View.Slots(2) },
+			{ "HeroViewPopup.mg_Views", View.Slots(View.At("mg_Views0"), View.At("mg_Views1")) },
+			{ "HeroViewPopup.mt_Name", View.Slots(View.At("mg_Views0/mt_Name0"), View.At("mg_Views1/mt_Name1")) },
 			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },

@@ -162,12 +162,15 @@ public class BaseObj
 	/// </summary>
 	public void SetUpdateCharStat()
 	{
+		// 환생할 4등급 영웅은 vnum + 2000 의 행 (AskWakeUpReincarnationPopup 은 그 heroID - 2000 으로 환생 후의 행을 읽는다)
+		if (m_iGrade == 4 && IsCharType() == eCharType.Hero)
+			heroElement = EpicTales.s_Instance.m_protoDataMgr.heroElementDic[m_iVnum + 2000];
 		heroOriginStatus = heroElement.heroInitData + GetGrowData() * (m_iHeroLevel - 1);
 
 		if (m_iTraining > 0 && EpicTales.s_Instance.m_protoDataMgr.trainingDataList.Count > 0)
 		{
 			int trainingIdx = Mathf.Min((m_iTraining - 1) / 5, EpicTales.s_Instance.m_protoDataMgr.trainingDataList.Count - 1);
-			heroOriginStatus = heroOriginStatus + heroElement.heroTrainingData * EpicTales.s_Instance.m_protoDataMgr.trainingDataList[trainingIdx].Level;
+			heroOriginStatus = heroOriginStatus + EpicTales.s_Instance.m_protoDataMgr.heroElementDic[m_iVnum].heroTrainingData * EpicTales.s_Instance.m_protoDataMgr.trainingDataList[trainingIdx].Level;
 		}
 
 		ProtoAbility equipStatus = new ProtoAbility();

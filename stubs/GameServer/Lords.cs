@@ -51,6 +51,8 @@ namespace GameServer
 			public SvrProductionTown Town = new SvrProductionTown();
 			public SvrProductionMine Mine = (SvrProductionMine)Server.PlainValue(typeof(SvrProductionMine));
 			public SvrProductionMagicSociety MagicSociety = new SvrProductionMagicSociety();
+			// when the magic society's make is done (its grade's time from the make)
+			public DateTime MagicSocietyEnd;
 			public SvrProductionPort Port = (SvrProductionPort)Server.PlainValue(typeof(SvrProductionPort));
 			public readonly List<SvrProductionTraining> Training = new List<SvrProductionTraining>();
 			public SvrProductionFusion Fusion = new SvrProductionFusion();
@@ -690,6 +692,7 @@ namespace GameServer
 				case "sendAbyssInfoOPR":
 					return new object[] { ListOf(lord.Abyss) };
 				case "sendProductionInfoOPR":
+					lord.MagicSociety.ProductTime = (float)Math.Max(0, (lord.MagicSocietyEnd - DateTime.Now).TotalSeconds);
 					return new object[] { lord.Town, lord.Mine, lord.MagicSociety, lord.Port, new List<SvrProductionTraining>(lord.Training) };
 				case "sendProductionFusionInfoOPR":
 					return new object[] { lord.Fusion };
@@ -843,13 +846,44 @@ namespace GameServer
 					return new object[] { food.GetProperty("Quality").GetInt32(), info.Gem };
 				}
 				case "sendResetChallengeCntOPR":
+				{
+					// the stage's entries back for the gems of its charge (ChargeEnterCntPopup: 100, 300, then 500),
+					// the charge counted
+					SvrAdventure stage = lord.Adventure[(int)args[0]].stageInfo[(int)args[1]];
+					info.Gem -= new[] { 100, 300, 500 }[stage.ChargeCount];
+					stage.ChargeCount++;
+					stage.Count = 0;
 					return new object[] { info.Gem, new List<SvrRewardItem>() };
+				}
 				case "sendResetArenaChallCnt":
+					// the popup's 100 gems, a reset counted, refused past its 2 (ArenaResetPopup)
+					if (info.ArenaResetCnt >= 2)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughCount;
+						return null;
+					}
+					info.Gem -= 100;
+					info.ArenaResetCnt++;
 					return new object[] { 0, (int)info.ArenaResetCnt, info.Gem };
 				case "sendResetHeroStoryTicket":
+					// a ticket for the popup's 200 gems, a reset counted, refused past its 1 (ArenaResetPopup)
+					if (info.HeroStoryResetCnt >= 1)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughCount;
+						return null;
+					}
+					info.Gem -= 200;
+					info.HeroStoryResetCnt++;
+					info.HeroStoryTicket++;
 					return new object[] { info.HeroStoryTicket, (int)info.HeroStoryResetCnt, info.Gem };
 				case "sendAttendReward":
 				{
+					// the day's reward once (DayRewardItem: 69, already taken)
+					if (info.AttendReward)
+					{
+						returnCode = (sbyte)ErrorCode.OverCount;
+						return null;
+					}
 					// the day's entry (the day the request names, from the first) of the month's row of the client's table
 					JsonElement day = PlanData.Row("attendRewardElementDic", info.AttendMonth).GetProperty("attendRewardDataList")[(int)args[0]];
 					SvrRewardItem entry = new SvrRewardItem();
@@ -889,7 +923,11 @@ namespace GameServer
 					return new object[] { hero.HeroGrade, info.Gold, hero.SoulStone };
 				}
 				case "SendAvatarReincarnation":
+					// the next grade's soul stones and gold, as a grade-up takes them
 					hero = lord.Hero((int)args[0]);
+					hero.SoulStone -= PlanData.Table("heroGradeMaterial")[hero.HeroGrade + 1].GetInt32();
+					info.Gold -= PlanData.Table("heroGradeGold")[hero.HeroGrade + 1].GetInt32();
+					hero.HeroGrade++;
 					return new object[] { hero.SoulStone, info.Gold, hero.HeroGrade };
 				case "sendHeroUpgrade":
 					hero = lord.Hero((int)args[0]);
@@ -1088,6 +1126,10 @@ namespace GameServer
 					}
 					info.HeroStorySubPage = (byte)args[1];
 					return new object[] { new List<SvrHeroStory>(lord.HeroStory), StoryOpponents(lord), info.HeroStoryTicket, info.HeroStorySubPage, SecondsToDailyReset() };
+				case "sendGiveUpHeroStoryOPR":
+					// back to the first step: the next "next" starts a new story
+					info.HeroStorySubPage = 0;
+					return new object[] { info.HeroStorySubPage };
 				case "sendStartHeroStoryOPR":
 				{
 					// the stage's opponent with its heroes
@@ -1237,11 +1279,16 @@ namespace GameServer
 
 				// production
 				case "SendMakeNormal":
-					// the grade's gold (MagicsocietyPopup.GoodsSetting: spellAcademyDataList's row of the item's grade)
-					info.Gold -= PlanData.Table("SpellAcademyDataElement").GetProperty("spellAcademyDataList")[SpellAcademyGrade((int)args[0]) - 1].GetProperty("Gold").GetInt32();
+				{
+					// the grade's gold and time (MagicsocietyPopup.GoodsSetting: spellAcademyDataList's row of the item's grade)
+					JsonElement grade = PlanData.Table("SpellAcademyDataElement").GetProperty("spellAcademyDataList")[SpellAcademyGrade((int)args[0]) - 1];
+					info.Gold -= grade.GetProperty("Gold").GetInt32();
+					lord.MagicSociety.ProductTime = grade.GetProperty("Time").GetSingle();
+					lord.MagicSocietyEnd = DateTime.Now.AddSeconds(lord.MagicSociety.ProductTime);
 					lord.MagicSociety.ItemVnum = (int)args[0];
 					lord.MagicSociety.UseMakeCount--;
 					return new object[] { lord.MagicSociety, info.Gold };
+				}
 				case "SendMakeNow":
 				{
 					// the grade's gems (MagicsocietyPopup.GoodsSetting: spellAcademyDataList's row of the item's grade)
@@ -1249,10 +1296,18 @@ namespace GameServer
 					SvrRewardItem made = new SvrRewardItem();
 					made.Vnum = (int)args[0];
 					made.Cnt = 1;
+					// a make running is done with it
+					lord.MagicSociety.ItemVnum = 0;
 					return new object[] { lord.MagicSociety, Give(lord, made), info.Gem };
 				}
 				case "SendMagicSocietyGetItem":
 				{
+					// taken once its time has passed (MagicsocietyPopup: 62, not made yet)
+					if (DateTime.Now < lord.MagicSocietyEnd)
+					{
+						returnCode = (sbyte)ErrorCode.NotProduction;
+						return null;
+					}
 					SvrRewardItem made = new SvrRewardItem();
 					made.Vnum = lord.MagicSociety.ItemVnum;
 					made.Cnt = 1;
