@@ -613,5 +613,98 @@ namespace Game.Tests
 				Assert.Equal(Translation.GetStr(4), UIManager.s_Instance.m_LordLevelUpPopup.funcInfo.rewardCellList[0].funcNameText.text);
 			});
 		}
+
+		// the hero story: a reset asked while the ticket is held is refused with its notice; a story started takes the
+		// ticket and, given up, is back at its first step, where "next" needs a ticket; the ticket's reset (200 gems,
+		// counted) gives one, and "next" starts a new story; a second reset is refused past the one
+		[Fact]
+		public void AGivenUpHeroStoryStartsAnewWithTheResetsTicket()
+		{
+			WithServer(() =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(4, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
+				Run.Taps.Do("HeroStoryFirstStep.ClickResetBtn");
+				Assert.Equal("입장권이 남아 있어 초기화할 수 없습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1 && EpicTales.s_Instance.m_iHeroStoryTicket == 0));
+
+				Run.Taps.Do("HeroStorySecondStep.ClickGiveUpBtn");
+				Run.Taps.Do("HeroStoryGiveUpPopup.ClickGiveUpBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 0));
+				Run.Taps.Do("HeroStoryFirstStep.ClickResetBtn");
+				Run.Taps.Do("ArenaResetPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStoryTicket == 1));
+				Assert.Equal(800, EpicTales.s_Instance.m_iGem);
+				Assert.Equal(1, EpicTales.s_Instance.m_iHeroStoryResetCnt);
+				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1 && EpicTales.s_Instance.m_iHeroStoryTicket == 0));
+
+				Run.Taps.Do("HeroStorySecondStep.ClickGiveUpBtn");
+				Run.Taps.Do("HeroStoryGiveUpPopup.ClickGiveUpBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 0));
+				EpicTales.s_Instance.m_iHeroStoryResetCnt = 0;
+				Run.Taps.Do("HeroStoryFirstStep.ClickResetBtn");
+				Run.Taps.Do("ArenaResetPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf
+					&& UIManager.s_Instance.m_NoticePopup.mt_Msg.text == "초기화 횟수를 모두 썼습니다."));
+				Assert.Equal(800, EpicTales.s_Instance.m_iGem);
+			});
+		}
+
+		// elite 1-6 (its entries counted): its entry reset popup names the stage, and the reset takes the first charge's
+		// 100 gems, counts the charge and gives the entries back, as the server keeps them
+		[Fact]
+		public void AnEliteStagesEntriesAreResetForItsGemsInAPopupNamingIt()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(16, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureMenu.ClickEliteStageBtn");
+				Run.Taps.Do("AdventureEliteStageCell[5].ClickStageCellBtn");
+				Run.Taps.Do("NineUnitSelectPopup.ClickEnterCntResetBtn");
+				Assert.StartsWith("정예 1-6\n", UIManager.s_Instance.m_NineUnitSelectPopup.chargeEnterPopup.stageText.text);
+				Run.Taps.Do("ChargeEnterCntPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGem == 900));
+				StageElement stage = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[1101].GetStageElement(110106);
+				Assert.Equal(1, stage.ChargeCnt);
+				Assert.Equal(0, stage.ChallengeCount);
+				GameServer.Lords lords = (GameServer.Lords)typeof(GameServer.Social).GetField("m_lords", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.Social);
+				foreach (GameServer.Lords.Lord lord in lords.All)
+				{
+					if (lord.Info.PlayerName == "tester")
+					{
+						Assert.Equal(1, lord.Adventure[1101].stageInfo[110106].ChargeCount);
+						Assert.Equal(0, lord.Adventure[1101].stageInfo[110106].Count);
+					}
+				}
+			});
+		}
+
+		// the gold dungeon's battle paused: the pause panel's repeat button opens the repeat popup
+		[Fact]
+		public void ThePausePanelsRepeatButtonOpensTheRepeatPopup()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				Assert.True(UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				Run.Taps.Do("PauseBtn.OnClick");
+				Run.Taps.Do("RepeatBtn.OnClick");
+				Assert.True(BattleMgr.s_Instance.repeatPopup.gameObject.activeInHierarchy);
+			});
+		}
 	}
 }

@@ -427,5 +427,46 @@ namespace Game.Tests
 				}
 			});
 		}
+
+		// a grade-4 hero (its grades raised through the grade-up popup with 300 of the GM menu's soul stones) opens the
+		// rebirth popup with no exception, and the rebirth raises it to grade 5 for that grade's stones and gold (160,
+		// 16000)
+		[Fact]
+		public void AGradeFourHeroIsRebornAtGradeFiveForItsStonesAndGold()
+		{
+			Play(() =>
+			{
+				BaseObj hero = EpicTales.s_Instance.baseObjDic[1];
+				TestGame.Gm(gm => gm.inputSummonVNumText.text = "2001");
+				for (int i = 0; i < 300; i++)
+					Run.Taps.Do("GMMenu.GMAddAvatar");
+				Assert.True(TestGame.RunUntil(() => hero.m_iSoulStone == 300));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				HeroMenu();
+				for (int grade = 2; grade <= 4; grade++)
+				{
+					Run.Taps.Do("HeroPlaceMenuManager.ShowAskWakeUpReincarnationPopup");
+					Run.Taps.Do("AskWakeUpReincarnationPopup.ClickOk");
+					Assert.True(TestGame.RunUntil(() => hero.m_iGrade == grade));
+				}
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Run.Taps.Do("HeroPlaceMenuManager.ShowAskWakeUpReincarnationPopup")));
+				Assert.Equal("다손을(를) 환생시키겠습니까?", UIManager.s_Instance.m_AskWakeUpReincarnationPopup.mt_Msg.text);
+				Assert.True(UIManager.s_Instance.m_HeroPlaceMenu.mt_ReincarnationName.gameObject.activeInHierarchy);
+				Run.Taps.Do("AskWakeUpReincarnationPopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => hero.m_iGrade == 5));
+				// the rebirth button hidden, its name with it
+				Assert.False(UIManager.s_Instance.m_HeroPlaceMenu.mt_ReincarnationName.gameObject.activeInHierarchy);
+				Assert.Equal(0, hero.m_iSoulStone);
+				Assert.Equal(1000000 - 2000 - 4000 - 8000 - 16000, EpicTales.s_Instance.m_iGold);
+
+				// the hero story's name and text hidden with their panel; the hero's view names it in the hero's view only
+				Run.Taps.Do("HeroPlaceMenuManager.HeroStoryView false");
+				Assert.False(UIManager.s_Instance.m_HeroPlaceMenu.mg_RightMenu[0].GetComponent<HeroPlaceHeroInfo>().mt_HeroStoryName.gameObject.activeInHierarchy);
+				Run.Taps.Do("HeroPlaceMenuManager.ClickHeroView");
+				Assert.True(UIManager.s_Instance.m_HeroViewPopup.mt_Name[(int)ViewType_e.Hero].gameObject.activeInHierarchy);
+				Assert.False(UIManager.s_Instance.m_HeroViewPopup.mt_Name[(int)ViewType_e.Avatar].gameObject.activeInHierarchy);
+			});
+		}
 	}
 }

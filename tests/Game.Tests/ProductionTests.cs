@@ -57,7 +57,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMagicSocietyMakeUsesAMakeAndItsItemIsCollected()
+		public void AMagicSocietyMakeUsesAMakeAndItsGold()
 		{
 			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
 			{
@@ -71,10 +71,6 @@ namespace Game.Tests
 				Assert.Equal(4, society.mi_UseMakeCount);
 				// the item's grade's gold (spellAcademyDataList)
 				Assert.Equal(999000, EpicTales.s_Instance.m_iGold);
-				int count = EpicTales.s_Instance.itemInven[60002].Count;
-				Run.Taps.Do("MagicsocietyPopup.ClickGetItem");
-				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 0));
-				Assert.Equal(count + 1, EpicTales.s_Instance.itemInven[60002].Count);
 			});
 		}
 
@@ -267,6 +263,55 @@ namespace Game.Tests
 				Run.Taps.Do("MagicSocityMakeNowPopup.ClickOk");
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60002].Count == count + 1));
 				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
+			});
+		}
+
+		// a make runs for its grade's time (60 s): its item collected before the server's clock passes it is refused
+		// (62), after it given; a make cancelled leaves none running, and one finished now ends the make running for
+		// its grade's 10 gems
+		[Fact]
+		public void AMagicSocietyMakeRunsForItsTimeAndIsCancelledOrFinishedNow()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(4, 12);
+				Run.Taps.Do("MainMenuLowBtnManager.ClickProduction");
+				Run.Taps.Do("ProductionMenuManager.ClickMagicSociety");
+				EngineHost.RunFrame(0.1f);
+				ProductionMagicSociety society = EpicTales.s_Instance.m_ProductionMagicSociety;
+				Run.Taps.Do("MakeItemCell.ClickItem 0");
+				Run.Taps.Do("MagicsocietyPopup.ClickMake");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 60002));
+				Assert.True(society.mf_ProductionTime - TimeManager.realtimeSinceStartup > 50f);
+				Run.Taps.Do("MagicsocietyPopup.ClickMakeCancel");
+				Run.Taps.Do("MagicSocityMakeCancelPopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 0));
+
+				Run.Taps.Do("MakeItemCell.ClickItem 0");
+				Run.Taps.Do("MagicsocietyPopup.ClickMake");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 60002));
+				Run.Taps.Do("MagicsocietyPopup.ClickMakeNow");
+				Run.Taps.Do("MagicSocityMakeNowPopup.ClickOk");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 0 && EpicTales.s_Instance.m_iGem == 990));
+				// its effect played, the item got is shown
+				MagicsocietyPopup popup = UIManager.s_Instance.m_MagicsocietyPopup;
+				Assert.True(TestGame.RunUntil(() => popup.m_ItemGetPopup != null && popup.m_ItemGetPopup.gameObject.activeSelf));
+
+				Run.Taps.Do("ItemGetPopup.ClickHide");
+				Run.Taps.Do("MakeItemCell.ClickItem 0");
+				Run.Taps.Do("MagicsocietyPopup.ClickMake");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 60002));
+				int count = EpicTales.s_Instance.itemInven[60002].Count;
+				Run.Taps.Do("MagicsocietyPopup.ClickGetItem");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
+				Assert.Equal(60002, society.mi_Vnum);
+				GameServer.Lords lords = (GameServer.Lords)typeof(GameServer.Social).GetField("m_lords", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.Social);
+				foreach (GameServer.Lords.Lord lord in lords.All)
+					lord.MagicSocietyEnd = DateTime.Now;
+				Run.Taps.Do("MagicsocietyPopup.ClickGetItem");
+				Assert.True(TestGame.RunUntil(() => society.mi_Vnum == 0));
+				Assert.Equal(count + 1, EpicTales.s_Instance.itemInven[60002].Count);
 			});
 		}
 	}

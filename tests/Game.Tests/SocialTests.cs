@@ -491,5 +491,36 @@ namespace Game.Tests
 				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
 			});
 		}
+
+		// an arena reset takes the popup's 100 gems and is counted (2/2 left, then 1/2); past the two the server refuses
+		// it with 17, whose notice says the resets are used up (a client that has not read the second answer sends it)
+		[Fact]
+		public void AnArenaResetTakesItsGemsAndPastTheTwoIsRefused()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(2, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroMatch");
+				Run.Taps.Do("ArenaMenu.ClickResetBtn");
+				Assert.Equal("2/2", UIManager.s_Instance.m_ArenaResetPopup.resetCntText.text);
+				Run.Taps.Do("ArenaResetPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ArenaResetCnt == 1));
+				Assert.Equal(900, EpicTales.s_Instance.m_iGem);
+				Assert.Equal(5, EpicTales.s_Instance.m_ArenaChallengeCount);
+				Run.Taps.Do("ArenaMenu.ClickResetBtn");
+				Assert.Equal("1/2", UIManager.s_Instance.m_ArenaResetPopup.resetCntText.text);
+				Run.Taps.Do("ArenaResetPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ArenaResetCnt == 2));
+
+				EpicTales.s_Instance.m_ArenaResetCnt = 1;
+				Run.Taps.Do("ArenaMenu.ClickResetBtn");
+				Run.Taps.Do("ArenaResetPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
+				Assert.Equal("초기화 횟수를 모두 썼습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Assert.Equal(800, EpicTales.s_Instance.m_iGem);
+			});
+		}
 	}
 }

@@ -234,5 +234,36 @@ namespace Game.Tests
 				Assert.Equal("4/5", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[4].Count.text);
 			});
 		}
+
+		// the first day's cell tapped twice before the answer: the server gives the day's reward once (the kept count is
+		// the one shown) and refuses the second with 69, whose notice says it was taken, read by a client that has not
+		// yet read the first answer
+		[Fact]
+		public void ADoubleTappedAttendanceGivesTheDaysRewardOnce()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("MainMenuBtnManager.ClickDayRewardPopup");
+				Run.Taps.Do("DayRewardItem[0].ClickGetRewradItem");
+				Run.Taps.Do("DayRewardItem[0].ClickGetRewradItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_AttendReward));
+				GameServer.Lords lords = (GameServer.Lords)typeof(GameServer.Social).GetField("m_lords", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.Social);
+				foreach (GameServer.Lords.Lord lord in lords.All)
+				{
+					if (lord.Info.PlayerName == "tester")
+						Assert.Equal(11, lord.Info.itemInven[60001].Cnt);
+				}
+				Assert.Equal(11, EpicTales.s_Instance.itemInven[60001].Count);
+
+				EpicTales.s_Instance.m_AttendReward = false;
+				Run.Taps.Do("UIManager.HidePopup AchievementRewardPopup");
+				Run.Taps.Do("MainMenuBtnManager.ClickDayRewardPopup");
+				Run.Taps.Do("DayRewardItem[0].ClickGetRewradItem");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
+				Assert.Equal("이미 받은 보상입니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Assert.Equal(11, EpicTales.s_Instance.itemInven[60001].Count);
+			});
+		}
 	}
 }
