@@ -5,6 +5,8 @@
 //   Type[N].Method [argument]  the same on the N-th (from 0) shown object with that script: a list's rows
 //   wait N                     N frames pass before the next line
 //   release                    the finger is lifted: Input.GetMouseButtonUp(0) is true during the next frame
+//   back                       the Android back key is pressed: Input.GetKeyDown(KeyCode.Escape) is true during the
+//                              next frame
 //   screen                     prints each shown object's text (Text, InputField; empty ones left out) with its
 //                              path, then the open popups and menus
 // Blank lines and lines starting with # are skipped. The argument is the rest of the line, converted to the
@@ -65,6 +67,11 @@ namespace Run
 			if (line == "release")
 			{
 				EngineHost.ReleaseMouseButton(0);
+				return;
+			}
+			if (line == "back")
+			{
+				EngineHost.PressKey(KeyCode.Escape);
 				return;
 			}
 			int space = line.IndexOf(' ');

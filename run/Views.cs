@@ -199,6 +199,15 @@ namespace Run
 			return View.Slots(items);
 		}
 
+		// such labels, each with its script filled (mt_MaterialText0 under mg_Materials0, ...)
+		static View Rows(string row, string label, int count, Type script)
+		{
+			View[] items = new View[count];
+			for (int i = 0; i < count; i++)
+				items[i] = At(row + i + "/" + label + i, View.Of(script));
+			return View.Slots(items);
+		}
+
 		// a view at the named child's place (a list in the part the code hides)
 		static View At(string path, View view)
 		{
@@ -239,6 +248,9 @@ namespace Run
 			{ "ServerSelectManager.mg_CreateUserPopup", View.At("CreateUserPopup") },
 			{ "ServerSelectManager.m_ServerList", View.At("ServerList") },
 			{ "ServerSelectManager.mi_SelectBtnImage", View.At("SelectBtnImage") },
+			// the sign-in terms, shown by LoginManager until both are agreed to: a button for each
+			{ "LoginManager.mg_TermsManager", new View { Scripts = new Type[] { typeof(TermsManager) }, Hidden = true } },
+			{ "TermsManager.mi_Btn", View.Slots(2) },
 			// an alpha animation fades the picture of its own object
 			{ "AlphaAnimation.m_Target", View.At("") },
 			{ "MainScene", new View { Children = new Dictionary<string, View> { { "UIManager", View.Of(typeof(UIManager)) } } } },
@@ -447,6 +459,8 @@ namespace Run
 				Children = new Dictionary<string, View> { { "Canvas", null }, { "TutorialTouchCanvas", null } },
 				Values = new Dictionary<string, object> { { "stageInfo", new StageInfo { stageType = eStageType.tutorial } } } } },
 			{ "EpicTales.warningPopup", View.At("Canvas/ConnectWarningPopup") },
+			// the quit popup, which the back key shows and hides
+			{ "EpicTales.gameQuitPopup", View.Of(typeof(GameQuitPopup)) },
 			{ "ArenaMenu", new View { Scripts = new Type[] { typeof(ArenaMenu) }, Children = new Dictionary<string, View> { { "partners", null }, { "battlePartenerCell_top", null } } } },
 			// the arena defence team's cells, one for each of its nine places (EpicTales.m_ArenaDefenceCharVnum)
 			{ "ArenaMenu.entryParty", View.Slots(9) },
@@ -458,7 +472,15 @@ namespace Run
 			{ "TrainingSchoolPopup.detailPopup", new View { Path = "heroSelectPopup", Scripts = new Type[] { typeof(TrainingDetailPopup) } } },
 			{ "TrainingDetailPopup.heroSelectPopup", View.At("../heroSelectPopup") },
 			// the golden island's ticket count, in a box of its own that the menu hides (IntoSoloRank)
-			{ "GoldenIslandMenu.ticket", View.At("TicketBox/ticket") },
+			{ "GoldenIslandMenu.ticket", View.At("SoloRankLayout/TicketBox/ticket") },
+			{ "GoldenIslandMenu.soloRankRaceText", View.At("SoloRankLayout/soloRankRaceText") },
+			// the league's rows of the lords just above and below, each with its rank and points
+			{ "GoldenIslandLeagueLayout.higherObj", Rows("higherObj", null, 3) },
+			{ "GoldenIslandLeagueLayout.higherRank", Rows("higherObj", "higherRank", 3) },
+			{ "GoldenIslandLeagueLayout.higherPoint", Rows("higherObj", "higherPoint", 3) },
+			{ "GoldenIslandLeagueLayout.lowerObj", Rows("lowerObj", null, 3) },
+			{ "GoldenIslandLeagueLayout.lowerRank", Rows("lowerObj", "lowerRank", 3) },
+			{ "GoldenIslandLeagueLayout.lowerPoint", Rows("lowerObj", "lowerPoint", 3) },
 			{ "ChatInline.textObj", View.Prefab("ChatTextCell") },
 			{ "ChatTextCell.nickNameText", View.Of(typeof(UnityEngine.UI.ContentSizeFitter)) },
 			// the dialogue letterbox: the top bar reports the end of its slide
@@ -570,6 +592,9 @@ namespace Run
 			{ "AllianceMenu.menuButtonList", View.Slots(View.At("AllianceListButton"), View.At("CreateAllianceButton"), View.At("AllianceInfoButton"),
 				View.At("DevilSealButton"), View.At("BoardButton"), View.At("AdministrationButton")) },
 			{ "CoinExchangeMenu.btnCoinImageList", View.Slots(5) },
+			// the coin exchange's confirm and result, each under the part the popup shows and hides
+			{ "CoinExchangeResultPopup.confirmItemInfo", At("confirmItemTrans/confirmItemInfo", View.Of(typeof(CoinExchangeMenuItemInfo))) },
+			{ "CoinExchangeResultPopup.otherResultItemInfo", At("otherResultItemTrans/otherResultItemInfo", View.Of(typeof(CoinExchangeMenuItemInfo))) },
 			// the third panel is read both as the solidarity (RightSubMenu) and as the equipment panel (getHeroPlaceEquip, ClickEquipMenu)
 			{ "HeroPlaceMenuManager.mg_RightMenu", View.Slots(View.Of(typeof(HeroPlaceHeroInfo)), View.Of(typeof(HeroPlaceSkill)), View.Of(typeof(HeroPlaceSolidarity), typeof(HeroPlaceEquip))) },
 			{ "HeroPlaceMenuManager.mg_SelectSubMenuBtn", View.Slots(3) },
@@ -584,11 +609,16 @@ namespace Run
 			{ "HeroPlaceEquip.mt_SubStat", View.At("mg_Equip/mt_SubStat") },
 			{ "HeroPlaceMenuManager.msp_InfoBtns", View.Slots(2) },
 			// the inventory's item panels; the material's info reports to the material panel it sits in (elsewhere it has none)
+			// and the material list beside it, which reports to it; the info's menu is the inventory
 			{ "InventoryMenu.mg_LeftMenu", View.Slots(
 				new View { Scripts = new Type[] { typeof(InventoryMaterialItem) }, Fields = new Dictionary<string, View>
-					{ { "m_MaterialInfo", new View { Fields = new Dictionary<string, View> { { "m_InventoryMaterialItem", View.At("..") } } } } } },
+					{ { "m_HeroEquipMenuMaterialList", new View { Path = "m_HeroEquipMenuMaterialList", Fields = new Dictionary<string, View> { { "m_MaterialInfo", View.At("../m_MaterialInfo") } } } },
+					{ "m_MaterialInfo", new View { Path = "m_MaterialInfo", Values = new Dictionary<string, object> { { "m_RootMenu", MENUNAME_E.InventoryMenu } },
+						Fields = new Dictionary<string, View> { { "m_InventoryMaterialItem", View.At("..") },
+						{ "m_HeroEquipMenuMaterialList", View.At("../m_HeroEquipMenuMaterialList") } } } } } },
 				View.Of(typeof(InventorySubMenuUseItem)), View.Of(typeof(InventoryEquipItem))) },
 			{ "MaterialInfo.m_InventoryMaterialItem", View.None },
+			{ "InventoryMenu.m_MaterialInfo", View.None },
 			{ "TownPopup.mg_SubMenu", View.Slots(null, View.FilledByGame) },
 			{ "TownPopup.m_ProductionItem", View.Slots(View.Value("mi_Index", 0), View.Value("mi_Index", 1), View.Value("mi_Index", 2)) },
 			{ "MinePopup.m_RockCells", View.Slots(20) },
@@ -647,6 +677,26 @@ namespace Run
 			{ "HeroPlaceSkillCell.msp_SkillUpImage", View.Slots(2) },
 			{ "HeroSelectSortBtn.msp_BGsprite", View.Slots(2) },
 			{ "MaterialInfo.msp_MaterialSelect", View.Slots(2) },
+			// a compose's three material slots, each with what it shows of its material, a flying icon each onto the
+			// picked slot of the material list (its five), and each list slot's effect for each material
+			{ "MaterialInfo.mg_Materials", Rows("mg_Materials", null, 3) },
+			{ "MaterialInfo.mg_MtNotifyIcon", Rows("mg_Materials", "mg_MtNotifyIcon", 3) },
+			{ "MaterialInfo.mg_MtGetNorifyIcon", Rows("mg_Materials", "mg_MtGetNorifyIcon", 3) },
+			{ "MaterialInfo.mi_MaterialIcon", Rows("mg_Materials", "mi_MaterialIcon", 3) },
+			{ "MaterialInfo.mt_MaterialText", Rows("mg_Materials", "mt_MaterialText", 3, typeof(UIImageFont)) },
+			{ "MaterialInfo.mt_MaterialNeedText", Rows("mg_Materials", "mt_MaterialNeedText", 3, typeof(UIImageFont)) },
+			{ "MaterialInfo.mi_MaterialFrame", Rows("mg_Materials", "mi_MaterialFrame", 3) },
+			{ "MaterialInfo.mi_MaterialSelectBG", Rows("mg_Materials", "mi_MaterialSelectBG", 3) },
+			{ "MaterialInfo.mi_Eff", View.Slots(View.Of(typeof(RectPositionAnim), typeof(UnityEngine.UI.Image)), View.Of(typeof(RectPositionAnim), typeof(UnityEngine.UI.Image)), View.Of(typeof(RectPositionAnim), typeof(UnityEngine.UI.Image))) },
+			{ "MaterialInfo.mg_EffPositions", View.Slots(5) },
+			{ "EquipComposeEff.mg_InvenComposeSlot", View.Slots(5) },
+			{ "EquipComposeEffData.mg_Eff", View.Slots(3) },
+			{ "EquipComposeEffData.m_Pt1", View.Slots(3) },
+			{ "EquipComposeEffData.m_Pt2", View.Slots(3) },
+			{ "EquipComposeEffData.m_Pt3", View.Slots(3) },
+			// the auto sell's icon and count of each BuyItem held (the item table's one)
+			{ "InventoryAutoSellPopup.mi_ItemIcon", View.Slots(1) },
+			{ "InventoryAutoSellPopup.mt_ItemCount", View.Slots(1) },
 			{ "SlidingMenuBtn.msp_SubMenuBtn", View.Slots(2) },
 			{ "SoulTowerHeroCell.msp_CellBG", View.Slots(2) },
 			{ "TermsManager.mi_BtnSprite", View.Slots(2) },
@@ -666,11 +716,17 @@ namespace Run
 			{ "HeroViewPopup.mg_Views", View.Slots(2) },
 			{ "HeroViewPopup.mt_Name", View.Slots(2) },
 			{ "NineUnitUserTabManager.userTabs", View.Slots(9) },
+			// the Golden Island's supporter slots, one for each of the three places its party of six leaves, each the hero
+			// of its mercenary place
+			{ "NineUnitGoldIslandInfo.supporterList", View.Slots(3) },
+			{ "EpicTales.m_mercernaryHeroVnum", View.Slots(3) },
 			{ "BattleMgr.m_HeroCharList", View.Slots(9) },
 			{ "BattleMgr.m_EnemyCharList", View.Slots(15) },
 
 			// labels that the code shows and hides through their parent
-			{ "ProductionItem.mt_Grade", InBox("mt_Grade") },
+			// a town slot's grade box and time under its hero's icon, which a slot without a hero hides
+			{ "ProductionItem.mt_Grade", View.At("mi_HeroIcon/mt_GradeBox/mt_Grade") },
+			{ "ProductionItem.mt_Time", View.At("mi_HeroIcon/mt_Time") },
 			{ "ProductionHeroCell.mt_Grade", InBox("mt_Grade") },
 			{ "InventoryHeroCell.mt_HeroGrade", InBox("mt_HeroGrade") },
 			{ "HeroPlaceFoodHero.mt_HeroGrade", InBox("mt_HeroGrade") },

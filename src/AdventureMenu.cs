@@ -389,7 +389,7 @@ public class AdventureMenu :  UIMenu
 		if (currentActNum%adventureMaxActNum+1 >= 14)
 		{
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
-			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(119));
+			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(118));
 			return;
 		}
 		if (currentActNum%adventureMaxActNum >= adventureMaxActNum-1)

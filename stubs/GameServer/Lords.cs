@@ -748,9 +748,41 @@ namespace GameServer
 					}
 					return new object[] { info.Gold };
 				case "SendGoldItemAllSell":
+					// each BuyItem held sold at its row's Sell a piece (InventoryAutoSellPopup adds them up)
+					foreach (int vnum in new List<int>(info.itemInven.Keys))
+					{
+						JsonElement row = PlanData.Row("itemElementDic", vnum);
+						if (row.GetProperty("ItemType").GetString() != "BuyItem")
+							continue;
+						info.Gold += row.GetProperty("Sell").GetInt32() * info.itemInven[vnum].Cnt;
+						info.itemInven.Remove(vnum);
+					}
 					return new object[] { info.Gold };
 				case "SendMaterialCompose":
+				{
+					// the recipe's parts (the item's row's itemMakeInfoList) and its grade's gold (itemComposeGold) taken,
+					// refused when short
+					JsonElement recipe = PlanData.Row("itemElementDic", (int)args[0]);
+					int gold = PlanData.Table("itemComposeGold")[recipe.GetProperty("ItemGrade").GetInt32()].GetInt32();
+					if (info.Gold < gold)
+					{
+						returnCode = (sbyte)ErrorCode.NotEnoughGold;
+						return null;
+					}
+					foreach (JsonElement part in recipe.GetProperty("itemMakeInfoList").EnumerateArray())
+					{
+						SvrItemInven held;
+						if (!info.itemInven.TryGetValue(part.GetProperty("materialID").GetInt32(), out held) || held.Cnt < part.GetProperty("quantity").GetInt32())
+						{
+							returnCode = (sbyte)ErrorCode.NoMaterial;
+							return null;
+						}
+					}
+					info.Gold -= gold;
+					foreach (JsonElement part in recipe.GetProperty("itemMakeInfoList").EnumerateArray())
+						AddItem(lord, part.GetProperty("materialID").GetInt32(), -part.GetProperty("quantity").GetInt32());
 					return new object[] { AddItem(lord, (int)args[0], 1), info.Gold };
+				}
 				case "SendSoulStoneSell":
 					// each stone's row's Sell (SoulStoneSellPopup adds them up)
 					foreach (long serial in (List<long>)args[0])

@@ -16,6 +16,8 @@
 //       true once Application.Quit was called.
 //   EngineHost.ReleaseMouseButton(button);
 //       the mouse button (a finger) is lifted: Input.GetMouseButtonUp(button) is true during the next frame.
+//   EngineHost.PressKey(key);
+//       the key (KeyCode.Escape: the Android back key) is pressed: Input.GetKeyDown(key) is true during the next frame.
 using System;
 
 namespace UnityEngine
@@ -40,6 +42,12 @@ namespace UnityEngine
 		{
 			Input.s_ReleasedButton = button;
 			Input.s_ReleaseFrame = Time.frameCount + 1;
+		}
+
+		public static void PressKey(KeyCode key)
+		{
+			Input.s_PressedKey = key;
+			Input.s_PressFrame = Time.frameCount + 1;
 		}
 
 		// a blank prefab of that name, outside the scene, filled by the host

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Input. No device is attached: no key or button is ever down; a mouse
-// button that the host lifts (EngineHost.ReleaseMouseButton, a finger lifted) is released during the next frame.
+// button that the host lifts (EngineHost.ReleaseMouseButton, a finger lifted) is released during the next frame, and a
+// key that the host presses (EngineHost.PressKey, the Android back key) is down during the next frame.
 namespace UnityEngine
 {
 	public enum KeyCode
@@ -16,6 +17,10 @@ namespace UnityEngine
 		internal static int s_ReleasedButton = -1;
 		internal static int s_ReleaseFrame;
 
+		// the key pressed and the frame it is down in
+		internal static KeyCode s_PressedKey;
+		internal static int s_PressFrame;
+
 		public static int touchCount
 		{
 			get { return 0; }
@@ -28,7 +33,7 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return false;
+			return key == s_PressedKey && Time.frameCount == s_PressFrame;
 		}
 
 		public static bool GetMouseButtonDown(int button)
