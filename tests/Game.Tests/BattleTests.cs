@@ -507,7 +507,7 @@ namespace Game.Tests
 				Assert.Equal("14막", menu.mapPanelTitle.text);
 				Run.Taps.Do("AdventureMenu.ClickNextPageBtn");
 				Assert.Equal("14막", menu.mapPanelTitle.text);
-				Assert.Equal(Translation.GetStr(119), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Assert.Equal("마지막 막입니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 			});
 		}
 

@@ -161,8 +161,10 @@ namespace Game.Tests
 			{
 				OpenFood();
 
-				// one of the materials shown first sold
+				// one of the materials shown first sold (the granted gold bar's auto sell closed)
 				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
+				Run.Taps.Do("InventoryMenu.ClickKindBtn 1");
 				Assert.False(UIManager.s_Instance.m_InventoryMenu.GetComponentInChildren<ItemCell>().mt_EquipGrade.gameObject.activeInHierarchy);
 				Run.Taps.Do("InventoryMaterialItem.ClickSell");
 				Run.Taps.Do("ItemSellPopup.ClickSell");
@@ -425,6 +427,66 @@ namespace Game.Tests
 					EngineHost.RunFrame(0.1f);
 					Assert.False(skill.mg_SkillInfoPopup.activeSelf);
 				}
+			});
+		}
+
+		// Leather composed in the inventory takes its recipe's three iron ore and its grade's 200 gold (itemComposeGold)
+		// and gives one; its recipe's slot tapped shows the iron ore; a fourth compose, one ore left, is refused
+		[Fact]
+		public void ACompositionTakesItsPartsAndGoldAndGivesTheItem()
+		{
+			Play(() =>
+			{
+				OpenFood();
+				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
+				Run.Taps.Do("InventoryMenu.ClickKindBtn 1");
+				Run.Taps.Do("ItemCell[0].Click");
+				MaterialInfo info = UIManager.s_Instance.m_InventoryMenu.mg_LeftMenu[0].GetComponent<InventoryMaterialItem>().m_MaterialInfo;
+				Assert.Equal("가죽 x10", info.mt_MaterialName.text);
+				foreach (int leather in new int[] { 11, 12, 13 })
+				{
+					Run.Taps.Do("MaterialInfo.ClickCompose");
+					Assert.True(TestGame.RunUntil(() => !info.mb_ComPose && EpicTales.s_Instance.itemInven[60003].Count == leather));
+				}
+				Assert.Equal(1, EpicTales.s_Instance.itemInven[60002].Count);
+				Assert.Equal(1000000 - 3 * 200, EpicTales.s_Instance.m_iGold);
+
+				Run.Taps.Do("MaterialInfo.ClickCompose");
+				Assert.Equal(Translation.GetStr(21), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Run.Taps.Do("MaterialInfo.ClickMaterial 0");
+				Assert.Equal("철광석 x1", info.mt_MaterialName.text);
+			});
+		}
+
+		// The granted gold bar (a BuyItem) opens the auto sell on the inventory, with its row's price; the sale adds it
+		[Fact]
+		public void TheAutoSellOpensWithABuyItemHeldAndItsSaleAddsItsGold()
+		{
+			Play(() =>
+			{
+				OpenFood();
+				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Assert.True(UIManager.s_Instance.m_InventoryAutoSellPopup.gameObject.activeSelf);
+				Assert.Equal("500", UIManager.s_Instance.m_InventoryAutoSellPopup.mt_GoldCount.text);
+				Run.Taps.Do("InventoryAutoSellPopup.ClickSell");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iGold == 1000500));
+				Assert.False(EpicTales.s_Instance.itemInven.ContainsKey(66001));
+			});
+		}
+
+		// The legend make's third material, the essence, opens its get-stage popup with its title and its two stages
+		[Fact]
+		public void ALegendMaterialsGetStagePopupListsItsStages()
+		{
+			Play(() =>
+			{
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipMake");
+				Run.Taps.Do("LegendEquipMakeMenu.ClickMaterialGetStage 2");
+				var popup = UIManager.s_Instance.m_CharacterGetStagePopup;
+				Assert.Equal("전설 재료 얻는 곳", popup.mt_Title.text);
+				Assert.Equal(2, popup.m_ReuseableScroller.Count);
 			});
 		}
 	}

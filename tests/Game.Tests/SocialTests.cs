@@ -491,5 +491,33 @@ namespace Game.Tests
 				Assert.Equal("guild1", Shown<GoldenIslandRankCell>(before)[0].rankerNickname.text);
 			});
 		}
+
+		// The Golden Island's ready popup shows the row of the lord just above (rival, first), and the team screen its
+		// three supporter slots, one of which opens the supporter choice; an island not open yet says so (119)
+		[Fact]
+		public void TheGoldenIslandShowsItsNeighboursRowAndSupporterSlots()
+		{
+			Play(server =>
+			{
+				TestGame.OpenStages(6, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
+				Run.Taps.Do("GoldenIslandMenu.ClickIsland 1");
+				Assert.Equal("아직 열리지 않았습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				GoldenIslandLeagueLayout league = UIManager.s_Instance.m_GoldenIslandReadyPopup.GetComponentInChildren<GoldenIslandLeagueLayout>(true);
+				Assert.True(TestGame.RunUntil(() => league.higherObj[2].activeInHierarchy));
+				Assert.Equal("1위", league.higherRank[2].text);
+				Assert.False(league.higherObj[1].activeSelf || league.lowerObj[0].activeSelf);
+
+				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				Assert.Equal(3, UIManager.s_Instance.m_NineUnitSelectPopup.goldIslandInfo.supporterList.Length);
+				Run.Taps.Do("NineUnitUserTab[9].ClickUserTab");
+				Assert.True(UIManager.s_Instance.m_NineUnitSelectPopup.supporterSelectPopup.gameObject.activeSelf);
+			});
+		}
 	}
 }

@@ -190,13 +190,18 @@ namespace Game.Tests
 			}));
 		}
 
-		// through the sign-in screen (tapping Guest where it is shown) to the server list
+		// through the sign-in screen (agreeing to the terms and tapping Guest where they are shown) to the server list
 		public static ServerSelectManager SignInToServerList()
 		{
 			Assert.True(RunUntil(() => Step<LoginManager>() != null || Step<ServerSelectManager>() != null));
 			LoginManager login = Step<LoginManager>();
 			if (login != null)
 			{
+				if (login.mg_TermsManager.activeSelf)
+				{
+					Run.Taps.Do("TermsManager.ClickOk 0");
+					Run.Taps.Do("TermsManager.ClickOk 1");
+				}
 				Assert.True(RunUntil(() => login.mg_GuestLoginBtn.activeSelf || Step<ServerSelectManager>() != null));
 				if (login.mg_GuestLoginBtn.activeSelf)
 					Run.Taps.Do("LoginManager.GuestLogin");

@@ -143,5 +143,23 @@ namespace Game.Tests
 				Assert.Equal(new NetworkMgr[] { network }, UnityEngine.Object.FindObjectsOfType<NetworkMgr>());
 			});
 		}
+
+		// A first start shows the sign-in terms; both agreed to, they close and the agreement is kept
+		[Fact]
+		public void AFirstStartShowsTheTermsAndTakesTheAgreement()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.Start();
+				Assert.True(TestGame.RunUntil(() => TestGame.Step<LoginManager>() != null));
+				GameObject terms = TestGame.Step<LoginManager>().mg_TermsManager;
+				Assert.True(terms.activeInHierarchy);
+				Run.Taps.Do("TermsManager.ClickOk 0");
+				Assert.True(terms.activeSelf);
+				Run.Taps.Do("TermsManager.ClickOk 1");
+				Assert.False(terms.activeSelf);
+				Assert.Equal(1, PlayerPrefs.GetInt("TermsState"));
+			});
+		}
 	}
 }

@@ -494,5 +494,49 @@ namespace Game.Tests
 				Assert.Equal(gold + score, EpicTales.s_Instance.m_iGold);
 			});
 		}
+
+		// The back key at the main menu opens the quit popup, whose cancel closes it; the guide shows its hint (525)
+		[Fact]
+		public void TheBackKeyOpensTheQuitPopupAndTheGuideShowsItsHint()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				// the back key does nothing while a request's loading circle shows
+				Assert.True(TestGame.RunUntil(() => !EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf));
+				Run.Taps.Do("back");
+				EngineHost.RunFrame(0.1f);
+				Assert.True(EpicTales.s_Instance.gameQuitPopup.activeSelf);
+				Run.Taps.Do("GameQuitPopup.OnCancel");
+				Assert.False(EpicTales.s_Instance.gameQuitPopup.activeSelf);
+
+				Run.Taps.Do("MainMenuBtnManager.ClickGuideBtn");
+				Assert.Equal("받을 수 있는 일일 임무 보상이 있습니다.", MainMenuBtnManager.sInstance.m_MainMenuGuideFuntionPopup.mt_Msg.text);
+			});
+		}
+
+		// The back key closes what is open before it opens the quit popup: a popup, then its menu; once a frame
+		[Fact]
+		public void TheBackKeyClosesThePopupAndMenuBeforeTheQuitPopup()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipMake");
+				Run.Taps.Do("LegendEquipMakeMenu.ClickMaterialGetStage 0");
+				Assert.True(TestGame.RunUntil(() => !EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf));
+				Run.Taps.Do("back");
+				EngineHost.RunFrame(0.1f);
+				EngineHost.RunFrame(0.1f);
+				Assert.False(UIManager.s_Instance.m_CharacterGetStagePopup.gameObject.activeSelf);
+				Assert.True(UIManager.s_Instance.m_LegendEquipMakeMenu.gameObject.activeSelf);
+				Assert.False(EpicTales.s_Instance.gameQuitPopup.activeSelf);
+				Assert.True(TestGame.RunUntil(() => !EpicTales.s_Instance.mg_NetWorkCircleLoading.activeSelf));
+				Run.Taps.Do("back");
+				Assert.True(TestGame.RunUntil(() => !UIManager.s_Instance.m_LegendEquipMakeMenu.gameObject.activeSelf));
+				Assert.False(EpicTales.s_Instance.gameQuitPopup.activeSelf);
+			});
+		}
 	}
 }
