@@ -105,13 +105,13 @@ namespace Game.Tests
 				}
 				Run.Taps.Do("OptionPopup.HidePopup");
 
-				// the forge's make menu lists the sword with its two materials
+				// the forge's make menu lists the sword with its three materials
 				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
 				Run.Taps.Do("ForgeMenu.ClickLegendEquipMake");
 				LegendEquipMakeMenu make = UIManager.s_Instance.m_LegendEquipMakeMenu;
 				Assert.Equal(1, make.m_ReuseableScroller.Count);
-				Assert.True(make.mi_MaterialIcon[1].gameObject.activeSelf);
-				Assert.False(make.mi_MaterialIcon[2].gameObject.activeSelf);
+				Assert.True(make.mi_MaterialIcon[2].gameObject.activeSelf);
+				Assert.False(make.mi_MaterialIcon[3].gameObject.activeSelf);
 
 				// one kept for hero 1, the other one listed to reinforce it
 				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");

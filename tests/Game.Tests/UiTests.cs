@@ -473,8 +473,12 @@ namespace Game.Tests
 				Assert.Equal("3/3", UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.todayChallenge.text);
 				int gold = EpicTales.s_Instance.m_iGold;
 				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				// a supporter slot's choice, opened while all three heroes are free, is closed once they are placed: its
+				// slots' marks then show no free hero, which the start asks for
+				Run.Taps.Do("NineUnitUserTab[9].ClickUserTab");
 				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
 				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("NineUnitSupporterSelectPopup.HidePopup false");
 				Run.Taps.Do("BattleStartButton.StartBattle");
 				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsFinish()));
 				// its round title, the stage row's name
