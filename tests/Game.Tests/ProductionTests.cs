@@ -269,6 +269,29 @@ namespace Game.Tests
 				Assert.Equal(990, EpicTales.s_Instance.m_iGem);
 			});
 		}
+
+		// A town slot's grade and time sit under its hero's icon: shown with a hero dispatched, gone once it is back
+		[Fact]
+		public void ATownSlotsGradeAndTimeHideWithItsHeroIcon()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickTown");
+				Run.Taps.Do("TownPopup.SelectItem 0");
+				EngineHost.RunFrame(0.1f);
+				TownPopup town = UIManager.s_Instance.m_TownPopup;
+				Run.Taps.Do("ProductionHeroCell[0].Click");
+				Run.Taps.Do("TownSelectHero.ClickDispatch");
+				Assert.True(TestGame.RunUntil(() => town.m_ProductionItem[0].mt_Grade.gameObject.activeInHierarchy));
+				Assert.Equal("1", town.m_ProductionItem[0].mt_Grade.text);
+				Assert.True(town.m_ProductionItem[0].mt_Time.gameObject.activeInHierarchy);
+
+				Run.Taps.Do("TownPopup.SelectItem 0");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.townProductionDic[0].HeroID == 0));
+				Assert.False(town.m_ProductionItem[0].mt_Grade.gameObject.activeInHierarchy);
+				Assert.False(town.m_ProductionItem[0].mt_Time.gameObject.activeInHierarchy);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the

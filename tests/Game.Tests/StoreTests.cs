@@ -234,5 +234,24 @@ namespace Game.Tests
 				Assert.Equal("4/5", UIManager.s_Instance.m_ShopMenu.summonMenu.GetComponentsInChildren<ShopCell>()[4].Count.text);
 			});
 		}
+
+		// The coin exchange's confirm shows its item, and after the buy only the result shows it
+		[Fact]
+		public void ACoinExchangeShowsTheConfirmThenOnlyTheResult()
+		{
+			MainMenu.Play("GMMenu.GMAddCoins", () =>
+			{
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.coinExchangeDic[1].ExchangeCoin == 10000));
+				Run.Taps.Do("UIManager.HidePopup OptionPopup");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCoinExchangeMenu");
+				Run.Taps.Do("CoinExchangeMenuItemInfo[0].ClickItemCell");
+				CoinExchangeResultPopup popup = UIManager.s_Instance.m_CoinExchangeResultPopup;
+				Assert.True(popup.confirmItemInfo.gameObject.activeInHierarchy);
+				Assert.False(popup.otherResultItemInfo.gameObject.activeInHierarchy);
+				Run.Taps.Do("CoinExchangeResultPopup.ClickBuyBtn");
+				Assert.True(TestGame.RunUntil(() => popup.otherResultItemInfo.gameObject.activeInHierarchy));
+				Assert.False(popup.confirmItemInfo.gameObject.activeInHierarchy);
+			});
+		}
 	}
 }
