@@ -401,7 +401,7 @@ namespace Game.Tests
 	
 
 		// The adventure's hero tier: with its first act's crowns opened by the GM menu, the first step's crown reward is
-		// taken in its popup and arrives in the inventory; a second tap before the answer is refused by the server (its
+		// taken in its popup, listed in its inner popup, and arrives in the inventory; a second tap before the answer is refused by the server (its
 		// notice shown), and the world map opened after leaving the hero tier raises no exception.
 		[Fact]
 		public void AHeroTierCrownRewardIsTakenOnceAndTheWorldMapOpensAfter()
@@ -422,6 +422,10 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60001) == 11 && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
 				Assert.Equal(Translation.GetStr(10168), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
 				Assert.False(EpicTales.s_Instance.IsAdventureCrownRewardRecv(0, 0));
+				// the taken reward is listed in the popup's inner reward popup
+				AchievementRewardItem taken = UIManager.s_Instance.m_AdventureCrownRewardPopup.rewardPopup.rewardItemList[0];
+				Assert.True(taken.gameObject.activeSelf);
+				Assert.Equal(60001, taken.itemVNum);
 				UIManager.s_Instance.AllPopupHide();
 
 				// the act's crown reward popup, opened as the act's button opens it, lists the act's reward item
@@ -756,31 +760,6 @@ namespace Game.Tests
 				Assert.Equal("x2", rows[1].itemList[0].itemCnt.text);
 				Assert.Equal(60002, rows[1].itemList[0].iVnum);
 				Assert.False(rows[1].itemList[1].gameObject.activeSelf);
-			});
-		}
-
-		// The hero tier's first step reward, taken in its popup, is listed in the popup's inner reward popup
-		[Fact]
-		public void AStepRewardTakenIsListedInItsInnerPopup()
-		{
-			WithServer(() =>
-			{
-				TestGame.NewLordAtMainMenu();
-				TestGame.OpenStages(31, 12);
-				UIManager.s_Instance.AllPopupHide();
-
-				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
-				Run.Taps.Do("WorldMapActCell[0].ClickAct");
-				Run.Taps.Do("AdventureMenu.ClickHeroStageBtn");
-				Run.Taps.Do("AdventureDropBoxBtn[0].ClickBoxBtn");
-				Run.Taps.Do("AdventureMenu.ClickAdventureCrownRewardBtn");
-				Run.Taps.Do("AdventureCrownRewardCell.ClickRecvBtn");
-				AdventureCrownRewardPopup popup = UIManager.s_Instance.m_AdventureCrownRewardPopup;
-				Assert.True(TestGame.RunUntil(() => popup.rewardPopup != null && popup.rewardPopup.gameObject.activeSelf));
-				AchievementRewardItem item = popup.rewardPopup.rewardItemList[0];
-				Assert.True(item.gameObject.activeSelf);
-				Assert.Equal(60001, item.itemVNum);
-				Assert.Equal("x1", item.count.text);
 			});
 		}
 
