@@ -892,7 +892,8 @@ namespace Game.Tests
 				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
 				GoldenIslandLeagueLayout league = UIManager.s_Instance.m_GoldenIslandReadyPopup.GetComponentInChildren<GoldenIslandLeagueLayout>(true);
 				Assert.True(TestGame.RunUntil(() => league.higherObj[2].activeInHierarchy));
-				Assert.Equal("1위", league.higherRank[2].text);
+				// the lord just above (the second Grant lord), nobody below
+				Assert.Equal("2위", league.higherRank[2].text);
 				Assert.False(league.higherObj[1].activeSelf || league.lowerObj[0].activeSelf);
 
 				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
