@@ -870,5 +870,46 @@ namespace Game.Tests
 				Assert.True(BattleMgr.s_Instance.repeatPopup.gameObject.activeInHierarchy);
 			});
 		}
+
+		// the hero story's twelfth stage won (the server's story set so: the eleven before it won and their rewards taken,
+		// the third page shown at the next start): its reward, taken as the player takes it, opens the last reward popup,
+		// whose item cell shows the reward's count, and the inventory holds it
+		[Fact]
+		public void TheTwelfthStagesRewardOpensTheLastRewardPopupWithItsItem()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(4, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
+				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1));
+				GameServer.Lords lords = (GameServer.Lords)typeof(GameServer.Social).GetField("m_lords", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.Social);
+				foreach (GameServer.Lords.Lord lord in lords.All)
+				{
+					if (lord.Info.PlayerName != "tester")
+						continue;
+					for (int i = 0; i < 12; i++)
+					{
+						lord.HeroStory[i].ClearCount = 1;
+						lord.HeroStory[i].Reward = i < 11;
+					}
+					lord.Info.HeroStoryPage = 11;
+					lord.Info.HeroStorySubPage = 3;
+				}
+				TestGame.StartAtMainMenu();
+				int held = EpicTales.s_Instance.GetInvenItemCount(60001);
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
+				Run.Taps.Do("HeroStoryStageCell[3].ClickRewardBtn");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_HeroStoryLastRewardPopup != null && UIManager.s_Instance.m_HeroStoryLastRewardPopup.gameObject.activeSelf));
+				AchievementRewardItem cell = Assert.Single(UIManager.s_Instance.m_HeroStoryLastRewardPopup.rewardItem);
+				Assert.True(cell.gameObject.activeSelf);
+				Assert.Equal("x10", cell.count.text);
+				Assert.Equal(held + 10, EpicTales.s_Instance.GetInvenItemCount(60001));
+				Assert.Equal(12, EpicTales.s_Instance.m_iHeroStoryPage);
+			});
+		}
 	}
 }
