@@ -616,10 +616,16 @@ namespace GameServer
 			return stone;
 		}
 
-		// the stone that the hero holds in the slot (its row's SoulStoneSlot), if any
+		// a soul stone's slot (its row's SoulStoneSlot)
+		static int SoulStoneSlot(int vnum)
+		{
+			return PlanData.Row("soulStoneElementDic", vnum).GetProperty("SoulStoneSlot").GetInt32();
+		}
+
+		// the stone that the hero holds in the slot, if any
 		static SvrSoulStone EquipedSoulStone(Lord lord, short heroId, int slot)
 		{
-			return lord.SoulStones.Find(x => x.HeroId == heroId && PlanData.Row("soulStoneElementDic", x.Vnum).GetProperty("SoulStoneSlot").GetInt32() == slot);
+			return lord.SoulStones.Find(x => x.HeroId == heroId && SoulStoneSlot(x.Vnum) == slot);
 		}
 
 		// a count of the item added (taken, for a negative count; none left, it goes), returning what is left
@@ -836,7 +842,7 @@ namespace GameServer
 				{
 					// a stone that the hero holds in the new one's slot goes back to the bag
 					SvrSoulStone stone = lord.SoulStones.Find(x => x.SerNum == (long)args[1]);
-					SvrSoulStone old = EquipedSoulStone(lord, (short)(int)args[0], PlanData.Row("soulStoneElementDic", stone.Vnum).GetProperty("SoulStoneSlot").GetInt32());
+					SvrSoulStone old = EquipedSoulStone(lord, (short)(int)args[0], SoulStoneSlot(stone.Vnum));
 					if (old != null)
 						old.HeroId = 0;
 					stone.HeroId = (short)(int)args[0];
@@ -1139,15 +1145,7 @@ namespace GameServer
 						info.AdventureActCrownRewardRecv3 = taken;
 					JsonElement acts = PlanData.Table("adventureElementDic").GetProperty("keys");
 					JsonElement row = PlanData.Row("adventureHeroActRewardElementDic", acts[acts.GetArrayLength() / 5 * (heroStep + 2) + act].GetInt32());
-					List<SvrRewardItem> rewards = new List<SvrRewardItem>();
-					for (int i = 0; i < row.GetProperty("ItemIDList").GetArrayLength(); i++)
-					{
-						SvrRewardItem entry = new SvrRewardItem();
-						entry.Vnum = row.GetProperty("ItemIDList")[i].GetInt32();
-						entry.Cnt = row.GetProperty("ItemCntList")[i].GetInt32();
-						rewards.Add(Give(lord, entry));
-					}
-					return new object[] { rewards };
+					return new object[] { GiveAll(lord, row.GetProperty("ItemIDList"), row.GetProperty("ItemCntList")) };
 				}
 				case "sendStartDungeonOPR":
 				{
