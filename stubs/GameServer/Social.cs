@@ -423,7 +423,7 @@ namespace GameServer
 				Ask(Named(asker), guild);
 			guild.GPoint = Grant.GuildPoint;
 			// the mana spring's day, which ends at the next midnight of this machine's clock (as getAttendPlayerListOPR)
-			guild.AttendTime = DateTime.Today.AddDays(1).ToUniversalTime();
+			guild.AttendTime = DailyReset();
 			// the founding fee the client checks (Const.c_iCreateGuildGold)
 			lord.Gold -= Const.c_iCreateGuildGold;
 			return new object[] { guild, DateTime.UtcNow, lord.Gold };
@@ -503,7 +503,7 @@ namespace GameServer
 				case "attendGuildOPR":
 				{
 					// the mana spring's attendees of the day, which ends at the next midnight of this machine's clock
-					DateTime end = DateTime.Today.AddDays(1).ToUniversalTime();
+					DateTime end = DailyReset();
 					if (guild.AttendTime != end)
 					{
 						guild.ClearAttendPlayer();
@@ -560,7 +560,7 @@ namespace GameServer
 						return null;
 					}
 					guild.GPoint -= Const.c_iGuildMeetingPt;
-					guild.MeetingTime = DateTime.Today.AddDays(1).ToUniversalTime();
+					guild.MeetingTime = DailyReset();
 					guild.ClearMeetingPlayer();
 					return new object[] { guild.MeetingTime, now, guild.GPoint };
 				case "updateGuildNoticeOPR":
