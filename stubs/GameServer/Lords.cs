@@ -807,15 +807,21 @@ namespace GameServer
 				case "SendMaterialCompose":
 				{
 					// the recipe's parts (the item's row's itemMakeInfoList) and its grade's gold (itemComposeGold) taken,
-					// refused when short
+					// refused when short (an item with no recipe as short of parts)
 					JsonElement recipe = PlanData.Row("itemElementDic", (int)args[0]);
+					JsonElement parts;
+					if (!recipe.TryGetProperty("itemMakeInfoList", out parts))
+					{
+						returnCode = (sbyte)ErrorCode.NoMaterial;
+						return null;
+					}
 					int gold = PlanData.Table("itemComposeGold")[recipe.GetProperty("ItemGrade").GetInt32()].GetInt32();
 					if (info.Gold < gold)
 					{
 						returnCode = (sbyte)ErrorCode.NotEnoughGold;
 						return null;
 					}
-					foreach (JsonElement part in recipe.GetProperty("itemMakeInfoList").EnumerateArray())
+					foreach (JsonElement part in parts.EnumerateArray())
 					{
 						SvrItemInven held;
 						if (!info.itemInven.TryGetValue(part.GetProperty("materialID").GetInt32(), out held) || held.Cnt < part.GetProperty("quantity").GetInt32())
@@ -825,7 +831,7 @@ namespace GameServer
 						}
 					}
 					info.Gold -= gold;
-					foreach (JsonElement part in recipe.GetProperty("itemMakeInfoList").EnumerateArray())
+					foreach (JsonElement part in parts.EnumerateArray())
 						AddItem(lord, part.GetProperty("materialID").GetInt32(), -part.GetProperty("quantity").GetInt32());
 					return new object[] { AddItem(lord, (int)args[0], 1), info.Gold };
 				}

@@ -677,5 +677,27 @@ namespace Game.Tests
 				Assert.Equal(2, popup.m_ReuseableScroller.Count);
 			});
 		}
+
+		// Iron ore, picked in leather's recipe while leather can be composed, has no recipe: its compose is sent and
+		// refused with the shortage notice (code 28), and the game goes on
+		[Fact]
+		public void AComposeOfAMaterialWithNoRecipeIsRefused()
+		{
+			Play(() =>
+			{
+				OpenFood();
+				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
+				Run.Taps.Do("InventoryMenu.ClickKindBtn 1");
+				Run.Taps.Do("ItemCell[0].Click");
+				Run.Taps.Do("MaterialInfo.ClickMaterial 0");
+				MaterialInfo info = UIManager.s_Instance.m_InventoryMenu.mg_LeftMenu[0].GetComponent<InventoryMaterialItem>().m_MaterialInfo;
+				Run.Taps.Do("MaterialInfo.ClickCompose");
+				Assert.True(info.mb_ComPose);
+				Assert.True(TestGame.RunUntil(() => !info.mb_ComPose));
+				Assert.Equal(Translation.GetStr(21), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Assert.Equal(10, EpicTales.s_Instance.itemInven[60002].Count);
+			});
+		}
 	}
 }
