@@ -1174,10 +1174,11 @@ namespace GameServer
 				}
 				case "sendEndAbyssOPR":
 				{
-					// an entry uses one of the day's tickets; a win keeps its step (the stage's number within the map, as
-					// the client counts it) as cleared and gives the step's abyssReward: its first-clear items for a step
-					// past the one cleared, else its repeat items
-					info.AbyssTicket++;
+					// an entry uses the day's tickets that its start button shows (NineUnitHeroSelectPanel: two, one from
+					// week index 6 on; the sign-in answers index 0); a win keeps its step (the stage's number within the
+					// map, as the client counts it) as cleared and gives the step's abyssReward: its first-clear items for
+					// a step past the one cleared, else its repeat items
+					info.AbyssTicket += 2;
 					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
 					{

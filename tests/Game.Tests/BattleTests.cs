@@ -365,7 +365,8 @@ namespace Game.Tests
 		}
 
 		// The abyss (6001), entered as its menu and its ready menu enter it: the party kills the boss before the
-		// clock runs out, and the result screen shows the abyss's win.
+		// clock runs out, and the result screen shows the abyss's win. The entry takes the two tickets its start button
+		// shows.
 		[Fact]
 		public void TheHeroesKillTheAbyssBoss()
 		{
@@ -396,6 +397,7 @@ namespace Game.Tests
 				Assert.True(battle.rewardUIMgr.abyssWin.gameObject.activeSelf);
 				// the step won is kept
 				Assert.Equal(1, EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].ClearStep);
+				Assert.Equal(2, EpicTales.s_Instance.m_iAbyssTicket);
 			});
 		}
 	
