@@ -807,15 +807,21 @@ namespace GameServer
 				case "SendMaterialCompose":
 				{
 					// the recipe's parts (the item's row's itemMakeInfoList) and its grade's gold (itemComposeGold) taken,
-					// refused when short
+					// refused when short (an item with no recipe as short of parts)
 					JsonElement recipe = PlanData.Row("itemElementDic", (int)args[0]);
+					JsonElement parts;
+					if (!recipe.TryGetProperty("itemMakeInfoList", out parts))
+					{
+						returnCode = (sbyte)ErrorCode.NoMaterial;
+						return null;
+					}
 					int gold = PlanData.Table("itemComposeGold")[recipe.GetProperty("ItemGrade").GetInt32()].GetInt32();
 					if (info.Gold < gold)
 					{
 						returnCode = (sbyte)ErrorCode.NotEnoughGold;
 						return null;
 					}
-					foreach (JsonElement part in recipe.GetProperty("itemMakeInfoList").EnumerateArray())
+					foreach (JsonElement part in parts.EnumerateArray())
 					{
 						SvrItemInven held;
 						if (!info.itemInven.TryGetValue(part.GetProperty("materialID").GetInt32(), out held) || held.Cnt < part.GetProperty("quantity").GetInt32())
@@ -825,7 +831,7 @@ namespace GameServer
 						}
 					}
 					info.Gold -= gold;
-					foreach (JsonElement part in recipe.GetProperty("itemMakeInfoList").EnumerateArray())
+					foreach (JsonElement part in parts.EnumerateArray())
 						AddItem(lord, part.GetProperty("materialID").GetInt32(), -part.GetProperty("quantity").GetInt32());
 					return new object[] { AddItem(lord, (int)args[0], 1), info.Gold };
 				}
@@ -1168,10 +1174,11 @@ namespace GameServer
 				}
 				case "sendEndAbyssOPR":
 				{
-					// an entry uses one of the day's tickets; a win keeps its step (the stage's number within the map, as
-					// the client counts it) as cleared and gives the step's abyssReward: its first-clear items for a step
-					// past the one cleared, else its repeat items
-					info.AbyssTicket++;
+					// an entry uses the day's tickets that its start button shows (NineUnitHeroSelectPanel: two, one from
+					// week index 6 on; the sign-in answers index 0); a win keeps its step (the stage's number within the
+					// map, as the client counts it) as cleared and gives the step's abyssReward: its first-clear items for
+					// a step past the one cleared, else its repeat items
+					info.AbyssTicket += 2;
 					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
 					{
