@@ -577,6 +577,21 @@ namespace GameServer
 			throw new ArgumentException(table + " " + map + " has no stage " + stageNum);
 		}
 
+		// a won stage's reward row: its gold, lord experience, hero experience (to each hero of the party of the stage type
+		// in the slot played) and items
+		List<SvrRewardItem> GiveReward(Lord lord, JsonElement reward, eStageType stageType, byte slot)
+		{
+			lord.Info.Gold += reward.GetProperty("RewardGold").GetInt32();
+			AddLordExp(lord, reward.GetProperty("RewardLordExp").GetInt32());
+			foreach (short heroId in lord.Info.partyInven[(byte)stageType].partyInfo[slot].HeroId)
+			{
+				HeroInfo hero = lord.Hero(heroId);
+				if (hero != null)
+					AddHeroExp(lord, hero, reward.GetProperty("RewardHeroExp").GetInt32());
+			}
+			return GiveAll(lord, reward.GetProperty("ItemIDList"), reward.GetProperty("ItemCntList"));
+		}
+
 		void Equip(Lord lord, short heroId, byte slot, int vnum)
 		{
 			DicEquiped equiped;
@@ -1070,32 +1085,17 @@ namespace GameServer
 				}
 				case "sendEndAdventureOPR":
 				{
-					// a win: the stage's row's lord experience, hero experience (to each hero of the adventure party played),
-					// gold and items
-					int lordExp = 0;
+					// a win: the stage's row's reward, to the adventure party played
 					int heroExp = 0;
 					int gold = 0;
 					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
 					{
 						Clear(lord, (int)args[2], (int)args[3], (byte)args[4]);
-						foreach (JsonElement stage in PlanData.Row("adventureElementDic", (int)args[2]).GetProperty("stageElement").EnumerateArray())
-						{
-							if (stage.GetProperty("StageNum").GetInt32() != (int)args[3])
-								continue;
-							lordExp = stage.GetProperty("Reward").GetProperty("RewardLordExp").GetInt32();
-							heroExp = stage.GetProperty("Reward").GetProperty("RewardHeroExp").GetInt32();
-							gold = stage.GetProperty("Reward").GetProperty("RewardGold").GetInt32();
-							items = GiveAll(lord, stage.GetProperty("Reward").GetProperty("ItemIDList"), stage.GetProperty("Reward").GetProperty("ItemCntList"));
-						}
-						info.Gold += gold;
-						AddLordExp(lord, lordExp);
-						foreach (short heroId in info.partyInven[(byte)eStageType.Adventure].partyInfo[Convert.ToByte(args[5])].HeroId)
-						{
-							hero = lord.Hero(heroId);
-							if (hero != null)
-								AddHeroExp(lord, hero, heroExp);
-						}
+						JsonElement reward = StageRow("adventureElementDic", (int)args[2], (int)args[3]).GetProperty("Reward");
+						heroExp = reward.GetProperty("RewardHeroExp").GetInt32();
+						gold = reward.GetProperty("RewardGold").GetInt32();
+						items = GiveReward(lord, reward, eStageType.Adventure, Convert.ToByte(args[5]));
 					}
 					return new object[] { items, ListOf(info.BlackStone, heroExp, gold, (int)info.AdventureHeroStep), info.BlackStoneTimePassed, SecondsToDailyReset(), new List<SvrRewardItem>() };
 				}
@@ -1155,15 +1155,12 @@ namespace GameServer
 				}
 				case "sendEndDungeonOPR":
 				{
-					// an entry of the day; a win gives the stage's row's items
+					// an entry of the day; a win gives the stage's row's reward, to the dungeon party played
 					SvrDungeon dungeon = lord.Dungeons.Find(x => x.Map == (int)args[2]);
 					dungeon.Count++;
 					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
-					{
-						JsonElement reward = StageRow("dungeonElementDic", (int)args[2], (int)args[3]).GetProperty("Reward");
-						items = GiveAll(lord, reward.GetProperty("ItemIDList"), reward.GetProperty("ItemCntList"));
-					}
+						items = GiveReward(lord, StageRow("dungeonElementDic", (int)args[2], (int)args[3]).GetProperty("Reward"), eStageType.Dungeon, (byte)args[4]);
 					return new object[] { items, info.BlackStone, info.BlackStoneTimePassed, SecondsToDailyReset(), (short)dungeon.Count };
 				}
 				case "sendEndAbyssOPR":

@@ -911,5 +911,22 @@ namespace Game.Tests
 				Assert.Equal(12, EpicTales.s_Instance.m_iHeroStoryPage);
 			});
 		}
+
+		// The dungeon's first stage won (Reward: 100 gold, 50 lord experience, 30 hero experience): the next start holds
+		// them, as the server keeps them
+		[Fact]
+		public void AWonDungeonStagesGoldAndExperienceAreKeptForTheNextStart()
+		{
+			WithServer(() =>
+			{
+				NewLordInMainScene();
+				PlayStage(() => UIManager.s_Instance.DoPlayDungeonCheck(2001, 200101));
+				StartToServer();
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null));
+				Assert.Equal(1000100, EpicTales.s_Instance.m_iGold);
+				Assert.Equal(50, EpicTales.s_Instance.m_iLordExp);
+				Assert.Equal(30, EpicTales.s_Instance.baseObjDic[1].m_iHeroExp);
+			});
+		}
 	}
 }
