@@ -92,6 +92,8 @@ namespace GameServer
 		// the dungeon (gold, 2001) and its entries a day
 		const int c_DungeonMap = 2001;
 		const int c_DungeonEntries = 3;
+		// the week index the sign-in answers (the abyss entry's tickets: two, one from week 6 on)
+		const byte c_IntervalWeek = 0;
 		// the mine's rocks (MinePopup: five opens a day), and the magic society's makes a day (MagicsocietyPopup: of 5)
 		const int c_MineRocks = 5;
 		const int c_MagicSocietyMakes = 5;
@@ -249,7 +251,7 @@ namespace GameServer
 			m_links[connection] = lord;
 			NewDay(lord);
 			lord.Info.ConTime = DateTime.Now;
-			return new object[] { lord.Info, string.Empty, SecondsToDailyReset(), (byte)0, lord.Push };
+			return new object[] { lord.Info, string.Empty, SecondsToDailyReset(), c_IntervalWeek, lord.Push };
 		}
 
 		bool NameInUse(string name)
@@ -1172,10 +1174,10 @@ namespace GameServer
 				case "sendEndAbyssOPR":
 				{
 					// an entry uses the day's tickets that its start button shows (NineUnitHeroSelectPanel: two, one from
-					// week index 6 on; the sign-in answers index 0); a win keeps its step (the stage's number within the
+					// week index 6 on); a win keeps its step (the stage's number within the
 					// map, as the client counts it) as cleared and gives the step's abyssReward: its first-clear items for
 					// a step past the one cleared, else its repeat items
-					info.AbyssTicket += 2;
+					info.AbyssTicket += c_IntervalWeek >= 6 ? 1 : 2;
 					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])
 					{
