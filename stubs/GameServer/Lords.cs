@@ -402,7 +402,8 @@ namespace GameServer
 
 		// the day's counts start anew on each day of this machine's clock: the dungeons' entries, the abyss tickets used,
 		// the trophy shop's first offer bought, the normal summon's free pulls, the mine's resets and the Golden Island's
-		// plays and score; the attendance moves on from a day taken to the next (DayRewardItem), in this machine's month
+		// plays, score and heroes used; the attendance moves on from a day taken to the next (DayRewardItem), in this
+		// machine's month
 		static void NewDay(Lord lord)
 		{
 			if (lord.Day == DateTime.Today)
@@ -422,6 +423,8 @@ namespace GameServer
 			lord.Mine.UseMineCount = 0;
 			lord.FriendDeletes = 0;
 			lord.League.DailyReflesh();
+			foreach (HeroInfo hero in lord.Heroes)
+				hero.UseGoldenIsland = false;
 		}
 
 		// the lords' Golden Island records, ranked as the client ranks them
@@ -1184,11 +1187,22 @@ namespace GameServer
 					return new object[] { items, SecondsToDailyReset(), lord.Abyss.ClearStep, info.AbyssTicket };
 				}
 
-				// the Golden Island: a battle is one of the day's plays, and its kill points add to the day's score and the
-				// score in all
+				// the Golden Island: a battle is one of the day's plays, which uses the lord's heroes of its party and
+				// supporter slots for the day (answered, with those used before), and its kill points add to the day's
+				// score and the score in all
 				case "sendStartGoldenIslandBattleOPR":
+				{
 					lord.League.PlayCount++;
-					return new object[] { new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>(), new List<short>(), (int)lord.League.PlayCount };
+					List<short> used = new List<short>();
+					foreach (HeroInfo owned in lord.Heroes)
+					{
+						if (((SvrParty)args[1]).HeroId.Contains(owned.HeroId) || ((List<int>)args[3]).Contains(owned.HeroId))
+							owned.UseGoldenIsland = true;
+						if (owned.UseGoldenIsland)
+							used.Add(owned.HeroId);
+					}
+					return new object[] { new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>(), used, (int)lord.League.PlayCount };
+				}
 				case "sendEndGoldenIslandBattleOPR":
 					lord.League.TodayScore += (int)args[3];
 					lord.League.TopScore += (int)args[3];
@@ -1211,14 +1225,15 @@ namespace GameServer
 				}
 				case "sendNearRankAndTopRankOPR":
 				{
-					// the ranking, the lords ranked next above and below it, its record and its rank
+					// the ranking, the lords ranked up to three above and three below it (the league layout's rows), its
+					// record and its rank
 					List<LeagueRankNow> ranking = LeagueRanking();
 					int rank = ranking.IndexOf(lord.League) + 1;
 					List<LeagueRankNow> near = new List<LeagueRankNow>();
 					List<int> ranks = new List<int>();
-					foreach (int nearRank in new int[] { rank - 1, rank + 1 })
+					for (int nearRank = rank - 3; nearRank <= rank + 3; nearRank++)
 					{
-						if (nearRank < 1 || nearRank > ranking.Count)
+						if (nearRank < 1 || nearRank > ranking.Count || nearRank == rank)
 							continue;
 						near.Add(ranking[nearRank - 1]);
 						ranks.Add(nearRank);

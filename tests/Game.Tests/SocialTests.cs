@@ -874,8 +874,8 @@ namespace Game.Tests
 			});
 		}
 
-		// The Golden Island's ready popup shows the row of the lord just above (rival, first), and the team screen its
-		// three supporter slots, one of which opens the supporter choice; an island not open yet says so (119)
+		// The Golden Island's ready popup shows the rows of the two lords above (rival, first, and seeker), and the team
+		// screen its three supporter slots, one of which opens the supporter choice; an island not open yet says so (119)
 		[Fact]
 		public void TheGoldenIslandShowsItsNeighboursRowAndSupporterSlots()
 		{
@@ -892,9 +892,10 @@ namespace Game.Tests
 				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
 				GoldenIslandLeagueLayout league = UIManager.s_Instance.m_GoldenIslandReadyPopup.GetComponentInChildren<GoldenIslandLeagueLayout>(true);
 				Assert.True(TestGame.RunUntil(() => league.higherObj[2].activeInHierarchy));
-				// the lord just above (the second Grant lord), nobody below
+				// the two Grant lords above, nobody below
+				Assert.Equal("1위", league.higherRank[1].text);
 				Assert.Equal("2위", league.higherRank[2].text);
-				Assert.False(league.higherObj[1].activeSelf || league.lowerObj[0].activeSelf);
+				Assert.False(league.higherObj[0].activeSelf || league.lowerObj[0].activeSelf);
 
 				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
 				Assert.Equal(3, UIManager.s_Instance.m_NineUnitSelectPopup.goldIslandInfo.supporterList.Length);

@@ -542,5 +542,39 @@ namespace Game.Tests
 				Assert.False(EpicTales.s_Instance.gameQuitPopup.activeSelf);
 			});
 		}
+
+		// A Golden Island battle uses the lord's three heroes for the day (given up at once): the next ready is refused,
+		// fewer than three being free (2261)
+		[Fact]
+		public void AGoldenIslandBattleUsesItsHeroesForTheDay()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				EndFirstTutorial();
+				TestGame.OpenStages(6, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapBtnManager.ClickGoldenIslandBtn");
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
+				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				Run.Taps.Do("NineUnitUserTab[9].ClickUserTab");
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("NineUnitSupporterSelectPopup.HidePopup false");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				Run.Taps.Do("PauseBtn.OnClick");
+				Run.Taps.Do("GiveupBtn.OnClick");
+				Assert.True(TestGame.RunUntil(() => SceneDefine.IsScene(SceneDefine.MAINSCENE) && UIManager.s_Instance != null
+					&& UIManager.s_Instance.m_GoldenIslandMenu != null && UIManager.s_Instance.m_GoldenIslandMenu.gameObject.activeInHierarchy));
+
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
+				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				Assert.Equal("영웅을 3명 이상 배치해 주세요.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+			});
+		}
 	}
 }
