@@ -454,6 +454,11 @@ namespace Run
 			{ "ChatCanvas.bodyInputField", View.At("chatContent/bodyInputField") },
 			{ "ChatCanvas.ChannelLabel", View.Slots(View.At("chatContent/ChannelLabel")) },
 			{ "ChatCanvas.channelChanger", new View { Path = "chatContent/channelChanger", Hidden = true } },
+			// the user popup's name, guild, level and portrait, under the popup that shows and hides them
+			{ "ChatCanvas.focusUserNickname", View.At("focusUserPopup/focusUserNickname") },
+			{ "ChatCanvas.focusUserGuildName", View.At("focusUserPopup/focusUserGuildName") },
+			{ "ChatCanvas.focusUserLevel", View.At("focusUserPopup/focusUserLevel") },
+			{ "ChatCanvas.focusUserPortrait", View.At("focusUserPopup/focusUserPortrait") },
 			{ "CooperativeMemberMenu.friendListScroller", View.List("CooperativeMemberCell") },
 			{ "DialogueTestPopup.dialogueScroller", View.List("DialogueTestCell") },
 			{ "DinnerMenu.joinScroller", View.List("GuildEventJoinerCell") },

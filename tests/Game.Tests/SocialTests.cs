@@ -557,7 +557,7 @@ namespace Game.Tests
 
 		// The chat window shows its channel's label; changed to channel 2, the other lord of Grant.txt says its line
 		// there, whose user popup opens on a tap and asks the lord as a friend (the notice worded for it). A tap on the
-		// lord's own line opens nothing.
+		// lord's own line opens nothing. Closed, the popup hides its labels with it.
 		[Fact]
 		public void TheOtherLordsChatLineOpensItsUserPopupAndAsksItAsAFriend()
 		{
@@ -588,6 +588,8 @@ namespace Game.Tests
 				Run.Taps.Do("ChatCanvas.RequireMakeFriendMessage");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_NoticePopup != null && UIManager.s_Instance.m_NoticePopup.gameObject.activeSelf));
 				Assert.Equal("친구 요청을 보냈습니다.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+				Run.Taps.Do("ChatCanvas.HideFocusUserPopup");
+				Assert.False(chat.focusUserNickname.gameObject.activeInHierarchy);
 			});
 		}
 
