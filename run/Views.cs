@@ -652,12 +652,14 @@ namespace Run
 			{ "MailDetailPopup.itemList", View.Slots(3) },
 			{ "AchievementRewardPopup.rewardItem", View.Slots(3) },
 			{ "ActCrownRewardPopup.itemList", View.Slots(3) },
-			// the items a reward shows: a won stage's or dungeon's (its row's Reward names one), an abyss win's and the
-			// abyss reward list row's (a step's first-clear rewards name two), a sweep row's (its battle's one), the step
-			// reward's (its crown's one), the hero story's last reward (one drawn) and an extraction's (ten at once)
+			// the items a reward shows: a won stage's or dungeon's (its row's Reward names one), an abyss win's, the
+			// abyss reward list row's and the abyss menu's step cell's (a step's first-clear rewards name two), a sweep
+			// row's (its battle's one), the step reward's (its crown's one), the hero story's last reward (one drawn) and
+			// an extraction's (ten at once)
 			{ "RewardUIMgr.itemInfo", View.Slots(1) },
 			{ "RewardAbyssWin.rewardItems", View.Slots(2) },
 			{ "AbyssRewardCell.itemList", View.Slots(2) },
+			{ "AbyssMonsterInfoCell.rewardItemList", View.Slots(2) },
 			{ "AutoBattleRewardCell.itemList", View.Slots(1) },
 			{ "PopupInRewardPopup.rewardItemList", View.Slots(1) },
 			{ "HeroStoryLastRewardPopup.rewardItem", View.Slots(1) },

@@ -17,6 +17,7 @@ public class AbyssMenu : UIMenu
     public ReuseableScroller cellScroller;
     public Text abyssEggCnt;
     public Sprite[] abyssMonsterSpriteList;
+    SubInfoTooltip toolTip;
 
     void OnEnable() {
         abyssEggCnt.text = EpicTales.s_Instance.coinExchangeDic[4].ExchangeCoin.ToString();
@@ -36,6 +37,23 @@ public class AbyssMenu : UIMenu
     public void HideMenu()
     {
         UIManager.s_Instance.HideMenu(MENUNAME_E.AbyssMenu);
+    }
+
+    /// <summary>
+    /// The tooltip of the steps' reward items (and of the reward list over the menu), made once under this menu.
+    /// </summary>
+    public override void ShowTooltip()
+    {
+        if (toolTip == null)
+        {
+            var prefab = EpicTales.s_Instance.ItemInfo;
+            var go = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+            toolTip = go.GetComponent<SubInfoTooltip>();
+            toolTip.transform.SetParent(transform);
+            toolTip.transform.localScale = Vector3.one;
+        }
+
+        toolTip.InitTooltip();
     }
 
     public void SettingMenu()

@@ -737,7 +737,8 @@ namespace Game.Tests
 			});
 		}
 
-		// The abyss reward list shows each step's first-clear rewards, and on its repeat tab each step's repeat reward
+		// The abyss menu's step cell shows its first-clear rewards, an item's tap its name; the abyss reward list shows
+		// each step's first-clear rewards, and on its repeat tab each step's repeat reward
 		[Fact]
 		public void TheAbyssRewardListShowsEachStepsItems()
 		{
@@ -747,6 +748,11 @@ namespace Game.Tests
 				TestGame.OpenStages(5, 6);
 				UIManager.s_Instance.AllPopupHide();
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAbyssMenu");
+				RewardItemInfo[] cellItems = UIManager.s_Instance.m_AbyssMenu.cellScroller.GetComponentsInChildren<AbyssMonsterInfoCell>()[0].rewardItemList;
+				Assert.Equal(new[] { 60003, 60001 }, new[] { cellItems[0].iVnum, cellItems[1].iVnum });
+				Run.Taps.Do("RewardItemInfo.Down");
+				Assert.Equal("가죽", ToolTipWindowMgr.getToolTip.mt_Name.text);
+				Assert.True(ToolTipWindowMgr.getToolTip.mt_Name.gameObject.activeInHierarchy);
 				Run.Taps.Do("AbyssMenu.ClickAllRewardList");
 				AbyssRewardListPopup list = UIManager.s_Instance.m_AbyssRewardListPopup;
 
