@@ -484,10 +484,16 @@ namespace GameServer
 			return opponents;
 		}
 
-		// a new hero story: its stages against the other lords in turn, each opponent's slots at full hit points (100)
+		// a new hero story: the lord's heroes at full hit points (100) and no mana, as the client sets them; its stages
+		// against the other lords in turn, each opponent's slots at full hit points (100)
 		void NewHeroStory(Lord lord)
 		{
 			List<ArenaStoryDTO> opponents = StoryOpponents(lord);
+			foreach (HeroInfo hero in lord.Heroes)
+			{
+				hero.HeroHp = 100;
+				hero.HeroMp = 0;
+			}
 			lord.HeroStory.Clear();
 			for (int i = 0; i < c_HeroStoryStages; i++)
 			{
@@ -1246,14 +1252,28 @@ namespace GameServer
 					return new object[] { info.HeroStorySubPage };
 				case "sendStartHeroStoryOPR":
 				{
-					// the stage's opponent with its heroes
+					// the party kept; the stage's opponent with its heroes
+					SvrParty party = (SvrParty)args[1];
+					SetParty(lord, party.StageType, party.Slot, party.HeroId);
 					SvrHeroStory stage = lord.HeroStory[(int)args[4] - 1];
 					Lord opponent = ById(stage.GroupNo);
 					return new object[] { new Dictionary<int, ProtoAbility>(), new Dictionary<int, List<ProtoAbility>>(), StoryOpponent(lord, opponent) };
 				}
 				case "sendEndHeroStoryOPR":
 				{
-					// the opponent's hit points left; a win clears the stage
+					// the party's heroes' hit points and mana left (of 100) by slot, a loss leaving each down as the client
+					// counts it; the opponent's hit points left; a win clears the stage
+					bool lost = (bool)args[4] && !(bool)args[5];
+					List<short> party = info.partyInven[(byte)eStageType.HeroStory].partyInfo[0].HeroId;
+					for (int i = 0; i < party.Count; i++)
+					{
+						hero = lord.Hero(party[i]);
+						if (hero == null)
+							continue;
+						hero.HeroHp = lost ? (short)0 : ((List<short>)args[1])[i];
+						if (!lost)
+							hero.HeroMp = ((List<short>)args[2])[i];
+					}
 					SvrHeroStory stage = lord.HeroStory[(int)args[6] - 1];
 					stage.MonHp = (List<short>)args[3];
 					if (!(bool)args[4])

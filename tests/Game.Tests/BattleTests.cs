@@ -911,5 +911,43 @@ namespace Game.Tests
 				Assert.Equal(12, EpicTales.s_Instance.m_iHeroStoryPage);
 			});
 		}
+
+		// the hero story's first stage lost by the lord's three heroes: the next sign-in finds them still down, as the
+		// server keeps the party's hit points; a new story (given up, its ticket reset) brings them back
+		[Fact]
+		public void AHeroStorysFallenHeroStaysDownAfterSigningInUntilANewStory()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(4, 6);
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
+				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1));
+				BattleMgr battle = PlayStage(() =>
+				{
+					Run.Taps.Do("HeroStoryStageCell.ClickBattleBtn");
+					return UIManager.s_Instance.m_NineUnitSelectPopup.gameObject.activeSelf;
+				});
+				Assert.False(battle.IsClear());
+				TestGame.StartAtMainMenu();
+				Assert.Equal(0, EpicTales.s_Instance.baseObjDic[1].m_HeroStoryHp);
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
+				Run.Taps.Do("HeroStorySecondStep.ClickGiveUpBtn");
+				Run.Taps.Do("HeroStoryGiveUpPopup.ClickGiveUpBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 0));
+				Run.Taps.Do("HeroStoryFirstStep.ClickResetBtn");
+				Run.Taps.Do("ArenaResetPopup.ClickResetBtn");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStoryTicket == 1));
+				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+				Run.Taps.Do("ChoosePopup.ClickOK");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1));
+				TestGame.StartAtMainMenu();
+				Assert.Equal(100, EpicTales.s_Instance.baseObjDic[1].m_HeroStoryHp);
+			});
+		}
 	}
 }
