@@ -14,20 +14,19 @@
 // story stage's reward (kept as taken) and a new story's ticket; food's experience and the levels it reaches, a
 // grade-up's soul stones and gold, a skill level's gold; the port's points (exchanged and spent), the fusion tokens of
 // soul stones exchanged; a legend equipment make's gold or gems and materials; the training school's gems, gold, points
-// and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won stage's lord and hero
-// experience (to the lord and the adventure party's heroes), gold and items (its row's Reward), a won dungeon stage's
-// items (its row's Reward); an item's, equipment's and
-// soul stone's sell price (their rows'); a fusion extraction's gold, a port slot's gold or gems, a magic society make's
-// gold, or gems made now (its grade's row); a name change's 100 gems (ChangeUserNamePopup); a Golden Island battle's
-// score as gold; the friend shop's offer of 20 shoes; the attendance's month (this machine's), moved on from a day
-// taken on a new day; an abyss step won, kept as cleared, with its first-clear items, or its repeat items once cleared
-// (its row's abyssReward). Last week's league ranking is the kept standing. Where the
-// real server draws something, the first entry of that kind in Grant.txt is given (and kept). The other lords of
-// Grant.txt are held from the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop first offer,
-// normal summon's free pulls and Golden Island plays are counted, anew on each day of this machine's clock; the hero
-// story keeps its page (moved on by a reward taken) and stages, each against another lord's arena team, whose heroes'
-// hit points and attack are their first level's in the client's table, and their power the client's formula's. Times
-// are this machine's clock.
+// and times; a hero step's and an act's crown rewards (the table's rows, each taken once); a won adventure or dungeon
+// stage's lord and hero experience (to the lord and the heroes of the party played), gold and items (its row's Reward);
+// an item's, equipment's and soul stone's sell price (their rows'); a fusion extraction's gold, a port slot's gold or
+// gems, a magic society make's gold, or gems made now (its grade's row); a name change's 100 gems
+// (ChangeUserNamePopup); a Golden Island battle's score as gold; the friend shop's offer of 20 shoes; the attendance's
+// month (this machine's), moved on from a day taken on a new day; an abyss step won, kept as cleared, with its
+// first-clear items, or its repeat items once cleared (its row's abyssReward). Last week's league ranking is the kept
+// standing. Where the real server draws something, the first entry of that kind in Grant.txt is given (and kept). The
+// other lords of Grant.txt are held from the start. The day's dungeon entries, abyss tickets, mine resets, trophy shop
+// first offer, normal summon's free pulls and Golden Island plays and heroes used are counted, anew on each day of this
+// machine's clock; the hero story keeps its page (moved on by a reward taken), its party's hit points and mana left,
+// and stages, each against another lord's arena team, whose heroes' hit points and attack are their first level's in
+// the client's table, and their power the client's formula's. Times are this machine's clock.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -205,6 +204,17 @@ namespace GameServer
 		public IEnumerable<Lord> Others
 		{
 			get { return m_others; }
+		}
+
+		// the other lord of Grant.txt of that name
+		public LordInfo Named(string name)
+		{
+			foreach (Lord other in m_others)
+			{
+				if (other.Info.PlayerName == name)
+					return other.Info;
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -1183,9 +1193,9 @@ namespace GameServer
 				case "sendEndAbyssOPR":
 				{
 					// an entry uses the day's tickets that its start button shows (NineUnitHeroSelectPanel: two, one from
-					// week index 6 on); a win keeps its step (the stage's number within the
-					// map, as the client counts it) as cleared and gives the step's abyssReward: its first-clear items for
-					// a step past the one cleared, else its repeat items
+					// week index 6 on); a win keeps its step (the stage's number within the map, as the client counts it)
+					// as cleared and gives the step's abyssReward: its first-clear items for a step past the one cleared,
+					// else its repeat items
 					info.AbyssTicket += c_IntervalWeek >= 6 ? 1 : 2;
 					List<SvrRewardItem> items = new List<SvrRewardItem>();
 					if (!(bool)args[1])

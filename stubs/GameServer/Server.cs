@@ -153,13 +153,7 @@ namespace GameServer
 			if (peer == m_chatPeer && results != null)
 			{
 				foreach (KeyValuePair<string, string> line in Grant.Lines)
-				{
-					foreach (Lords.Lord other in m_lords.Others)
-					{
-						if (other.Info.PlayerName == line.Key)
-							Push(connection, other.Info.Id, (sbyte)eChatType.Normal, line.Key + " : " + line.Value);
-					}
-				}
+					Push(connection, m_lords.Named(line.Key).Id, (sbyte)eChatType.Normal, line.Key + " : " + line.Value);
 			}
 		}
 

@@ -54,23 +54,12 @@ namespace GameServer
 			// the guilds that the other lords of Grant.txt hold, each asking approval of a join
 			foreach (KeyValuePair<string, string> held in Grant.Guilds)
 			{
-				LordInfo master = Named(held.Value);
+				LordInfo master = m_lords.Named(held.Value);
 				Guild guild = new Guild(held.Key, 1, false, 1, master.Id);
 				guild.GId = ++m_lastGuildId;
 				m_guilds[guild.GId] = guild;
 				Join(master, Of(master), guild);
 			}
-		}
-
-		// the other lord of Grant.txt of that name
-		LordInfo Named(string name)
-		{
-			foreach (Lords.Lord other in m_lords.Others)
-			{
-				if (other.Info.PlayerName == name)
-					return other.Info;
-			}
-			return null;
 		}
 
 		Player Of(LordInfo lord)
@@ -420,7 +409,7 @@ namespace GameServer
 			Join(lord, player, guild);
 			// the lords of Grant.txt's guildasker lines have asked to join it; it starts with Grant.txt's guild points
 			foreach (string asker in Grant.GuildAskers)
-				Ask(Named(asker), guild);
+				Ask(m_lords.Named(asker), guild);
 			guild.GPoint = Grant.GuildPoint;
 			// the mana spring's day, which ends at the next midnight of this machine's clock (as getAttendPlayerListOPR)
 			guild.AttendTime = DailyReset();
