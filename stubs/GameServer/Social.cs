@@ -605,6 +605,7 @@ namespace GameServer
 			GuildUserInfo member = new GuildUserInfo();
 			lord.SyncMyInfoToGuild(member);
 			member.GId = guild.GId;
+			member.GName = guild.GName;
 			guild.MemberDic[lord.Id] = member;
 			guild.serialUpdateGuildMember++;
 			player.Guild = guild;

@@ -389,6 +389,10 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => members != null));
 				Assert.Equal("master", members.Find(x => x.Id == masterId).PlayerName);
 				Assert.Equal("player", members.Find(x => x.Id == playerId).PlayerName);
+				// the list read, the maker's guild name is still its guild's
+				Response<FriendSystem.ReqFriend> maker = player.SendOPREncrypted<FriendSystem.ReqFriend>("sendSearchFriendInfoOPR", "master");
+				Wait(maker);
+				Assert.Equal("guild1", maker.Result.GName);
 
 				sbyte leaveCode = -1;
 				GuildMgr.s_Instance.StartCoroutine(GuildMgr.s_Instance.leaveGuildOPR(created.GId, code => leaveCode = code));
