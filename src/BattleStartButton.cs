@@ -165,8 +165,8 @@ public class BattleStartButton : MonoBehaviour
 
         // If the party is smaller than the configured size, this looks for an unused eligible hero
         // that could fill a gap. Heroes with grade 0 or below are ignored. For hero story, heroes
-        // below level 1 or with no story HP are also ignored. Heroes already in the party are
-        // skipped.
+        // below level 1 or with no story HP are also ignored, for golden islands heroes already
+        // used there. Heroes already in the party are skipped.
         if (heroNumber2 < UIManager.s_Instance.m_NineUnitSelectPopup.settingCharNum)
         {
             List<BaseObj> heroList = EpicTales.s_Instance.adventureBaseObjList;
@@ -176,6 +176,8 @@ public class BattleStartButton : MonoBehaviour
                 if (heroList[i].m_iGrade <= 0)
                     continue;
                 if (EpicTales.s_Instance.stageInfo.stageType == eStageType.HeroStory && (heroList[i].m_iHeroLevel < 1 || heroList[i].m_HeroStoryHp <= 0))
+                    continue;
+                if (EpicTales.s_Instance.stageInfo.stageType == eStageType.GoldenIslands && heroList[i].mb_useGoldenIsland)
                     continue;
 
                 isSettirgChar = false;

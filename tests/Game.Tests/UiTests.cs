@@ -544,7 +544,8 @@ namespace Game.Tests
 		}
 
 		// A Golden Island battle uses the lord's three heroes for the day (given up at once): the next ready is refused,
-		// fewer than three being free (2261)
+		// fewer than three being free (2261); with three more given and placed, the used ones as supporters, the second
+		// battle starts (no party guide for the used heroes)
 		[Fact]
 		public void AGoldenIslandBattleUsesItsHeroesForTheDay()
 		{
@@ -574,6 +575,24 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
 				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
 				Assert.Equal("영웅을 3명 이상 배치해 주세요.", UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				Run.Taps.Do("GoldenIslandReadyPopup.HidePopup");
+				SixHeroesAndTheArena();
+				Run.Taps.Do("GoldenIslandMenu.ClickBattleReady");
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_GoldenIslandReadyPopup.MyLeagueLayout.gameObject.activeSelf));
+				Run.Taps.Do("GoldenIslandLeagueLayout.ReadyToBattle");
+				PlaceSixHeroes();
+				Run.Taps.Do("NineUnitSelectPopup.HideHeroSelectPanel");
+				for (int tab = 9; tab < 12; tab++)
+				{
+					Run.Taps.Do("NineUnitUserTab[" + tab + "].ClickUserTab");
+					EngineHost.RunFrame(0.1f);
+					Run.Taps.Do("ProductionHeroCell[0].Click");
+					Run.Taps.Do("NineUnitSupporterSelectPopup.HidePopup true");
+				}
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				Assert.True(TestGame.RunUntil(() => BattleMgr.s_Instance != null && BattleMgr.s_Instance.IsPlaying()));
+				Assert.Equal(1, EpicTales.s_Instance.m_GoldenIslandChallengeCount);
 			});
 		}
 	}
