@@ -165,7 +165,7 @@ public class BattleStartButton : MonoBehaviour
 
         // If the party is smaller than the configured size, this looks for an unused eligible hero
         // that could fill a gap. Heroes with grade 0 or below are ignored. For hero story, heroes
-        // below level 1 or with no story HP are also ignored, for golden islands heroes already
+        // below level 1 or with no story HP are also ignored, and for golden islands heroes already
         // used there. Heroes already in the party are skipped.
         if (heroNumber2 < UIManager.s_Instance.m_NineUnitSelectPopup.settingCharNum)
         {
