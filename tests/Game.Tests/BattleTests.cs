@@ -204,6 +204,18 @@ namespace Game.Tests
 			return battle;
 		}
 
+		// a new lord, the stages to act 4's sixth opened, starts a hero story: its stages' page shows
+		static void NewLordOnAHeroStorysStages()
+		{
+			TestGame.NewLordAtMainMenu();
+			TestGame.OpenStages(4, 6);
+			UIManager.s_Instance.AllPopupHide();
+			Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
+			Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
+			Run.Taps.Do("ChoosePopup.ClickOK");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1));
+		}
+
 		static void WithServer(Action play)
 		{
 			TestGame.WithServers(server => play());
@@ -887,13 +899,7 @@ namespace Game.Tests
 		{
 			TestGame.WithServers(server =>
 			{
-				TestGame.NewLordAtMainMenu();
-				TestGame.OpenStages(4, 6);
-				UIManager.s_Instance.AllPopupHide();
-				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
-				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
-				Run.Taps.Do("ChoosePopup.ClickOK");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1));
+				NewLordOnAHeroStorysStages();
 				GameServer.Lords lords = (GameServer.Lords)typeof(GameServer.Social).GetField("m_lords", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server.Social);
 				foreach (GameServer.Lords.Lord lord in lords.All)
 				{
@@ -944,13 +950,7 @@ namespace Game.Tests
 		{
 			TestGame.WithServers(server =>
 			{
-				TestGame.NewLordAtMainMenu();
-				TestGame.OpenStages(4, 6);
-				UIManager.s_Instance.AllPopupHide();
-				Run.Taps.Do("MainMenuLowBtnManager.ClickHeroStory");
-				Run.Taps.Do("HeroStoryMenu.ClickNextBtn");
-				Run.Taps.Do("ChoosePopup.ClickOK");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_iHeroStorySubPage == 1));
+				NewLordOnAHeroStorysStages();
 				BattleMgr battle = PlayStage(() =>
 				{
 					Run.Taps.Do("HeroStoryStageCell.ClickBattleBtn");
