@@ -183,7 +183,10 @@ namespace GameServer
 				case "getSyncInfoOPR":
 					return new object[] { Flag(player.Friends.Count), Flag(player.Requests.Count), Flag(player.Gifts.Count), now };
 				case "myFriendSyncOPR":
-					// the deletions left today and their reset, the stand-in's daily one
+					// each entry brought up to date from its lord (its guild now); the deletions left today and their
+					// reset, the stand-in's daily one
+					foreach (MyFriend friend in player.Friends.Values)
+						LordOf(friend.fId).SyncMyInfoToFriend(friend);
 					return new object[] { new List<MyFriend>(player.Friends.Values), (short)(Const.c_iMaxDeleteFriendCount - signedIn.FriendDeletes),
 						DailyReset(), now, eSyncReqType.AllSync };
 				case "reqFriendSyncOPR":

@@ -909,5 +909,40 @@ namespace Game.Tests
 				Assert.True(UIManager.s_Instance.m_NineUnitSelectPopup.supporterSelectPopup.gameObject.activeSelf);
 			});
 		}
+
+		// A friend's entry shows its lord's guild of now: seeker, accepted as a friend while a member, then kicked out
+		[Fact]
+		public void AFriendKickedOutOfTheGuildIsListedWithNoGuild()
+		{
+			Play(server =>
+			{
+				AllianceMenu menu = MakeAGuild();
+				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 5");
+				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 1));
+				Run.Taps.Do("RequestAlliancePeopleCell.AcceptRequest");
+				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 0));
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
+				RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 2));
+				Run.Taps.Do("CooperativeRecruitmentCell[1].ClickAccept");
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
+
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
+				Assert.True(TestGame.RunUntil(() => Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 2));
+				Run.Taps.Do("AllianceInfoPeopleCell[1].ClickKickBtn");
+				Run.Taps.Do("GuildKickPopup.ClickKickBtn");
+				Assert.True(TestGame.RunUntil(() => Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
+				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
+				Assert.Equal("seeker", Shown<CooperativeMemberCell>(friends)[0].nameText.text);
+				Assert.Equal("길드 : 없음", Shown<CooperativeMemberCell>(friends)[0].clanText.text);
+			});
+		}
 	}
 }
