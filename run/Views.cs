@@ -165,6 +165,12 @@ namespace Run
 				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") }, { "nameText", View.At("nameText") } } };
 		}
 
+		// a label that shows its translation row, as the game's own LocalizedText labels do
+		static View Localized(int id)
+		{
+			return new View { Scripts = new Type[] { typeof(LocalizedText) }, Values = new Dictionary<string, object> { { "m_StringTableId", id } } };
+		}
+
 		// an effect whose script plays it, with an animator of one blank clip
 		static View AnimatorEffect()
 		{
@@ -495,6 +501,10 @@ namespace Run
 			{ "NineUnitSelectPopup.repeatBattleText", View.At("adventrueDedcatedTrans/repeatBattleText") },
 			{ "NineUnitSelectPopup.hsJoinInfoText", View.At("hsJoinInfoTrans/hsJoinInfoText") },
 			{ "NineUnitSupporterSelectPopup.supporterScroller", View.List("ProductionHeroCell") },
+			// the party guide's title, message and OK label: LocalizedText labels of their rows (SettingText sets its own for
+			// BEFORE_BATTLE)
+			{ "NineUnitSelectChoosePopup", new View { Children = new Dictionary<string, View> { { "titleText", Localized(4259) }, { "msgText", Localized(4260) }, { "okText", Localized(4263) } },
+				Fields = new Dictionary<string, View> { { "titleText", View.At("titleText") }, { "msgText", View.At("msgText") }, { "okText", View.At("okText") } } } },
 			{ "NormalPortraitManager.cellScroller", View.List("ChangePortraitCell") },
 			{ "PartySkillInfoInPopup.scroller", View.List("PartySkillInfoCell") },
 			{ "PortExchangePopup.m_ReuseableScroller", View.List("PortExchangeItemCell") },

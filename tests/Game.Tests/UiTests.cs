@@ -595,5 +595,30 @@ namespace Game.Tests
 				Assert.Equal(1, EpicTales.s_Instance.m_GoldenIslandChallengeCount);
 			});
 		}
+
+		// A battle started with a hero left out that fits an empty slot opens the party guide, with its title, message
+		// and OK label
+		[Fact]
+		public void ThePartyGuideShowsItsWords()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.Gm(g => g.inputHeroVNumText.text = "101");
+				Run.Taps.Do("GMMenu.GMAddHero");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[101].m_iGrade == 1));
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
+				Run.Taps.Do("NineUnitUserTab.ClickUserTab");
+				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
+				Run.Taps.Do("BattleStartButton.StartBattle");
+				NineUnitSelectChoosePopup guide = UIManager.s_Instance.m_NineUnitSelectPopup.nineUnitChoosePopup;
+				Assert.Equal("파티 안내", guide.titleText.text);
+				Assert.Equal("빈 자리에 배치할 수 있는 영웅이 있습니다. 파티를 채워 주세요.", guide.msgText.text);
+				Assert.Equal("확인", guide.okText.text);
+			});
+		}
 	}
 }
