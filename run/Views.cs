@@ -160,8 +160,7 @@ namespace Run
 		static View AchievementTab(AchievementType_E type, int nameId)
 		{
 			return new View { Values = new Dictionary<string, object> { { "m_InitType", type } },
-				Children = new Dictionary<string, View> { { "nameText", new View { Scripts = new Type[] { typeof(LocalizedText) },
-					Values = new Dictionary<string, object> { { "m_StringTableId", nameId } } } } },
+				Children = new Dictionary<string, View> { { "nameText", Localized(nameId) } },
 				Fields = new Dictionary<string, View> { { "m_AchievementMenu", View.At("..") }, { "nameText", View.At("nameText") } } };
 		}
 

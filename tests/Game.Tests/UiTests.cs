@@ -615,6 +615,7 @@ namespace Game.Tests
 				Run.Taps.Do("NineUnitHeroSelectPanel.ClickAutoBatchPositionBtn");
 				Run.Taps.Do("BattleStartButton.StartBattle");
 				NineUnitSelectChoosePopup guide = UIManager.s_Instance.m_NineUnitSelectPopup.nineUnitChoosePopup;
+				Assert.True(guide.gameObject.activeSelf);
 				Assert.Equal("파티 안내", guide.titleText.text);
 				Assert.Equal("빈 자리에 배치할 수 있는 영웅이 있습니다. 파티를 채워 주세요.", guide.msgText.text);
 				Assert.Equal("확인", guide.okText.text);
