@@ -176,16 +176,7 @@ namespace Game.Tests
 			Play(server =>
 			{
 				OpenTheSocialMenus();
-				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
-				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
-				RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 2));
-				Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
-
-				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
-				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
+				CooperativeMemberMenu friends = AcceptARequest(0);
 				Assert.Equal("rival", Shown<CooperativeMemberCell>(friends)[0].nameText.text);
 
 				// a gift sent to it adds a friend point, kept for the next start
@@ -501,11 +492,17 @@ namespace Game.Tests
 		{
 			TestGame.OpenStages(3, 6);
 			Run.Taps.Do("UIManager.HidePopup OptionPopup");
+			return AcceptARequest(0);
+		}
+
+		// a Grant lord's friend request (row 0 rival's, 1 seeker's) accepted in the friends menu, its row listed
+		static CooperativeMemberMenu AcceptARequest(int row)
+		{
 			Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
 			Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
 			RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
 			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 2));
-			Run.Taps.Do("CooperativeRecruitmentCell.ClickAccept");
+			Run.Taps.Do("CooperativeRecruitmentCell[" + row + "].ClickAccept");
 			Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
 			Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
 			CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
@@ -714,6 +711,11 @@ namespace Game.Tests
 			Play(server =>
 			{
 				AllianceMenu menu = MakeAGuild();
+				// seeker, the asker, made a friend while it holds no guild
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				CooperativeMemberMenu friends = AcceptARequest(1);
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
 				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 5");
 				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 1));
 				Run.Taps.Do("RequestAlliancePeopleCell.AcceptRequest");
@@ -731,6 +733,12 @@ namespace Game.Tests
 				Run.Taps.Do("AllianceInfoMenu.ClickWithdrawalBtn");
 				Run.Taps.Do("GuildWithdrawalPopup.ClickOK");
 				Assert.True(TestGame.RunUntil(() => menu.allianceListMenu != null && Shown<AllianceCell>(menu.allianceListMenu).Length == 2));
+				// the friend list shows seeker with the guild it holds now
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
+				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
+				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1 && Shown<CooperativeMemberCell>(friends)[0].clanText.text == "길드 : guild1"));
+				Assert.Equal("seeker", Shown<CooperativeMemberCell>(friends)[0].nameText.text);
 			});
 		}
 
@@ -907,41 +915,6 @@ namespace Game.Tests
 				Assert.Equal(3, UIManager.s_Instance.m_NineUnitSelectPopup.goldIslandInfo.supporterList.Length);
 				Run.Taps.Do("NineUnitUserTab[9].ClickUserTab");
 				Assert.True(UIManager.s_Instance.m_NineUnitSelectPopup.supporterSelectPopup.gameObject.activeSelf);
-			});
-		}
-
-		// A friend's entry shows its lord's guild of now: seeker, accepted as a friend while a member, then kicked out
-		[Fact]
-		public void AFriendKickedOutOfTheGuildIsListedWithNoGuild()
-		{
-			Play(server =>
-			{
-				AllianceMenu menu = MakeAGuild();
-				Run.Taps.Do("AllianceMenu.ChangeAllianceMenuButton 5");
-				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 1));
-				Run.Taps.Do("RequestAlliancePeopleCell.AcceptRequest");
-				Assert.True(TestGame.RunUntil(() => Shown<RequestAlliancePeopleCell>(menu.adminMenu).Length == 0));
-				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
-				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
-				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 1");
-				RecruitmentMenu requests = UIManager.s_Instance.m_CooperativeMenu.recruitmentMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 2));
-				Run.Taps.Do("CooperativeRecruitmentCell[1].ClickAccept");
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeRecruitmentCell>(requests.receiveScroll).Length == 1));
-
-				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
-				Run.Taps.Do("MainMenuLowBtnManager.ClickAllianceMenu");
-				Assert.True(TestGame.RunUntil(() => Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 2));
-				Run.Taps.Do("AllianceInfoPeopleCell[1].ClickKickBtn");
-				Run.Taps.Do("GuildKickPopup.ClickKickBtn");
-				Assert.True(TestGame.RunUntil(() => Shown<AllianceInfoPeopleCell>(menu.allianceInfoMenu).Length == 1));
-				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
-				Run.Taps.Do("MainMenuLowBtnManager.ClickCooperativeMenu");
-				Run.Taps.Do("CooperativeMenu.ClickMenuBtn 0");
-				CooperativeMemberMenu friends = UIManager.s_Instance.m_CooperativeMenu.cooperativeMemberMenu;
-				Assert.True(TestGame.RunUntil(() => Shown<CooperativeMemberCell>(friends).Length == 1));
-				Assert.Equal("seeker", Shown<CooperativeMemberCell>(friends)[0].nameText.text);
-				Assert.Equal("길드 : 없음", Shown<CooperativeMemberCell>(friends)[0].clanText.text);
 			});
 		}
 	}
