@@ -604,10 +604,7 @@ namespace Game.Tests
 			TestGame.WithServers(server =>
 			{
 				TestGame.NewLordAtMainMenu();
-				TestGame.Gm(g => g.inputHeroVNumText.text = "101");
-				Run.Taps.Do("GMMenu.GMAddHero");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[101].m_iGrade == 1));
-				UIManager.s_Instance.AllPopupHide();
+				SixHeroesAndTheArena();
 				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
 				Run.Taps.Do("WorldMapActCell[0].ClickAct");
 				Run.Taps.Do("AdventureStageCell[0].ClickStageCellBtn");
