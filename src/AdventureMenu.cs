@@ -517,10 +517,9 @@ public class AdventureMenu :  UIMenu
 
 	eAdventureClear NextCheckAct ()
 	{
-		// Checks the next act's first stage by position within a tier, so the result comes from
-		// the normal act no matter which tier is shown.
-		List<StageElement> stageElementList = adventureDic[adventureKeyList[currentActNum%adventureMaxActNum+1]].stageElement;
-		eAdventureClear bNotOpen = EpicTales.s_Instance.GetAdventureClear (adventureKeyList[currentActNum%adventureMaxActNum+1], stageElementList[0].StageNum);
+		// Checks the first stage of the next act within the tier that is shown.
+		List<StageElement> stageElementList = adventureDic[adventureKeyList[currentActNum+1]].stageElement;
+		eAdventureClear bNotOpen = EpicTales.s_Instance.GetAdventureClear (adventureKeyList[currentActNum+1], stageElementList[0].StageNum);
 		if (bNotOpen == eAdventureClear.NotClear)
 		{
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
@@ -534,7 +533,7 @@ public class AdventureMenu :  UIMenu
 		else if (bNotOpen == eAdventureClear.NotReqLv)
 		{
 			UIManager.s_Instance.ShowPopup (POPUPNAME_E.NoticePopup, false);
-			// Level requirement text reads the next absolute act, unlike the clear check above.
+			// Level requirement text reads the next absolute act, as the clear check above does.
 			UIManager.s_Instance.m_NoticePopup.Setting (string.Format (Translation.GetStr (396), (adventureDic[adventureKeyList[currentActNum+1]].RequireLv)));
 		}
 		return bNotOpen;
