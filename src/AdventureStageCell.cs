@@ -181,6 +181,7 @@ public class AdventureStageCell : MonoBehaviour {
 		if(UIManager.s_Instance.m_AdventureMenu.currentActNum >= UIManager.s_Instance.m_AdventureMenu.adventureMaxActNum * 2)
 		{
 			soulStoneIcon.gameObject.SetActive(false);
+			amuletIcon.gameObject.SetActive(false);
 			return;
 		}
 
