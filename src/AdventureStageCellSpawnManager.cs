@@ -195,10 +195,9 @@ public class AdventureStageCellSpawnManager : MonoBehaviour {
 		switch(type)
 		{
 		case 0:
-			// Walks stageCellList rather than the act's stage count, so pooled cells hidden from a
-			// longer act still get lines; only those lines stay visible because this path
-			// activates them.
-			for(int i=0; i<stageCellList.Count-1; i++)
+			// Bounds the loop by the act's stage count, so only connectors between this act's
+			// cells are drawn.
+			for(int i=0; i<(EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[UIManager.s_Instance.m_AdventureMenu.adventureKeyList[UIManager.s_Instance.m_AdventureMenu.currentActNum]].stageElement.Count-1); i++)
 			{
 				Transform transFront = stageCellList[i].gameObject.transform;
 				Transform transNext = stageCellList[i+1].gameObject.transform;
