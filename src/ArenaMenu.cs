@@ -339,7 +339,8 @@ public class ArenaMenu : UIMenu
             {
                 if (newPartners.Count <= i)
                 {
-                    battlePartnerStore[i].gameObject.SetActive(false);
+                    if (battlePartnerStore[i] != null)
+                        battlePartnerStore[i].gameObject.SetActive(false);
                 }
                 else
                 {
@@ -433,7 +434,7 @@ public class ArenaMenu : UIMenu
 
     /// <summary>
     /// Online, new opponents come through RefreshArenaParterInfo. Offline, the placeholder partners
-    /// are rerolled. partners must already exist from ShowDummyUI.
+    /// are rerolled, after ShowDummyUI builds them if the menu was opened online.
     /// </summary>
     public void GoRefreshMathcing()
     {
@@ -443,6 +444,10 @@ public class ArenaMenu : UIMenu
         }
         else
         {
+            if (partners == null)
+            {
+                ShowDummyUI();
+            }
             DBG.Log("refresh all matching partner");
             for (int i = 0; i < partners.Length; ++i)
             {
