@@ -25,9 +25,8 @@ namespace ArenaSystem
 			{
 				return false;
 			}
-			// A hard cast, so passing any other type throws InvalidCastException instead of
-			// returning false.
-			var item = (ArenaStoryHero)obj;
+			// A safe cast, so passing any other type yields null and returns false.
+			var item = obj as ArenaStoryHero;
 
 			if (item == null)
 			{
