@@ -37,6 +37,8 @@ public class AudioBoxMgr : MonoBehaviour
 
     private float lastRealTime;
 
+    private Coroutine m_StopBgmCo;
+
     public float minHighCutoffFrequency = 10;
     public float maxHighCutoffFrequency = 1000;
 
@@ -68,6 +70,11 @@ public class AudioBoxMgr : MonoBehaviour
         }
         if (m_PathBgmClip.Length > idx)
         {
+            if (m_StopBgmCo != null)
+            {
+                StopCoroutine(m_StopBgmCo);
+                m_StopBgmCo = null;
+            }
             // The title theme is loaded from Resources by path instead of through m_PathBgmClip,
             // so that array entry only has to exist to pass the length check.
             if (idx == (int)eBGMList.BGM_TITLE)
@@ -88,7 +95,7 @@ public class AudioBoxMgr : MonoBehaviour
     /// </summary>
     public void StopBgmSound(bool dontFadeIn = false)
     {
-        StartCoroutine(CrossFadeStopBgmSound(dontFadeIn));
+        m_StopBgmCo = StartCoroutine(CrossFadeStopBgmSound(dontFadeIn));
     }
     /// <summary>
     /// The fade-out lowers volume by one unit per real second, so from a BgmVolumn of 0.5 it takes

@@ -31,6 +31,11 @@ namespace UnityEngine
 			Coroutines.Stop(this, c => c.m_MethodName == methodName);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			Coroutines.Stop(this, c => c == routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			Coroutines.Stop(this, c => true);
