@@ -327,7 +327,7 @@ public partial class BattleMgr : MonoBehaviour
             else if (EpicTales.s_Instance.stageInfo.stageType ==  eStageType.GoldenIslands)
             {
                 // With no round data, Golden Islands falls back to a fixed dungeon map. fRoundTime
-                // below still reads roundInfo[0].
+                // below reads roundInfo[0] only when it exists.
                 if (EpicTales.s_Instance.stageInfo.roundInfo.Count > 0)
                 {
                     path = MapPath + EpicTales.s_Instance.stageInfo.roundInfo[0].sBgName;
@@ -338,7 +338,10 @@ public partial class BattleMgr : MonoBehaviour
                 }
                 
                 mt_RoundText.text = EpicTales.s_Instance.stageInfo.stageName;
-                fRoundTime = EpicTales.s_Instance.stageInfo.roundInfo[0].fRoundTime;
+                if (EpicTales.s_Instance.stageInfo.roundInfo.Count > 0)
+                {
+                    fRoundTime = EpicTales.s_Instance.stageInfo.roundInfo[0].fRoundTime;
+                }
                 // Golden Islands sets a fixed count of 7 here, which matches the 7 normal monsters
                 // drawn per block below.
                 daedMonsterCount = 7;
