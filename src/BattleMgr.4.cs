@@ -909,8 +909,8 @@ public partial class BattleMgr : MonoBehaviour
                 // would subtract the whole held gap at once.
                 if (EpicTales.s_Instance.stageInfo.stageType == eStageType.Arena)
                 {
-                    deltaTime = TimeManager.realtimeSinceStartup - lastRealTime;
-                    fRoundTime -= deltaTime * Time.timeScale;
+                    deltaTime = (TimeManager.realtimeSinceStartup - lastRealTime) * Time.timeScale;
+                    fRoundTime -= deltaTime;
                     lastRealTime = TimeManager.realtimeSinceStartup;
                 }
                 else
