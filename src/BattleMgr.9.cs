@@ -379,16 +379,12 @@ public partial class BattleMgr : MonoBehaviour
 
 			Stack<ReUseVFX> pool = container[finishObject.key];
 
-			// An object already in the stack is destroyed instead of pushed a second time, so no
-			// instance sits in the pool twice.
+			// An object already in the stack is not pushed a second time, so no instance sits in the
+			// pool twice.
 			if (!pool.Contains(finishObject))
 			{
 				//push to back
 				pool.Push(finishObject);
-			}
-			else
-			{
-				DestroyObject(finishObject);
 			}
 		}
 
