@@ -412,7 +412,9 @@ public partial class BattleMgr : MonoBehaviour {
 						// Range upper bound is exclusive. The multiplier is shown on their hud,
 						// which exists only when the monster is not a dummy.
 						m_EnemyCharList [i].mulPoint = UnityEngine.Random.Range (5, 9);
-						m_EnemyCharList [i].myHud.AddMulPointText (m_EnemyCharList [i].mulPoint);
+						if (m_EnemyCharList [i].myHud != null) {
+							m_EnemyCharList [i].myHud.AddMulPointText (m_EnemyCharList [i].mulPoint);
+						}
 
 					}
 				}
