@@ -275,6 +275,7 @@ public class BuffMgr : MonoBehaviour {
 				buffFx.transform.SetParent(BattleMgr.s_Instance.globalParent.transform);
 		}
 		
+		buffFx.parentMgr = this;
 		buffFxList.Add(buffFx);
 		
 		//offset 결정
