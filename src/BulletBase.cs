@@ -180,10 +180,9 @@ public abstract class BulletBase : MonoBehaviour
                 }
             }
         }
-        // An ally-targeting skill flips the side chosen above, so one with only allied initial
-        // targets ends up scanning enemies.
+        // An ally-targeting skill always scans allies, whatever side was chosen above.
         if (skillArg != null && skillArg.isTargetAlly) {
-            targetingOnEnemy = !targetingOnEnemy;
+            targetingOnEnemy = false;
         }
     }
 
@@ -677,7 +676,10 @@ public abstract class BulletBase : MonoBehaviour
                 gameObject.SetActive(false);
             }
             else
+            {
                 DestroyObject(gameObject, removeDelay);
+                enabled = false;
+            }
         }
             
     }
@@ -764,7 +766,7 @@ public abstract class BulletBase : MonoBehaviour
         if (isHitActive && target != null)
         {
             // A list handler takes priority over a single handler; with neither set, the attacker
-            // is handed an empty list.
+            // is handed a list holding the target.
             if (hitArrayEventAction != null)
             {
                 List<CharObj> temp = new List<CharObj> ();
@@ -779,6 +781,7 @@ public abstract class BulletBase : MonoBehaviour
             else
             {                
                 List<CharObj> targetLst = new List<CharObj> ();
+                targetLst.Add(target);
                 attacker.SetAttackHit(targetLst, skillArg); // ATTACK 공격 이펙트 호출 파트:: SKILL
             }
         }
