@@ -1056,7 +1056,7 @@ public partial class BulletShooter : MonoBehaviour
             case StrikeType.ContinualStrike:
 
                 //상공에 띄우는 보조 이펙트
-                if (bulletVFX_PathList.Count > 1 && bulletVFX_PathList[1] != null)
+                if (bulletVFX_PathList.Count > 1 && bulletVFX_PathList[1] != null && this.preSecondaryVFX != null)
                 {
                     Vector3 floatingShootPos = new Vector3(lookAt.x, lookAt.y + floatingStrikeHeight, lookAt.z);
 
@@ -1586,14 +1586,14 @@ public partial class BulletShooter : MonoBehaviour
 
         private void Alloc<T>(string resourceTag, Stack<BulletBase> allocTargetPool) where T : BulletBase
         {
-            // This overwrites vfxResource, so a later call to the untagged Alloc instantiates
-            // whichever resource was used most recently, not the one given to the constructor.
-            vfxResource = resourcePool[resourceTag];
-            GameObject going = GameObject.Instantiate(vfxResource);
+            // The tagged resource is read into a local, so vfxResource keeps the one given to
+            // the constructor for the untagged Alloc.
+            GameObject tagResource = resourcePool[resourceTag];
+            GameObject going = GameObject.Instantiate(tagResource);
             GameObject bullet = new GameObject("__" + going.name + "_Bullet");
             T stack = bullet.AddComponent<T>();
 
-            stack.OnRelease = ReleaseBullet;
+            stack.OnRelease = (finishObject) => ReleaseTaggedBullet(finishObject, allocTargetPool);
 
             stack.gameObject.SetActive(false);
             allocTargetPool.Push(stack);
@@ -1612,10 +1612,8 @@ public partial class BulletShooter : MonoBehaviour
             // Island Only.
             if (BattleMgr.s_Instance.globalParent != null)
             {
-                // Unlike the untagged Alloc, this reparents the visual child to globalParent
-                // rather than the bullet root. The child then no longer follows the bullet
-                // transform.
-                going.transform.SetParent(BattleMgr.s_Instance.globalParent.transform);
+                // Like the untagged Alloc, this reparents the bullet root to globalParent.
+                bullet.transform.SetParent(BattleMgr.s_Instance.globalParent.transform);
             }
         }
 
@@ -1645,6 +1643,12 @@ public partial class BulletShooter : MonoBehaviour
             if (dictionaryPool.ContainsKey(vfxResourceTag))
             {
                 Stack<BulletBase> targetPool = dictionaryPool[vfxResourceTag];
+                // BulletShooterGear keeps its pool in a static field, past its scene; bullets destroyed
+                // with that scene are dropped.
+                while (targetPool.Count > 0 && targetPool.Peek() == null)
+                {
+                    targetPool.Pop();
+                }
                 if (targetPool.Count == 0)
                 {
                     this.Alloc<T>(vfxResourceTag, targetPool);
@@ -1666,6 +1670,15 @@ public partial class BulletShooter : MonoBehaviour
             {
                 // OnFinish 타이밍이 중복으로 들어올 경우, 중복 Push가 나갈 수 있으므로, 보호 처리. 
                 this.pool.Push(finishObject);
+            }
+        }
+
+        private void ReleaseTaggedBullet(BulletBase finishObject, Stack<BulletBase> targetPool)
+        {
+            finishObject.gameObject.SetActive(false);
+            if (!targetPool.Contains(finishObject))
+            {
+                targetPool.Push(finishObject);
             }
         }
 
@@ -1705,6 +1718,17 @@ public partial class BulletShooter : MonoBehaviour
                 bullet.removeDelay = 0f;
 
                 DestroyObject(bullet);
+            }
+            foreach (Stack<BulletBase> taggedPool in this.dictionaryPool.Values)
+            {
+                while (taggedPool.Count > 0)
+                {
+                    BulletBase taggedBullet = taggedPool.Pop();
+                    taggedBullet.OnRelease = null;
+                    taggedBullet.removeDelay = 0f;
+
+                    DestroyObject(taggedBullet);
+                }
             }
         }
 
