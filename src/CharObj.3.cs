@@ -486,8 +486,8 @@ public partial class CharObj : MonoBehaviour
             this.isDeportation)
             return;
         // Heal from a summon counts as the owner's heal for buffs and records. An ownerless summon
-        // leaves healer null.
-        if (healer.IsSummon())
+        // stays the healer.
+        if (healer.IsSummon() && healer.ownerObj != null)
             healer = healer.ownerObj;
 
         if (this.isOnHealDisturb)
