@@ -937,6 +937,7 @@ public partial class CharObj
         var allyList = new System.Collections.Generic.List<CharObj>();
         ProtoSkill skill = baseObj.attackSlot;
         var totemBuff = new System.Collections.Generic.List<TotemOfDefenceBuff>();
+        var totemTargets = new System.Collections.Generic.List<CharObj>();
 
         float fNowTime = time;
         float tickTime = 1f;
@@ -981,6 +982,7 @@ public partial class CharObj
                     }
 
                     totemBuff.Add(TotemOfDefenceBuff.CastBuffTo(skill, this, obj, addDef, addReg));
+                    totemTargets.Add(obj);
                 }
 
                 tickTime = 1f;
@@ -989,11 +991,11 @@ public partial class CharObj
             yield return null;
         }
 
-        // totemBuff[i] is paired with the last range scan's allyList[i], so it only lines up with
-        // the first tick's buffs. Summons without bGoodEffect are skipped here.
-        for (int i = 0; i < allyList.Count; ++i)
+        // totemBuff[i] is paired with totemTargets[i], the ally it was cast on, across every
+        // tick. Summons without bGoodEffect are skipped here.
+        for (int i = 0; i < totemBuff.Count; ++i)
         {
-            CharObj obj = allyList[i];
+            CharObj obj = totemTargets[i];
 
             if (obj == null || obj.IsDead())
             {
