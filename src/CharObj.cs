@@ -331,9 +331,9 @@ public partial class CharObj : UnityEngine.MonoBehaviour {
 			if (!bDummyMon) {
 				DBG.LogWarning("not found model transform (name: " + name + ")");
 			}
-			// If the child is not found, the position falls back to shakeTrans, while
-			// ShakeTranScale falls back to this transform.
-			modelTransform = shakeTrans;
+			// If the child is not found, the position falls back to shakeTrans (or this transform
+			// when there is none), while ShakeTranScale falls back to this transform.
+			modelTransform = shakeTrans != null ? shakeTrans : transform;
 		}
 		return modelTransform.localToWorldMatrix.MultiplyPoint(localPos);
 	}
@@ -623,7 +623,7 @@ public partial class CharObj : UnityEngine.MonoBehaviour {
 		float remainDamage = calcedDamage;
 		for (int i = 0; i < shields.Count; i++) {
 			shields[i].CalcProtectShield(remainDamage, subDamage, out remainDamage);
-			if (remainDamage <= 0f) {
+			if (remainDamage >= 0f) {
 				calcedDamage = remainDamage;
 				return;
 			}
