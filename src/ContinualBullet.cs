@@ -178,7 +178,7 @@ public class ContinualBullet : BulletBase
 			
 			for( int i=0 ; i<hitTargetList.Count ; i++ )
 			{
-				if( hitTargetList[i].IsDead() == true || hitTargetList[i].NonSearchTarget())
+				if( hitTargetList[i] != null && (hitTargetList[i].IsDead() == true || hitTargetList[i].NonSearchTarget()))
 				{
 					removeHitArray.Add(hitTargetList[i]);
 				}
@@ -400,7 +400,7 @@ public class ContinualBullet : BulletBase
 
 		if (selectIdx < array.Count)
 		{
-			if (array[selectIdx].IsDead())
+			if (array[selectIdx] == null || array[selectIdx].IsDead())
 			{
 				return findAliveTarget(array, selectIdx += 1, recursiveIdx += 1);
 			}
