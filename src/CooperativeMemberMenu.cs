@@ -168,6 +168,7 @@ public class CooperativeMemberMenu : MonoBehaviour
 
 			// 친구리스트 출력
 			DBG.Log ("[getFriendListOPR] FriendResult Total Count : " + friendList.Count);
+			tempCellInfoList.Clear ();
 			// Rows are not added yet. getFriendGiftListOPRDelegate adds them after attaching their
 			// gifts.
 			for (int i = 0; i < friendList.Count; ++i)
@@ -212,12 +213,23 @@ public class CooperativeMemberMenu : MonoBehaviour
 			DBG.Log ("[deleteFriendOPR] Success. delete Id : " + friend.fId);
 			// After a delete, rows are rebuilt from the server's list, and each index follows the
 			// new order.
+			List<CooperativeMemberCellInfo> oldCellInfoList = new List<CooperativeMemberCellInfo> ();
+			for (int i = 0; i < friendListScroller.Count; ++i)
+				oldCellInfoList.Add ((CooperativeMemberCellInfo)friendListScroller [i]);
 			friendListScroller.Clear ();
 			for (int i = 0; i < myFriendList.Count; ++i)
 			{
 				CooperativeMemberCellInfo cellInfo = new CooperativeMemberCellInfo();
 				cellInfo.myFriend = myFriendList [i];
 				cellInfo.index = i;
+				for (int j = 0; j < oldCellInfoList.Count; ++j)
+				{
+					if (oldCellInfoList[j].myFriend.fId == myFriendList[i].fId)
+					{
+						cellInfo.myFriendGift = oldCellInfoList[j].myFriendGift;
+						break;
+					}
+				}
 				friendListScroller.Add(cellInfo);
 			}
 
