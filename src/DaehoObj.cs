@@ -189,8 +189,8 @@ public class DaehoObj : CharObj
     }
 
     /// <summary>
-    /// Casts DaehoAuto1DeBuff on every enemy handed over by the shooter and always reports true.
-    /// This callback makes no damage call of its own.
+    /// Casts DaehoAuto1DeBuff on every enemy handed over by the shooter that does not resist it,
+    /// then hits them all through SetSkillHit and reports its result.
     /// </summary>
     bool Auto1Hit(List<CharObj> enemyList, ProtoSkill skill)
     {
@@ -198,7 +198,7 @@ public class DaehoObj : CharObj
         {
             DaehoAuto1DeBuff.CastBuffTo(skill, this, enemyList[i]);
         }
-        return true;
+        return SetSkillHit(enemyList, skill);
     }
 
     /**
@@ -246,6 +246,8 @@ class DaehoAuto1DeBuff : VFXBuffAttribute, iAbilityCalculate, iAttackCalculate, 
         // The caster's hero level becomes the effect level that CheckCrowControlApply weighs
         // against the target's resist.
         buff.effectLv = buffCaster.baseObj.m_iHeroLevel;
+        if (buff.CheckCrowControlApply() == false)
+            return null;
         buff.OnDrawBuff();
 
         effectedTarget.AddBuffAttr(buff);
