@@ -143,7 +143,7 @@ public class DasonObj : CharObj
             AddHp(this, steal_hp);
 
         // 암흑에너지
-        if (darkEnergyBuff == null)
+        if (darkEnergyBuff == null || darkEnergyBuff.darkEnergyStack == 0)
         {
             // The first cast creates the buff already at stack 1, because CastBuffTo increments
             // it. Later calls add one more, up to 4.
@@ -206,7 +206,7 @@ public class DasonObj : CharObj
             AddHp(this, steal_hp);
 
         // 암흑에너지
-        if (darkEnergyBuff == null)
+        if (darkEnergyBuff == null || darkEnergyBuff.darkEnergyStack == 0)
         {
             darkEnergyBuff = DasonPassiveBuff.CastBuffTo(baseObj.GetSkill(eSkillType.PASSIVE), this, this);
         }
@@ -347,14 +347,14 @@ public class DasonPassiveBuff : VFXBuffAttribute, iArmorCalculate, iRemoveAbleBu
             {
                 liveVfx = GameObject.Instantiate(VfxResource, liveVfxBone.position,
                                                                     effectedTarget.transform.rotation) as GameObject;
+
+                Fx_ParentDummy dummy = liveVfx.GetComponent<Fx_ParentDummy>();
+                if (dummy == null)
+                    dummy = liveVfx.AddComponent<Fx_ParentDummy>();
+
+                dummy.ParentDummy = liveVfxBone;
+                dummy.ParentObj = effectedTarget;
             }
-
-            Fx_ParentDummy dummy = liveVfx.GetComponent<Fx_ParentDummy>();
-            if (dummy == null)
-                dummy = liveVfx.AddComponent<Fx_ParentDummy>();
-
-            dummy.ParentDummy = liveVfxBone;
-            dummy.ParentObj = effectedTarget;
         }
 
         return darkEnergyStack;
