@@ -104,7 +104,7 @@ public partial class EpicTales : MonoBehaviour
         {
             // A slot key that is absent from the server data leaves the hero's current item in
             // that slot untouched. It does not empty the slot.
-            if (inven.ContainsKey(i))
+            if (inven.ContainsKey(i) && inven[i] != null)
             {
                 ProtoEquip protoEquip = new ProtoEquip(inven[i].Vnum);
                 if (inven[i] != null)
