@@ -414,9 +414,12 @@ public class EventEffectPlayer : MonoBehaviour
 				Fx_ParentDummy fx = null;
 				if(reuseVFX != null)
 					fx = reuseVFX.fxParentDummy;
-				// Pooled objects carry their own Fx_ParentDummy; other objects get one added, so a
-				// non-pooled spawn receives a fresh component each time.
-				fx = fx ?? effTransform.gameObject.AddComponent<Fx_ParentDummy>();
+				// Pooled objects carry their own Fx_ParentDummy; other objects reuse the one they
+				// already have, or get one added when there is none.
+				if(fx == null)
+					fx = effTransform.GetComponent<Fx_ParentDummy>();
+				if(fx == null)
+					fx = effTransform.gameObject.AddComponent<Fx_ParentDummy>();
 				fx.transform.position = eventEff.bone.position;
 				fx.ParentDummy = eventEff.bone;
 				fx.ParentObj = defaultObj;
@@ -519,9 +522,8 @@ public class EventEffectPlayer : MonoBehaviour
 					if( eventEff.posType == eEffectFirePos.dynamicPos )
 					{
 						List<ParticleSystem> dynamicPos = new List<ParticleSystem>();
-						// Reads the particle systems of the prefab, not of the preloaded instance,
-						// and is only reached when the preResource was also set.
-						GetChildObjList<ParticleSystem>(eventEff.preResource.transform, ref dynamicPos );
+						// Reads the particle systems of the preloaded instance.
+						GetChildObjList<ParticleSystem>(effTransform, ref dynamicPos );
 						
 						for( int i = 0 ; i < dynamicPos.Count ; i++ )
 						{
