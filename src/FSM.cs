@@ -78,7 +78,7 @@ public class FSMState
         // sequence update!
         for (; i < m_iTransitionNum - 1; ++i)
         {
-            if (m_piOutputStateID[i] == 0)
+            if (m_piOutputStateID[i + 1] == 0)
                 break;
 
             m_piInputID[i] = m_piInputID[i + 1];
