@@ -26,6 +26,15 @@ public class FadeInOutAnimation : MonoBehaviour
 		originPos = gameObject.transform.localPosition;
 	}
 
+	void OnDisable()
+	{
+		// Deactivation stops the coroutine, so the sequence can no longer reach End by itself.
+		if (!gameObject.activeInHierarchy)
+		{
+			animState = FadeInOutState_E.End;
+		}
+	}
+
     void Start()
     {
         if (bStartPlay)
@@ -56,18 +65,16 @@ public class FadeInOutAnimation : MonoBehaviour
 		// Stops one step early when the next step would pass 1, then snaps to toPos below.
 		while (animTime + inFps < 1.0f) {
 			
-			// Deactivating the object ends the coroutine without returning animState to End, so
-			// Play stays blocked afterwards.
+			// Deactivating the object ends the coroutine; OnDisable returns animState to End.
 			if(!gameObject.activeSelf){
 				yield break;
 			}			
 			
 			if(inTime < 1.0f){
-				// Dividing by timeScale undoes game-speed scaling. A timeScale of 0 makes the step
-				// non-finite.
-				inFps = Time.smoothDeltaTime / Time.timeScale * (1.0f / inTime);
+				// Unscaled delta time ignores game-speed scaling, including a timeScale of 0.
+				inFps = Time.unscaledDeltaTime * (1.0f / inTime);
 			}else{
-                inFps = (Time.smoothDeltaTime / Time.timeScale) / inTime;
+                inFps = Time.unscaledDeltaTime / inTime;
 			}
 				
 			animTime += inFps;
@@ -93,7 +100,7 @@ public class FadeInOutAnimation : MonoBehaviour
                 break;
             }
 
-            waitTime += Time.deltaTime / Time.timeScale;            
+            waitTime += Time.unscaledDeltaTime;            
             yield return null;
         }
 
@@ -113,11 +120,11 @@ public class FadeInOutAnimation : MonoBehaviour
 
                 if (outFps < 1.0f)
                 {
-                    outFps = (Time.smoothDeltaTime / Time.timeScale) * (1.0f / outTime);
+                    outFps = Time.unscaledDeltaTime * (1.0f / outTime);
                 }
                 else
                 {
-                    outFps = (Time.smoothDeltaTime / Time.timeScale) / outTime;
+                    outFps = Time.unscaledDeltaTime / outTime;
                 }
 
                 animTime += outFps;
