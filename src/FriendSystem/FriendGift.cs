@@ -88,7 +88,7 @@ namespace FriendSystem
 			}
 			for (int i = 0; i < moreInfo.count; i++)
 			{
-				DBG.Log("objType[" + moreInfo.data[i].GetType().ToString() + "], objVal[" + i + "] : " + moreInfo.data[i].ToString());
+				DBG.Log("objType[" + (moreInfo.data[i] == null ? "null" : moreInfo.data[i].GetType().ToString()) + "], objVal[" + i + "] : " + (moreInfo.data[i] == null ? "null" : moreInfo.data[i].ToString()));
 			}
 		}
 
