@@ -159,6 +159,13 @@ public class FusionSoulStoneInvenPopup : UIPopup
         var res = NetworkMgr.GameServer.SendOPREncrypted<SvrProductionFusion>( "sendProductionFusionExchangePoint", mlst_SelectSlotKey );
         yield return res.WaitUntilDoneWithLoadingBar();
 
+        // A failed request plays no effect, so escape is released here; on success SettingMenu
+        // releases it after the exchange effect.
+        if( !res.IsSucceeded && GoodsCanvas.s_Instance != null ) 
+        {
+            GoodsCanvas.s_Instance.bNotClickEscape = false;
+        }
+
         if( res.IsSucceeded ) 
         {
             EpicTales.s_Instance.SetProductionInfo( res.Result );
