@@ -16,6 +16,7 @@ public class Fx_CurveControl : Fx_Base
     //存储初始坐标
     private Vector3 startPos;
     public bool cacheStartPos;
+    private bool startPosCached = false;
 
     // Use this for initialization
     void Start()
@@ -57,9 +58,10 @@ public class Fx_CurveControl : Fx_Base
             }
             else
             {
-                if (!cacheStartPos)
+                if (!cacheStartPos || !startPosCached)
                 {
                     startPos = transform.localPosition;
+                    startPosCached = true;
                 }
             }
         }
