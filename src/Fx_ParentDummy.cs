@@ -331,13 +331,28 @@ public class Fx_ParentDummy : MonoBehaviour
 
 		// Mirrors the dummy's active state in the hierarchy, so the effect hides and shows along
 		// with its owner.
-		if(gameObject.activeSelf != parentDummy.gameObject.activeInHierarchy){
-			gameObject.SetActive(!gameObject.activeSelf);
+		if((hiddenRenderers == null) != parentDummy.gameObject.activeInHierarchy){
+			SetDummyVisible(parentDummy.gameObject.activeInHierarchy);
 		}
 
         #endregion
 
     }
+
+	Renderer[] hiddenRenderers;
+
+	private void SetDummyVisible(bool visible){
+		if(!visible){
+			hiddenRenderers = System.Array.FindAll(GetComponentsInChildren<Renderer>(), r => r.enabled);
+			for(int i=0; i < hiddenRenderers.Length; ++i)
+				hiddenRenderers[i].enabled = false;
+		}else if(hiddenRenderers != null){
+			for(int i=0; i < hiddenRenderers.Length; ++i)
+				if(hiddenRenderers[i] != null)
+					hiddenRenderers[i].enabled = true;
+			hiddenRenderers = null;
+		}
+	}
 
 	/// <summary>
 	/// Restarts the particles, wipes the trails, and rearms the one-time restart in Update. This
