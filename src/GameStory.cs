@@ -85,6 +85,13 @@ public class GameStory : MonoBehaviour {
 	}
 
 	public void ClickAllSkip() {
+		if( m_Step == GameStoryStep.Story )
+		{
+			mi_StoryStep = mi_StoryMaxStep - 1;
+			CheckStory();
+			return;
+		}
+
 		StartCoroutine("LoadMovie");
 	}
 
