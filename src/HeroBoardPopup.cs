@@ -295,10 +295,9 @@ public class HeroBoardPopup : UIPopup
 			DBG.Log("[getBoardListOPR] BoardResult Total Count : " + boardList.Count);
 		}
 		
-		// The lists are stored even on failure; a null list here makes RefreshBoardList fail on
-		// Count.
-		recomListRecv = recomList;
-		boardListRecv = boardList;
+		// The lists are stored even on failure; a null list is stored as an empty one.
+		recomListRecv = recomList ?? new List<Board>();
+		boardListRecv = boardList ?? new List<Board>();
 		
 		RefreshBoardList();
 	}
