@@ -198,7 +198,7 @@ public class HeroEquipMenuMaterialList : MonoBehaviour {
 
                 if (mi_SelectMaterialIndex > 1)
                 {
-                    for (int i = 2; i < mi_SelectMaterialIndex; i++)
+                    for (int i = 2; i <= mi_SelectMaterialIndex; i++)
                     {
                         // If a recipe lists the same material twice, each quantity is multiplied
                         // in.
@@ -219,7 +219,7 @@ public class HeroEquipMenuMaterialList : MonoBehaviour {
                 {
                     // Without the equip menu the root counts as one, so each link multiplies its
                     // recipe quantity, e.g. 4 then 5 gives 20 for slot 2.
-                    for (int i = 1; i < mi_SelectMaterialIndex; i++)
+                    for (int i = 1; i <= mi_SelectMaterialIndex; i++)
                     {
                         for (int j = 0; j < m_ItemElement[i - 1].itemMakeInfoList.Count; j++)
                         {
