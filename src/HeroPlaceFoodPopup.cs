@@ -131,6 +131,7 @@ public class HeroPlaceFoodPopup : UIPopup
 		List<int> itemKeys = new List<int>(EpicTales.s_Instance.m_protoDataMgr.itemElementDic.Keys);
 		
 		HeroPlaceFoodItemCellInfo itemInfo;
+		int cellIdx = 0;
 		
 		for(int i = 0; i < itemKeys.Count; i++)
 		{
@@ -154,15 +155,15 @@ public class HeroPlaceFoodPopup : UIPopup
 			
 			itemInfo.m_ItemElement = EpicTales.s_Instance.m_protoDataMgr.itemElementDic[itemKeys[i]];
 			
-			// The cell is picked by the index in the whole item table, not by the count of food
-			// items, so the cell array must be at least as long as the item table.
-			itemInfo.mi_Index = i;
+			// The cell is picked by the count of food items placed so far.
+			itemInfo.mi_Index = cellIdx;
 			
 			itemInfo.mb_Select = false;
 			itemInfo.m_HeroPlaceFoodPopup = this;
 			
-			m_HeroPlaceFoodItemCell[i].gameObject.SetActive(true);
-			m_HeroPlaceFoodItemCell[i].SettingCell(itemInfo);
+			m_HeroPlaceFoodItemCell[cellIdx].gameObject.SetActive(true);
+			m_HeroPlaceFoodItemCell[cellIdx].SettingCell(itemInfo);
+			cellIdx++;
 		}
 	}
 
