@@ -116,7 +116,9 @@ public class HeroPlaceMenuManager : UIMenu {
     }
     /// <summary>
     /// With refresh set to false, this re-sorts the global list and takes SelectIndex. With refresh
-    /// set to true, it keeps the current index. It stops early when the player owns no heroes.
+    /// set to true, it keeps the current index. An empty list is rebuilt around the first awakened
+    /// hero, and an index past the list falls back to 0. It stops early when the player owns no
+    /// heroes, or none that either list takes.
     /// </summary>
     public void SettingMenu(bool refresh = false, int SelectIndex = 0)
     {
@@ -140,6 +142,27 @@ public class HeroPlaceMenuManager : UIMenu {
 
         SettingHaveHeroDic();
   
+
+        if (mlst_BaseObj.Count <= 0)
+        {
+            for (int i = 0; i < EpicTales.s_Instance.mlst_BaseObj.Count; i++)
+            {
+                if (EpicTales.s_Instance.mlst_BaseObj[i].m_iGrade > 0)
+                {
+                    mi_SelectHeroVnum = EpicTales.s_Instance.mlst_BaseObj[i].m_iVnum;
+                    SettingHaveHeroDic();
+                    break;
+                }
+            }
+            if (mlst_BaseObj.Count <= 0)
+            {
+                return;
+            }
+        }
+        if (mi_SelectBaseObjIndex < 0 || mi_SelectBaseObjIndex >= mlst_BaseObj.Count)
+        {
+            mi_SelectBaseObjIndex = 0;
+        }
 
         // mlst_BaseObj was just rebuilt, so the index must still be within its range.
         mi_SelectHeroVnum = mlst_BaseObj[mi_SelectBaseObjIndex].heroElement.heroID;
@@ -719,6 +742,7 @@ public class HeroPlaceMenuManager : UIMenu {
             }
         }
 
+        mi_SelectHeroVnum = vnum;
         SettingHaveHeroDic();
 
         int calcVnum = vnum;
