@@ -77,8 +77,8 @@ public class HeroPlaceSkillCell : MonoBehaviour
     }
 
     /// <summary>
-    /// The checks run in this order: a pending request, connection, skill points, hero level, then
-    /// gold. The first failure shows its popup and stops.
+    /// The checks run in this order: a pending request, connection, skill points, the last level,
+    /// hero level, then gold. The first failure shows its popup (none at the last level) and stops.
     /// </summary>
     public void ClickSkillUp()
     {
@@ -109,7 +109,11 @@ public class HeroPlaceSkillCell : MonoBehaviour
 			}
         }
         
-        // This indexes level + 1 without a bounds check against the requirement list.
+        // At the last level there is no next entry, and the button is already greyed out.
+        if (m_ProtoSkill.m_iLevel + 1 >= m_ProtoSkill.m_arrSkillGold.Count)
+            return;
+
+        // This indexes level + 1, which the check above keeps within the lists.
         if (m_BaseObj.m_iHeroLevel < m_ProtoSkill.m_arrSkillReqLevel[m_ProtoSkill.m_iLevel + 1])
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
