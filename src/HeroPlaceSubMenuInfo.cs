@@ -329,6 +329,7 @@ public class HeroPlaceSubMenuInfo : MonoBehaviour
 				m_CharObj.baseObj = m_CreatureBaseObj;
 				mb_VictoryState = true;
 				mb_AniState = false;
+				mi_NowShowHero = mi_SelectHero;
 				if (!mb_NoVictoryAni)
 				{
 					VictroyAni();
