@@ -27,15 +27,16 @@ public class HeroPlaceSubMenuInfoBase : MonoBehaviour {
 	public void Setting(HeroElement he)
 	{
 		// Experience thresholds come from level table 1; index level+1 is the amount needed for
-		// the next level, e.g. level 5 uses entry 6, and the last level runs out of range.
+		// the next level, e.g. level 5 uses entry 6, and the last level uses the final entry.
 		List<int> _ExpList = new List<int>(EpicTales.s_Instance.m_protoDataMgr.levelElementDic[1].level);
 
 		m_HeroElement = he;
 		m_BaseObj = EpicTales.s_Instance.baseObjDic[m_HeroElement.heroID];
 
 		// A zero threshold gives an infinite or NaN fill.
-		m_UIProgressBar.Value = (float)m_BaseObj.m_iHeroExp / _ExpList[m_BaseObj.m_iHeroLevel + 1];
-		mt_Exp.text = string.Format("{0} / {1}", m_BaseObj.m_iHeroExp, _ExpList[m_BaseObj.m_iHeroLevel + 1]);
+		int _NextIdx = Mathf.Min(m_BaseObj.m_iHeroLevel + 1, _ExpList.Count - 1);
+		m_UIProgressBar.Value = (float)m_BaseObj.m_iHeroExp / _ExpList[_NextIdx];
+		mt_Exp.text = string.Format("{0} / {1}", m_BaseObj.m_iHeroExp, _ExpList[_NextIdx]);
 
 
 		mi_RaceIcon.sprite = EpicTales.s_Instance.getHeroRaceSingleIcon(m_HeroElement.heroRace); 
