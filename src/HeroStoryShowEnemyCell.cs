@@ -25,6 +25,7 @@ public class HeroStoryShowEnemyCell : ToolTipButton {
 		}
 		else
 		{
+			iconImage.gameObject.SetActive(true);
 			starImage.sprite = EpicTales.s_Instance.getHeroGradeOneStarIcon(grade);
 			
 			// Grades below 5 look up the hero at vNum + 2000 instead of vNum.
