@@ -411,7 +411,7 @@ public class HeroStoryStageCell : MonoBehaviour {
 				
 				// Each grade point unlocks one of up to five skill tables. For each, the highest
 				// required level not above the scaled level adds three times that level. If the
-				// first entry already exceeds it, ii-1 is -1. If none exceed it, nothing is added.
+				// first entry already exceeds it, or if none exceed it, nothing is added.
 				for(int j = 0; j < 5; j++)
 				{
 					if(stageElement.roundElement[0].EnemyGradeList[i] > j)
@@ -421,7 +421,8 @@ public class HeroStoryStageCell : MonoBehaviour {
 							int tmpReqLevel = EpicTales.s_Instance.m_protoDataMgr.skillLevelElementDic[j].skillReqLevel[ii];
 							if(tmpReqLevel > tempEnemyLevel)
 							{
-								tmpSkillLevelPower  += EpicTales.s_Instance.m_protoDataMgr.skillLevelElementDic[j].skillReqLevel[ii-1] * 3;
+								if(ii > 0)
+									tmpSkillLevelPower  += EpicTales.s_Instance.m_protoDataMgr.skillLevelElementDic[j].skillReqLevel[ii-1] * 3;
 								break;
 							}
 						}
