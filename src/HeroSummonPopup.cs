@@ -72,9 +72,9 @@ public class HeroSummonPopup : UIPopup
 			EpicTales.s_Instance.m_SaveMenuInfo.mi_HeroVnum = this.m_BaseObj.m_iVnum;
 		}
 
-		// This assumes m_iVnum is the base id; a vnum already above 2000 would look up the entry
-		// at +4000.
-		this.m_HeroElement = EpicTales.s_Instance.m_protoDataMgr.heroElementDic[this.m_BaseObj.m_iVnum + 2000];
+		// This uses the saved base id, so a vnum already above 2000 still looks up the entry
+		// at base id +2000.
+		this.m_HeroElement = EpicTales.s_Instance.m_protoDataMgr.heroElementDic[EpicTales.s_Instance.m_SaveMenuInfo.mi_HeroVnum + 2000];
 		this.m_RealHeroElement = EpicTales.s_Instance.m_protoDataMgr.heroElementDic[this.m_BaseObj.m_iVnum];
 		
 		SetInfo();
