@@ -156,7 +156,7 @@ public class HudMgr : MonoBehaviour
         {
             this.myDamageText.Add(numberOrText, color, delayTime, stayTime, size, null);
             // The gauge timer and display are skipped for abyss bosses.
-            if (!this.charObj.bAbyssBoss)
+            if (this.charObj == null || !this.charObj.bAbyssBoss)
             {
                 this.showTime = 3f;
                 this.hitGauge.SetActive(true);
