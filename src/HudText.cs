@@ -134,7 +134,7 @@ public class HudText : MonoBehaviour
             entry.label.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
             entry.label.gameObject.SetActive(true);
             entry.offset = 0f;
-            if (this.hudMgr.charObj.bAbyssBoss)
+            if (this.hudMgr.charObj != null && this.hudMgr.charObj.bAbyssBoss)
             {
                 entry.randomX = UnityEngine.Random.Range(-200f, 200f);
             }
@@ -166,7 +166,7 @@ public class HudText : MonoBehaviour
         entry2.label.name = this.counter.ToString();
         text.font = this.font;
         text.fontSize = this.fontSize;
-        if (this.hudMgr.charObj.bAbyssBoss)
+        if (this.hudMgr.charObj != null && this.hudMgr.charObj.bAbyssBoss)
         {
             entry2.randomX = UnityEngine.Random.Range(-200f, 200f);
         }
@@ -368,8 +368,9 @@ public class HudText : MonoBehaviour
                 {
                     if (flag)
                     {
-                        // The text is rebuilt from the entry's stored val, not from the new
-                        // guiValue; only the plus sign follows guiValue.
+                        // The stored val is replaced by the new guiValue and the text is rebuilt
+                        // from it.
+                        this.mList[i].val = num;
                         this.mList[i].label.text = ((num >= 0f) ? ("+" + Mathf.RoundToInt(this.mList[i].val)) : Mathf.RoundToInt(this.mList[i].val).ToString());
                     }
                     else
