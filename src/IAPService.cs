@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using System.Globalization;
 
 /// <summary>
 /// A single receiver that turns native store callbacks into request results. Each coroutine sets
@@ -1342,7 +1343,7 @@ public class IAPService : MonoBehaviour
             product.localizedPrice = parts[i + 3];
             product.price = parts[i + 4];
             product.currencyCode = parts[i + 5];
-            product.priceNumber = float.Parse( product.price );
+            product.priceNumber = float.Parse( product.price, CultureInfo.InvariantCulture );
 
             iosInventory.addProduct( product );
         }
