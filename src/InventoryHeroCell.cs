@@ -136,7 +136,8 @@ public class InventoryHeroCell : MonoBehaviour
 
             if (m_ExpType == eExpType.Full)
             {
-                m_InventoryUseFoodHeroPopup.mb_SelectHeroMaxLevel = true;
+                if (m_InventoryUseFoodHeroPopup.mi_SelectHeroIndex == mi_Index)
+                    m_InventoryUseFoodHeroPopup.mb_SelectHeroMaxLevel = true;
                 m_Button.interactable = false;
 
                 m_ExpBar.Value = 1;
@@ -145,7 +146,8 @@ public class InventoryHeroCell : MonoBehaviour
             }
             else if (m_ExpType == eExpType.MaxLevel)
             {
-                m_InventoryUseFoodHeroPopup.mb_SelectHeroMaxLevel = true;
+                if (m_InventoryUseFoodHeroPopup.mi_SelectHeroIndex == mi_Index)
+                    m_InventoryUseFoodHeroPopup.mb_SelectHeroMaxLevel = true;
                 m_Button.interactable = false;
 
                 m_ExpBar.Value = 1;
@@ -156,7 +158,8 @@ public class InventoryHeroCell : MonoBehaviour
             {
                 // Reset first so that a hero who can still level clears a lock left by one
                 // selected earlier.
-                m_InventoryUseFoodHeroPopup.mb_SelectHeroMaxLevel = false;
+                if (m_InventoryUseFoodHeroPopup.mi_SelectHeroIndex == mi_Index)
+                    m_InventoryUseFoodHeroPopup.mb_SelectHeroMaxLevel = false;
                 m_Button.interactable = true;
                 if (m_InventoryUseFoodHeroPopup.m_SelectHeroBaseObj == null)
                 {
