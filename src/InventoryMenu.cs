@@ -318,6 +318,12 @@ public class InventoryMenu : UIMenu
 
         ComposeRefreshInven();
 
+        if (m_ReuseableScroller.Count <= 0)
+        {
+            LeftMenuSetting();
+            return;
+        }
+
         switch (m_NowSlot)
         {
             case eInvenSlot.EquipMaterials:
