@@ -125,8 +125,8 @@ public class LegendEquipInvenPopup : UIPopup
     }
 
     /// <summary>
-    /// If nothing has been selected, m_SelectItemElement stays null and the request coroutines will
-    /// fail on it.
+    /// If nothing has been selected, m_SelectItemElement stays null and the request coroutines do
+    /// nothing.
     /// </summary>
     public void ClickEquip()
     {
@@ -168,6 +168,12 @@ public class LegendEquipInvenPopup : UIPopup
 
     IEnumerator SendHeroLegendEquip()
     {
+        if (m_SelectItemElement == null)
+        {
+            mb_SendEquip = false;
+            yield break;
+        }
+
         // Result1 is the consumed inventory item and Result2 the equip id now in the slot, both as
         // reported by the server.
         var request = NetworkMgr.GameServer.SendOPREncrypted<int, int>("sendHeroLegendEquip", (short)mi_HeroVnum, m_SelectItemElement.ItemId);
@@ -220,6 +226,12 @@ public class LegendEquipInvenPopup : UIPopup
     /// </summary>
     IEnumerator SendHeroLegendEquipKeep()
     {
+        if (m_SelectItemElement == null)
+        {
+            mb_SendEquip = false;
+            yield break;
+        }
+
         var request = NetworkMgr.GameServer.SendOPREncrypted<int, int>("sendHeroLegendEquipKeep", (short)mi_HeroVnum, m_SelectItemElement.ItemId);
 
         yield return request.WaitUntilDoneWithLoadingBar();
