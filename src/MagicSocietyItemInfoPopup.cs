@@ -73,8 +73,15 @@ public class MagicSocietyItemInfoPopup : MonoBehaviour {
 				mt_ItemType.gameObject.SetActive(true) ;
 				mt_ItemType.text = Translation.GetStr(35) ;
 				mt_ItemName.text = Translation.GetStr(EpicTales.s_Instance.m_protoDataMgr.soulStoneElementDic[Vnum].SoulStoneNameID) ;
-				// Shows the size of the whole soul stone inventory.
-				count = EpicTales.s_Instance.soulStoneInven.Count ;
+				// Shows how many of this soul stone are held.
+				count = 0 ;
+				foreach(ProtoSoulStone soulStone in EpicTales.s_Instance.soulStoneInven.Values)
+				{
+					if(soulStone.vnum == mi_Vnum)
+					{
+						count++ ;
+					}
+				}
 				break ;
 			}
 		}
