@@ -562,8 +562,8 @@ public class MagicsocietyPopup : UIPopup
             
            
 
-            // The achievement is advanced by the gem price paid, not by one.
-            EpicTales.s_Instance.AchievementUpdate((int)eACHIEVEMENT.MakeSpellCount,mi_Cash);
+            // The achievement is advanced by one per finished production.
+            EpicTales.s_Instance.AchievementUpdate((int)eACHIEVEMENT.MakeSpellCount,1);
 
             // Clears local production state before SettingPopup so the screen rebuilds as idle
             // from the refreshed server data.
@@ -594,6 +594,7 @@ public class MagicsocietyPopup : UIPopup
         {
             NetworkMgr.Instance.ProcessError(response);
             DBG.Log(response.ReturnCode);
+            mb_MakeNowState = false;
             yield break;
         }
         mb_MakeNowState = false;
