@@ -107,7 +107,7 @@ public class MainMenuCharManager : MonoBehaviour
 		// Earlier heroes and the vnum 207 companion are destroyed first, so calling this again
 		// rebuilds the line-up instead of adding to it.
 		ClearCharList();
-		int[] mainCharVnum = EpicTales.s_Instance.m_mainCharVnum;
+		int[] mainCharVnum = Array.FindAll(EpicTales.s_Instance.m_mainCharVnum, v => v != 0);
 		
 		for(int i = 0; i < mainCharVnum.Length; i++)
 		{
