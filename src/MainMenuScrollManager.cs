@@ -322,6 +322,7 @@ public class MainMenuScrollManager : MonoBehaviour
         }
 
         bMoveScroll = false;
+        bChangeDir = false;
         myScrollRect.enabled = true;
     }
 
