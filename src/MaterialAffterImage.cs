@@ -51,6 +51,7 @@ public class MaterialAffterImage : MonoBehaviour {
                     }
                 }                
             }
+            yield return null;
             // The frame timer advances only once per full pass and ignores the waits, so the loop
             // can run longer than mf_Time.
             Frame += Time.deltaTime;
