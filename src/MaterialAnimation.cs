@@ -40,6 +40,7 @@ public class MaterialAnimation : MonoBehaviour
 
             case UIAnimationState_E.OneShot:
                 {
+                    mf_TargetValue = mf_FromValue;
                     // Play sets mb_AlwaysPlay from its argument, and the reset after it keeps the
                     // shot driven by mb_Start alone.
                     if (mb_OnShotStartAutoPlay)
