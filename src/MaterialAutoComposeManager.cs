@@ -93,10 +93,9 @@ public class MaterialAutoComposeManager : MonoBehaviour {
                                             compose = (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity - EpicTales.s_Instance.itemInven[Vnum].Count));
                                             cmInfo = new ComposeMaterials();
                                             cmInfo.mi_Vnum = entire_itemElement.itemMakeInfoList[child].materialID;
-                                            // Integer division runs before the subtraction.
-                                            // Example: compose 12, own 5, shortfall 3 gives 12 -
-                                            // 5/3 = 12 - 1 = 11.
-                                            cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[entire_itemElement.itemMakeInfoList[child].materialID].Count / (reinforceInfo.EquipUpgradeMaterialList[i].quantity - EpicTales.s_Instance.itemInven[Vnum].Count);
+                                            // The build count is the need less what is owned.
+                                            // Example: compose 12, own 5 gives 12 - 5 = 7.
+                                            cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[entire_itemElement.itemMakeInfoList[child].materialID].Count;
                                             mlst_ComposeMaterial.Add(cmInfo);
                                         }
                                         m_CanReinforce[i] = true;
@@ -240,9 +239,9 @@ public class MaterialAutoComposeManager : MonoBehaviour {
                                         compose = (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity));
                                         cmInfo = new ComposeMaterials();
                                         cmInfo.mi_Vnum = entire_itemElement.itemMakeInfoList[child].materialID;
-                                        // Integer division runs first here too. Example: compose
-                                        // 8, own 3, quantity 2 gives 8 - 3/2 = 7.
-                                        cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[entire_itemElement.itemMakeInfoList[child].materialID].Count / (reinforceInfo.EquipUpgradeMaterialList[i].quantity);
+                                        // The build count is the need less what is owned here too.
+                                        // Example: compose 8, own 3 gives 8 - 3 = 5.
+                                        cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[entire_itemElement.itemMakeInfoList[child].materialID].Count;
                                         mlst_ComposeMaterial.Add(cmInfo);
                                     }
                                     m_CanReinforce[i] = true;
