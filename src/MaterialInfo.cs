@@ -446,6 +446,10 @@ public class MaterialInfo : MonoBehaviour {
         }
         for (int i = 0; i < m_ItemElement.itemMakeInfoList.Count; i++)
         {
+            if (m_ItemElement.itemMakeInfoList[i].materialID == 0)
+            {
+                continue;
+            }
             // Shifts right by 80 for each empty slot out of three so fewer parts stay centered;
             // two parts shift by 80.
             mi_Eff[i].mv3_FixInitPosition += new Vector3(80 * (3 - mi_ViewMtCount), 0, 0);
