@@ -96,7 +96,7 @@ public class MaxFinalAnimation : MonoBehaviour
             {
                 // With m_Time 3 and m_delayTime 1, the fade starts at 1 second left. At 0.5
                 // seconds left, alpha = 1 - 0.5 = 0.5.
-                value = Mathf.Lerp(1f, 0f, 1 - m_fActTime / (m_Time - m_delayTime));
+                value = Mathf.Lerp(1f, 0f, 1 - m_fActTime / m_delayTime);
 
                 m_Sprite.color = new Color(m_Sprite.color.r, m_Sprite.color.g, m_Sprite.color.b, value);
                 if (m_fActTime <= 0)
