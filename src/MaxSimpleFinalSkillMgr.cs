@@ -114,7 +114,7 @@ public class MaxSimpleFinalSkillMgr : MonoBehaviour {
         {
             // While the game is not running, any slow motion is lifted back to 1, while a pause at
             // scale 0 is kept; the countdown is frozen by returning early.
-            if ( Time.timeScale <= 1.0f )
+            if ( Time.timeScale > 0.0f && Time.timeScale <= 1.0f )
             {
                 Time.timeScale = 1.0f;
             }
