@@ -305,8 +305,8 @@ public class MinePopup : UIPopup
             return;
         }
 
-        // mb_Open stays set for the whole request and blocks taps and closing; on an unhandled
-        // error the coroutine exits without clearing it.
+        // mb_Open stays set for the whole request and blocks taps and closing; the coroutine
+        // clears it on every outcome.
         mb_Open = true;
         StartCoroutine("coSendRockinItem");
     }
@@ -406,6 +406,7 @@ public class MinePopup : UIPopup
         {
             NetworkMgr.Instance.ProcessError(_response);
             DBG.Log(_response.ReturnCode);
+            mb_Open = false;
             yield break;
         }
 
