@@ -565,7 +565,7 @@ public class NineUnitSelectPopup : UIPopup
                 StageElement heroStoryStageElement = EpicTales.s_Instance.m_protoDataMgr.heroStoryElementDic[ EpicTales.s_Instance.stageInfo.iMapIdx ].GetStageElement( EpicTales.s_Instance.stageInfo.iStageNum );
 
                 // A positive GroupNo ties the stage to an arena story partner, whose name is
-                // appended. A GroupNo of 0 leaves the previous title text unchanged. The stage
+                // appended. A GroupNo of 0 or less shows the stage number alone. The stage
                 // number is shown modulo 400100, so 400103 displays as 3.
                 if ( heroStoryStageElement.GroupNo > 0 )
                 {
@@ -578,7 +578,7 @@ public class NineUnitSelectPopup : UIPopup
                         }
                     }
                 }
-                else if ( heroStoryStageElement.GroupNo < 0 )
+                else if ( heroStoryStageElement.GroupNo <= 0 )
                 {
                     stageTitleText.text = string.Format( "{0}{1}", Translation.GetStr( 10214 ),( EpicTales.s_Instance.stageInfo.iStageNum % 400100 ) );
                 }
