@@ -116,7 +116,7 @@ public class NonTargetingBullet : BulletBase
 		List<CharObj> correctHitTaret = new List<CharObj>();
 		for (int i = 0; i < hitTargetList.Count; i += 1) 
 		{
-			if (this.hitCheckDictionary.ContainsKey(hitTargetList[i]))
+			if (this.hitCheckDictionary.ContainsKey(hitTargetList[i]) && this.hitCheckDictionary[hitTargetList[i]])
 			{
 				if(hitTargetList[i].gameObject.activeInHierarchy == false || hitTargetList[i].IsInitDone == false) 
 					continue;
