@@ -122,9 +122,9 @@ public class ParabolaBullet : NonTargetingBullet {
         // in the ground plane.
         shotVelocity.z = (aimPosition.z - from.z) / (aimPosition.x - from.x);
 
-        // When aim and launch share x the slope divides by zero; only positive infinity is reset
-        // here.
-        if (shotVelocity.z == Mathf.Infinity)
+        // When aim and launch share x the slope divides by zero; an infinite or undefined slope is
+        // reset here.
+        if (float.IsInfinity(shotVelocity.z) || float.IsNaN(shotVelocity.z))
             shotVelocity.z = 0;
 
         Vector3 tempMarkPos = from;
@@ -618,6 +618,12 @@ public class ParabolaBullet : NonTargetingBullet {
             durationhY = bulletSpeed * Mathf.Sin(Deg45Rad) / g;
 
             bulletSpeed = Mathf.Sqrt(destDistance * g / Mathf.Sin(2 * Deg45Rad));
+
+            shotVelocity.x = bulletSpeed * Mathf.Cos(Deg45Rad);
+            shotVelocity.y = bulletSpeed * Mathf.Sin(Deg45Rad);
+            shotVelocity.z = (aimPosition.z - from.z) / (aimPosition.x - from.x);
+            if (float.IsInfinity(shotVelocity.z) || float.IsNaN(shotVelocity.z))
+                shotVelocity.z = 0;
 
 
             totDeltaTime = 0;
