@@ -159,7 +159,7 @@ public class PartySkillInfoInPopup : MonoBehaviour
                                 // up; for example level 25 at 3 gives 5. Any other value keeps the
                                 // full level.
                                 int order = EpicTales.s_Instance.stageInfo.iStageNum % 400101;
-                                int level = element.roundElement[0].EnemyLevelList[i];
+                                int level = element.roundElement[element.roundElement.Count - 1].EnemyLevelList[i];
                                 if (order == 0 || order == 1)
                                     level = Mathf.CeilToInt(level * 0.1f);
                                 else if (order == 2 || order == 3)
