@@ -139,7 +139,8 @@ public class PortSlotBuyPopup : MonoBehaviour
         {
             NetworkMgr.Instance.ProcessError(portSlotBuy);
             DBG.Log(portSlotBuy.ReturnCode);
-            // On an unhandled error mb_BuyState stays true and further Buy clicks are ignored.
+            // On an unhandled error mb_BuyState is cleared so Buy can be clicked again.
+            mb_BuyState = false;
             yield break;
         }
 
