@@ -1061,7 +1061,7 @@ public class ProtoSkill
                     int count = 0;
                     // Eight in-range picks, drawn with replacement. Out-of-range draws are retried
                     // without counting, so one enemy can fill several of the eight.
-                    while (count < 8)
+                    while (count < 8 && FindFarTargetOne(listB) != null)
                     {
                         int random = Random.Range(0, listB.Count);
                         rObj = listB[random];
@@ -1255,8 +1255,10 @@ public class ProtoSkill
                         SetTargetPos(rObj);
                     }else{
                         rObj = FindNearTargetOne(listB);
-                        objList.Add(rObj);
-                        SetTargetPos(rObj);
+                        if(rObj != null){
+                            objList.Add(rObj);
+                            SetTargetPos(rObj);
+                        }
                     }
                 }
                 else
@@ -1351,7 +1353,7 @@ public class ProtoSkill
                 // val[3] draws, with replacement, from all enemies with no range check. The same
                 // enemy can repeat.
                 int skillReinforce = (int)skillinfo.val[3];
-                if (skillReinforce > 0)
+                if (skillReinforce > 0 && listB.Count > 0)
                 {
                     for (; skillReinforce > 0; skillReinforce--)
                     {
@@ -1506,8 +1508,11 @@ public class ProtoSkill
                 {
                     devilList = new List<CharObj>(listB);
                 }
-                objList.Add(devilList[Random.Range(0, devilList.Count - 1)]);
-                SetTargetPos(objList[0]);
+                if (devilList.Count > 0)
+                {
+                    objList.Add(devilList[Random.Range(0, devilList.Count)]);
+                    SetTargetPos(objList[0]);
+                }
             }
 
             // Any skill branch that set no aim point aims AttackDistance ahead of the caster along
@@ -2229,7 +2234,7 @@ public class ProtoSkill
                     else if (m_eSkillType == eSkillType.PASSIVE)
                     {
                         skillinfo.val[0] = skillData[0].initData + skillData[0].growData * (m_iLevel - 1);
-                        skillinfo.val[1] = skillData[0].initData + skillData[1].growData * (m_iLevel - 1);
+                        skillinfo.val[1] = skillData[1].initData + skillData[1].growData * (m_iLevel - 1);
                     }
                     else if (m_eSkillType == eSkillType.PARTY)
                     {
@@ -2597,14 +2602,14 @@ public class ProtoSkill
                     {
                         skillinfo.buffType = eBuffType.Summon;
                         skillinfo.damage = skillData[0].initData + skillData[0].growData * (m_iLevel - 1);
-                        skillinfo.val[0] = skillData[0].initData + skillData[1].growData * (m_iLevel - 1);
+                        skillinfo.val[0] = skillData[0].initData + skillData[0].growData * (m_iLevel - 1);
                         skillinfo.val[1] = skillData[1].initData + skillData[1].growData * (m_iLevel - 1);
                         skillinfo.time = skillinfo.val[1];
                     }
                     else if (m_eSkillType == eSkillType.AUTO2)
                     {
                         skillinfo.val[0] = skillData[0].initData + skillData[0].growData * (m_iLevel - 1);
-                        skillinfo.val[1] = skillData[0].initData + skillData[1].growData * (m_iLevel - 1);
+                        skillinfo.val[1] = skillData[1].initData + skillData[1].growData * (m_iLevel - 1);
                     }
                     else if (m_eSkillType == eSkillType.PARTY)
                     {
@@ -3192,7 +3197,7 @@ public class ProtoSkill
                         skillinfo.val[0] = skillData[0].initData + skillData[0].growData * (m_iLevel - 1);
                         skillinfo.val[1] = skillData[1].initData + skillData[1].growData * (m_iLevel - 1);
                         skillinfo.val[2] = skillData[2].initData + skillData[2].growData * (m_iLevel - 1);
-                        skillinfo.val[3] = skillData[3].initData + skillData[2].growData * (m_iLevel - 1);
+                        skillinfo.val[3] = skillData[3].initData + skillData[3].growData * (m_iLevel - 1);
                     }
                     else if (m_eSkillType == eSkillType.AUTO1)
                     {
