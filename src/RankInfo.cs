@@ -629,6 +629,12 @@ public class LordInfo : BaseDBInfo, IArenaUser, IUser, IFriendUser, IGuildUser
                 // Table 3 gives the stone cap for the new level, and table 4 gives stones granted
                 // on reaching it. The grant goes through AddShoes, so it can push BlackStone above
                 // the cap.
+                RefreshBlackStoneCount();
+                if (BlackStone >= MaxBlackStone)
+                {
+                    BlackStoneRegenTick = DateTime.UtcNow.Ticks;
+                    BlackStoneTimePassed = 0.0f;
+                }
                 this.MaxBlackStone = EpicTales.s_Instance.m_protoDataMgr.levelElementDic[3].level[LordLevel];
 
                 int maxShoes = EpicTales.s_Instance.m_protoDataMgr.levelElementDic[4].level[LordLevel];        // 4는 Shoes
@@ -851,6 +857,7 @@ public class LordInfo : BaseDBInfo, IArenaUser, IUser, IFriendUser, IGuildUser
     public virtual Boolean AddShoes(Int32 iShoes)
     {
         RefreshBlackStoneCount();
+        Boolean isMax = BlackStone >= MaxBlackStone;
         Int32 TotalShoes = BlackStone + iShoes;
         if (TotalShoes < 0)
         {
@@ -858,12 +865,18 @@ public class LordInfo : BaseDBInfo, IArenaUser, IUser, IFriendUser, IGuildUser
         }
 
         BlackStone = TotalShoes;
+        if (BlackStone < MaxBlackStone && isMax)
+        {
+            BlackStoneRegenTick = DateTime.UtcNow.Ticks;
+            BlackStoneTimePassed = 0.0f;
+        }
         return true;
     }
 
     public virtual Boolean AddSkillGem(Int32 iSkillGem)
     {
         RefreshSkillGemCount();
+        Boolean isMax = SkillGem >= MaxSkillGem;
         Int32 TotalSkillGem = SkillGem + iSkillGem;
         if (TotalSkillGem < 0)
         {
@@ -871,6 +884,11 @@ public class LordInfo : BaseDBInfo, IArenaUser, IUser, IFriendUser, IGuildUser
         }
 
         SkillGem = TotalSkillGem;
+        if (SkillGem < MaxSkillGem && isMax)
+        {
+            SkillGemRegenTick = DateTime.UtcNow.Ticks;
+            SkillGemTimePassed = 0.0f;
+        }
         return true;
     }
 
