@@ -96,7 +96,7 @@ public class ReUseVFX : MonoBehaviour {
 			yield return null;
 			
 			// The countdown halts while a finishing skill is running.
-			if(BattleMgr.s_Instance.m_iFinalSkillTime > 0)
+			if(BattleMgr.s_Instance != null && BattleMgr.s_Instance.m_iFinalSkillTime > 0)
 				continue;
 			_durTime -= UnityEngine.Time.deltaTime;
 			
