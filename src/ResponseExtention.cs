@@ -14,9 +14,10 @@ public static class ResponseExtention
         return StaticCoroutine.StartStaticCoroutine(_WaitUntilDoneWithLoadingBar(baseObj, false));
     }
     /// <summary>
-    /// Loops so the same response is awaited again after a retry popup clears bConnectTry. Only a
-    /// non-negative code or the iPhone network-change path returns to the caller. Any other
-    /// unhandled negative code waits again.
+    /// Loops so the same response is awaited again after a retry popup clears bConnectTry. A
+    /// non-negative code, the iPhone network-change path or any other negative code the server
+    /// answered returns to the caller; a request still Disconnected is awaited again until it is
+    /// sent once the link is back.
     /// </summary>
     public static IEnumerator _WaitUntilDoneWithLoadingBar(ResponseBase baseObj, bool bWithLoadingBar)
     {
@@ -78,6 +79,10 @@ public static class ResponseExtention
                 {
                     yield return null;
                 }
+            }
+            else if (baseObj.IsDone)
+            {
+                yield break;
             }
         }
     }  
