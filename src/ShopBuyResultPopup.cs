@@ -47,6 +47,9 @@ public class OtherResultItem : MonoBehaviour
 
 		if(trophyObj != null)
 			trophyObj.SetActive (false);
+
+		if(addDescObj != null)
+			addDescObj.SetActive (false);
 		// 가격 아이콘 온
 		if(PriceIcon != null)
 			PriceIcon.gameObject.SetActive(true);
