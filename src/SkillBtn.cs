@@ -324,6 +324,7 @@ public class SkillBtn : MonoBehaviour
                 isDown = false;
 
                 BattleMgr.s_Instance.skillDescInfo.HideInfo();
+                BattleMgr.s_Instance.beforeSpeedBattle();
                 return;
             }
         }
