@@ -346,9 +346,13 @@ public class SkillMgr : MonoBehaviour, IDragHandler
 
         if (!bFacePart)
         {
-            // The slider is only disabled here and never re-enabled, so once a model without a
-            // face part is chosen it stays off for every model after it.
+            // The slider is disabled for a model without a face part and enabled again for one
+            // that has it.
             faceSliderObj.interactable = false;
+        }
+        else
+        {
+            faceSliderObj.interactable = true;
         }
 
         charObj.InitSkillEffectPlayer();
