@@ -20,11 +20,11 @@ public class SortAchievement : IComparer<AchievementElement> {
         }
 
         // 일일 미션은 하루에 한번만 받을 수 있게 처리.
-        if (x.MissionType == AchievementType_E.Daily && _xCnt == _yCnt) {
-            if (x.iRewardStep > 0) {
+        if (_xCnt == _yCnt) {
+            if (x.MissionType == AchievementType_E.Daily && x.iRewardStep > 0) {
                 ++_yCnt;
             }
-            if (y.iRewardStep > 0) {
+            if (y.MissionType == AchievementType_E.Daily && y.iRewardStep > 0) {
                 ++_xCnt;
             }
         }
