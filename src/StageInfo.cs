@@ -194,7 +194,7 @@ public class StageInfo
 		round.enemyGrade = ge.stageElement.roundElement[0].EnemyGradeList;
 		round.enemyLevel = ge.stageElement.roundElement[0].EnemyLevelList;
 		round.iRoundNum = ge.stageElement.roundElement[0].RoundNum;
-		round.iBgNum = ge.stageElement.BgmIdx;
+		round.iBgNum = ge.stageElement.roundElement[0].BgNum;
 		round.sBgName = ge.stageElement.roundElement[0].BgName;
 		round.sFrontName = string.Empty;
 		round.fRoundTime = ge.stageElement.roundElement[0].RoundTime;
