@@ -79,7 +79,7 @@ public static class UnityThread
         {
             lock (_lock)
             {
-                _queue.Add(()=> { action.Invoke(); handle.Set(); });
+                _queue.Add(()=> { try { action.Invoke(); } catch (System.Exception e) { Debug.LogException(e); } finally { handle.Set(); } });
             }
 
             handle.WaitOne();

@@ -20,7 +20,7 @@ namespace UnityEngine
 			Console.Error.WriteLine("Error: " + message);
 		}
 
-		internal static void LogException(Exception exception)
+		public static void LogException(Exception exception)
 		{
 			Console.Error.WriteLine("Exception: " + exception);
 		}
