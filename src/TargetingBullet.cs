@@ -32,6 +32,9 @@ public abstract class TargetingBullet : BulletBase
             {              
                 for (int i = 0; i < hitTargetList.Count; i++)
                 {
+                    if (hitTargetList[i] == null)
+                        continue;
+
                     OnExplosiveTrigger(hitTargetList[i]);
                 }
             }
