@@ -395,8 +395,8 @@ public class TownPopup : UIPopup
 		}
 		else
 		{
-			// Known codes show a message and then release the touch lock; for the default case,
-			// yield break skips the release, so mb_Production stays true.
+			// Known codes show a message and then release the touch lock; the default case also
+			// releases it after reporting the error.
 			switch ( response.ReturnCode )
 			{
 			case 63:
@@ -414,8 +414,8 @@ public class TownPopup : UIPopup
 			default:
 				NetworkMgr.Instance.ProcessError (response);
 				DBG.Log(response.ReturnCode);
-				// Leaves the coroutine with the lock still held.
-				yield break;
+				// Continues on to release the lock.
+				break;
 			}
 		}
 
@@ -580,12 +580,12 @@ public class TownPopup : UIPopup
 			default:
 				NetworkMgr.Instance.ProcessError (response);
 				DBG.Log(response.ReturnCode);
-				yield break;
+				break;
 			}
 		}
 
-		// Not reached on the default error path, so mb_GetItem stays true after an unknown error
-		// and blocks later collect taps.
+		// Reached on every path, including the default error path, so later collect taps are
+		// accepted again.
 		mb_GetItem = false;
 	}
 	
