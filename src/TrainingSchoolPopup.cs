@@ -435,7 +435,7 @@ public class TrainingSlotInfo
         while (true)
         {
             doneCount++;
-            if (total - needTimeComplete(doneCount) <= 0f)
+            if (doneCount >= destTrainingPoint || total - needTimeComplete(doneCount) <= 0f)
             {
                 if(doneCount > donePoint)
                 {
@@ -676,7 +676,7 @@ public class TrainingSchoolPopup : UIPopup
         }
 
         // Each slot is checked for the same hero before any slot is chosen, so a hero is never put
-        // in two slots. Unlike HasEmptySlot, this loop does not skip locked slots.
+        // in two slots. Like HasEmptySlot, this loop skips locked slots.
         for (int i = 0; i < EpicTales.s_Instance.trainingProductionDic.Count; i++)
         {
             var targetSlot = EpicTales.s_Instance.trainingProductionDic[i];
@@ -686,7 +686,7 @@ public class TrainingSchoolPopup : UIPopup
                 SettingPopup();
                 return;
             }
-            else if (targetSlot.HeroID == 0 && t_SetCell == -1 && t_SetFlag == false)
+            else if (targetSlot.HeroID == 0 && targetSlot.LockOpen && t_SetCell == -1 && t_SetFlag == false)
             {
                 t_SetCell = i;
                 t_SetFlag = true;
@@ -816,8 +816,11 @@ public class TrainingSchoolPopup : UIPopup
 
     private void OnRecvDoneTraining(SvrProductionTraining recvArg, HeroInfo recvHero, short trainingCount)
     {
-        // recvArg.Slot is read with no null check, so the path that passes null for an offline
-        // client throws here.
+        // A null result, passed when the client is offline, has no slot to finish.
+        if (recvArg == null)
+        {
+            return;
+        }
         DoneTrainingDetailPoup(recvArg, recvHero, recvArg.Slot, trainingCount);
 
         for (int i = 0; i < trainingCount; i++)
@@ -928,7 +931,7 @@ public class TrainingSchoolPopup : UIPopup
         else
         {
             DBG.LogError("not connected netwrok");
-            OnRecvDoneTraining(null, null, 0);
+            OnRecvOpenSlot(null, EpicTales.s_Instance.m_iGem);
         }
     }
 
@@ -948,8 +951,8 @@ public class TrainingSchoolPopup : UIPopup
 
     private void OnRecvOpenSlot(SvrProductionTraining recvArg, int newGem)
     {
-        // Reads recvArg.Slot before the null check below, so a null result throws here first.
-        TrainingSlotInfo slotInfo = new TrainingSlotInfo(EpicTales.s_Instance.trainingProductionDic[recvArg.Slot]);
+        // A null result, passed when the client is offline, leaves the slot as it is.
+        TrainingSlotInfo slotInfo = recvArg != null ? new TrainingSlotInfo(EpicTales.s_Instance.trainingProductionDic[recvArg.Slot]) : null;
 
         if (recvArg != null)
         {
