@@ -132,9 +132,11 @@ public class UICreateCharObj : MonoBehaviour {
         if (m_HeroObjectDic.ContainsKey(mi_SelectHero) == false) {
             // Once the cache holds 20 objects, one entry is evicted. The loop breaks right after
             // Remove, which keeps the enumerator from being used after the dictionary changes. The
-            // entry removed is whichever one the enumeration yields first.
+            // entry removed is the first one the enumeration yields, other than the companion.
             if(m_HeroObjectDic.Count >= 20) {
                 foreach(KeyValuePair<int, GameObject> obj in m_HeroObjectDic) {
+                    if (obj.Key == 1207)
+                        continue;
                     GameObject.DestroyObject(obj.Value);
                     m_HeroObjectDic.Remove(obj.Key);
                     break;
@@ -197,9 +199,12 @@ public class UICreateCharObj : MonoBehaviour {
 
                 m_EmilyCharObj.InitSkillEffectPlayer();
 
-                // This Add throws if the companion's vnum is already cached. One hero from the
-                // pair may be evicted while the companion stays in the cache.
-                m_HeroObjectDic.Add(this.m_EmilyCharObj.m_iVnum, mg_EmilyObj);
+                // A companion already in the cache is destroyed and replaced by this one. One hero
+                // from the pair may be evicted while the companion stays in the cache.
+                if (m_HeroObjectDic.ContainsKey(this.m_EmilyCharObj.m_iVnum)) {
+                    GameObject.Destroy(m_HeroObjectDic[this.m_EmilyCharObj.m_iVnum]);
+                }
+                m_HeroObjectDic[this.m_EmilyCharObj.m_iVnum] = mg_EmilyObj;
 
                 this.m_EmilyCharObj.shadowTransHide();
             }
