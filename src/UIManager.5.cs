@@ -130,6 +130,7 @@ public partial class UIManager : MonoBehaviour
 
 		  
 		case MENUNAME_E.HeroSelectCanvas:
+			if (m_HeroSelectCanvas == null)
 			{
 				GameObject obj = BundleResources.Load (ms_MenuRoot + MenuKind.ToString ()) as GameObject;
 				GameObject menuGameObject = (GameObject)Instantiate (obj, mv3_UICreatePos, Quaternion.identity);
