@@ -5,7 +5,7 @@ using ProtoBuf.Meta;
 using System.Collections.Generic;
 
 /// <summary>
-/// One act entry on the world map; idx is the position in the sorted adventure keys.
+/// One act entry on the world map; idx is the position on the current page of the sorted adventure keys.
 /// </summary>
 public class WorldMapActCell : MonoBehaviour
 {
@@ -29,14 +29,15 @@ public class WorldMapActCell : MonoBehaviour
     {
         myIdx = idx;
         
-        // Keys are sorted so that idx matches the order used by WorldMapBtnManager.SetActCells.
+        // Keys are sorted so that idx plus the page offset matches the order used by WorldMapBtnManager.SetActCells.
         List<int> keys = new List<int>(EpicTales.s_Instance.m_protoDataMgr.adventureElementDic.Keys);
         keys.Sort();
+        int keyIdx = idx + UIManager.s_Instance.m_WorldMapMenu.btnManager.actLevel;
         
         // Only the act's first stage is checked to decide whether the act is locked.
-        StageElement data = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[idx]].stageElement[0];
+        StageElement data = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[keyIdx]].stageElement[0];
         
-        actText.text = Translation.GetStr(EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[idx]].ActNameID);
+        actText.text = Translation.GetStr(EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[keyIdx]].ActNameID);
 
         // 일단 15막 이상이면 텍스트 컬러 변경
         if (myIdx + 1 > 14) // 14
@@ -50,7 +51,7 @@ public class WorldMapActCell : MonoBehaviour
         actText.color = bIng ? ingColor : defColor;
         
         // Because of the early return, the second condition here can never be true.
-        if (EpicTales.s_Instance.GetAdventureClear(keys[myIdx], data.StageNum) != eAdventureClear.NotClear
+        if (EpicTales.s_Instance.GetAdventureClear(keys[keyIdx], data.StageNum) != eAdventureClear.NotClear
             || myIdx + 1 > 15) // 15
         {
             lockImage.gameObject.SetActive(true);
@@ -81,23 +82,24 @@ public class WorldMapActCell : MonoBehaviour
 
         List<int> keys = new List<int>(EpicTales.s_Instance.m_protoDataMgr.adventureElementDic.Keys);
         keys.Sort();
+        int keyIdx = myIdx + UIManager.s_Instance.m_WorldMapMenu.btnManager.actLevel;
         
-        StageElement data = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[myIdx]].stageElement[0];
+        StageElement data = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[keyIdx]].stageElement[0];
 
         // Each check calls GetAdventureClear again; all three calls read the same act and stage.
-        if (EpicTales.s_Instance.GetAdventureClear(keys[myIdx], data.StageNum) == eAdventureClear.NotClear ||
-            EpicTales.s_Instance.GetAdventureClear(keys[myIdx], data.StageNum) == eAdventureClear.NotOpen)
+        if (EpicTales.s_Instance.GetAdventureClear(keys[keyIdx], data.StageNum) == eAdventureClear.NotClear ||
+            EpicTales.s_Instance.GetAdventureClear(keys[keyIdx], data.StageNum) == eAdventureClear.NotOpen)
         {// 깰 수 없어
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
             UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(411));
             return;
         }
 
-        if (EpicTales.s_Instance.GetAdventureClear(keys[myIdx], data.StageNum) == eAdventureClear.NotReqLv)
+        if (EpicTales.s_Instance.GetAdventureClear(keys[keyIdx], data.StageNum) == eAdventureClear.NotReqLv)
         {// 깰 수 없어
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
             UIManager.s_Instance.m_NoticePopup.Setting(string.Format(Translation.GetStr(396),
-                EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[myIdx]].RequireLv));
+                EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[keys[keyIdx]].RequireLv));
             return;
         }
 

@@ -459,7 +459,7 @@ namespace Game.Tests
 
 		// Every act holds its twelve stages: with the stages opened by the GM menu, the party popup shows the stage's
 		// enemy power, the first hero step's first act shows 36/36 crowns and its act crown reward is taken once (a second
-		// tap refused in words), and the world map's eighth act opened from the hero step is the step's eighth.
+		// tap refused in words), and the world map's second act opened from the hero step is the step's second.
 		[Fact]
 		public void AHeroStepActHoldsItsCrownsAndItsRewardIsTakenOnce()
 		{
@@ -487,8 +487,8 @@ namespace Game.Tests
 				UIManager.s_Instance.AllPopupHide();
 				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
 				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_WorldMapMenu.gameObject.activeInHierarchy));
-				Run.Taps.Do("WorldMapActCell[7].ClickAct");
-				Assert.Equal("영웅 1단계 8막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
+				Run.Taps.Do("WorldMapActCell[1].ClickAct");
+				Assert.Equal("영웅 1단계 2막", UIManager.s_Instance.m_AdventureMenu.mapPanelTitle.text);
 				// the elite page shows none of the hero step's crowns
 				Run.Taps.Do("AdventureMenu.ClickEliteStageBtn");
 				Assert.False(UIManager.s_Instance.m_AdventureMenu.heroCrownNumText.gameObject.activeInHierarchy);
