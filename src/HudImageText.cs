@@ -169,7 +169,7 @@ public class HudImageText : HudText
                 this.mUnused.RemoveAt(this.mUnused.Count - 1);
                 imgEntry.time = TimeManager.realtimeSinceStartup;
                 imgEntry.offset = 0f;
-                if (this.hudMgr.charObj.bAbyssBoss)
+                if (this.hudMgr.charObj != null && this.hudMgr.charObj.bAbyssBoss)
                 {
                     // Spreads numbers horizontally by up to 200 units either side so many hits on
                     // the same character do not stack exactly.
@@ -214,7 +214,7 @@ public class HudImageText : HudText
         gridLayoutGroup.constraint = GridLayoutGroup.Constraint.FixedRowCount;
         gridLayoutGroup.constraintCount = 1;
         imgEntry2.numSprite = autoMakeSpriteNumber;
-        if (this.hudMgr.charObj.bAbyssBoss)
+        if (this.hudMgr.charObj != null && this.hudMgr.charObj.bAbyssBoss)
         {
             imgEntry2.randomX = UnityEngine.Random.Range(-200f, 200f);
         }
