@@ -974,5 +974,53 @@ namespace Game.Tests
 				Assert.Equal(100, EpicTales.s_Instance.baseObjDic[1].m_HeroStoryHp);
 			});
 		}
+
+		// a shown object's handler, tapped as the player would
+		static void TapShown<T>(string line) where T : Component
+		{
+			T shown = UnityEngine.Object.FindObjectOfType<T>();
+			if (shown != null && shown.gameObject.activeInHierarchy)
+				Run.Taps.Do(line);
+		}
+
+		// In the tutorial battle's second round hero 203's prompted final skill is held, then released far from Dason,
+		// the hero it must aim at: the hold is cancelled and the battle runs on at its speed.
+		[Fact]
+		public void ATutorialSkillHoldReleasedOffItsTargetLetsTheBattleRunOn()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.MakeLord();
+				// the second round's monster is the stronger 3003, so the round still runs when the prompt shows
+				EpicTales.s_Instance.m_protoDataMgr.tutorialElementDic[0].stageElement[0].roundElement[1].EnemyIDList[0] = 3003;
+				int frame = 0;
+				Assert.True(TestGame.RunUntil(() =>
+				{
+					BattleMgr battle = BattleMgr.s_Instance;
+					return battle != null && battle.IsPlaying() && battle.m_HeroCharList != null && battle.m_HeroCharList[2] != null
+						&& battle.m_HeroCharList[2].bTutoSkill && battle.m_HeroCharList[2].IsMaxMana() && !battle.m_HeroCharList[2].IsRun();
+				}, () =>
+				{
+					if (++frame % 20 != 0)
+						return;
+					TapShown<GameStory>("GameStory.ClickStoryStepSkip");
+					TapShown<TutorialPanelMgr>("TutorialPanelMgr.Click");
+					TapShown<NextStageBtn>("NextStageBtn.OnClick");
+				}));
+				BattleMgr tutorial = BattleMgr.s_Instance;
+				CharObj hero = tutorial.m_HeroCharList[2];
+				Assert.Equal(203, hero.m_iVnum);
+				SkillBtn skillBtn = tutorial.skillUIMgrList[2].skillBtn[1];
+
+				skillBtn.Down();
+				Assert.Equal(0f, Time.timeScale);
+				// the finger dragged 5 units away from Dason
+				hero.targetPos = new Vector3(tutorial.m_HeroCharList[0].transform.position.x + 5f, 0f, tutorial.m_HeroCharList[0].transform.position.z);
+				skillBtn.Up();
+
+				Assert.Null(tutorial.finalChar);
+				Assert.NotEqual(0f, Time.timeScale);
+			});
+		}
 	}
 }
