@@ -1022,5 +1022,26 @@ namespace Game.Tests
 				Assert.NotEqual(0f, Time.timeScale);
 			});
 		}
+
+		// An arena battle at double speed with half a second left on its clock: a frame of one real second runs the
+		// clock out, and the time-out is the loss (every hero falls).
+		[Fact]
+		public void AnArenaClockRunOutAtDoubleSpeedIsTheLoss()
+		{
+			TestGame.End();
+			BattleMgr battle = MakeBattle();
+			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 1000f, 100f);
+			MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			Play(battle);
+
+			Time.timeScale = 2f;
+			battle.fRoundTime = 0.5f;
+			typeof(BattleMgr).GetField("lastRealTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(battle, TimeManager.realtimeSinceStartup - 1f);
+			battle.CheckGameState();
+			Time.timeScale = 1f;
+
+			Assert.True(battle.fRoundTime < 0f);
+			Assert.True(hero.IsDead());
+		}
 	}
 }
