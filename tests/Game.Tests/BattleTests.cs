@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -1042,6 +1043,29 @@ namespace Game.Tests
 
 			Assert.True(battle.fRoundTime < 0f);
 			Assert.True(hero.IsDead());
+		}
+
+		// A skill that picks eight random enemies within its range, with the one enemy beyond that range, picks none
+		// and ends, where the draws left uncounted kept it drawing for ever.
+		[Fact]
+		public void EightRandomPicksWithNoEnemyInRangeEnd()
+		{
+			BattleMgr battle = MakeBattle();
+			GameObject camera = NewObject("Main Camera", true);
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			DaehoObj daeho = MakeChar<DaehoObj>(c_HeroVnum, 0, 1000f, 100f);
+			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			Play(battle);
+			monster.transform.position = daeho.transform.position + new Vector3(5f, 0f, 0f);
+
+			ProtoSkill auto2 = daeho.baseObj.GetSkill(eSkillType.AUTO2);
+			auto2.m_iTargetType = (int)eTargetType.RandomEnem8;
+			auto2.m_fTargetRange = 2f;
+			Task<List<CharObj>> pick = Task.Run(() => auto2.GetHitPlayer(monster, battle.arrPlayerList, battle.arrMonsterList));
+
+			Assert.True(pick.Wait(5000));
+			Assert.Empty(pick.Result);
 		}
 	}
 }
