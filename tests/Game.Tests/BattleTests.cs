@@ -1045,15 +1045,21 @@ namespace Game.Tests
 			Assert.True(hero.IsDead());
 		}
 
+		// The camera that a skill's targeting reads: enemies 10.5 or more from it on x are out of view.
+		static void MakeMainCamera()
+		{
+			GameObject camera = NewObject("Main Camera", true);
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+		}
+
 		// A skill that picks eight random enemies within its range, with the one enemy beyond that range, picks none
 		// and ends, where the draws left uncounted kept it drawing for ever.
 		[Fact]
 		public void EightRandomPicksWithNoEnemyInRangeEnd()
 		{
 			BattleMgr battle = MakeBattle();
-			GameObject camera = NewObject("Main Camera", true);
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
+			MakeMainCamera();
 			DaehoObj daeho = MakeChar<DaehoObj>(c_HeroVnum, 0, 1000f, 100f);
 			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
 			Play(battle);
@@ -1066,6 +1072,24 @@ namespace Game.Tests
 
 			Assert.True(pick.Wait(5000));
 			Assert.Empty(pick.Result);
+		}
+
+		// A skill of target type 31 (a Devil enemy, else any) with the one enemy out of view picks none, where the
+		// empty pool's first entry was read and threw.
+		[Fact]
+		public void ADevilPickWithNoEnemyInViewPicksNone()
+		{
+			BattleMgr battle = MakeBattle();
+			MakeMainCamera();
+			DaehoObj daeho = MakeChar<DaehoObj>(c_HeroVnum, 0, 1000f, 100f);
+			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			Play(battle);
+			monster.transform.position = new Vector3(20f, 0f, 0f);
+
+			ProtoSkill auto2 = daeho.baseObj.GetSkill(eSkillType.AUTO2);
+			auto2.m_iTargetType = 31;
+
+			Assert.Empty(auto2.GetHitPlayer(monster, battle.arrPlayerList, battle.arrMonsterList));
 		}
 	}
 }
