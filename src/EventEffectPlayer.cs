@@ -539,7 +539,10 @@ public class EventEffectPlayer : MonoBehaviour
 				Fx_ParentDummy fx = null;
 				if (reuseVFX != null)
 					fx = reuseVFX.fxParentDummy;
-				fx = fx ?? effTransform.gameObject.AddComponent<Fx_ParentDummy>();
+				if (fx == null)
+					fx = effTransform.GetComponent<Fx_ParentDummy>();
+				if (fx == null)
+					fx = effTransform.gameObject.AddComponent<Fx_ParentDummy>();
 				fx.ParentDummy = defaultTrans;
 				fx.ParentObj = defaultObj;
 				fx.bDeadDestroy = bDeadDestroy;
