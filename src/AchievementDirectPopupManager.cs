@@ -100,9 +100,8 @@ public class AchievementDirectPopupManager : MonoBehaviour
                 break;
             }
 
-            // Divided by timeScale to count real time; a timeScale of zero would make this
-            // infinite.
-            waitTime += Time.smoothDeltaTime / Time.timeScale;
+            // Unscaled delta time counts real time, also while timeScale is 0.
+            waitTime += Time.unscaledDeltaTime;
             yield return null;
         }
     }
