@@ -1091,5 +1091,27 @@ namespace Game.Tests
 
 			Assert.Empty(auto2.GetHitPlayer(monster, battle.arrPlayerList, battle.arrMonsterList));
 		}
+
+		// A heal skill's bullet (its target type draws from the caster's side), started on the caster, takes in
+		// characters of that side in flight, never the enemies.
+		[Fact]
+		public void AnAllyTargetingSkillsBulletTakesInNoEnemies()
+		{
+			BattleMgr battle = MakeBattle();
+			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 1000f, 100f);
+			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			Play(battle);
+
+			ProtoSkill heal = hero.baseObj.GetSkill(eSkillType.AUTO2);
+			heal.m_iTargetType = (int)eTargetType.LowHPAlly;
+			NonTargetingBullet bullet = NewObject("Bullet", true).AddComponent<NonTargetingBullet>();
+			bullet.attacker = hero;
+			bullet.skillArg = heal;
+			bullet.aimPosition = new Vector3(10f, 0f, 0f);
+			bullet.hitTargetList = new List<CharObj> { hero };
+			EngineHost.RunFrame(0.02f);
+
+			Assert.DoesNotContain(monster, bullet.hitTargetList);
+		}
 	}
 }
