@@ -1113,5 +1113,35 @@ namespace Game.Tests
 
 			Assert.DoesNotContain(monster, bullet.hitTargetList);
 		}
+
+		// A continual bullet's tick passes over an emptied entry of its target list (a character gone from the
+		// battle): the area kind hits the others, the shooting kind counts its tick.
+		[Fact]
+		public void AContinualBulletsTickPassesOverAnEmptyTarget()
+		{
+			BattleMgr battle = MakeBattle();
+			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 1000f, 100f);
+			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			Play(battle);
+
+			List<CharObj> hits = new List<CharObj>();
+			ContinualBullet area = NewObject("AreaBullet", true).AddComponent<ContinualBullet>();
+			area.isShootingType = false;
+			area.hitTargetList = new List<CharObj> { null, monster };
+			ContinualBullet shooting = NewObject("ShootingBullet", true).AddComponent<ContinualBullet>();
+			shooting.continualVFX = NewObject("ShootingVfx", true);
+			shooting.hitTargetList = new List<CharObj> { null };
+			foreach (ContinualBullet bullet in new[] { area, shooting })
+			{
+				bullet.transform.position = monster.transform.position;
+				bullet.attacker = hero;
+				bullet.isHitFirstTick = true;
+				bullet.hitEventAction = (target, skill, index) => { hits.Add(target); return true; };
+			}
+			EngineHost.RunFrame(0.02f);
+
+			Assert.Equal(new List<CharObj> { monster }, hits);
+			Assert.Equal(1, shooting.currentLoopIndex);
+		}
 	}
 }
