@@ -618,5 +618,34 @@ namespace Game.Tests
 				Assert.Equal("확인", guide.okText.text);
 			});
 		}
+
+		// With acts 1 and 2 cleared but not the elite act 1, the elite act 1's next page is refused with the previous
+		// act's notice; the world map then shows the elite tier's page (ActLevel), its acts named as the elite's
+		[Fact]
+		public void TheEliteNextPageIsRefusedUntilItsActIsClearedAndTheWorldMapNamesTheEliteActs()
+		{
+			TestGame.WithServers(server =>
+			{
+				TestGame.NewLordAtMainMenu();
+				TestGame.OpenStages(2, 12);
+				Run.Taps.Do("OptionPopup.HidePopup");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				Run.Taps.Do("WorldMapActCell[0].ClickAct");
+				Run.Taps.Do("AdventureMenu.ClickEliteStageBtn");
+				AdventureMenu adventure = UIManager.s_Instance.m_AdventureMenu;
+				Assert.Equal(adventure.adventureMaxActNum, adventure.currentActNum);
+
+				Run.Taps.Do("AdventureMenu.ClickNextPageBtn");
+				Assert.Equal(adventure.adventureMaxActNum, adventure.currentActNum);
+				Assert.Equal(Translation.GetStr(395), UIManager.s_Instance.m_NoticePopup.mt_Msg.text);
+
+				UIManager.s_Instance.AllPopupHide();
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MenuBackBtnCanvas.ClickBack");
+				Run.Taps.Do("MainMenuLowBtnManager.ClickAdventureMenu");
+				int eliteAct = EpicTales.s_Instance.m_protoDataMgr.adventureElementDic[1101].ActNameID;
+				Assert.Equal(Translation.GetStr(eliteAct), UIManager.s_Instance.m_WorldMapMenu.btnManager.actCellList[0].actText.text);
+			});
+		}
 	}
 }
