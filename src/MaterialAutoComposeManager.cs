@@ -132,7 +132,7 @@ public class MaterialAutoComposeManager : MonoBehaviour {
                                                     compose = (child_itemElement.itemMakeInfoList[child2].quantity * (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity - EpicTales.s_Instance.itemInven[Vnum].Count)));
                                                     cmInfo = new ComposeMaterials();
                                                     cmInfo.mi_Vnum = child_itemElement.itemMakeInfoList[child2].materialID;
-                                                    cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child_itemElement.itemMakeInfoList[child2].materialID].Count / (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity - EpicTales.s_Instance.itemInven[Vnum].Count));
+                                                    cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child_itemElement.itemMakeInfoList[child2].materialID].Count;
                                                     mlst_ComposeMaterial.Add(cmInfo);
                                                 }
                                                 m_CanReinforce[i] = true;
@@ -170,7 +170,7 @@ public class MaterialAutoComposeManager : MonoBehaviour {
                                                             compose = (child2_itemElement.itemMakeInfoList[child3].quantity * (child_itemElement.itemMakeInfoList[child2].quantity * (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity - EpicTales.s_Instance.itemInven[Vnum].Count))));
                                                             cmInfo = new ComposeMaterials();
                                                             cmInfo.mi_Vnum = child2_itemElement.itemMakeInfoList[child3].materialID;
-                                                            cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child2_itemElement.itemMakeInfoList[child3].materialID].Count / (child_itemElement.itemMakeInfoList[child2].quantity * (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity - EpicTales.s_Instance.itemInven[Vnum].Count)));
+                                                            cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child2_itemElement.itemMakeInfoList[child3].materialID].Count;
                                                             mlst_ComposeMaterial.Add(cmInfo);
                                                         }
                                                         m_CanReinforce[i] = true;
@@ -273,7 +273,7 @@ public class MaterialAutoComposeManager : MonoBehaviour {
                                                 compose = (child_itemElement.itemMakeInfoList[child2].quantity * (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity)));
                                                 cmInfo = new ComposeMaterials();
                                                 cmInfo.mi_Vnum = child_itemElement.itemMakeInfoList[child2].materialID;
-                                                cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child_itemElement.itemMakeInfoList[child2].materialID].Count / (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity));
+                                                cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child_itemElement.itemMakeInfoList[child2].materialID].Count;
                                                 mlst_ComposeMaterial.Add(cmInfo);
                                             }
                                             m_CanReinforce[i] = true;
@@ -307,7 +307,7 @@ public class MaterialAutoComposeManager : MonoBehaviour {
                                                         compose = (child2_itemElement.itemMakeInfoList[child3].quantity * (child_itemElement.itemMakeInfoList[child2].quantity * (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity))));
                                                         cmInfo = new ComposeMaterials();
                                                         cmInfo.mi_Vnum = child2_itemElement.itemMakeInfoList[child3].materialID;
-                                                        cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child2_itemElement.itemMakeInfoList[child3].materialID].Count / (child_itemElement.itemMakeInfoList[child2].quantity * (entire_itemElement.itemMakeInfoList[child].quantity * (reinforceInfo.EquipUpgradeMaterialList[i].quantity)));
+                                                        cmInfo.mi_ComposeCount = compose - EpicTales.s_Instance.itemInven[child2_itemElement.itemMakeInfoList[child3].materialID].Count;
                                                         mlst_ComposeMaterial.Add(cmInfo);
                                                     }
                                                     m_CanReinforce[i] = true;
