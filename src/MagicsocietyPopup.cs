@@ -687,6 +687,7 @@ public class MagicsocietyPopup : UIPopup
         {
             NetworkMgr.Instance.ProcessError(response);
             DBG.Log(response.ReturnCode);
+            mb_MakeState = false;
             yield break;
         }
         mb_MakeState = false;
@@ -760,6 +761,7 @@ public class MagicsocietyPopup : UIPopup
         {
             NetworkMgr.Instance.ProcessError(response);
             DBG.Log(response.ReturnCode);
+            mb_MakeCancelState = false;
             yield break;
         }
         mb_MakeCancelState = false;
@@ -844,6 +846,7 @@ public class MagicsocietyPopup : UIPopup
         {
             NetworkMgr.Instance.ProcessError(response);
             DBG.Log(response.ReturnCode);
+            mb_GetItemState = false;
             yield break;
         }
         mb_GetItemState = false;
