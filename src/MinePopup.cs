@@ -423,8 +423,8 @@ public class MinePopup : UIPopup
 
     public void ClickResetMine()
     {
-        // Flag blocks repeat taps while a reset request is pending; handled errors clear it,
-        // unhandled ones leave it set.
+        // Flag blocks repeat taps while a reset request is pending; the coroutine clears it on
+        // every outcome.
         if (mb_SendResetMine)
             return;
 
@@ -471,6 +471,7 @@ public class MinePopup : UIPopup
         {
             NetworkMgr.Instance.ProcessError(response);
             DBG.Log(response.ReturnCode);
+            mb_SendResetMine = false;
             yield break;
         }
 
