@@ -163,7 +163,8 @@ public class PortItemBuyPopup : MonoBehaviour
         {
             NetworkMgr.Instance.ProcessError(portItemBye);
             DBG.Log(portItemBye.ReturnCode);
-            // On an unhandled error mb_BuyState stays true and later Buy clicks are ignored.
+            // On an unhandled error mb_BuyState is cleared so Buy can be clicked again.
+            mb_BuyState = false;
             yield break;
         }
 
