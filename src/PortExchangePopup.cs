@@ -286,8 +286,8 @@ public class PortExchangePopup : MonoBehaviour
         {
             NetworkMgr.Instance.ProcessError(portExchange);
             DBG.Log(portExchange.ReturnCode);
-            // On an unhandled error the in-flight flag stays set, so further OK clicks are ignored
-            // until the state is reset.
+            // On an unhandled error the in-flight flag is cleared so OK can be clicked again.
+            mb_ExchangeState = false;
             yield break;
         }
 
