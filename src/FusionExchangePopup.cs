@@ -202,6 +202,13 @@ public class FusionExchangePopup : UIPopup
 		var response = NetworkMgr.GameServer.SendOPREncrypted<SvrProductionFusion, int>("sendProductionFusionUpgrade",mi_Index,mi_SelectCount);
 		yield return response.WaitUntilDoneWithLoadingBar();
 
+		// A failed request plays no effect, so escape is released here; on success SettingMenu
+		// releases it after the effect.
+		if (!response.IsSucceeded && GoodsCanvas.s_Instance != null)
+		{
+			GoodsCanvas.s_Instance.bNotClickEscape = false;
+		}
+
 		if (response.IsSucceeded == true)
 		{
 			EpicTales.s_Instance.SetProductionInfo(response.Result1);
