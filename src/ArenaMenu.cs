@@ -190,7 +190,8 @@ public class ArenaMenu : UIMenu
 
             for (int i = 0; i < battlePartnerStore.Length; ++i)
             {
-                battlePartnerStore[i].LayoutCellInfo(partners[i]);
+                if (battlePartnerStore[i] != null)
+                    battlePartnerStore[i].LayoutCellInfo(partners[i]);
             }
         }
     }
@@ -467,7 +468,8 @@ public class ArenaMenu : UIMenu
         {
             for (int i = 0; i < battlePartnerStore.Length; ++i)
             {
-                battlePartnerStore[i].LayoutCellInfo(partners[i]);
+                if (battlePartnerStore[i] != null)
+                    battlePartnerStore[i].LayoutCellInfo(partners[i]);
             }
         }
     }
