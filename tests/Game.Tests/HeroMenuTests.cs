@@ -699,5 +699,31 @@ namespace Game.Tests
 				Assert.Equal(10, EpicTales.s_Instance.itemInven[60002].Count);
 			});
 		}
+
+		// The last item of a tab sold, the list is empty: the item's panel is hidden and the empty tab's background shown
+		[Fact]
+		public void TheLastItemOfATabSoldLeavesTheTabEmpty()
+		{
+			Play(() =>
+			{
+				OpenFood();
+				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
+				Run.Taps.Do("GMMenu.GMAddInvenItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
+				Run.Taps.Do("InventoryMenu.ClickKindBtn 5");
+				InventoryMenu menu = UIManager.s_Instance.m_InventoryMenu;
+				Assert.True(menu.mg_LeftMenu[2].activeSelf);
+				Run.Taps.Do("InventoryEquipItem.ClickSell");
+				Run.Taps.Do("ItemSellPopup.ClickSell");
+				Assert.True(TestGame.RunUntil(() => menu.m_ReuseableScroller.Count == 0));
+				Assert.False(menu.mg_LeftMenu[2].activeSelf);
+				Assert.True(menu.mg_NotHaveBG.activeSelf);
+			});
+		}
+
 	}
 }
