@@ -725,5 +725,26 @@ namespace Game.Tests
 			});
 		}
 
+		// Equip tapped in the legend keep list before a row is picked does nothing, and the row picked then is kept
+		[Fact]
+		public void ALegendKeepTappedBeforeARowIsPickedTakesTheRowPickedThen()
+		{
+			Play(() =>
+			{
+				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
+				Run.Taps.Do("GMMenu.GMAddInvenItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101)));
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipKeep");
+				Run.Taps.Do("LegendEquipKeepCell.ClickVoid");
+				Run.Taps.Do("LegendEquipInvenPopup.ClickEquip");
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("LegendEquipInvenCell.Click");
+				Run.Taps.Do("LegendEquipInvenPopup.ClickEquip");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[1].equipSlot[4].Vnum == 20101));
+			});
+		}
 	}
 }
