@@ -330,5 +330,21 @@ namespace Game.Tests
 				Assert.False(popup.confirmItemInfo.gameObject.activeInHierarchy);
 			});
 		}
+
+		// The gold ladder's confirm shows its purchases left; the next gold bundle's confirm, in the same popup, does not
+		[Fact]
+		public void TheGoldLaddersPurchasesLeftShowOnlyOnItsOwnConfirm()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickShopMenu", () =>
+			{
+				Run.Taps.Do("ShopMenu.ChangeShop " + (int)ShopType.Gold);
+				Run.Taps.Do("ShopCell[0].Click 0");
+				OtherResultItem confirm = UIManager.s_Instance.m_ShopBuyResultPopup.confirmMgr;
+				Assert.True(confirm.addDescObj.activeSelf);
+				Run.Taps.Do("ShopBuyResultPopup.HidePopup");
+				Run.Taps.Do("ShopCell[1].Click 0");
+				Assert.False(confirm.addDescObj.activeSelf);
+			});
+		}
 	}
 }
