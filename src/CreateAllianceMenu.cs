@@ -74,7 +74,7 @@ public class CreateAllianceMenu : MonoBehaviour
     {
         // The level 10 and gold 200000 shown here must match the limits checked in CreateAlliance.
         // For example, 200000.ToString("n0") gives "200,000" under an English culture.
-        createInfoText.text = string.Format(Translation.GetStr(4071), 10, 200000.ToString("n0"));
+        createInfoText.text = string.Format(Translation.GetStr(4071), Const.c_iCreateGuildLevel, Const.c_iCreateGuildGold.ToString("n0"));
     }
 
     public void SelectGuildMark(int markNum)
@@ -97,14 +97,14 @@ public class CreateAllianceMenu : MonoBehaviour
     {
         // Checks run in this order: lord level, gold, name, join level. The first failure shows
         // its popup and returns, so no request is sent.
-        if (EpicTales.s_Instance.m_iLordLevel < 10)
+        if (EpicTales.s_Instance.m_iLordLevel < Const.c_iCreateGuildLevel)
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
-            UIManager.s_Instance.m_NoticePopup.Setting(string.Format(Translation.GetStr(4176), 10));
+            UIManager.s_Instance.m_NoticePopup.Setting(string.Format(Translation.GetStr(4176), Const.c_iCreateGuildLevel));
             return;
         }
 
-        if (EpicTales.s_Instance.m_iGold < 200000)
+        if (EpicTales.s_Instance.m_iGold < Const.c_iCreateGuildGold)
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup);
             UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gold);
