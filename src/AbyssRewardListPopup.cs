@@ -44,7 +44,7 @@ public class AbyssRewardListPopup : UIPopup
 
         // The row count comes from abyss entry 6001; rows hold only an index and the tab, and each
         // cell resolves its own data.
-        for(int i = 0; i < EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].stageElement.Count; i++)
+        for(int i = 0; i < EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[TowerType.ABYSS].stageElement.Count; i++)
         {
             AbyssRewardCellInfo cell = new AbyssRewardCellInfo();
             cell.idx = i;

@@ -722,7 +722,7 @@ public class BattleStartButton : MonoBehaviour
             // first entry into the next uncleared step and "Abyss_Enter" is logged. Otherwise the
             // stage was already cleared and "Abyss_ReEnter" is logged. Example: mapNumber 6001,
             // StageNum 60010005 gives 5 - 1 = 4, which matches a ClearStep of 4.
-            if (m_SelectStageElement.StageNum % (mapNumber * 10000) - 1 == EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].ClearStep)
+            if (m_SelectStageElement.StageNum % (mapNumber * 10000) - 1 == EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[TowerType.ABYSS].ClearStep)
             {
                 EpicTales.s_Instance.SetRetention("Abyss_Enter");
             }

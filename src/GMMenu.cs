@@ -909,10 +909,10 @@ public class GMMenu : MonoBehaviour
 
 		// Accepts 0 up to the stage count of abyss 6001, both inclusive. With 30 stages, 0 to 30
 		// pass.
-		if (inputStep < 0 || EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].stageElement.Count < inputStep)
+		if (inputStep < 0 || EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[TowerType.ABYSS].stageElement.Count < inputStep)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
-			UIManager.s_Instance.m_NoticePopup.Setting(string.Format("Clear Step 0 ~ {0}숫자를 입력해 주세요.", EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].stageElement.Count));
+			UIManager.s_Instance.m_NoticePopup.Setting(string.Format("Clear Step 0 ~ {0}숫자를 입력해 주세요.", EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[TowerType.ABYSS].stageElement.Count));
 			return;
 		}
 
@@ -930,7 +930,7 @@ public class GMMenu : MonoBehaviour
 		if (response.IsSucceeded)
 		{		
 			// The server's reply, not the typed value, becomes the stored clear step.
-			EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[6001].ClearStep = response.Result;
+			EpicTales.s_Instance.m_protoDataMgr.abyssElementDic[TowerType.ABYSS].ClearStep = response.Result;
 
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting("적용 완료!");
