@@ -34,7 +34,7 @@ public class NineUnitGoldIslandInfo : MonoBehaviour {
 
 	private void SettingRepeatCnt() {
 		// The challenge count is shown out of a fixed maximum of 3.
-		challCntText.text = string.Format(Translation.GetStr(4291), EpicTales.s_Instance.m_GoldenIslandChallengeCount, 3);
+		challCntText.text = string.Format(Translation.GetStr(4291), EpicTales.s_Instance.m_GoldenIslandChallengeCount, Const.c_iMaxLeaguePlayCount);
 	}
 
 	/// <summary>
