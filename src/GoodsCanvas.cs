@@ -245,7 +245,7 @@ public class GoodsCanvas : MonoBehaviour
         s_Instance.ml_BlackStone.text = string.Format("{0}/{1}", EpicTales.s_Instance.m_iBlackStone.ToString("n0"), EpicTales.s_Instance.m_iBasicBlackStone);
         // m_iAbyssTicket is subtracted from a fixed 6, so the label shows the remaining tickets,
         // e.g. 2 gives 4/6.
-        s_Instance.ml_Abyss.text = string.Format("{0}/{1}", 6 - EpicTales.s_Instance.m_iAbyssTicket, 6);
+        s_Instance.ml_Abyss.text = string.Format("{0}/{1}", Const.c_iMaxAbyssTicket - EpicTales.s_Instance.m_iAbyssTicket, Const.c_iMaxAbyssTicket);
         // The label values are set first; the coroutine then re-enables each label one frame
         // later.
         StartCoroutine(CoRefreshMain());
