@@ -23,15 +23,15 @@ public class ArenaResetPopup : UIPopup
         switch (myKind)
         {
             case ArenaResetPopupKind_E.Arena:
-                msg.text = string.Format(Translation.GetStr(4134), 100, Translation.GetStr(9));
+                msg.text = string.Format(Translation.GetStr(4134), Const.c_iArenaResetGem, Translation.GetStr(9));
                 // Shows resets left out of 2; with one reset used this reads "1/2".
-                resetCntText.text = string.Format("{0}/{1}", 2 - EpicTales.s_Instance.m_ArenaResetCnt, 2);
+                resetCntText.text = string.Format("{0}/{1}", Const.c_iArenaMaxResetCnt - EpicTales.s_Instance.m_ArenaResetCnt, Const.c_iArenaMaxResetCnt);
                 break;
             case ArenaResetPopupKind_E.HeroStory:
-                msg.text = string.Format(Translation.GetStr(4134), 200, Translation.GetStr(58));
+                msg.text = string.Format(Translation.GetStr(4134), Const.c_iHeroStoryResetGem, Translation.GetStr(58));
                 // Story battles allow a single reset, so this reads "1/1" until it is used and
                 // "0/1" after.
-                resetCntText.text = string.Format("{0}/{1}", 1 - EpicTales.s_Instance.m_iHeroStoryResetCnt, 1);
+                resetCntText.text = string.Format("{0}/{1}", Const.c_iHeroStoryResetMaxCnt - EpicTales.s_Instance.m_iHeroStoryResetCnt, Const.c_iHeroStoryResetMaxCnt);
                 break;
         }
     }
@@ -48,14 +48,14 @@ public class ArenaResetPopup : UIPopup
             case ArenaResetPopupKind_E.Arena:
                 // These client checks mirror the server limits so the player gets the same notices
                 // without a round trip; the server still answers with its own codes below.
-                if (EpicTales.s_Instance.m_ArenaResetCnt >= 2)
+                if (EpicTales.s_Instance.m_ArenaResetCnt >= Const.c_iArenaMaxResetCnt)
                 {
                     UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
                     UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(10116));
                     return;
                 }
 
-                if (EpicTales.s_Instance.m_iGem < 100)
+                if (EpicTales.s_Instance.m_iGem < Const.c_iArenaResetGem)
                 {
                     UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
                     UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gem);
@@ -69,14 +69,14 @@ public class ArenaResetPopup : UIPopup
                 }
                 break;
             case ArenaResetPopupKind_E.HeroStory:
-                if (EpicTales.s_Instance.m_iHeroStoryResetCnt >= 1)
+                if (EpicTales.s_Instance.m_iHeroStoryResetCnt >= Const.c_iHeroStoryResetMaxCnt)
                 {
                     UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
                     UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(10116));
                     return;
                 }
 
-                if (EpicTales.s_Instance.m_iGem < 200)
+                if (EpicTales.s_Instance.m_iGem < Const.c_iHeroStoryResetGem)
                 {
                     UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
                     UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gem);
