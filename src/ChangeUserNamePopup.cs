@@ -14,7 +14,7 @@ public class ChangeUserNamePopup : UIPopup
     {
         nameInputField.text = EpicTales.s_Instance.m_playerName;
         // The shown price of 100 must match the gem check in ClickChangeBtn.
-        priceText.text = 100.ToString();
+        priceText.text = Const.c_iChangeNamePrice.ToString();
     }
 
     public void HidePopup()
@@ -84,7 +84,7 @@ public class ChangeUserNamePopup : UIPopup
     /// </summary>
     public void ClickChangeBtn()
     {
-        if (EpicTales.s_Instance.m_iGem < 100)
+        if (EpicTales.s_Instance.m_iGem < Const.c_iChangeNamePrice)
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
             UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gem);
