@@ -11,7 +11,7 @@ public class FriendShopMenu : MonoBehaviour
     void Awake()
     {
         // Slot {0} of text 6064 is filled with 20.
-        friendCellText.text = string.Format(Translation.GetStr(6064),(int)20);
+        friendCellText.text = string.Format(Translation.GetStr(6064),20);
     }
 
     public void BuyConfirm(int iBoxId, byte idx)

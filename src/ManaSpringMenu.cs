@@ -76,9 +76,9 @@ public class ManaSpringMenu : MonoBehaviour
         // Fill is count over cap, e.g. 15 of 30 gives 0.5; the count is never clamped, so more
         // than 30 check-ins would overfill.
         if (UnityEngine.Application.isEditor)
-            topGaugeImage.fillAmount = (float)cnt / (float)6;
+            topGaugeImage.fillAmount = (float)cnt / 6;
         else
-            topGaugeImage.fillAmount = (float)cnt / (float)30;
+            topGaugeImage.fillAmount = (float)cnt / 30;
     }
 
     void SettingScroll(List<GuildUserInfoDTO> userList)
