@@ -89,7 +89,7 @@ public class FusionExtractionPopup : UIPopup
 
 		// The soul stone inventory is capped at 200 entries; the check assumes each extraction
 		// adds at most one.
-		if ((EpicTales.s_Instance.soulStoneInven.Count + mi_Count) > 200)
+		if ((EpicTales.s_Instance.soulStoneInven.Count + mi_Count) > Const.c_iMaxSoulStoneInven)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
 			UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.SoulStoneInven);

@@ -398,7 +398,7 @@ public class HeroPlaceSolidarity : MonoBehaviour {
 
 		// The owned count comes from the inventory dictionary. The fixed 200 is passed as the
 		// second value.
-		mt_HaveCount.text = string.Format(Translation.GetStr(86), EpicTales.s_Instance.soulStoneInven.Count, 200);
+		mt_HaveCount.text = string.Format(Translation.GetStr(86), EpicTales.s_Instance.soulStoneInven.Count, Const.c_iMaxSoulStoneInven);
 		mt_SelectSetMsg.gameObject.SetActive(true);
 		mt_SelectSetAbility.gameObject.SetActive(true);
 		mt_SelectSetMsg.text = string.Format(Translation.GetStr(81), EpicTales.s_Instance.getAffiliation((int)m_NowSoulStoneSet + 1));
@@ -792,7 +792,7 @@ public class HeroPlaceSolidarity : MonoBehaviour {
 			}
 		}
 
-		mt_HaveCount.text = string.Format(Translation.GetStr(86), EpicTales.s_Instance.soulStoneInven.Count, 200);
+		mt_HaveCount.text = string.Format(Translation.GetStr(86), EpicTales.s_Instance.soulStoneInven.Count, Const.c_iMaxSoulStoneInven);
 		// The set message and set ability lines apply only to the set tab, so they are hidden
 		// here.
 		mt_SelectSetMsg.gameObject.SetActive(false);

@@ -449,7 +449,7 @@ public class ShopMenu : UIMenu
 					}
 
 					// The soul stone inventory is checked whether or not the summon is free.
-					if (EpicTales.s_Instance.soulStoneInven.Count >= 200)
+					if (EpicTales.s_Instance.soulStoneInven.Count >= Const.c_iMaxSoulStoneInven)
 					{
 						UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
 						UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.SoulStoneInven);
@@ -493,7 +493,7 @@ public class ShopMenu : UIMenu
 						}
 					}
 
-					if (EpicTales.s_Instance.soulStoneInven.Count >= 200)
+					if (EpicTales.s_Instance.soulStoneInven.Count >= Const.c_iMaxSoulStoneInven)
 					{
 						UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
 						UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.SoulStoneInven);
@@ -523,7 +523,7 @@ public class ShopMenu : UIMenu
 						UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gem);
 						return;
 					}
-					if (EpicTales.s_Instance.soulStoneInven.Count >= 200)
+					if (EpicTales.s_Instance.soulStoneInven.Count >= Const.c_iMaxSoulStoneInven)
 					{
 						UIManager.s_Instance.ShowPopup(POPUPNAME_E.TermsNotSatisfyPopup, false);
 						UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.SoulStoneInven);

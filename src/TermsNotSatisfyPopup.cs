@@ -36,7 +36,7 @@ public class TermsNotSatisfyPopup : UIPopup
 		case TermsNotSatisfyKind_E.SoulStoneInven:
 			// Shows the current soul-stone count in red against a fixed limit of 200 in green,
 			// e.g. "(200/200)" when storage is full.
-			bodyText.text = string.Format( Translation.GetStr( 440 ) + "(<color=red>{0}</color>/<color=green>{1}</color>)" + "\n" + "\n" + Translation.GetStr( 441 ), EpicTales.s_Instance.soulStoneInven.Count, 200 );
+			bodyText.text = string.Format( Translation.GetStr( 440 ) + "(<color=red>{0}</color>/<color=green>{1}</color>)" + "\n" + "\n" + Translation.GetStr( 441 ), EpicTales.s_Instance.soulStoneInven.Count, Const.c_iMaxSoulStoneInven );
 			break;
 		}
 	}
