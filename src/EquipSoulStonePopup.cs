@@ -122,7 +122,7 @@ public class EquipSoulStonePopup : MonoBehaviour {
         
         // 15 is the reinforce cap: at 15 or above the notice is shown instead of the reinforce
         // popup.
-        if(m_ProtoSoulStone.totalReinforce >= 15) {
+        if(m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
             UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(212));
             return;

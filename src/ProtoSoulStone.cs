@@ -86,10 +86,10 @@ public class ProtoSoulStone {
         value += mainOption.InitValue;
 
         // Reinforce Count
-        if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+        if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
             value += mainOption.ReinforceValue * totalReinforce;
         // Reinforce Special 
-        } else if (this.totalReinforce >= 15) {
+        } else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
             // Example: InitValue 10, ReinforceValue 2, FinishReinforceValue 8 at totalReinforce 15
             // gives 10 + 2 * 14 + 8 = 46; at 20 it is still 46.
             value += mainOption.ReinforceValue * 14;
@@ -141,20 +141,20 @@ public class ProtoSoulStone {
             case eAbilityType.AttackDamage:
                 if (elementData.ValueType == 1) { // Flat   
                     mainStatus.AttackDamage += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AttackDamage += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AttackDamage += info.ReinforceValue * 14;
                         mainStatus.AttackDamage += info.FinishReinforceValue;
                     }
                 }
                 else {            // Percent
                     mainStatus.AttackDamagePer += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AttackDamagePer += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AttackDamagePer += info.ReinforceValue * 14;
                         mainStatus.AttackDamagePer += info.FinishReinforceValue;
                     }
@@ -163,20 +163,20 @@ public class ProtoSoulStone {
             case eAbilityType.AbilityPower:
                 if (elementData.ValueType == 1) {      // Flat
                     mainStatus.AbilityPower += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AbilityPower += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AbilityPower += info.ReinforceValue * 14;
                         mainStatus.AbilityPower += info.FinishReinforceValue;
                     }
                 }
                 else {   //Percent
                     mainStatus.AbilityPowerPer += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AbilityPowerPer += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.AbilityPowerPer += info.ReinforceValue * 14;
                         mainStatus.AbilityPowerPer += info.FinishReinforceValue;
                     }
@@ -185,20 +185,20 @@ public class ProtoSoulStone {
             case eAbilityType.HitPoint:
                 if (elementData.ValueType == 1) {      // Flat
                     mainStatus.HitPoint += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.HitPoint += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.HitPoint += info.ReinforceValue * 14;
                         mainStatus.HitPoint += info.FinishReinforceValue;
                     }
                 }
                 else {          //Percent
                     mainStatus.HitPointPer += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.HitPointPer += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.HitPointPer += info.ReinforceValue * 14;
                         mainStatus.HitPointPer += info.FinishReinforceValue;
                     }
@@ -207,20 +207,20 @@ public class ProtoSoulStone {
             case eAbilityType.Armor:
                 if (elementData.ValueType == 1) {      // Flat
                     mainStatus.Armor += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.Armor += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.Armor += info.ReinforceValue * 14;
                         mainStatus.Armor += info.FinishReinforceValue;
                     }
                 }
                 else {          //Percent
                     mainStatus.ArmorPer += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.ArmorPer += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.ArmorPer += info.ReinforceValue * 14;
                         mainStatus.ArmorPer += info.FinishReinforceValue;
                     }
@@ -229,20 +229,20 @@ public class ProtoSoulStone {
             case eAbilityType.Resistance:
                 if (elementData.ValueType == 1) {      // Flat
                     mainStatus.Resistance += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.Resistance += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.Resistance += info.ReinforceValue * 14;
                         mainStatus.Resistance += info.FinishReinforceValue;
                     }
                 }
                 else {          //Percent
                     mainStatus.ResistancePer += info.InitValue;
-                    if (this.totalReinforce > 0 && this.totalReinforce < 15) {
+                    if (this.totalReinforce > 0 && this.totalReinforce < Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.ResistancePer += info.ReinforceValue * totalReinforce;
                     }
-                    else if (this.totalReinforce >= 15) {
+                    else if (this.totalReinforce >= Const.c_iMaxSoulStoneReinforce) {
                         mainStatus.ResistancePer += info.ReinforceValue * 14;
                         mainStatus.ResistancePer += info.FinishReinforceValue;
                     }

@@ -36,7 +36,7 @@ public class SoulStoneInfoPopup : MonoBehaviour
 
         // Example: InitValue 10, ReinforceValue 2, reinforced 5 times gives 10 + 5×2 = 20.
         int resultValue = Value + rCount * rValue; // 최종 수치.
-        if( pss.totalReinforce >= 15) { // 강화MAX일 땐 특정 수치만큼 더 올린다.
+        if( pss.totalReinforce >= Const.c_iMaxSoulStoneReinforce) { // 강화MAX일 땐 특정 수치만큼 더 올린다.
             // At 15 or more, the last step uses FinishReinforceValue. Example: 10 + 14×2 + 7 = 45.
             resultValue = Value + ((rCount-1) * rValue) + Mathf.RoundToInt( pss.mainOption.FinishReinforceValue );
         }

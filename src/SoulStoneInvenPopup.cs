@@ -272,7 +272,7 @@ public class SoulStoneInvenPopup : MonoBehaviour
 		}
 		
 		// 15 is the reinforce cap; at or above it the reinforce popup is not opened.
-		if(m_ProtoSoulStone.totalReinforce >= 15 )
+		if(m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce )
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
 			UIManager.s_Instance.m_NoticePopup.Setting (Translation.GetStr(212));

@@ -287,7 +287,7 @@ public class SoulStoneReinforcePopup : UIPopup
         }
         // This local cap check avoids a request the server would refuse for a stone already at
         // +15.
-        if (m_ProtoSoulStone.totalReinforce >= 15)
+        if (m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce)
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
             UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(98));
@@ -391,7 +391,7 @@ public class SoulStoneReinforcePopup : UIPopup
 
                 // Level 15 is the cap used throughout. At the cap, the max layout replaces the
                 // normal preview, because SettingPopup would look up a cost row for level 16.
-                if (m_ProtoSoulStone.totalReinforce >= 15)
+                if (m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce)
                 {
                     MaxSetting();
                 }
@@ -461,7 +461,7 @@ public class SoulStoneReinforcePopup : UIPopup
             UIManager.s_Instance.m_TermsNotSatisfyPopup.SettingPopup(TermsNotSatisfyKind_E.Gold);
             return;
         }
-        if (m_ProtoSoulStone.totalReinforce >= 15)
+        if (m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce)
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
             UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(98));
@@ -532,7 +532,7 @@ public class SoulStoneReinforcePopup : UIPopup
 
             UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSolidarity().SettingSubMenu(bo, false);
 
-            if (m_ProtoSoulStone.totalReinforce >= 15)
+            if (m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce)
             {
                 MaxSetting();
             }
@@ -641,7 +641,7 @@ public class SoulStoneReinforcePopup : UIPopup
 
             UIManager.s_Instance.m_HeroPlaceMenu.getHeroPlaceSolidarity().SettingSubMenu(bo, false);
 
-            if (m_ProtoSoulStone.totalReinforce >= 15)
+            if (m_ProtoSoulStone.totalReinforce >= Const.c_iMaxSoulStoneReinforce)
             {
                 MaxSetting();
             }
