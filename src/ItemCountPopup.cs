@@ -73,7 +73,7 @@ public class ItemCountPopup : MonoBehaviour {
 	/// </summary>
 	public void ClickMax()
 	{
-		int point = 10000 - mi_NowPoint ;	
+		int point = Const.c_iMaxPortPoint - mi_NowPoint ;	
 		int MaxCount = point / m_ProtoItem.itemElement.GetPoint ;
 		int cnt = (MaxCount > mi_MaxCount)?mi_MaxCount:MaxCount ;
 		mi_SelectCount = cnt ;
@@ -86,7 +86,7 @@ public class ItemCountPopup : MonoBehaviour {
 	{
 		// Refuses a step that would take the port past 10000 points, shows notice 255 and stops
 		// any held-button repeat.
-		if((mi_NowPoint + mi_AddPoint + m_ProtoItem.itemElement.GetPoint) > 10000)
+		if((mi_NowPoint + mi_AddPoint + m_ProtoItem.itemElement.GetPoint) > Const.c_iMaxPortPoint)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false) ;
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(255)) ;
@@ -188,7 +188,7 @@ public class ItemCountPopup : MonoBehaviour {
 	{
 		// The 10000 cap is checked again here because the starting count passed to SettingPopup is
 		// not checked against it.
-		if(mi_NowPoint + mi_AddPoint > 10000)
+		if(mi_NowPoint + mi_AddPoint > Const.c_iMaxPortPoint)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false) ;
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(255)) ;

@@ -64,14 +64,13 @@ public class PortExchangePopup : MonoBehaviour
         mi_NowPoint = m_ProductionPort.mi_Point;
         mi_AddPoint = 0;
         
-        // The cap of 10000 is written out here and in SettingProgressBar; change both together.
-        mt_Point.text = string.Format("{0}/{1}", mi_NowPoint.ToString("n0"), 10000.ToString("n0"));
+        mt_Point.text = string.Format("{0}/{1}", mi_NowPoint.ToString("n0"), Const.c_iMaxPortPoint.ToString("n0"));
 
 
         // Points at or above the cap fill the bar rather than pushing its value past 1.0.
-        if (mi_NowPoint < 10000)
+        if (mi_NowPoint < Const.c_iMaxPortPoint)
         {
-            m_Bar.Value = ((float)mi_NowPoint / 10000.0f);
+            m_Bar.Value = ((float)mi_NowPoint / Const.c_iMaxPortPoint);
         }
         else
         {
@@ -189,13 +188,13 @@ public class PortExchangePopup : MonoBehaviour
 
     void SettingProgressBar()
     {
-        mt_Point.text = string.Format("{0}<color=white>(+{1})</color>/{2}", mi_NowPoint.ToString("n0"), mi_AddPoint.ToString("n0"), 10000.ToString("n0"));
+        mt_Point.text = string.Format("{0}<color=white>(+{1})</color>/{2}", mi_NowPoint.ToString("n0"), mi_AddPoint.ToString("n0"), Const.c_iMaxPortPoint.ToString("n0"));
 
         // The add bar shows the current points plus the pending ones, clamped at the cap; for
         // example 9,900 + 160 fills it.
-        if ((mi_NowPoint + mi_AddPoint) < 10000)
+        if ((mi_NowPoint + mi_AddPoint) < Const.c_iMaxPortPoint)
         {
-            m_AddBar.Value = ((float)(mi_NowPoint + mi_AddPoint) / 10000.0f);
+            m_AddBar.Value = ((float)(mi_NowPoint + mi_AddPoint) / Const.c_iMaxPortPoint);
         }
         else
         {
