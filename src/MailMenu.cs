@@ -27,7 +27,7 @@ public class MailMenu : UIMenu
     {
         // The count reads 0 until the sync returns; the cap shown is always 100 and is not checked
         // against the list.
-        mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),0,100);
+        mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),0,Const.c_iMaxMailInven);
 
         if (NetworkMgr.IsConnected())
         {
@@ -103,7 +103,7 @@ public class MailMenu : UIMenu
                 mlst_Post.Add(postList[i]);
                 m_ReuseableScroller.Add(postList[i]);
             }
-            mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),postList.Count,100);
+            mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),postList.Count,Const.c_iMaxMailInven);
             // The mail notify badge is only ever cleared here, never set, and only when the list
             // comes back empty and the goods canvas exists.
             if (postList.Count == 0 && GoodsCanvas.s_Instance != null)
@@ -217,7 +217,7 @@ public class MailMenu : UIMenu
                 mlst_Post.Add(postList[i]);
                 m_ReuseableScroller.Add(postList[i]);
             }
-            mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),postList.Count,100);
+            mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),postList.Count,Const.c_iMaxMailInven);
             if (postList.Count == 0 && GoodsCanvas.s_Instance != null)
                 GoodsCanvas.s_Instance.mg_MailNotifyIcon.SetActive(false);
 
@@ -406,7 +406,7 @@ public class MailMenu : UIMenu
                 mlst_Post.Add(postList[i]);
                 m_ReuseableScroller.Add(postList[i]);
             }
-            mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),postList.Count,100);
+            mailCount.text = string.Format("{0} {1}/{2}",Translation.GetStr(4194),postList.Count,Const.c_iMaxMailInven);
             if (postList.Count == 0 && GoodsCanvas.s_Instance != null)
                 GoodsCanvas.s_Instance.mg_MailNotifyIcon.SetActive(false);
 
