@@ -36,13 +36,13 @@ public class ChargeEnterCntPopup : MonoBehaviour
 		switch (stageInfo.ChargeCnt)
 		{
 		case 0: 
-			currentGemNum = 100;
+			currentGemNum = Const.c_iAdventureEliteResetGemCnt1;
 			break;
 		case 1:
-			currentGemNum = 300;
+			currentGemNum = Const.c_iAdventureEliteResetGemCnt2;
 			break;
 		case 2:
-			currentGemNum = 500;
+			currentGemNum = Const.c_iAdventureEliteResetGemCnt3;
 			break;
 		}
 
@@ -53,7 +53,7 @@ public class ChargeEnterCntPopup : MonoBehaviour
 	{
 		// Order matters: the limit check comes before the gem check, so a maxed stage reports the
 		// limit, not a lack of gems.
-		if (stageInfo.ChargeCnt >= 3)
+		if (stageInfo.ChargeCnt >= Const.c_iMaxAdventureResetCnt)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(10116));
