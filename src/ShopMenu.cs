@@ -479,7 +479,7 @@ public class ShopMenu : UIMenu
 					// Slot 4 is free only when its timer has run out and fewer than 5 free pulls
 					// have been used. Otherwise it costs 9800 gold.
 					if ((EpicTales.s_Instance.m_fSummonBuyTime5 - TimeManager.realtimeSinceStartup) <= 0 &&
-						EpicTales.s_Instance.m_iSummonBuyCount5 < 5)
+						EpicTales.s_Instance.m_iSummonBuyCount5 < Const.c_iMaxSummonBuyCount)
 					{
 
 					}
@@ -903,7 +903,7 @@ public class ShopMenu : UIMenu
 			}
 			else if (idx == 4)
 			{
-				if ((EpicTales.s_Instance.m_fSummonBuyTime5 - TimeManager.realtimeSinceStartup) > 0 || EpicTales.s_Instance.m_iSummonBuyCount5 >= 5)
+				if ((EpicTales.s_Instance.m_fSummonBuyTime5 - TimeManager.realtimeSinceStartup) > 0 || EpicTales.s_Instance.m_iSummonBuyCount5 >= Const.c_iMaxSummonBuyCount)
 				{
 					bFree = false;
 				}
