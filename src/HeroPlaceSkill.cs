@@ -174,7 +174,7 @@ public class HeroPlaceSkill : MonoBehaviour
     public void ClickBuySkill()    //스킬석 구매
     {
 		// After 20 skill gem exchanges, only a notice is shown.
-		if (EpicTales.s_Instance.m_iSkillGemExchangeCnt >= 20)
+		if (EpicTales.s_Instance.m_iSkillGemExchangeCnt >= Const.c_iMaxSkillGemExchangeCnt)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(205));

@@ -21,7 +21,7 @@ public class SkillGemBuyPopup : UIPopup {
 		// message then shows 17 left of 20.
 		mi_NeedGem = EpicTales.s_Instance.m_protoDataMgr.skillGemBuyGem[EpicTales.s_Instance.m_iSkillGemExchangeCnt];
 
-		mt_Msg.text = string.Format(Translation.GetStr(262), mi_NeedGem, (20-EpicTales.s_Instance.m_iSkillGemExchangeCnt), 20);
+		mt_Msg.text = string.Format(Translation.GetStr(262), mi_NeedGem, (Const.c_iMaxSkillGemExchangeCnt-EpicTales.s_Instance.m_iSkillGemExchangeCnt), Const.c_iMaxSkillGemExchangeCnt);
 	}
 
 	public void ClickOk()
@@ -34,7 +34,7 @@ public class SkillGemBuyPopup : UIPopup {
 		}
 		
 		// 20 is the exchange cap, the same number shown in the message.
-		if(EpicTales.s_Instance.m_iSkillGemExchangeCnt >= 20)
+		if(EpicTales.s_Instance.m_iSkillGemExchangeCnt >= Const.c_iMaxSkillGemExchangeCnt)
 		{
 			UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup, false);
 			UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(205));
