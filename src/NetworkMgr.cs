@@ -518,8 +518,7 @@ public class NetworkMgr : MonoBehaviour, INetListener
 
     public string getUniqueId()
     {
-		string l_strDevise = SystemInfo.deviceUniqueIdentifier;
-		return l_strDevise;
+		return SystemInfo.deviceUniqueIdentifier;
     }
 
     public void SetUserInfoParam(UserInfo userInfo)
@@ -1761,8 +1760,7 @@ public class NetworkMgr : MonoBehaviour, INetListener
 
     public static eBuildType GetBuildType()
     {
-        eBuildType resultType = buildType;
-        return resultType;
+        return buildType;
     }
     #endregion
 
