@@ -91,8 +91,7 @@ public class AdventureEliteStageCell : MonoBehaviour
 		int actNum = adventureKeyList[UIManager.s_Instance.m_AdventureMenu.currentActNum];
 		StageElement stageElement = adventureElementDic[actNum].stageElement[myCellIdx];
 
-		eAdventureClear bJoin = EpicTales.s_Instance.GetAdventureClear (actNum, stageElement.StageNum);
-		return bJoin;
+		return EpicTales.s_Instance.GetAdventureClear (actNum, stageElement.StageNum);
 	}
 
 	void SetChallCnt (bool flag)
