@@ -188,7 +188,7 @@ public class OtherResultItem : MonoBehaviour
 				
 				// Shows the price while the cooldown runs or once the five free uses are spent;
 				// only then is the entry free.
-				if (EpicTales.s_Instance.m_fSummonBuyTime5 - TimeManager.realtimeSinceStartup > 0 || EpicTales.s_Instance.m_iSummonBuyCount5 >= 5) 
+				if (EpicTales.s_Instance.m_fSummonBuyTime5 - TimeManager.realtimeSinceStartup > 0 || EpicTales.s_Instance.m_iSummonBuyCount5 >= Const.c_iMaxSummonBuyCount) 
 				{
 					if(Title2 != null)
 						Title2.text 	= "9,800";
