@@ -91,15 +91,15 @@ public class ShopCell : UnityEngine.MonoBehaviour
 					// The five-draw counter is wrapped back to 0 once it reaches 5, so the label
 					// and fill restart at 5/5 when the cooldown ends. Update writes this shared
 					// counter itself, not just the display.
-					if (EpicTales.s_Instance.m_iSummonBuyCount5 == 5)
+					if (EpicTales.s_Instance.m_iSummonBuyCount5 == Const.c_iMaxSummonBuyCount)
 					{
 						EpicTales.s_Instance.m_iSummonBuyCount5 = 0;
 					}
 
 					// Draws left out of five. For example, a count of 2 shows 3/5 and a fill of
 					// 0.6.
-					Count.text = string.Format(Translation.GetStr(6054), 5 - EpicTales.s_Instance.m_iSummonBuyCount5, 5);
-					Gage.fillAmount = (5 - EpicTales.s_Instance.m_iSummonBuyCount5) / 5f;
+					Count.text = string.Format(Translation.GetStr(6054), Const.c_iMaxSummonBuyCount - EpicTales.s_Instance.m_iSummonBuyCount5, Const.c_iMaxSummonBuyCount);
+					Gage.fillAmount = (Const.c_iMaxSummonBuyCount - EpicTales.s_Instance.m_iSummonBuyCount5) / (float)Const.c_iMaxSummonBuyCount;
 
 					mg_NotifyIcon.SetActive(true);
 				}
@@ -480,13 +480,13 @@ public class ShopCell : UnityEngine.MonoBehaviour
 					PriceText.gameObject.SetActive(false);
 					FreeText.gameObject.SetActive(true);
 
-					if (EpicTales.s_Instance.m_iSummonBuyCount5 == 5)
+					if (EpicTales.s_Instance.m_iSummonBuyCount5 == Const.c_iMaxSummonBuyCount)
 					{
 						EpicTales.s_Instance.m_iSummonBuyCount5 = 0;
 					}
 
-					Count.text = string.Format(Translation.GetStr(6054), 5 - EpicTales.s_Instance.m_iSummonBuyCount5, 5);
-					Gage.fillAmount = (5 - EpicTales.s_Instance.m_iSummonBuyCount5) / 5f;
+					Count.text = string.Format(Translation.GetStr(6054), Const.c_iMaxSummonBuyCount - EpicTales.s_Instance.m_iSummonBuyCount5, Const.c_iMaxSummonBuyCount);
+					Gage.fillAmount = (Const.c_iMaxSummonBuyCount - EpicTales.s_Instance.m_iSummonBuyCount5) / (float)Const.c_iMaxSummonBuyCount;
 
 					mg_NotifyIcon.SetActive(true);
 				}
