@@ -95,7 +95,7 @@ public class HeroPlaceSkillCell : MonoBehaviour
 
         if (EpicTales.s_Instance.m_iSkillPoint <= 0)
         {
-			if (EpicTales.s_Instance.m_iSkillGemExchangeCnt >= 20)
+			if (EpicTales.s_Instance.m_iSkillGemExchangeCnt >= Const.c_iMaxSkillGemExchangeCnt)
 			{
 				UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
 				UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(205));
