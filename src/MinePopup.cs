@@ -80,7 +80,7 @@ public class MinePopup : UIPopup
         {
             mt_InitTime.text = EpicTales.s_Instance.RemainTimeToString3(0);
             m_MineSubPopupCanvas.mg_AllOpenBg.SetActive(true);
-            if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount == 3 && EpicTales.s_Instance.m_ProductionMine.mi_OpenCount == 5)
+            if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount == Const.c_iUseMineMaxCount && EpicTales.s_Instance.m_ProductionMine.mi_OpenCount == Const.c_iMineOpenCount)
                 m_MineSubPopupCanvas.mg_ResetBtn.SetActive(false);
             else
                 m_MineSubPopupCanvas.mg_ResetBtn.SetActive(true);
@@ -100,7 +100,7 @@ public class MinePopup : UIPopup
 
         // uses 3 with opens 5 hides both the timer and the reset button; both this and
         // InitProduceTimeCheck run every frame.
-        if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount == 3 && EpicTales.s_Instance.m_ProductionMine.mi_OpenCount == 5)
+        if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount == Const.c_iUseMineMaxCount && EpicTales.s_Instance.m_ProductionMine.mi_OpenCount == Const.c_iMineOpenCount)
         {
             m_MineSubPopupCanvas.mg_Time.SetActive(false);
             m_MineSubPopupCanvas.mg_ResetBtn.SetActive(false);
@@ -177,8 +177,8 @@ public class MinePopup : UIPopup
 
         // Remaining counts are derived from used counts against fixed caps of 5 opens and 3 uses;
         // opens 2 gives 3 left.
-        mi_OpenCount = 5 - EpicTales.s_Instance.m_ProductionMine.mi_OpenCount;
-        mi_UseOpenCount = 3 - EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount;
+        mi_OpenCount = Const.c_iMineOpenCount - EpicTales.s_Instance.m_ProductionMine.mi_OpenCount;
+        mi_UseOpenCount = Const.c_iUseMineMaxCount - EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount;
 
         if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount <= 0)
         {
@@ -195,17 +195,17 @@ public class MinePopup : UIPopup
             m_MineSubPopupCanvas.mg_AllOpenBg.gameObject.SetActive(false);
         }
 
-        if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount == 3 && EpicTales.s_Instance.m_ProductionMine.mi_OpenCount == 5)
+        if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount == Const.c_iUseMineMaxCount && EpicTales.s_Instance.m_ProductionMine.mi_OpenCount == Const.c_iMineOpenCount)
         {
             m_MineSubPopupCanvas.mg_Time.SetActive(false);
             m_MineSubPopupCanvas.mg_ResetBtn.SetActive(false);
         }
 
         // The counter turns red once all three uses are spent.
-        if (3 <= EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount)
-            mt_Count.text = string.Format("<color=red>{0}/{1}</color>", mi_UseOpenCount, 3);
+        if (Const.c_iUseMineMaxCount <= EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount)
+            mt_Count.text = string.Format("<color=red>{0}/{1}</color>", mi_UseOpenCount, Const.c_iUseMineMaxCount);
         else
-            mt_Count.text = string.Format("{0}/{1}", mi_UseOpenCount, 3);
+            mt_Count.text = string.Format("{0}/{1}", mi_UseOpenCount, Const.c_iUseMineMaxCount);
 
         for(int i = 0; i < mi_ClickCountImage.Length; i++)
         {
@@ -340,10 +340,10 @@ public class MinePopup : UIPopup
 
             bool TimeState = false;
             m_MineSubPopupCanvas.mg_Time.SetActive(false);
-            if (EpicTales.s_Instance.m_ProductionMine.mi_OpenCount >= 5)
+            if (EpicTales.s_Instance.m_ProductionMine.mi_OpenCount >= Const.c_iMineOpenCount)
             {
                 m_MineSubPopupCanvas.mg_AllOpenBg.gameObject.SetActive(true);
-                if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount >= 3)
+                if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount >= Const.c_iUseMineMaxCount)
                     TimeState = false;
                 else
                     TimeState = true;
@@ -391,7 +391,7 @@ public class MinePopup : UIPopup
 
             // Achievement is counted off the server's own open count, on the dig that opens the
             // fifth rock.
-            if(_response.Result3.OpenCount == 5)
+            if(_response.Result3.OpenCount == Const.c_iMineOpenCount)
             {
                 EpicTales.s_Instance.AchievementUpdate(APK.ACHIEVEMENTCATEGORYCOUNTER.DIG_ALLOPENDAY, 1);
                 EpicTales.s_Instance.SetRetention("Count_Mine");
@@ -428,7 +428,7 @@ public class MinePopup : UIPopup
         if (mb_SendResetMine)
             return;
 
-        if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount >= 3)
+        if (EpicTales.s_Instance.m_ProductionMine.mi_UseMineCount >= Const.c_iUseMineMaxCount)
         {
             UIManager.s_Instance.ShowPopup(POPUPNAME_E.NoticePopup);
             UIManager.s_Instance.m_NoticePopup.Setting(Translation.GetStr(166));
