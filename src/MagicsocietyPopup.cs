@@ -166,7 +166,7 @@ public class MagicsocietyPopup : UIPopup
         // production.
         mi_MakeItemVnum = EpicTales.s_Instance.m_ProductionMagicSociety.mi_Vnum;
         // Shows the free uses left against a fixed total of 5.
-        mt_UseMakeCount.text = string.Format(Translation.GetStr(145),EpicTales.s_Instance.m_ProductionMagicSociety.mi_UseMakeCount,5);
+        mt_UseMakeCount.text = string.Format(Translation.GetStr(145),EpicTales.s_Instance.m_ProductionMagicSociety.mi_UseMakeCount,Const.c_iMagicSocietyMaxMakeCount);
         GoodsSetting(mi_MakeItemVnum);
         MakingSetting();
         CreateCell();
