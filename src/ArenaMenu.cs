@@ -198,8 +198,7 @@ public class ArenaMenu : UIMenu
 
     public void RefreshChallCnt()
     {
-        // The maximum of 5 is fixed here and repeated in SetResetTimeAndBtn.
-        arenaChallenge.text = string.Format("{0} / {1}", EpicTales.s_Instance.m_ArenaChallengeCount, 5);
+        arenaChallenge.text = string.Format("{0} / {1}", EpicTales.s_Instance.m_ArenaChallengeCount, Const.c_iMaxArenaChallengeCount);
     }
 
     public void Refresh()
@@ -266,7 +265,7 @@ public class ArenaMenu : UIMenu
         {
             resetBtnObj.SetActive(false);
             refillTimeText.gameObject.SetActive(false);
-            arenaChallenge.text = string.Format("{0} / {1}", EpicTales.s_Instance.m_ArenaChallengeCount, 5);
+            arenaChallenge.text = string.Format("{0} / {1}", EpicTales.s_Instance.m_ArenaChallengeCount, Const.c_iMaxArenaChallengeCount);
             return;
         }
 
