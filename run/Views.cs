@@ -597,6 +597,8 @@ namespace Run
 			{ "GemMenu", ShopTab(ShopType.Gem, 0, 7, "5,500", "3,300", "5,500", "11,000", "33,000", "55,000", "110,000") },
 			{ "TrophyMenu", ShopTab(ShopType.Trophy, 0, 5) },
 			{ "FriendShopMenu", ShopTab(ShopType.Friend, 6, 2, "50", "50") },
+			// the confirm's purchases-left note, shown and hidden through its parent
+			{ "OtherResultItem.addDesc", View.At("addDescObj/addDesc") },
 			// the world map: a cell for each act of a page (15), one for each side mode, the focus points of the map
 			{ "WorldMapBtnManager.actCellList", View.Slots(15) },
 			{ "WorldMapBtnManager.mainCellList", View.Slots(WorldMapCell(eStageType.HeroStory), WorldMapCell(eStageType.Abyss),
