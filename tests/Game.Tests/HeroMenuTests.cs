@@ -700,6 +700,15 @@ namespace Game.Tests
 			});
 		}
 
+		// a legend sword (hero 1's) from the GM menu
+		static void GiveALegendSword()
+		{
+			TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
+			Run.Taps.Do("GMMenu.GMAddInvenItem");
+			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101)));
+			Run.Taps.Do("OptionPopup.HidePopup");
+		}
+
 		// The last item of a tab sold, the list is empty: the item's panel is hidden and the empty tab's background shown
 		[Fact]
 		public void TheLastItemOfATabSoldLeavesTheTabEmpty()
@@ -707,10 +716,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				OpenFood();
-				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
-				Run.Taps.Do("GMMenu.GMAddInvenItem");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101)));
-				Run.Taps.Do("OptionPopup.HidePopup");
+				GiveALegendSword();
 
 				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
 				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
@@ -731,10 +737,7 @@ namespace Game.Tests
 		{
 			Play(() =>
 			{
-				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
-				Run.Taps.Do("GMMenu.GMAddInvenItem");
-				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101)));
-				Run.Taps.Do("OptionPopup.HidePopup");
+				GiveALegendSword();
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
 				Run.Taps.Do("ForgeMenu.ClickLegendEquipKeep");
