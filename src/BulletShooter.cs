@@ -1593,7 +1593,7 @@ public partial class BulletShooter : MonoBehaviour
             GameObject bullet = new GameObject("__" + going.name + "_Bullet");
             T stack = bullet.AddComponent<T>();
 
-            stack.OnRelease = (finishObject) => ReleaseTaggedBullet(finishObject, allocTargetPool);
+            stack.OnRelease = (finishObject) => ReleaseBullet(finishObject, allocTargetPool);
 
             stack.gameObject.SetActive(false);
             allocTargetPool.Push(stack);
@@ -1665,19 +1665,15 @@ public partial class BulletShooter : MonoBehaviour
 
         public void ReleaseBullet(BulletBase finishObject)
         {
-            finishObject.gameObject.SetActive(false);
-            if (!this.pool.Contains(finishObject))
-            {
-                // OnFinish 타이밍이 중복으로 들어올 경우, 중복 Push가 나갈 수 있으므로, 보호 처리. 
-                this.pool.Push(finishObject);
-            }
+            ReleaseBullet(finishObject, this.pool);
         }
 
-        private void ReleaseTaggedBullet(BulletBase finishObject, Stack<BulletBase> targetPool)
+        private void ReleaseBullet(BulletBase finishObject, Stack<BulletBase> targetPool)
         {
             finishObject.gameObject.SetActive(false);
             if (!targetPool.Contains(finishObject))
             {
+                // OnFinish 타이밍이 중복으로 들어올 경우, 중복 Push가 나갈 수 있으므로, 보호 처리. 
                 targetPool.Push(finishObject);
             }
         }
