@@ -1055,13 +1055,14 @@ public class ProtoSkill
             }
             else if (m_iTargetType == (int)eTargetType.RandomEnem8)
             {
-                if (listB.Count > 0)
+                // With no enemy in range there is nothing to draw.
+                if (listB.Count > 0 && FindFarTargetOne(listB) != null)
                 {
                     CharObj rObj = null;
                     int count = 0;
                     // Eight in-range picks, drawn with replacement. Out-of-range draws are retried
                     // without counting, so one enemy can fill several of the eight.
-                    while (count < 8 && FindFarTargetOne(listB) != null)
+                    while (count < 8)
                     {
                         int random = Random.Range(0, listB.Count);
                         rObj = listB[random];
