@@ -106,7 +106,7 @@ public class WorldMapActCell : MonoBehaviour
         UIManager.s_Instance.ShowMenu(MENUNAME_E.AdventureMenu);
         UIManager.s_Instance.m_AdventureMenu.currentKind = AdventureShowKind_E.Adventure;
         // The act number adds the saved page offset actLevel to this cell's position on the page.
-        UIManager.s_Instance.m_AdventureMenu.currentActNum = myIdx + UIManager.s_Instance.m_WorldMapMenu.btnManager.actLevel;
+        UIManager.s_Instance.m_AdventureMenu.currentActNum = keyIdx;
         UIManager.s_Instance.m_AdventureMenu.SettingMenu();
     }
 }
