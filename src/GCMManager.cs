@@ -439,9 +439,10 @@ public class GCMManager : MonoBehaviour
     {
         DBG.Log("topic_res = " + str);
 
-        // A two-character reply is treated as the global topic, and any other length as a server
-        // topic. The same rule applies in the other topic receivers.
-        if (str.Length == 2)
+        // The reply is the topic name: the global topic is "L" + language + "_" + build type, and a
+        // server topic adds "_" + area code, so one underscore means the global topic. The same
+        // rule applies in the other topic receivers.
+        if (str.Split('_').Length == 2)
         {
             this.globalTopicName = str;
             this.globalTopicErrorCode.errorCode = 0;
@@ -457,7 +458,7 @@ public class GCMManager : MonoBehaviour
     {
         DBG.Log("topic_res_fail = " + str);
 
-        if (str.Length == 2)
+        if (str.Split('_').Length == 2)
         {
             this.globalTopicErrorCode.errorCode = 1;
         }
@@ -486,7 +487,7 @@ public class GCMManager : MonoBehaviour
     {
         DBG.Log("untopic_res = " + str);
 
-        if (str.Length == 2)
+        if (str.Split('_').Length == 2)
         {
             this.globalUntopicErrorCode.errorCode = 0;
         }
@@ -500,7 +501,7 @@ public class GCMManager : MonoBehaviour
     {
         DBG.Log("untopic_res_fail = " + str);
 
-        if (str.Length == 2)
+        if (str.Split('_').Length == 2)
         {
             this.globalUntopicErrorCode.errorCode = 1;
         }

@@ -89,5 +89,32 @@ namespace Game.Tests
 
 			Assert.Equal(string.Format("L{0}_{1}", 3, NetworkMgr.buildType.ToString()), gcm.globalTopicName);
 		}
+
+		// The push plugin answers a topic's registration with the topic's name, sent to the manager
+		// by name; the global topic's answer ends its registration, which then runs its callback.
+		[Fact]
+		public void GlobalTopicRegistrationEndsOnThePluginsAnswer()
+		{
+			PlayerPrefs.SetInt("LanguageType", 3);
+			GameObject go = new GameObject("GCMManager");
+			GCMManager gcm = go.AddComponent<GCMManager>();
+			GCMManager.token = "device token";
+			bool registered = false;
+			try
+			{
+				gcm.GCMRegistGlobalTopic(gcm.globalTopicName, () => registered = true);
+				com.unity3d.player.UnityPlayer.UnitySendMessage("GCMManager", "topic_res", gcm.globalTopicName);
+				for (int i = 0; i < 5; i++)
+					EngineHost.RunFrame(0.1f);
+			}
+			finally
+			{
+				GCMManager.token = string.Empty;
+				PlayerPrefs.DeleteKey("LanguageType");
+				Object.DestroyImmediate(go);
+			}
+
+			Assert.True(registered);
+		}
 	}
 }
