@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Strikes on a timer. Each time hitAfterDeltaTime reaches delayTime it hits once and counts a
-/// loop, and it ends on the tick after loopCount hits.
+/// loop, and it ends on the tick after loopCount hits (with loopCount -1 the loop index is
+/// held below the count, so it hits on every tick until the bullet itself ends).
 /// </summary>
 public class ContinualBullet : BulletBase
 {
@@ -198,7 +199,7 @@ public class ContinualBullet : BulletBase
 
 			if( loopCount == -1 )
 			{
-				currentLoopIndex = 1;
+				currentLoopIndex = loopCount - 1;
 			}
 
 			// With loopCount 3, ticks one to three hit and the fourth destroys the bullet.

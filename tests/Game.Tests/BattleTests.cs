@@ -1143,5 +1143,31 @@ namespace Game.Tests
 			Assert.Equal(new List<CharObj> { monster }, hits);
 			Assert.Equal(1, shooting.currentLoopIndex);
 		}
+
+		// A continual bullet of loopCount -1 repeats its tick while it lasts: it hits on its first tick and again on
+		// the next ones, where its first tick ended it without a hit.
+		[Fact]
+		public void AContinualBulletOfEndlessLoopsKeepsHitting()
+		{
+			BattleMgr battle = MakeBattle();
+			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 1000f, 100f);
+			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			Play(battle);
+
+			List<CharObj> hits = new List<CharObj>();
+			ContinualBullet bullet = NewObject("EndlessBullet", true).AddComponent<ContinualBullet>();
+			bullet.isShootingType = false;
+			bullet.loopCount = -1;
+			bullet.isFollowing = true;
+			bullet.hitTargetList = new List<CharObj> { monster };
+			bullet.transform.position = monster.transform.position;
+			bullet.attacker = hero;
+			bullet.isHitFirstTick = true;
+			bullet.hitEventAction = (target, skill, index) => { hits.Add(target); return true; };
+			RunSeconds(2.5f);
+
+			Assert.Equal(new List<CharObj> { monster, monster, monster }, hits);
+			Assert.True(bullet.isRunning);
+		}
 	}
 }
