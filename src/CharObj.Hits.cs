@@ -755,13 +755,12 @@ public partial class CharObj : MonoBehaviour
             {
                 if ((baseObj.heroStatus.HPSteal + this.fAddHpSteal) > 0)
                 {
-                    // Steal is capped by the damage dealt. The stole amount and the StealHp result
-                    // are both added to this unit, so one hit heals twice.
+                    // Steal is capped by the damage dealt, and this unit is healed once, by what
+                    // StealHp drains of that amount.
                     float stole = Mathf.Min((baseObj.heroStatus.HPSteal + this.fAddHpSteal), final_dmg);
-                    AddHp(this, stole);
                     // StealHp is called on the listed enemy, not on hitTarget, so for a dummy
                     // monster it runs on the dummy and not on the redirected target.
-                    float steal = enemyList[i].StealHp(baseObj.heroStatus.HPSteal + this.fAddHpSteal, false);
+                    float steal = enemyList[i].StealHp(stole, false);
 
                     AddHp(this, steal);
                 }

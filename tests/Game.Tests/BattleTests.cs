@@ -1169,5 +1169,25 @@ namespace Game.Tests
 			Assert.Equal(new List<CharObj> { monster, monster, monster }, hits);
 			Assert.True(bullet.isRunning);
 		}
+
+		// A basic attack by a hero with an HP steal stat heals the hero once by what it drains from the target, where
+		// the capped amount healed it a second time.
+		[Fact]
+		public void ABasicAttacksHpStealHealsTheAttackerOnce()
+		{
+			BattleMgr battle = MakeBattle();
+			CharObj hero = MakeChar<CharObj>(c_HeroVnum, 0, 1000f, 100f);
+			CharObj monster = MakeChar<CharObj>(c_MonsterVnum, 1, 1000f, 100f);
+			hero.baseObj.heroStatus.HPSteal = 10f;
+			Play(battle);
+			hero.Hp = 500f;
+
+			ProtoSkill attack = hero.baseObj.GetSkill(eSkillType.ATTACK);
+			attack.objList.Add(monster);
+			hero.SkillProcess(attack, 0);
+
+			Assert.True(monster.Hp < 990f);
+			Assert.Equal(510f, hero.Hp);
+		}
 	}
 }
