@@ -57,13 +57,13 @@ public class MailDetailPopup : UIPopup
 		// bTakeAttach picks which single button of btnObj is shown; the other is always hidden.
 		if (post.bTakeAttach)	//받은 상태
 		{
-			btnObj[0].SetActive(true);
-			btnObj[1].SetActive(false);
+			btnObj[0].SetActive(false);
+			btnObj[1].SetActive(true);
 		}
 		else
 		{
-			btnObj[0].SetActive(false);
-			btnObj[1].SetActive(true);
+			btnObj[0].SetActive(true);
+			btnObj[1].SetActive(false);
 		}
 		// Slots beyond the attachment count are emptied and hidden, so a mail with fewer
 		// attachments than slots leaves no stale rewards.

@@ -917,5 +917,28 @@ namespace Game.Tests
 				Assert.True(UIManager.s_Instance.m_NineUnitSelectPopup.supporterSelectPopup.gameObject.activeSelf);
 			});
 		}
+
+		// The starting mail's detail shows its get button ([0]) while it is unclaimed, and once taken its delete button ([1])
+		[Fact]
+		public void TheMailDetailShowsGetBeforeTheMailIsTakenAndDeleteAfter()
+		{
+			Play(server =>
+			{
+				Run.Taps.Do("GoodsCanvas.ClickMailPopup");
+				MailMenu menu = UIManager.s_Instance.m_MailMenu;
+				Assert.True(TestGame.RunUntil(() => Shown<MailCell>(menu).Length == 1));
+				Run.Taps.Do("MailCell.Click");
+				MailDetailPopup popup = UIManager.s_Instance.m_MailDetailPopup;
+				Assert.True(popup.btnObj[0].activeSelf);
+				Assert.False(popup.btnObj[1].activeSelf);
+				Run.Taps.Do("MailDetailPopup.GetMail");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.GetInvenItemCount(60004) == 5));
+				Run.Taps.Do("AchievementRewardPopup.HidePopup");
+				Assert.True(TestGame.RunUntil(() => Shown<MailCell>(menu).Length == 1));
+				Run.Taps.Do("MailCell.Click");
+				Assert.False(popup.btnObj[0].activeSelf);
+				Assert.True(popup.btnObj[1].activeSelf);
+			});
+		}
 	}
 }
