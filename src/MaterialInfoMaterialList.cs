@@ -34,7 +34,7 @@ public class MaterialInfoMaterialList : MonoBehaviour {
 		m_ItemElement = new ItemElement ();
 
 		for (int i = 0; i < mi_MaterialIcon.Length; i++) {
-			ItemMakeInfo eui = m_ItemElement.itemMakeInfoList [i];
+			ItemMakeInfo eui = eum.EquipUpgradeMaterialList [i];
 			ItemElement element = EpicTales.s_Instance.m_protoDataMgr.itemElementDic [eui.materialID];
 			mi_MaterialIcon [i].sprite = EpicTales.s_Instance.getItemIcon (element.ItemIcon);
 		}
