@@ -33,12 +33,12 @@ public class LegendEquipReinforcePopup : UIPopup
     }
 
     /// <summary>
-    /// Gold and added experience start at 0; the material map is not cleared here, so earlier picks
-    /// are kept.
+    /// Gold, added experience and the picked materials start at 0.
     /// </summary>
     public void SettingPopup(ProtoEquip pe)
     {
         m_ProtoEquip = pe;
+        m_SelectEquipMaterial.Clear();
 
         mi_ReinforceGold = 0;
         SetGold();
@@ -99,6 +99,10 @@ public class LegendEquipReinforcePopup : UIPopup
     {
         if (m_SelectEquipMaterial.ContainsKey(ItemVnum))
         {
+            // No more units are picked than the stack holds.
+            if (m_SelectEquipMaterial[ItemVnum] >= EpicTales.s_Instance.itemInven[ItemVnum].Count)
+                return;
+
             m_SelectEquipMaterial[ItemVnum]++;
         }
         else

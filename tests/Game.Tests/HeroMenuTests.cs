@@ -749,5 +749,45 @@ namespace Game.Tests
 				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.baseObjDic[1].equipSlot[4].Vnum == 20101));
 			});
 		}
+
+		// A legend equipment's material row tapped more times than its stack holds picks the stack once (a sword, its
+		// GetPoint 10), and the popup opened again starts its picks over
+		[Fact]
+		public void ALegendReinforceMaterialIsPickedNoMoreTimesThanItsStackHolds()
+		{
+			Play(() =>
+			{
+				// two legend swords (hero 1's) from the GM menu
+				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
+				for (int count = 1; count <= 2; count++)
+				{
+					Run.Taps.Do("GMMenu.GMAddInvenItem");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101) && EpicTales.s_Instance.itemInven[62101].Count == count));
+				}
+				Run.Taps.Do("OptionPopup.HidePopup");
+
+				// one kept for hero 1, the other listed to reinforce it
+				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
+				Run.Taps.Do("ForgeMenu.ClickLegendEquipKeep");
+				Run.Taps.Do("LegendEquipKeepCell.ClickVoid");
+				Run.Taps.Do("LegendEquipInvenCell.Click");
+				Run.Taps.Do("LegendEquipInvenPopup.ClickEquip");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[62101].Count == 1));
+				Run.Taps.Do("LegendEquipKeepCell.ClickEquip");
+				Run.Taps.Do("HeroEquipLegendEquip.ClickReinforce");
+				LegendEquipReinforcePopup popup = UIManager.s_Instance.m_LegendEquipReinforcePopup;
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("LegendEquipReinforceCell.ClickSelect");
+				Run.Taps.Do("LegendEquipReinforceCell.ClickSelect");
+				Assert.Equal("0(+10)/100", popup.mt_Exp.text);
+
+				Run.Taps.Do("LegendEquipReinforcePopup.HidePopup");
+				Run.Taps.Do("HeroEquipLegendEquip.ClickReinforce");
+				Assert.Equal("0/100", popup.mt_Exp.text);
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("LegendEquipReinforceCell.ClickSelect");
+				Assert.Equal("0(+10)/100", popup.mt_Exp.text);
+			});
+		}
 	}
 }
