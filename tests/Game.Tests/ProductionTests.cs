@@ -395,6 +395,26 @@ namespace Game.Tests
 				Assert.False(town.m_ProductionItem[0].mt_Time.gameObject.activeInHierarchy);
 			});
 		}
+
+		// The last attribute's extraction (its attribute point the sixth, as the menu's fifth extraction names it) turns
+		// its point into a soul stone
+		[Fact]
+		public void TheLastAttributesExtractionTurnsItsPointIntoASoulStone()
+		{
+			MainMenu.Play("MainMenuLowBtnManager.ClickProduction", () =>
+			{
+				Run.Taps.Do("ProductionMenuManager.ClickFusion");
+				Run.Taps.Do("FusionMenuManager.ClickTest");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[5] == 10));
+				int stones = EpicTales.s_Instance.soulStoneInven.Count;
+				Assert.DoesNotContain("Exception:", TestGame.ConsoleOf(() => Run.Taps.Do("FusionMenuManager.ClickExtraction 4")));
+				Run.Taps.Do("FusionExtractionPopup.ClickExtraction 1");
+
+				Assert.True(TestGame.RunUntil(() => UIManager.s_Instance.m_FusionExtractionCompletePopup != null && UIManager.s_Instance.m_FusionExtractionCompletePopup.gameObject.activeSelf));
+				Assert.Equal(9, EpicTales.s_Instance.m_ProductionFusion.mlst_AttributePoint[5]);
+				Assert.Equal(stones + 1, EpicTales.s_Instance.soulStoneInven.Count);
+			});
+		}
 	}
 
 	// A new lord at the main menu, the first tutorial line tapped away, with acts 1 to 4 cleared by the GM menu, the
