@@ -789,5 +789,38 @@ namespace Game.Tests
 				Assert.Equal("0(+10)/100", popup.mt_Exp.text);
 			});
 		}
+
+		// In the inventory's food list a hero listed after a skipped one (hero 101: no grade, no soul stones) is picked
+		// and fed by its own row (hero 107, not summoned, with a soul stone from the GM menu)
+		[Fact]
+		public void FoodIsGivenToAHeroListedAfterASkippedOne()
+		{
+			Play(() =>
+			{
+				BaseObj hero = EpicTales.s_Instance.baseObjDic[107];
+				TestGame.Gm(gm => gm.inputSummonVNumText.text = "2107");
+				Run.Taps.Do("GMMenu.GMAddAvatar");
+				Assert.True(TestGame.RunUntil(() => hero.m_iSoulStone == 1));
+				OpenFood();
+
+				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
+				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
+				Run.Taps.Do("InventoryMenu.ClickKindBtn 3");
+				Run.Taps.Do("InventorySubMenuUseItem.ClickUse");
+				InventoryUseFoodHeroPopup food = UIManager.s_Instance.m_UseFoodHeroPopup;
+				EngineHost.RunFrame(0.1f);
+				Run.Taps.Do("InventoryHeroCell[3].Click");
+				Assert.Same(hero, food.m_SelectHeroBaseObj);
+				string console = TestGame.ConsoleOf(() =>
+				{
+					Run.Taps.Do("InventoryFoodItemCell.PressEat");
+					EngineHost.RunFrame(0.1f);
+					Run.Taps.Do("InventoryFoodItemCell.ClickEat");
+					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven[60001].Count == 9));
+				});
+				Assert.DoesNotContain("Exception:", console);
+				Assert.Same(hero, ((InventoryHeroCellInfo)food.m_HeroReuseableScroller[food.mi_SelectHeroIndex]).m_BaseObj);
+			});
+		}
 	}
 }
