@@ -97,13 +97,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				// two legend swords (hero 1's) from the GM menu
-				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
-				for (int count = 1; count <= 2; count++)
-				{
-					Run.Taps.Do("GMMenu.GMAddInvenItem");
-					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101) && EpicTales.s_Instance.itemInven[62101].Count == count));
-				}
-				Run.Taps.Do("OptionPopup.HidePopup");
+				GiveLegendSwords(2);
 
 				// the forge's make menu lists the sword with its three materials
 				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
@@ -700,12 +694,15 @@ namespace Game.Tests
 			});
 		}
 
-		// a legend sword (hero 1's) from the GM menu
-		static void GiveALegendSword()
+		// legend swords (hero 1's) from the GM menu, each waited for in the inventory
+		static void GiveLegendSwords(int swords)
 		{
 			TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
-			Run.Taps.Do("GMMenu.GMAddInvenItem");
-			Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101)));
+			for (int count = 1; count <= swords; count++)
+			{
+				Run.Taps.Do("GMMenu.GMAddInvenItem");
+				Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101) && EpicTales.s_Instance.itemInven[62101].Count == count));
+			}
 			Run.Taps.Do("OptionPopup.HidePopup");
 		}
 
@@ -716,7 +713,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				OpenFood();
-				GiveALegendSword();
+				GiveLegendSwords(1);
 
 				Run.Taps.Do("GoodsCanvas.ClickInventoryMenu");
 				Run.Taps.Do("InventoryAutoSellPopup.ClickCancel");
@@ -737,7 +734,7 @@ namespace Game.Tests
 		{
 			Play(() =>
 			{
-				GiveALegendSword();
+				GiveLegendSwords(1);
 
 				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
 				Run.Taps.Do("ForgeMenu.ClickLegendEquipKeep");
@@ -758,13 +755,7 @@ namespace Game.Tests
 			Play(() =>
 			{
 				// two legend swords (hero 1's) from the GM menu
-				TestGame.Gm(gm => gm.inputItemVNumText.text = "62101");
-				for (int count = 1; count <= 2; count++)
-				{
-					Run.Taps.Do("GMMenu.GMAddInvenItem");
-					Assert.True(TestGame.RunUntil(() => EpicTales.s_Instance.itemInven.ContainsKey(62101) && EpicTales.s_Instance.itemInven[62101].Count == count));
-				}
-				Run.Taps.Do("OptionPopup.HidePopup");
+				GiveLegendSwords(2);
 
 				// one kept for hero 1, the other listed to reinforce it
 				Run.Taps.Do("MainMenuLowBtnManager.ClickForge");
